@@ -1,0 +1,1034 @@
+using PluginInterface;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+
+/// <summary>
+/// Гол хуудас
+/// </summary>
+public sealed partial class HomeForm : PluginInterface.FormPlugin
+{
+	private void OpenStockBalance(object sender, EventArgs e)
+	{
+		isDialogOpen = true;
+		Sto_EhniiUldegdel.PMain pMain = new Sto_EhniiUldegdel.PMain
+		{
+			Conn = base.Conn
+		};
+		pMain.ShowDialog();
+		// Balances are reloaded only when the dialog changed data and IsCalcMinus is on.
+		if (((PluginInterface.FormPlugin)pMain).IsDBChanged && PluginInterface.FormPlugin.DefaultSettings.IsCalcMinus)
+		{
+			PluginInterface.FormPlugin.ShowLoading(new PluginInterface.FLoadingForm.TheProcess(AutoLoadStockData), StringLookup.Get(-737741330));
+		}
+		((Component)(object)pMain).Dispose();
+		isDialogOpen = false;
+	}
+
+	private void OpenPartnerAccounts(object sender, EventArgs e)
+	{
+		isDialogOpen = true;
+		Acc_Partner.PMain pMain = new Acc_Partner.PMain
+		{
+			Conn = base.Conn
+		};
+		pMain.ShowDialog();
+		((Component)(object)pMain).Dispose();
+		isDialogOpen = false;
+	}
+
+	private void OpenStockHyamdral(object sender, EventArgs e)
+	{
+		isDialogOpen = true;
+		Sto_Hyamdral.PMain pMain = new Sto_Hyamdral.PMain
+		{
+			Conn = base.Conn
+		};
+		pMain.ShowDialog();
+		if (((PluginInterface.FormPlugin)pMain).IsDBChanged && PluginInterface.FormPlugin.DefaultSettings.IsCalcMinus)
+		{
+			PluginInterface.FormPlugin.ShowLoading(new PluginInterface.FLoadingForm.TheProcess(AutoLoadStockData), StringLookup.Get(-737741330));
+		}
+		((Component)(object)pMain).Dispose();
+		isDialogOpen = false;
+	}
+
+	private void OpenCart(object sender, EventArgs e)
+	{
+		isDialogOpen = true;
+		tCart.PMain pMain = new tCart.PMain
+		{
+			Conn = base.Conn
+		};
+		pMain.ShowDialog();
+		((Component)(object)pMain).Dispose();
+		isDialogOpen = false;
+	}
+
+	private void OpenProductBags(object sender, EventArgs e)
+	{
+		isDialogOpen = true;
+		Sto_Product_Bagts.PMain pMain = new Sto_Product_Bagts.PMain
+		{
+			Conn = base.Conn
+		};
+		pMain.ShowDialog();
+		((Component)(object)pMain).Dispose();
+		isDialogOpen = false;
+	}
+
+	private void OpenCostRefresh(object sender, EventArgs e)
+	{
+		isDialogOpen = true;
+		Sto_Refresh_Cost.PMain pMain = new Sto_Refresh_Cost.PMain
+		{
+			Conn = base.Conn
+		};
+		pMain.ShowDialog();
+		((Component)(object)pMain).Dispose();
+		isDialogOpen = false;
+	}
+
+	private void OpenUserActionLog(object sender, EventArgs e)
+	{
+		isDialogOpen = true;
+		tUserActionLog.PMain pMain = new tUserActionLog.PMain
+		{
+			Conn = base.Conn
+		};
+		pMain.ShowDialog();
+		((Component)(object)pMain).Dispose();
+		isDialogOpen = false;
+	}
+
+	private void OpenPosMachines(object sender, EventArgs e)
+	{
+		isDialogOpen = true;
+		tPosMachine.PMain pMain = new tPosMachine.PMain
+		{
+			Conn = base.Conn
+		};
+		pMain.ShowDialog();
+		((Component)(object)pMain).Dispose();
+		isDialogOpen = false;
+	}
+
+	private void OpenPosMoveButsaalt(object sender, EventArgs e)
+	{
+		isDialogOpen = true;
+		Pos_Move_Butsaalt.PMain pMain = new Pos_Move_Butsaalt.PMain
+		{
+			Conn = base.Conn
+		};
+		pMain.ShowDialog();
+		// Here the reload depends on is_refresh_home_auto instead of IsCalcMinus.
+		if (((PluginInterface.FormPlugin)pMain).IsDBChanged && PluginInterface.FormPlugin.DefaultSettings.is_refresh_home_auto)
+		{
+			PluginInterface.FormPlugin.ShowLoading(new PluginInterface.FLoadingForm.TheProcess(AutoLoadStockData), StringLookup.Get(-737741330));
+		}
+		((Component)(object)pMain).Dispose();
+		isDialogOpen = false;
+	}
+
+	private void OpenStockMoveButsaalt(object sender, EventArgs e)
+	{
+		isDialogOpen = true;
+		Sto_Move_Butsaalt.PMain pMain = new Sto_Move_Butsaalt.PMain
+		{
+			Conn = base.Conn
+		};
+		pMain.ShowDialog();
+		if (((PluginInterface.FormPlugin)pMain).IsDBChanged && PluginInterface.FormPlugin.DefaultSettings.is_refresh_home_auto)
+		{
+			PluginInterface.FormPlugin.ShowLoading(new PluginInterface.FLoadingForm.TheProcess(AutoLoadStockData), StringLookup.Get(-737741330));
+		}
+		((Component)(object)pMain).Dispose();
+		isDialogOpen = false;
+	}
+
+	private void OpenKass(object sender, EventArgs e)
+	{
+		isDialogOpen = true;
+		tKass.PMain pMain = new tKass.PMain
+		{
+			Conn = base.Conn
+		};
+		pMain.ShowDialog();
+		((Component)(object)pMain).Dispose();
+		isDialogOpen = false;
+	}
+
+	private void OpenStockMoveHistory(object sender, EventArgs e)
+	{
+		isDialogOpen = true;
+		Sto_Move_History.PMain pMain = new Sto_Move_History.PMain
+		{
+			Conn = base.Conn
+		};
+		pMain.ShowDialog();
+		((Component)(object)pMain).Dispose();
+		isDialogOpen = false;
+	}
+
+	private void OpenBuyOrders(object sender, EventArgs e)
+	{
+		isDialogOpen = true;
+		// The cached form is always disposed and set to null after closing, so each open starts
+		// with a fresh instance.
+		if (buyMainForm == null)
+		{
+			buyMainForm = new Sto_Order_Buy.PMain();
+		}
+		((FormPlugin)(object)buyMainForm).Conn = base.Conn;
+		buyMainForm.ShowDialog();
+		((Component)(object)buyMainForm).Dispose();
+		buyMainForm = null;
+		isDialogOpen = false;
+	}
+
+	private void OpenSentOrders(object sender, EventArgs e)
+	{
+		isDialogOpen = true;
+		Sto_Order_Sent.PMain pMain = new Sto_Order_Sent.PMain
+		{
+			Conn = base.Conn
+		};
+		pMain.ShowDialog();
+		((Component)(object)pMain).Dispose();
+		isDialogOpen = false;
+	}
+
+	private void OpenSellOrders(object sender, EventArgs e)
+	{
+		isDialogOpen = true;
+		Sto_Order_Sell.PMain pMain = new Sto_Order_Sell.PMain
+		{
+			Conn = base.Conn
+		};
+		pMain.ShowDialog();
+		((Component)(object)pMain).Dispose();
+		isDialogOpen = false;
+	}
+
+	private void OpenOfferOrders(object sender, EventArgs e)
+	{
+		isDialogOpen = true;
+		if (offerDialog == null)
+		{
+			offerDialog = new Sto_Order_Offer.PMain();
+		}
+		((FormPlugin)(object)offerDialog).Conn = base.Conn;
+		offerDialog.ShowDialog();
+		((Component)(object)offerDialog).Dispose();
+		offerDialog = null;
+		isDialogOpen = false;
+	}
+
+	private void OpenJournal(object sender, EventArgs e)
+	{
+		isDialogOpen = true;
+		Journal_Jor.PMain pMain = new Journal_Jor.PMain
+		{
+			Conn = base.Conn
+		};
+		pMain.ShowDialog();
+		((Component)(object)pMain).Dispose();
+		isDialogOpen = false;
+	}
+
+	/// <summary>
+	/// makesVisible shows the message on screen. makesInvisible stores it in the inner database
+	/// log. Both can apply at once.
+	/// </summary>
+	private void ShowHomeMessage(string msg, FormPlugin.HomeMessageType homeMessageType, Color color, bool bold, bool makesVisible, bool makesInvisible, TOnCustomMsgClick onCustomMsgClick, string customMsgKey, Font font)
+	{
+		if (makesVisible)
+		{
+			ShowHomeMessageFull(msg, homeMessageType, color, bold, onCustomMsgClick, customMsgKey, font);
+		}
+		if (makesInvisible)
+		{
+			LogToInnerDb(msg);
+		}
+	}
+
+	private void ShowHomeMessage(string msg, FormPlugin.HomeMessageType homeMessageType)
+	{
+		ShowHomeMessage(msg, homeMessageType, Color.Black, false, null);
+	}
+
+	private void ShowHomeMessage(string msg, FormPlugin.HomeMessageType homeMessageType, Color color)
+	{
+		ShowHomeMessage(msg, homeMessageType, color, false, null);
+	}
+
+	private void ShowHomeMessage(string msg, FormPlugin.HomeMessageType homeMessageType, Color color, bool bold, TOnCustomMsgClick onCustomMsgClick)
+	{
+		ShowHomeMessageFull(msg, homeMessageType, color, bold, onCustomMsgClick, string.Empty, null);
+	}
+
+	private void ShowHomeMessageFull(string msg, FormPlugin.HomeMessageType homeMessageType, Color color, bool bold, TOnCustomMsgClick onCustomMsgClick, string customMsgKey, Font font)
+	{
+		Color color2 = color;
+		Font font2 = font;
+		bool bold2 = bold;
+		string msg2 = msg;
+		HomeForm formHome = this;
+		FormPlugin.HomeMessageType homeMessageType2 = homeMessageType;
+		string customMsgKey2 = customMsgKey;
+		TOnCustomMsgClick onCustomMsgClick2 = onCustomMsgClick;
+		// Nothing is shown once Program.IsInitialized is true.
+		if (Program.IsInitialized)
+		{
+			return;
+		}
+		LabelControl label = null;
+		foreach (Control control in formHome.messagePanel.Controls)
+		{
+			// An existing label is matched by its tag, which is the message type plus the custom
+			// key. Each type and key pair therefore owns one label that is updated in place.
+			if (!FormPlugin.NULL.Contains(control.Tag) && control.Tag.ToString() == homeMessageType2.ToString() + customMsgKey2)
+			{
+				label = (LabelControl)control;
+				break;
+			}
+		}
+		if (label != null)
+		{
+			// The style is redrawn only when color, font or boldness changed, which avoids
+			// repainting on every status update.
+			if (label.ForeColor != color2 || (label.Font != null && font2 != null && label.Font != font2) || (font2 == null && label.Font.Bold != bold2))
+			{
+				// BeginInvoke posts the change to the panel's UI thread, so this method can be
+				// called from the loading worker.
+				formHome.messagePanel.BeginInvoke((Action)delegate
+				{
+					label.ForeColor = color2;
+					label.Cursor = ((onCustomMsgClick2 != null || homeMessageType2 == FormPlugin.HomeMessageType.Notification) ? Cursors.Hand : Cursors.Default);
+					if (font2 == null)
+					{
+						label.Font = new Font(label.Font, label.Font.Style | ((!bold2) ? FontStyle.Regular : FontStyle.Bold));
+					}
+					else
+					{
+						label.Font = font2;
+					}
+				});
+			}
+			if (label.Text != msg2)
+			{
+				// Posting can throw when the panel handle is gone, for example while the form is
+				// closing. The message is then dropped.
+				try
+				{
+					formHome.messagePanel.BeginInvoke((Action)delegate
+					{
+						label.Text = msg2;
+					});
+				}
+				catch
+				{
+				}
+			}
+			return;
+		}
+		try
+		{
+			formHome.messagePanel.BeginInvoke((Action)delegate
+			{
+				LabelControl newLabel = new LabelControl
+				{
+					Appearance = 
+					{
+						ForeColor = color2,
+						BackColor = Color.Transparent
+					},
+					AutoSizeMode = LabelAutoSizeMode.None,
+					Width = 400,
+					Font = ((font2 == null) ? new Font(DefaultSettings.App_MsgLabel_Font1, FontStyle.Underline | (bold2 ? FontStyle.Bold : FontStyle.Regular)) : font2),
+					Cursor = ((onCustomMsgClick2 != null || homeMessageType2 == FormPlugin.HomeMessageType.Notification) ? Cursors.Hand : Cursors.Default),
+					Anchor = AnchorStyles.Right,
+					AutoEllipsis = true,
+					AllowHtmlString = true,
+					Tag = (homeMessageType2.ToString() + customMsgKey2),
+					Name = (homeMessageType2.ToString() + customMsgKey2),
+					Text = msg2
+				};
+				// The click kind passed on is 2 for notifications, 1 when a click handler is given
+				// and 0 otherwise.
+				CreateHomeMsgLabel(newLabel, (homeMessageType2 == FormPlugin.HomeMessageType.Notification) ? 2 : ((onCustomMsgClick2 != null) ? 1 : 0), customMsgKey2, onCustomMsgClick2);
+			});
+		}
+		catch
+		{
+		}
+	}
+
+	/// <summary>
+	/// Аппын хувилбарын алдааны тухай мэдээллийг байрлуулна, өгөгдлийн санд хадгална
+	/// </summary>
+	private void LogToInnerDb(string message)
+	{
+		// This query is used to get an open connection to the inner database. A failed connection
+		// with an empty message is silently ignored.
+		Common_Output common_Output = FormPlugin.ConnectToInnerDB("SELECT MAX(iID) iID FROM tProgramVersionNum WITH(NOLOCK)");
+		if (!common_Output.is_succeeded)
+		{
+			if (common_Output.msg != string.Empty)
+			{
+				ShowHomeMessage(common_Output.msg, FormPlugin.HomeMessageType.VersionNum, System.Drawing.Color.Red);
+			}
+			return;
+		}
+		if (common_Output.object_result == null)
+		{
+			ShowHomeMessage("Өгөгдлийг дахин татна уу, хэрэв дахин татаж чадахгүй бол Администратороос лавлана уу.", FormPlugin.HomeMessageType.VersionNum, System.Drawing.Color.Red);
+			return;
+		}
+		SqlConnection sqlConnection = (SqlConnection)common_Output.object_result;
+		WriteLog(message, sqlConnection, false);
+		try
+		{
+			// Closing is best effort, because the log entry has already been attempted.
+			sqlConnection.Close();
+		}
+		catch
+		{
+		}
+	}
+
+	/// <summary>
+	/// Аппын хувилбарын алдааны тухай мэдээллийг байрлуулна, өгөгдлийн санд хадгална
+	/// </summary>
+	private void WriteLog(string message, SqlConnection Conn)
+	{
+		WriteLog(message, Conn, isRestart: false);
+	}
+
+	/// <summary>
+	/// Аппын хувилбарын алдааны тухай мэдээллийг байрлуулна, өгөгдлийн санд хадгална
+	/// </summary>
+	private void WriteLog(string message, SqlConnection Conn, bool isRestart)
+	{
+		// In offline mode nothing is written to SQL, and the message is only shown as an error.
+		if (GetOfflineMode())
+		{
+			ShowHomeMessage(message, FormPlugin.HomeMessageType.Error);
+			return;
+		}
+		SqlCommand sqlCommand = new SqlCommand("INSERT INTO tProgramErrLog(fShowPartner1_ID,vErrorMessage,dtDateTime,bIsRestart) VALUES(@fShowPartner1_ID,@vErrorMessage,@dtDateTime,@bIsRestart)", Conn);
+		sqlCommand.Parameters.Add("@fShowPartner1_ID", SqlDbType.NVarChar, 1000).Value = message;
+		sqlCommand.Parameters.Add("@dtDateTime", SqlDbType.DateTime).Value = DateTime.Now;
+		sqlCommand.Parameters.Add("@bIsRestart", SqlDbType.Bit).Value = isRestart;
+		try
+		{
+			sqlCommand.ExecuteNonQuery();
+		}
+		catch (SqlException ex)
+		{
+			ShowHomeMessage("Аппын алдааны тухай мэдээллийг SQL-рүү илгээхэд алдаа гарлаа. " + ex.Message, FormPlugin.HomeMessageType.Error);
+		}
+	}
+
+	private void OpenInformDialog(object sender, EventArgs e)
+	{
+		FInform.FInform fInform = new FInform.FInform();
+		fInform.Is_In_Offline_Mode = GetOfflineMode();
+		// The inform dialog gets a copy, so its filters and edits do not change the sale screen's
+		// product table.
+		DataTable value = dataSet.Tables[ProductTableName].Copy();
+		fInform.ds.Tables.Add(value);
+		fInform.gcGridByProduct.DataSource = fInform.ds.Tables[ProductTableName];
+		fInform.gvGridByProduct.ActiveFilterString = "iID <> -99";
+		fInform.gcGridZahialah.DataSource = fInform.ds.Tables[ProductTableName];
+		fInform.gvGridZahialah.ActiveFilterString = "fProduct_ID <> 0";
+		fInform.Conn = base.Conn;
+		fInform.ShowDialog();
+		if (fInform.refresh_parent_product_uld)
+		{
+			PluginInterface.FormPlugin.ShowLoading(new PluginInterface.FLoadingForm.TheProcess(AutoLoadStockData), StringLookup.Get(-737741330));
+		}
+		((Component)(object)fInform).Dispose();
+	}
+
+	private void AutoLoadStockData()
+	{
+		// IsAutoLoadUldegdel is passed to the stored procedure as the @Truee flag.
+		if (PluginInterface.FormPlugin.DefaultSettings.IsAutoLoadUldegdel)
+		{
+			ReloadStockData(null, null, string.Empty, truee: true);
+			return;
+		}
+		ReloadStockData(null, null, string.Empty, truee: false);
+	}
+
+	private void ReloadStockDataAuto(object sender, EventArgs e)
+	{
+		ReloadStockData(sender, e, "", truee: true);
+	}
+
+	/// <summary>
+	/// An empty addTulsunDun reloads the whole product balance table. A non-empty value is a sale
+	/// document id, and only that sale's ordered quantities are subtracted from the balances
+	/// already loaded. Online loads are written to the XML caches, and offline loads read from
+	/// them.
+	/// </summary>
+	private void ReloadStockData(object sender, EventArgs e, string addTulsunDun, bool truee)
+	{
+		if (!GetOfflineMode())
+		{
+			// The barcode table is refreshed in both modes before the product table, because the
+			// photo grid copies both tables further down.
+			if (PluginInterface.FormPlugin.DBRes.Fill(dataSet, StringLookup.Get(-737741877), barcodeTableName))
+			{
+				try
+				{
+					// The cache write is best effort. A failed write leaves the previous cache
+					// file for offline use and does not stop the reload.
+					dataSet.Tables[barcodeTableName].WriteXml(barcodeCachePath, XmlWriteMode.WriteSchema);
+				}
+				catch
+				{
+				}
+			}
+		}
+		else if (File.Exists(barcodeCachePath))
+		{
+			// ReadXml needs an existing table to load into, so an empty table with the cache name
+			// is created on the first offline load.
+			if (dataSet.Tables.IndexOf(barcodeTableName) < 0)
+			{
+				DataTable table = new DataTable(barcodeTableName);
+				dataSet.Tables.Add(table);
+			}
+			try
+			{
+				dataSet.Tables[barcodeTableName].ReadXml(barcodeCachePath);
+			}
+			catch (IOException ex)
+			{
+				PluginInterface.FormPlugin.SetOrShowErrMsg($"{ex.Message}");
+			}
+		}
+		// Both editors are cleared because their lookup source is about to be replaced, and the
+		// old selection may not exist in the new rows.
+		barcodeEdit.EditValue = null;
+		productLookup.EditValue = null;
+		if (addTulsunDun == string.Empty)
+		{
+			if (dataSet.Tables.IndexOf(ProductTableName) >= 0)
+			{
+				// Rows are cleared instead of dropping the table, so bindings that hold this
+				// DataTable keep the same object.
+				dataSet.Tables[ProductTableName].Rows.Clear();
+			}
+			if (!GetOfflineMode())
+			{
+				List<SqlParameter> list = new List<SqlParameter>();
+				FormPlugin.AddParam(list, new SqlParameter("@iWarehouse_ID", SqlDbType.Int)).Value = PluginInterface.FormPlugin.DefaultSettings.active_warehouse_id;
+				FormPlugin.AddParam(list, new SqlParameter("@Truee", SqlDbType.Bit)).Value = truee;
+				if (PluginInterface.FormPlugin.fillQuery12(dataSet, "EXEC sp_Pos_Product_Uldegdel13 0,0,0, @iWarehouse_ID,0,0,0,0,0,0,@Truee", ProductTableName, base.Conn, list, null, CommandType.StoredProcedure))
+				{
+					try
+					{
+						dataSet.Tables[ProductTableName].WriteXml(mainCachePath, XmlWriteMode.WriteSchema);
+					}
+					catch
+					{
+					}
+				}
+			}
+			else if (File.Exists(mainCachePath))
+			{
+				if (dataSet.Tables.IndexOf(ProductTableName) < 0)
+				{
+					DataTable table2 = new DataTable(ProductTableName);
+					dataSet.Tables.Add(table2);
+				}
+				try
+				{
+					dataSet.Tables[ProductTableName].ReadXml(mainCachePath);
+				}
+				catch (IOException ex2)
+				{
+					PluginInterface.FormPlugin.SetOrShowErrMsg($"{ex2.Message}");
+				}
+			}
+			// Setting the source to null first makes the lookup rebind even though the same
+			// DataTable instance is assigned again.
+			productLookup.Properties.DataSource = null;
+			productLookup.Properties.DataSource = dataSet.Tables[ProductTableName];
+			if (productPhotoGrid != null)
+			{
+				productPhotoGrid.warehouse_id = PluginInterface.FormPlugin.DefaultSettings.active_warehouse_id;
+				// The photo grid gets its own copies, so its edits and filters never touch the
+				// sale screen's tables. Old tables with the same names are removed first because a
+				// DataSet rejects duplicate table names.
+				System.Data.DataTable dataTable = new System.Data.DataTable(productPhotoGrid.tProductList);
+				dataTable = dataSet.Tables[ProductTableName].Copy();
+				System.Data.DataTable dataTable2 = new System.Data.DataTable(productPhotoGrid.tBarcodes);
+				dataTable2 = dataSet.Tables[barcodeTableName].Copy();
+				if (productPhotoGrid.ds.Tables.IndexOf(productPhotoGrid.tProductList) >= 0)
+				{
+					productPhotoGrid.ds.Tables.Remove(productPhotoGrid.tProductList);
+				}
+				if (productPhotoGrid.ds.Tables.IndexOf(productPhotoGrid.tBarcodes) >= 0)
+				{
+					productPhotoGrid.ds.Tables.Remove(productPhotoGrid.tBarcodes);
+				}
+				productPhotoGrid.ds.Tables.Add(dataTable);
+				productPhotoGrid.ds.Tables.Add(dataTable2);
+				productPhotoGrid.RefreshGrid();
+			}
+		}
+		else if (!GetOfflineMode())
+		{
+			if (!PluginInterface.FormPlugin.DBRes.Fill(dataSet, "EXEC sp_POS_Zahialgiin_unit" + addTulsunDun + ",0,0,0", "tZahialgiin_Unit"))
+			{
+				return;
+			}
+			foreach (DataRow row in dataSet.Tables["tZahialgiin_Unit"].Rows)
+			{
+				// Only the row with iID=1 for each product has its balance reduced. Example:
+				// Uldegdel 10 and tooshoo 3 leave 7. The photo grid copy gets the same change, so
+				// both views stay in step without a full reload.
+				DataRow[] array = dataSet.Tables[ProductTableName].Select("fProduct_ID = " + row["fProduct_ID"].ToString() + " AND iID=1");
+				if (array.Length != 0)
+				{
+					array[0]["Uldegdel"] = Convert.ToDecimal(array[0]["Uldegdel"]) - Convert.ToDecimal(row["tooshoo"]);
+				}
+				if (productPhotoGrid != null)
+				{
+					DataRow[] array2 = productPhotoGrid.ds.Tables[productPhotoGrid.tProductList].Select("fProduct_ID = " + row["fProduct_ID"].ToString() + " AND iID=1");
+					if (array2.Length != 0)
+					{
+						array2[0]["Uldegdel"] = Convert.ToDecimal(array2[0]["Uldegdel"]) - Convert.ToDecimal(row["tooshoo"]);
+					}
+				}
+			}
+			if (productPhotoGrid != null)
+			{
+				productPhotoGrid.RefreshOnlyUldegdel();
+			}
+		}
+		// Rows with fProduct_ID 0 are not counted as products. When the count is zero, the info
+		// label is set to an empty string instead of being left with an old total.
+		int num = dataSet.Tables[ProductTableName].Select("fProduct_ID <> 0").Length;
+		if (num > 0)
+		{
+			ShowHomeMessage("Нийт мөр: " + num.ToString(), FormPlugin.HomeMessageType.Info);
+		}
+		else
+		{
+			ShowHomeMessage(string.Empty, FormPlugin.HomeMessageType.Info);
+		}
+	}
+
+	/// <summary>
+	/// Sends one log entry per visible grid row, reading the code, name, size and balance group
+	/// columns, then refreshes the sale state. Nothing is done while the ads panel forbids this key
+	/// action.
+	/// </summary>
+	private void ProcessGridRows(object sender, EventArgs e)
+	{
+		if (AdsPanel.AdsPanel.is_forbid_posmain_f8)
+		{
+			return;
+		}
+		for (int i = 0; i < gridView.RowCount; i++)
+		{
+			WriteLogEntry(gridView.GetDataRow(i)["vProduct_Code"].ToString(), gridView.GetDataRow(i)["sProductName"].ToString(), gridView.GetDataRow(i)["vProduct_Size"].ToString(), gridView.GetDataRow(i)["UldegdelBuleg"]);
+		}
+		RefreshSaleState();
+	}
+
+	/// <summary>
+	/// Focus goes back to the barcode box first, so the next scan lands there whether payment
+	/// succeeds or fails.
+	/// </summary>
+	private void ConfirmPayment(object sender, EventArgs e)
+	{
+		barcodeEdit.Select();
+		barcodeEdit.SelectAll();
+		string text = ValidatePayment();
+		if (text != string.Empty)
+		{
+			MessageBox.Show(this, text, "ЗАРЛАГА ӨГӨХ АЛДАА", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+			// After a failed check with an active e-prescription receipt, the sale state is
+			// refreshed so the basket does not stay half-loaded.
+			if (EMD_Staffs.Actions.emd_receipt != null)
+			{
+				RefreshSaleState();
+			}
+			return;
+		}
+		isDialogOpen = true;
+		if (!GetOfflineMode())
+		{
+			ShowPaymentForm(string.Empty, string.Empty);
+		}
+		else
+		{
+			FTulult.FTulbur_Offline fTulbur_Offline = new FTulult.FTulbur_Offline();
+			fTulbur_Offline.dt_grid = itemsTable;
+			fTulbur_Offline.Owner = this;
+			if (fTulbur_Offline.ShowDialog() == DialogResult.OK)
+			{
+				// Offline payment keeps copies of the header and line tables, so later printing
+				// does not depend on the disposed dialog.
+				HeaderRows = fTulbur_Offline.dt_moves.Copy();
+				LineRows = fTulbur_Offline.dt_move_lines.Copy();
+				lastRefresh = base.ReviseDateTime(fTulbur_Offline.deDate.DateTime, fTulbur_Offline.systemdate, false);
+				paidEdit.Value = fTulbur_Offline.tbTulsunDun.Value;
+				changeEdit.Value = fTulbur_Offline.tbHariult.Value;
+				((Component)(object)fTulbur_Offline).Dispose();
+				isPaymentDone = true;
+				if (PluginInterface.FormPlugin.DefaultSettings.IsPrintBarimt)
+				{
+					PrintOfflineVatReceipt(-1);
+				}
+				RefreshSaleState();
+			}
+			else
+			{
+				((Component)(object)fTulbur_Offline).Dispose();
+			}
+		}
+		isDialogOpen = false;
+	}
+
+	/// <summary>
+	/// Returns every problem found, joined into one string, and an empty string means the basket
+	/// can be paid. The stock and card checks run only when StockEnabled is set. The
+	/// single-warehouse check always runs when there are rows.
+	/// </summary>
+	private string ValidatePayment()
+	{
+		string text = "";
+		if (itemsTable.Rows.Count <= 0)
+		{
+			text += "Та бараагаа сонгоно уу!";
+		}
+		else
+		{
+			if (StockEnabled)
+			{
+				foreach (DataRow row in itemsTable.Rows)
+				{
+					decimal d = System.Convert.ToDecimal(row["fCount"]);
+					// A conversion ratio of 0 is treated as 1, so the available quantity is never
+					// forced to zero by the multiplication.
+					decimal num = System.Convert.ToDecimal(row["iConvertRatio"]);
+					if (num == 0m)
+					{
+						num = 1m;
+					}
+					decimal d2 = 0m;
+					if (!PriceEnabled)
+					{
+						// Without PriceEnabled, the available quantity is the product balance
+						// times the ratio. Example: a balance of 2 packs with a ratio of 10 allows
+						// 20 units. With PriceEnabled, the row's own fCountOld is used, and a null
+						// value leaves 0 available.
+						d2 = System.Convert.ToDecimal(dataSet.Tables[ProductTableName].Select("fProduct_ID=" + row["fProduct_ID"].ToString())[0]["Uldegdel"]) * num;
+					}
+					else if (!FormPlugin.NULL.Contains(row["fCountOld"]))
+					{
+						d2 = System.Convert.ToDecimal(row["fCountOld"]);
+					}
+					// Both sides are rounded to 4 decimals, so tiny fractional leftovers do not
+					// report a shortage.
+					if (Math.Round(d2, 4) - Math.Round(d, 4) < 0m)
+					{
+						text = text + "Барааны нөөц хүрэлцээгүй байна: /" + row["eCommonName"].ToString() + "/.";
+					}
+					// The card balance is checked only when no e-prescription receipt is active
+					// and the row has a non-empty card number.
+					if ((EMD_Staffs.Actions.emd_receipt == null) && !FormPlugin.NULL.Contains(row["vCard"]) && row["vCard"].ToString() != string.Empty && Convert.ToDecimal(row["dBalance"]) < Convert.ToDecimal(row["fAmount"]))
+					{
+						text = text + "Гишүүн /" + row["eCommonName"].ToString() + "/ карт дээр үлдэгдэл хүрэлцээгүй байна!";
+					}
+				}
+			}
+			// Every row must have the same fStore_ID as the first row. Each row that differs adds
+			// its own message.
+			string text2 = 0.ToString();
+			if (itemsTable.Rows.Count > 0)
+			{
+				text2 = itemsTable.Rows[0]["fStore_ID"].ToString();
+			}
+			foreach (DataRow row2 in itemsTable.Rows)
+			{
+				if (row2["fStore_ID"].ToString() != text2)
+				{
+					text = text + "Барааны агуулах адилхан байх шаардлагатай: /" + row2["eCommonName"].ToString() + "/.";
+				}
+			}
+		}
+		return text;
+	}
+
+	/// <summary>
+	/// An empty full_id from the payment dialog means nothing was saved. In both outcomes, any
+	/// active e-prescription receipt is cleared, so it cannot be applied to the next sale.
+	/// </summary>
+	private void ShowPaymentForm(string guid, string ehealth_jor_key)
+	{
+		FTulult.PMain fTulbur = new FTulult.PMain();
+		fTulbur.Conn = base.Conn;
+		fTulbur.Owner = this;
+		fTulbur.guid = guid;
+		fTulbur.ehealth_jor_key = ehealth_jor_key;
+		fTulbur.dt_grid = itemsTable.Copy();
+		fTulbur.IsPartner1 = CostEnabled;
+		// The customer card is checked again before payment when the sale comes from an
+		// e-prescription or a journal key.
+		if (EMD_Staffs.Actions.emd_receipt != null || ehealth_jor_key != string.Empty)
+		{
+			CheckCustomeCard(false);
+		}
+		// The dialog works on a copy of the basket, so cancelling leaves itemsTable unchanged.
+		fTulbur.ShowDialog();
+		if (fTulbur.full_id != string.Empty)
+		{
+			DocumentFullId = fTulbur.full_id;
+			bool isForcePrint = fTulbur.IsForcePrint;
+			paidEdit.Value = fTulbur.tbTulsunDun.Value;
+			changeEdit.Value = fTulbur.tbHariult.Value;
+			((Component)(object)fTulbur).Dispose();
+			isPaymentDone = true;
+			if (EMD_Staffs.Actions.emd_receipt != null)
+			{
+				if (EMD_Staffs.Actions.emd_receipt.receiptDetails != null)
+				{
+					EMD_Staffs.Actions.emd_receipt.receiptDetails.Clear();
+				}
+				EMD_Staffs.Actions.emd_receipt = null;
+			}
+			RefreshSaleState();
+			// With IsCalcMinus, only this sale's quantities are subtracted from the loaded
+			// balances instead of reloading everything.
+			if (PluginInterface.FormPlugin.DefaultSettings.IsCalcMinus)
+			{
+				ReloadStockData(null, null, DocumentFullId, truee: true);
+			}
+			// When automatic VAT receipt printing is off and not forced, only the bank slips of
+			// open, state 2 POS rows for this sale are printed, and the method then returns
+			// without the VAT receipt.
+			if (!PluginInterface.FormPlugin.DefaultSettings.IsPrintBarimt && !isForcePrint)
+			{
+				PluginInterface.FormPlugin.DBRes.Fill(dataSet, "SELECT fPOS_ID FROM tPos WITH(NOLOCK) WHERE fSale_ID=" + DocumentFullId + " AND fClosed_Bool_ID = 0 AND iState=2", "tPos");
+				{
+					foreach (DataRow row in dataSet.Tables["tPos"].Rows)
+					{
+						string text = GetDefaultPrinterName();
+						// Without a default printer, no slip is printed for this or any later row.
+						if (text == string.Empty)
+						{
+							break;
+						}
+						// The slip layout follows the paper width setting. Only 76 and 56 have a
+						// layout, so any other width prints nothing.
+						if (PluginInterface.FormPlugin.DefaultSettings.PrinterPaperWidth == 76)
+						{
+							PluginForms.repBankTalon75 repBankTalon = new PluginForms.repBankTalon75();
+							((DevExpress.XtraReports.UI.XtraReport)(object)repBankTalon).Margins.Left = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginLeft;
+							((DevExpress.XtraReports.UI.XtraReport)(object)repBankTalon).Margins.Right = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginRight;
+							repBankTalon.epos_id = System.Convert.ToInt32(row["fPOS_ID"]);
+							ReceiptPrintDialog pIncomeExpenseMini = new ReceiptPrintDialog
+							{
+								_project = text,
+								_complex = repBankTalon
+							};
+							pIncomeExpenseMini.ShowDialog();
+							if (repBankTalon != null && !((DevExpress.XtraReports.UI.XRControl)(object)repBankTalon).IsDisposed)
+							{
+								((Component)(object)repBankTalon).Dispose();
+							}
+							((Component)(object)pIncomeExpenseMini).Dispose();
+						}
+						if (PluginInterface.FormPlugin.DefaultSettings.PrinterPaperWidth == 56)
+						{
+							PluginForms.repBankTalon56 repBankTalon2 = new PluginForms.repBankTalon56();
+							((DevExpress.XtraReports.UI.XtraReport)(object)repBankTalon2).Margins.Left = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginLeft;
+							((DevExpress.XtraReports.UI.XtraReport)(object)repBankTalon2).Margins.Right = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginRight;
+							repBankTalon2.epos_id = System.Convert.ToInt32(row["fPOS_ID"]);
+							ReceiptPrintDialog pIncomeExpenseMini2 = new ReceiptPrintDialog
+							{
+								_project = text,
+								_complex = repBankTalon2
+							};
+							pIncomeExpenseMini2.ShowDialog();
+							if (repBankTalon2 != null && !((DevExpress.XtraReports.UI.XRControl)(object)repBankTalon2).IsDisposed)
+							{
+								((Component)(object)repBankTalon2).Dispose();
+							}
+							((Component)(object)pIncomeExpenseMini2).Dispose();
+						}
+					}
+					return;
+				}
+			}
+			PrintTalonsWithVat(-1);
+		}
+		else
+		{
+			if (fTulbur.is_deleteposmove_grid)
+			{
+				RefreshSaleState();
+			}
+			((Component)(object)fTulbur).Dispose();
+			if (EMD_Staffs.Actions.emd_receipt != null)
+			{
+				if (EMD_Staffs.Actions.emd_receipt.receiptDetails != null)
+				{
+					EMD_Staffs.Actions.emd_receipt.receiptDetails.Clear();
+				}
+				EMD_Staffs.Actions.emd_receipt = null;
+			}
+		}
+	}
+
+	private void PrintLastReceipt(object sender, EventArgs e)
+	{
+		// Reprinting online needs a saved document id. Offline, the last offline moves are used.
+		// SkipBankTalons asks the print path to leave out bank slips.
+		if (GetOfflineMode() || !(DocumentFullId == string.Empty))
+		{
+			SkipBankTalons = true;
+			if (!GetOfflineMode())
+			{
+				PrintTalonsWithVat(-1);
+			}
+			else
+			{
+				PrintOfflineVatReceipt(-1);
+			}
+		}
+	}
+
+	private void PrintOne(object sender, EventArgs e)
+	{
+		EditFocusedQty(null, null);
+	}
+
+	private void PrintTwo(object sender, EventArgs e)
+	{
+		DeleteFocusedRow(null, null);
+	}
+
+	/// <summary>
+	/// Loads prescription journal lines into the basket and goes straight to payment. The VAT payer
+	/// user name and password must both be set first.
+	/// </summary>
+	private void OpenNdJournal(object sender, EventArgs e)
+	{
+		if (DefaultSettings.nd_username.Trim().Length == 0 || DefaultSettings.nd_password.Trim().Length == 0)
+		{
+			MessageBox.Show(this, "ТОХИРГОО -> ЕРӨНХИЙ хувилбарт НӨАТ төлөгчийн мэдээлэл ДУТУУ байна");
+			return;
+		}
+		isDialogOpen = true;
+		ND_Jor.PMain pMain = new ND_Jor.PMain();
+		pMain.Conn = base.Conn;
+		System.Data.DataTable dataTable = dataSet.Tables[ProductTableName].Copy();
+		dataTable.TableName = ProductTableName;
+		pMain.ds.Tables.Add(dataTable);
+		System.Data.DataTable dataTable2 = dataSet.Tables[barcodeTableName].Copy();
+		dataTable2.TableName = barcodeTableName;
+		pMain.ds.Tables.Add(dataTable2);
+		if (pMain.ShowDialog() == DialogResult.OK)
+		{
+			// When the journal dialog changed barcodes, its copy replaces the home barcode table,
+			// so later scans find the new codes.
+			if (pMain.IsDBChanged)
+			{
+				if (dataSet.Tables.IndexOf(barcodeTableName) >= 0)
+				{
+					dataSet.Tables.Remove(barcodeTableName);
+				}
+				System.Data.DataTable value = pMain.ds.Tables[barcodeTableName].Copy();
+				value.TableName = barcodeTableName;
+				dataSet.Tables.Add(value);
+			}
+			CheckCustomeCard(false);
+			foreach (System.Data.DataRow dataRow in pMain.ds.Tables[pMain.tDetails].Rows)
+			{
+				if (!FormPlugin.NULL.Contains(dataRow["fProduct_ID"]))
+				{
+					decimal d = 0m;
+					decimal d2 = default(decimal);
+					decimal d3 = default(decimal);
+					decimal num = 1m;
+					if (!FormPlugin.NULL.Contains(dataRow["Count"]))
+					{
+						d = System.Convert.ToDecimal(dataRow["Count"]);
+					}
+					// Lines with a zero or missing count are skipped. Missing prices stay 0, and a
+					// missing or zero ratio is treated as 1.
+					if (!(d == 0m))
+					{
+						if (!FormPlugin.NULL.Contains(dataRow["realSalePrice"]))
+						{
+							d2 = System.Convert.ToDecimal(dataRow["realSalePrice"]);
+						}
+						if (!FormPlugin.NULL.Contains(dataRow["realVatPrice"]))
+						{
+							d3 = System.Convert.ToDecimal(dataRow["realVatPrice"]);
+						}
+						if (!FormPlugin.NULL.Contains(dataRow["iConvertRatio"]))
+						{
+							num = System.Convert.ToDecimal(dataRow["iConvertRatio"]);
+						}
+						if (num == 0m)
+						{
+							num = 1m;
+						}
+						barcodeEdit.EditValue = dataRow["vProduct_Code"].ToString();
+						priceEdit.Value = d2;
+						quantityEdit.Value = d * num;
+						// Example: a count of 2, a ratio of 10 and a sale price of 500 put 20
+						// units in the quantity box and pass 5000 as the line price. The VAT
+						// amount is divided by count over ratio.
+						AddProductRow(dataRow["vProduct_Code"].ToString(), d, -1m, d2 * num, d3 / (d / num), false, System.DBNull.Value);
+					}
+				}
+			}
+			// Payment opens only when at least one line was added. Otherwise the e-prescription
+			// receipt is dropped.
+			if (itemsTable.Rows.Count > 0)
+			{
+				((Component)(object)pMain).Dispose();
+				ConfirmPayment(null, null);
+			}
+			else if (EMD_Staffs.Actions.emd_receipt != null)
+			{
+				if (EMD_Staffs.Actions.emd_receipt.receiptDetails != null)
+				{
+					EMD_Staffs.Actions.emd_receipt.receiptDetails.Clear();
+				}
+				EMD_Staffs.Actions.emd_receipt = null;
+			}
+		}
+		else if (EMD_Staffs.Actions.emd_receipt != null)
+		{
+			if (EMD_Staffs.Actions.emd_receipt.receiptDetails != null)
+			{
+				EMD_Staffs.Actions.emd_receipt.receiptDetails.Clear();
+			}
+			EMD_Staffs.Actions.emd_receipt = null;
+		}
+		// The dialog may already be disposed before payment, so the check avoids a second dispose.
+		if (pMain != null && !pMain.IsDisposed)
+		{
+			((Component)(object)pMain).Dispose();
+		}
+		isDialogOpen = false;
+	}
+}

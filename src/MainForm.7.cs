@@ -1,0 +1,2576 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using PluginInterface;
+
+public sealed partial class MainForm : FormPlugin
+{
+	/// <summary>
+	/// Creates every control of the window, sets its layout and appearance, and attaches the event
+	/// handlers. Each call creates new controls and subscribes the handlers again, so it must run
+	/// once per form instance, before the form is shown.
+	/// </summary>
+	private void BuildInterface()
+	{
+		// The timers, the context menu and the tooltip are created with this container, which ties
+		// their lifetime to it.
+		this.components = new global::System.ComponentModel.Container();
+		// Images and the icon below are read from the resources embedded for the MainForm type.
+		global::System.ComponentModel.ComponentResourceManager componentResourceManager = new global::System.ComponentModel.ComponentResourceManager(typeof(MainForm));
+		this.headerPanel = new global::System.Windows.Forms.Panel();
+		this.bottomPanel = new global::DevExpress.XtraEditors.PanelControl();
+		this.reclaimPanel = new global::System.Windows.Forms.Panel();
+		this.gridControl = new global::DevExpress.XtraGrid.GridControl();
+		this.gridView = new global::DevExpress.XtraGrid.Views.Grid.GridView();
+		this.colCode = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.colName = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.colNote = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.colQuantity = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.colLineCost = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.qtyEdit = new global::DevExpress.XtraEditors.Repository.RepositoryItemCalcEdit();
+		this.colLineSale = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.unitPriceEdit = new global::DevExpress.XtraEditors.Repository.RepositoryItemCalcEdit();
+		this.colMargin = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.discountEdit = new global::DevExpress.XtraEditors.Repository.RepositoryItemCalcEdit();
+		this.colUnitPrice = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.weightEdit = new global::DevExpress.XtraEditors.Repository.RepositoryItemCalcEdit();
+		this.colAmount = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.colMarginPercent = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.colWeight = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.colVolume = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.colStatus = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.splitter = new global::System.Windows.Forms.Splitter();
+		this.gridPanel = new global::DevExpress.XtraEditors.PanelControl();
+		this.messagePanel = new global::System.Windows.Forms.Panel();
+		this.hintLabel = new global::DevExpress.XtraEditors.LabelControl();
+		this.bottomSidePanel = new global::System.Windows.Forms.Panel();
+		this.okButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.infoLabel = new global::DevExpress.XtraEditors.LabelControl();
+		this.itemLookUp = new global::DevExpress.XtraEditors.GridLookUpEdit();
+		this.customerView = new global::DevExpress.XtraGrid.Views.Grid.GridView();
+		this.colCustomerName = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.colCustomerCode = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.colCustomerCity = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.colCustomerPhone = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.colCustomerEmail = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.colCustomerGroup = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.colCustomerCredit = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.colHistoryDate = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.quantityEdit = new global::DevExpress.XtraEditors.CalcEdit();
+		this.productNameLabel = new global::DevExpress.XtraEditors.LabelControl();
+		this.summaryTitleLabel = new global::DevExpress.XtraEditors.LabelControl();
+		this.buttonPanel = new global::System.Windows.Forms.Panel();
+		this.anchorButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.refreshButton = new global::System.Windows.Forms.Button();
+		this.nextPageButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.summaryValueLabel = new global::DevExpress.XtraEditors.LabelControl();
+		this.firstPageButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.totalCountLabel = new global::DevExpress.XtraEditors.LabelControl();
+		this.priceEdit = new global::DevExpress.XtraEditors.CalcEdit();
+		this.totalCostEdit = new global::DevExpress.XtraEditors.CalcEdit();
+		this.totalsTitleLabel = new global::DevExpress.XtraEditors.LabelControl();
+		this.rightPanel = new global::System.Windows.Forms.Panel();
+		this.barcodeEdit = new global::DevExpress.XtraEditors.TextEdit();
+		this.topPanel = new global::System.Windows.Forms.Panel();
+		this.leftPanel = new global::System.Windows.Forms.Panel();
+		this.centerPanel = new global::System.Windows.Forms.Panel();
+		this.sidePanel = new global::System.Windows.Forms.Panel();
+		this.filterPanel = new global::System.Windows.Forms.Panel();
+		this.footerPanel = new global::DevExpress.XtraEditors.PanelControl();
+		this.bottomMainPanel = new global::System.Windows.Forms.Panel();
+		this.recordCountLabel = new global::DevExpress.XtraEditors.LabelControl();
+		this.statusStrip = new global::System.Windows.Forms.StatusStrip();
+		this.moreButton = new global::System.Windows.Forms.ToolStripDropDownButton();
+		this.reportMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.refreshMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.reportSeparator = new global::System.Windows.Forms.ToolStripSeparator();
+		this.contextPrintItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.contextExportItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.contextSeparator2 = new global::System.Windows.Forms.ToolStripSeparator();
+		this.contextUndoItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.contextRedoItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.emailMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.faxMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.logoutMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.contextSaveItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.lockMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.unlockMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.contextSeparator3 = new global::System.Windows.Forms.ToolStripSeparator();
+		this.contextCloseItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.groupMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.columnsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.zoomOutMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.contextSeparator4 = new global::System.Windows.Forms.ToolStripSeparator();
+		this.contextHelpItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.layoutMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.languageSeparator = new global::System.Windows.Forms.ToolStripSeparator();
+		this.aboutMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.quickMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.sendMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.barcodeMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.profileMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.saveSeparator = new global::System.Windows.Forms.ToolStripSeparator();
+		this.copyMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.deleteMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.undoMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.importMenuItem2 = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.redoMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.selectAllMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.languageMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.diagnosticsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.filterMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.fileSeparator = new global::System.Windows.Forms.ToolStripSeparator();
+		this.fileMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.toolsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.sortAscMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.duplicateMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.currencyMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.exportMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.importMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.printMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.fileMenuSeparator = new global::System.Windows.Forms.ToolStripSeparator();
+		this.editMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.viewMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.shortcutMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.macroMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.scriptMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.pluginMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.passwordMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.saveMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.priceMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.viewGridMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.viewListMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.viewDetailMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.archiveMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.restoreMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.mergeMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.refreshSeparator = new global::System.Windows.Forms.ToolStripSeparator();
+		this.closeMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.accountMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.loginMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.marginEdit = new global::DevExpress.XtraEditors.CalcEdit();
+		this.marginLabel = new global::DevExpress.XtraEditors.LabelControl();
+		this.discountLabel = new global::DevExpress.XtraEditors.LabelControl();
+		this.taxLabel = new global::DevExpress.XtraEditors.LabelControl();
+		this.changeEdit = new global::DevExpress.XtraEditors.CalcEdit();
+		this.profitEdit = new global::DevExpress.XtraEditors.CalcEdit();
+		this.profitLabel = new global::DevExpress.XtraEditors.LabelControl();
+		this.marginPercentEdit = new global::DevExpress.XtraEditors.CalcEdit();
+		this.salesEdit = new global::DevExpress.XtraEditors.CalcEdit();
+		this.salesLabel = new global::DevExpress.XtraEditors.LabelControl();
+		this.costLabel = new global::DevExpress.XtraEditors.LabelControl();
+		this.costEdit = new global::DevExpress.XtraEditors.CalcEdit();
+		this.summaryPanel = new global::DevExpress.XtraEditors.PanelControl();
+		this.exportAllButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.importButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.historyButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.scanButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.logoPicture = new global::DevExpress.XtraEditors.PictureEdit();
+		this.undoButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.zoomButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.prevPageButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.cancelButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.applyButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.exportButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.closeButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.removeButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.printButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.addButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.importFileDialog = new global::System.Windows.Forms.OpenFileDialog();
+		this.saveFileDialog = new global::System.Windows.Forms.SaveFileDialog();
+		// The three workers are created without the components container, unlike the timers,
+		// context menu and tooltip, so that container does not reach them.
+		this.exportWorker = new global::System.ComponentModel.BackgroundWorker();
+		this.refreshTimer = new global::System.Windows.Forms.Timer(this.components);
+		this.contextMenu = new global::System.Windows.Forms.ContextMenuStrip(this.components);
+		this.contextCopyItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.contextPasteItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.contextDeleteItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.contextEditItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.contextSeparator1 = new global::System.Windows.Forms.ToolStripSeparator();
+		this.contextSelectItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.contextRefreshItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.totalsSeparator = new global::System.Windows.Forms.ToolStripSeparator();
+		this.totalsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.sortDescMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.resetLayoutMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.helpMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.vatMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.themeMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.logMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.zoomInMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.historyMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.printWorker = new global::System.ComponentModel.BackgroundWorker();
+		this.loadWorker = new global::System.ComponentModel.BackgroundWorker();
+		this.autoSaveTimer = new global::System.Windows.Forms.Timer(this.components);
+		this.tooltip = new global::System.Windows.Forms.ToolTip(this.components);
+		// Each DevExpress control and repository item is put into initialization mode, and each
+		// container has its layout suspended, before any property is set. Masks, formats, views
+		// and docking are then applied together at EndInit and ResumeLayout rather than one
+		// property at a time. Every BeginInit here has a matching EndInit at the end in the same
+		// order, and a control added to this method needs both.
+		this.headerPanel.SuspendLayout();
+		((global::System.ComponentModel.ISupportInitialize)this.bottomPanel).BeginInit();
+		this.bottomPanel.SuspendLayout();
+		((global::System.ComponentModel.ISupportInitialize)this.gridControl).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.gridView).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.qtyEdit).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.unitPriceEdit).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.discountEdit).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.weightEdit).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.gridPanel).BeginInit();
+		this.gridPanel.SuspendLayout();
+		this.messagePanel.SuspendLayout();
+		this.bottomSidePanel.SuspendLayout();
+		((global::System.ComponentModel.ISupportInitialize)this.itemLookUp.Properties).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.customerView).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.quantityEdit.Properties).BeginInit();
+		this.buttonPanel.SuspendLayout();
+		((global::System.ComponentModel.ISupportInitialize)this.priceEdit.Properties).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.totalCostEdit.Properties).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.barcodeEdit.Properties).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.footerPanel).BeginInit();
+		this.footerPanel.SuspendLayout();
+		this.statusStrip.SuspendLayout();
+		((global::System.ComponentModel.ISupportInitialize)this.marginEdit.Properties).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.changeEdit.Properties).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.profitEdit.Properties).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.marginPercentEdit.Properties).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.salesEdit.Properties).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.costEdit.Properties).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.summaryPanel).BeginInit();
+		this.summaryPanel.SuspendLayout();
+		((global::System.ComponentModel.ISupportInitialize)this.logoPicture.Properties).BeginInit();
+		this.contextMenu.SuspendLayout();
+		// Suspending the form's own layout keeps the dock calculation from running again after
+		// each Add below.
+		base.SuspendLayout();
+		// Docking runs in reverse of the order controls are added. summaryPanel (Top) is placed
+		// first, then footerPanel (Bottom), gridPanel (Left) and the splitter, and bottomPanel
+		// (Fill) takes what is left. In the 917 x 534 client area that leaves 917 - 230 - 8 = 679
+		// wide and 534 - 38 - 63 = 433 high for bottomPanel, which matches its size below.
+		// Reordering these Add calls changes which panel claims an edge first. The Fill panel must
+		// stay the first one added.
+		this.headerPanel.Controls.Add(this.bottomPanel);
+		this.headerPanel.Controls.Add(this.splitter);
+		this.headerPanel.Controls.Add(this.gridPanel);
+		this.headerPanel.Controls.Add(this.footerPanel);
+		this.headerPanel.Controls.Add(this.summaryPanel);
+		this.headerPanel.Dock = global::System.Windows.Forms.DockStyle.Fill;
+		this.headerPanel.Location = new global::System.Drawing.Point(0, 0);
+		this.headerPanel.Name = global::StringTable.sj(137662488);
+		this.headerPanel.Size = new global::System.Drawing.Size(917, 534);
+		this.headerPanel.TabIndex = 1;
+		// GetObject returns null for a missing key, and the cast passes null through. A missing
+		// image leaves the panel without a background instead of failing.
+		this.bottomPanel.Appearance.Image = (global::System.Drawing.Image)componentResourceManager.GetObject(global::StringTable.sj(137640802));
+		this.bottomPanel.Appearance.Options.UseImage = true;
+		this.bottomPanel.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+		this.bottomPanel.Controls.Add(this.reclaimPanel);
+		this.bottomPanel.Controls.Add(this.gridControl);
+		this.bottomPanel.Dock = global::System.Windows.Forms.DockStyle.Fill;
+		this.bottomPanel.Location = new global::System.Drawing.Point(238, 38);
+		this.bottomPanel.Name = global::StringTable.sj(137640781);
+		this.bottomPanel.Size = new global::System.Drawing.Size(679, 433);
+		this.bottomPanel.TabIndex = 5;
+		// reclaimPanel is added to bottomPanel before gridControl, so it sits in front of the
+		// docked grid as an overlay. Anchored bottom-right, it keeps its distance from those
+		// edges. At design size its right edge is 299 + 375 = 674, 5 px from 679, and its bottom
+		// is 292 + 120 = 412, 21 px from 433. Those gaps hold as the window grows.
+		this.reclaimPanel.Anchor = (global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Right);
+		this.reclaimPanel.BackColor = global::System.Drawing.Color.FromArgb(192, 255, 192);
+		this.reclaimPanel.Location = new global::System.Drawing.Point(299, 292);
+		this.reclaimPanel.Name = global::StringTable.sj(137640633);
+		this.reclaimPanel.Size = new global::System.Drawing.Size(375, 120);
+		this.reclaimPanel.TabIndex = 35;
+		this.gridControl.BackgroundImageLayout = global::System.Windows.Forms.ImageLayout.None;
+		this.gridControl.Dock = global::System.Windows.Forms.DockStyle.Fill;
+		this.gridControl.Location = new global::System.Drawing.Point(0, 0);
+		this.gridControl.LookAndFeel.Style = global::DevExpress.LookAndFeel.LookAndFeelStyle.Flat;
+		this.gridControl.LookAndFeel.UseDefaultLookAndFeel = false;
+		this.gridControl.MainView = this.gridView;
+		this.gridControl.Name = global::StringTable.sj(137640618);
+		// Registering the four calc editors here makes the grid own them. The columns below point
+		// at them through ColumnEdit.
+		this.gridControl.RepositoryItems.AddRange(new global::DevExpress.XtraEditors.Repository.RepositoryItem[]
+		{
+			this.unitPriceEdit,
+			this.discountEdit,
+			this.qtyEdit,
+			this.weightEdit
+		});
+		this.gridControl.Size = new global::System.Drawing.Size(679, 433);
+		this.gridControl.TabIndex = 3;
+		// ViewCollection lists every view the grid owns. gridView is also set as its MainView
+		// above.
+		this.gridControl.ViewCollection.AddRange(new global::DevExpress.XtraGrid.Views.Base.BaseView[]
+		{
+			this.gridView
+		});
+		// A transparent empty area lets the area below the last row take its look from the parent
+		// rather than a solid fill.
+		this.gridView.Appearance.Empty.BackColor = global::System.Drawing.Color.Transparent;
+		this.gridView.Appearance.Empty.Options.UseBackColor = true;
+		this.gridView.Appearance.FocusedRow.BackColor = global::System.Drawing.Color.FromArgb(192, 255, 255);
+		this.gridView.Appearance.FocusedRow.ForeColor = global::System.Drawing.Color.Black;
+		this.gridView.Appearance.FocusedRow.Options.UseBackColor = true;
+		this.gridView.Appearance.FocusedRow.Options.UseForeColor = true;
+		this.gridView.Appearance.HeaderPanel.BackColor = global::System.Drawing.Color.White;
+		this.gridView.Appearance.HeaderPanel.BorderColor = global::System.Drawing.Color.White;
+		this.gridView.Appearance.HeaderPanel.Options.UseBackColor = true;
+		this.gridView.Appearance.HeaderPanel.Options.UseBorderColor = true;
+		// Every column sets its own cell font, which takes precedence over this row font. This one
+		// applies only where a column leaves its font unset.
+		this.gridView.Appearance.Row.Font = new global::System.Drawing.Font(global::StringTable.sj(137664987), 10f);
+		this.gridView.Appearance.Row.Options.UseFont = true;
+		this.gridView.Appearance.SelectedRow.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.gridView.Appearance.SelectedRow.Options.UseFont = true;
+		this.gridView.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+		// The header row is 40 px and data rows are 33 px. The calc editors set AutoHeight false,
+		// so they fill the 33 px row instead of sizing to their font.
+		this.gridView.ColumnPanelRowHeight = 40;
+		this.gridView.Columns.AddRange(new global::DevExpress.XtraGrid.Columns.GridColumn[]
+		{
+			this.colCode,
+			this.colName,
+			this.colNote,
+			this.colQuantity,
+			this.colLineCost,
+			this.colLineSale,
+			this.colMargin,
+			this.colUnitPrice,
+			this.colAmount,
+			this.colMarginPercent,
+			this.colWeight,
+			this.colVolume,
+			this.colStatus
+		});
+		this.gridView.GridControl = this.gridControl;
+		this.gridView.Name = global::StringTable.sj(137640583);
+		// Rows cannot be added or deleted through the grid itself, so receipt lines come and go
+		// only through code.
+		this.gridView.OptionsBehavior.AllowAddRows = global::DevExpress.Utils.DefaultBoolean.False;
+		this.gridView.OptionsBehavior.AllowDeleteRows = global::DevExpress.Utils.DefaultBoolean.False;
+		// In-place editors open on mouse-up, so pressing the button to start a selection does not
+		// begin editing.
+		this.gridView.OptionsBehavior.EditorShowMode = global::DevExpress.Utils.EditorShowMode.MouseUp;
+		this.gridView.OptionsCustomization.AllowColumnMoving = false;
+		this.gridView.OptionsCustomization.AllowFilter = false;
+		this.gridView.OptionsCustomization.AllowGroup = false;
+		this.gridView.OptionsCustomization.AllowQuickHideColumns = false;
+		// Sorting, grouping, filtering and column moving are all off. Rows stay in the order the
+		// data source holds them, and columns stay in VisibleIndex order.
+		this.gridView.OptionsCustomization.AllowSort = false;
+		// With both options false, restoring a saved layout into this view makes the column set
+		// follow the saved one. A column defined here but missing from the layout is removed, and
+		// a column stored in the layout but not defined here is added. A column added to this
+		// method therefore stays out of the view wherever an older layout is restored, until that
+		// layout is replaced.
+		this.gridView.OptionsLayout.Columns.AddNewColumns = false;
+		this.gridView.OptionsLayout.Columns.RemoveOldColumns = false;
+		this.gridView.OptionsMenu.EnableColumnMenu = false;
+		this.gridView.OptionsMenu.EnableFooterMenu = false;
+		this.gridView.OptionsMenu.EnableGroupPanelMenu = false;
+		this.gridView.OptionsMenu.ShowAutoFilterRowItem = false;
+		this.gridView.OptionsMenu.ShowDateTimeGroupIntervalItems = false;
+		this.gridView.OptionsMenu.ShowGroupSortSummaryItems = false;
+		this.gridView.OptionsNavigation.UseOfficePageNavigation = false;
+		// Tab leaves the grid for the next control instead of moving from cell to cell.
+		this.gridView.OptionsNavigation.UseTabKey = false;
+		this.gridView.OptionsPrint.AllowCancelPrintExport = false;
+		this.gridView.OptionsPrint.AutoResetPrintDocument = false;
+		this.gridView.OptionsPrint.AutoWidth = false;
+		this.gridView.OptionsPrint.ExpandAllGroups = false;
+		this.gridView.OptionsPrint.PrintFooter = false;
+		this.gridView.OptionsPrint.PrintGroupFooter = false;
+		this.gridView.OptionsPrint.PrintHeader = false;
+		this.gridView.OptionsPrint.PrintHorzLines = false;
+		this.gridView.OptionsPrint.PrintVertLines = false;
+		this.gridView.OptionsPrint.ShowPrintExportProgress = false;
+		// With the focused-cell highlight off, the whole focused row shows the (192, 255, 255)
+		// background set above.
+		this.gridView.OptionsSelection.EnableAppearanceFocusedCell = false;
+		this.gridView.OptionsSelection.EnableAppearanceHideSelection = false;
+		this.gridView.OptionsSelection.UseIndicatorForSelection = false;
+		this.gridView.OptionsView.AnimationType = global::DevExpress.XtraGrid.Views.Base.GridAnimationType.NeverAnimate;
+		// Column widths stay as set rather than stretching to the grid. The sum, with colWeight
+		// and colVolume at the default width of 75, is 100+200+40+60+80+70+37+80+80+150+75+75+100
+		// = 1147 px. That is against 679 px of grid at design size, so the view scrolls
+		// horizontally unless the window gives it that much room.
+		this.gridView.OptionsView.ColumnAutoWidth = false;
+		this.gridView.OptionsView.ShowDetailButtons = false;
+		this.gridView.OptionsView.ShowGroupExpandCollapseButtons = false;
+		this.gridView.OptionsView.ShowGroupPanel = false;
+		this.gridView.OptionsView.ShowIndicator = false;
+		this.gridView.OptionsView.ShowVerticalLines = global::DevExpress.Utils.DefaultBoolean.False;
+		this.gridView.RowHeight = 33;
+		// PaintColumnHeader runs for each header every time the header row is repainted.
+		this.gridView.CustomDrawColumnHeader += new global::DevExpress.XtraGrid.Views.Grid.ColumnHeaderCustomDrawEventHandler(this.PaintColumnHeader);
+		this.colCode.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.colCode.AppearanceCell.ForeColor = global::System.Drawing.Color.FromArgb(52, 99, 169);
+		this.colCode.AppearanceCell.Options.UseFont = true;
+		this.colCode.AppearanceCell.Options.UseForeColor = true;
+		this.colCode.AppearanceHeader.BackColor = global::System.Drawing.Color.White;
+		this.colCode.AppearanceHeader.BorderColor = global::System.Drawing.Color.White;
+		this.colCode.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.colCode.AppearanceHeader.ForeColor = global::System.Drawing.Color.FromArgb(52, 99, 169);
+		this.colCode.AppearanceHeader.Options.UseBackColor = true;
+		this.colCode.AppearanceHeader.Options.UseBorderColor = true;
+		this.colCode.AppearanceHeader.Options.UseFont = true;
+		this.colCode.AppearanceHeader.Options.UseForeColor = true;
+		this.colCode.AppearanceHeader.Options.UseTextOptions = true;
+		this.colCode.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colCode.AppearanceHeader.TextOptions.VAlignment = global::DevExpress.Utils.VertAlignment.Center;
+		this.colCode.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+		this.colCode.Caption = global::StringTable.sj(137640694);
+		// colCustomerCode in the lookup view binds the same field string, so renaming the field
+		// means changing both.
+		this.colCode.FieldName = global::StringTable.sj(137674942);
+		// The view matches columns by Name when a layout is saved or restored. Changing this value
+		// detaches the column from any stored settings.
+		this.colCode.Name = global::StringTable.sj(137674942);
+		this.colCode.OptionsColumn.AllowEdit = false;
+		this.colCode.OptionsColumn.AllowGroup = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colCode.OptionsColumn.AllowIncrementalSearch = false;
+		this.colCode.OptionsColumn.AllowMerge = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colCode.OptionsColumn.AllowMove = false;
+		this.colCode.OptionsColumn.AllowShowHide = false;
+		this.colCode.OptionsColumn.AllowSort = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colCode.OptionsColumn.ShowInCustomizationForm = false;
+		this.colCode.OptionsColumn.ShowInExpressionEditor = false;
+		this.colCode.OptionsColumn.TabStop = false;
+		this.colCode.OptionsFilter.AllowAutoFilter = false;
+		this.colCode.OptionsFilter.AllowFilter = false;
+		this.colCode.Visible = true;
+		this.colCode.VisibleIndex = 0;
+		this.colCode.Width = 100;
+		this.colName.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.colName.AppearanceCell.Options.UseFont = true;
+		this.colName.AppearanceHeader.BackColor = global::System.Drawing.Color.White;
+		this.colName.AppearanceHeader.BorderColor = global::System.Drawing.Color.White;
+		this.colName.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.colName.AppearanceHeader.ForeColor = global::System.Drawing.Color.FromArgb(52, 99, 169);
+		this.colName.AppearanceHeader.Options.UseBackColor = true;
+		this.colName.AppearanceHeader.Options.UseBorderColor = true;
+		this.colName.AppearanceHeader.Options.UseFont = true;
+		this.colName.AppearanceHeader.Options.UseForeColor = true;
+		this.colName.AppearanceHeader.Options.UseTextOptions = true;
+		this.colName.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colName.AppearanceHeader.TextOptions.VAlignment = global::DevExpress.Utils.VertAlignment.Center;
+		this.colName.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+		this.colName.Caption = global::StringTable.sj(137640675);
+		// The same field string feeds itemLookUp.DisplayMember and colCustomerName, so the lookup
+		// text is the value this column shows.
+		this.colName.FieldName = global::StringTable.sj(137677660);
+		this.colName.Name = global::StringTable.sj(137677660);
+		this.colName.OptionsColumn.AllowEdit = false;
+		this.colName.OptionsColumn.AllowGroup = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colName.OptionsColumn.AllowIncrementalSearch = false;
+		this.colName.OptionsColumn.AllowMerge = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colName.OptionsColumn.AllowMove = false;
+		this.colName.OptionsColumn.AllowShowHide = false;
+		this.colName.OptionsColumn.AllowSort = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colName.OptionsColumn.ShowInCustomizationForm = false;
+		this.colName.OptionsColumn.ShowInExpressionEditor = false;
+		this.colName.OptionsColumn.TabStop = false;
+		this.colName.OptionsFilter.AllowAutoFilter = false;
+		this.colName.OptionsFilter.AllowFilter = false;
+		this.colName.Visible = true;
+		this.colName.VisibleIndex = 1;
+		this.colName.Width = 200;
+		this.colNote.AppearanceCell.BackColor = global::System.Drawing.Color.WhiteSmoke;
+		this.colNote.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.colNote.AppearanceCell.Options.UseBackColor = true;
+		this.colNote.AppearanceCell.Options.UseFont = true;
+		this.colNote.AppearanceHeader.BackColor = global::System.Drawing.Color.White;
+		this.colNote.AppearanceHeader.BorderColor = global::System.Drawing.Color.White;
+		this.colNote.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.colNote.AppearanceHeader.ForeColor = global::System.Drawing.Color.FromArgb(52, 99, 169);
+		this.colNote.AppearanceHeader.Options.UseBackColor = true;
+		this.colNote.AppearanceHeader.Options.UseBorderColor = true;
+		this.colNote.AppearanceHeader.Options.UseFont = true;
+		this.colNote.AppearanceHeader.Options.UseForeColor = true;
+		this.colNote.AppearanceHeader.Options.UseTextOptions = true;
+		this.colNote.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colNote.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+		this.colNote.Caption = global::StringTable.sj(137640646);
+		// colCustomerEmail in the lookup view binds the same field string.
+		this.colNote.FieldName = global::StringTable.sj(137674927);
+		this.colNote.Name = global::StringTable.sj(137674927);
+		this.colNote.OptionsColumn.AllowEdit = false;
+		this.colNote.OptionsColumn.AllowGroup = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colNote.OptionsColumn.AllowIncrementalSearch = false;
+		this.colNote.OptionsColumn.AllowMerge = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colNote.OptionsColumn.AllowMove = false;
+		this.colNote.OptionsColumn.AllowShowHide = false;
+		this.colNote.OptionsColumn.AllowSort = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colNote.OptionsColumn.ShowInCustomizationForm = false;
+		this.colNote.OptionsColumn.ShowInExpressionEditor = false;
+		this.colNote.OptionsColumn.TabStop = false;
+		this.colNote.Visible = true;
+		this.colNote.VisibleIndex = 2;
+		this.colNote.Width = 40;
+		this.colQuantity.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.colQuantity.AppearanceCell.Options.UseFont = true;
+		this.colQuantity.AppearanceHeader.BackColor = global::System.Drawing.Color.White;
+		this.colQuantity.AppearanceHeader.BorderColor = global::System.Drawing.Color.White;
+		this.colQuantity.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.colQuantity.AppearanceHeader.ForeColor = global::System.Drawing.Color.FromArgb(52, 99, 169);
+		this.colQuantity.AppearanceHeader.Options.UseBackColor = true;
+		this.colQuantity.AppearanceHeader.Options.UseBorderColor = true;
+		this.colQuantity.AppearanceHeader.Options.UseFont = true;
+		this.colQuantity.AppearanceHeader.Options.UseForeColor = true;
+		this.colQuantity.AppearanceHeader.Options.UseTextOptions = true;
+		this.colQuantity.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colQuantity.AppearanceHeader.TextOptions.VAlignment = global::DevExpress.Utils.VertAlignment.Center;
+		this.colQuantity.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+		this.colQuantity.Caption = global::StringTable.sj(137640503);
+		this.colQuantity.DisplayFormat.FormatString = global::StringTable.sj(137640486);
+		this.colQuantity.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Custom;
+		this.colQuantity.FieldName = global::StringTable.sj(137675009);
+		this.colQuantity.Name = global::StringTable.sj(137675009);
+		this.colQuantity.OptionsColumn.AllowEdit = false;
+		this.colQuantity.OptionsColumn.AllowGroup = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colQuantity.OptionsColumn.AllowIncrementalSearch = false;
+		this.colQuantity.OptionsColumn.AllowMerge = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colQuantity.OptionsColumn.AllowMove = false;
+		this.colQuantity.OptionsColumn.AllowShowHide = false;
+		this.colQuantity.OptionsColumn.AllowSort = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colQuantity.OptionsColumn.ShowInCustomizationForm = false;
+		this.colQuantity.OptionsColumn.ShowInExpressionEditor = false;
+		this.colQuantity.OptionsColumn.TabStop = false;
+		this.colQuantity.OptionsFilter.AllowAutoFilter = false;
+		this.colQuantity.OptionsFilter.AllowFilter = false;
+		// The sum item totals the same field string the column binds, over all rows of the view.
+		this.colQuantity.Summary.AddRange(new global::DevExpress.XtraGrid.GridSummaryItem[]
+		{
+			new global::DevExpress.XtraGrid.GridColumnSummaryItem(global::DevExpress.Data.SummaryItemType.Sum, global::StringTable.sj(137675009), global::StringTable.sj(137640470))
+		});
+		this.colQuantity.Visible = true;
+		this.colQuantity.VisibleIndex = 3;
+		this.colQuantity.Width = 60;
+		this.colLineCost.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.colLineCost.AppearanceCell.Options.UseFont = true;
+		this.colLineCost.AppearanceHeader.BackColor = global::System.Drawing.Color.White;
+		this.colLineCost.AppearanceHeader.BorderColor = global::System.Drawing.Color.White;
+		this.colLineCost.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.colLineCost.AppearanceHeader.ForeColor = global::System.Drawing.Color.FromArgb(52, 99, 169);
+		this.colLineCost.AppearanceHeader.Options.UseBackColor = true;
+		this.colLineCost.AppearanceHeader.Options.UseBorderColor = true;
+		this.colLineCost.AppearanceHeader.Options.UseFont = true;
+		this.colLineCost.AppearanceHeader.Options.UseForeColor = true;
+		this.colLineCost.AppearanceHeader.Options.UseTextOptions = true;
+		this.colLineCost.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colLineCost.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+		this.colLineCost.Caption = global::StringTable.sj(137640473);
+		// AllowEdit is false on this column, so the in-place editor never opens here. OnNetEdited
+		// on qtyEdit runs from this column only while its AllowEdit is true. The column and
+		// qtyEdit use the same display format string, so cells read the same either way.
+		this.colLineCost.ColumnEdit = this.qtyEdit;
+		this.colLineCost.DisplayFormat.FormatString = global::StringTable.sj(137640560);
+		this.colLineCost.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Custom;
+		// colCustomerCity in the lookup view binds the same field string and uses the same display
+		// format string.
+		this.colLineCost.FieldName = global::StringTable.sj(137675127);
+		this.colLineCost.Name = global::StringTable.sj(137640546);
+		this.colLineCost.OptionsColumn.AllowEdit = false;
+		this.colLineCost.Visible = true;
+		this.colLineCost.VisibleIndex = 4;
+		this.colLineCost.Width = 80;
+		this.qtyEdit.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.qtyEdit.Appearance.Options.UseFont = true;
+		// AutoHeight false lets the editor take the 33 px row height instead of a height based on
+		// its font.
+		this.qtyEdit.AutoHeight = false;
+		this.qtyEdit.DisplayFormat.FormatString = global::StringTable.sj(137640560);
+		this.qtyEdit.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Custom;
+		// The edit format and the mask share one string, so the text placed in the editor when
+		// editing starts is text the mask accepts.
+		this.qtyEdit.EditFormat.FormatString = global::StringTable.sj(137640528);
+		this.qtyEdit.EditFormat.FormatType = global::DevExpress.Utils.FormatType.Custom;
+		this.qtyEdit.Mask.EditMask = global::StringTable.sj(137640528);
+		this.qtyEdit.Name = global::StringTable.sj(137640523);
+		// The calculator drop-down never opens, so values are only typed.
+		this.qtyEdit.ShowDropDown = global::DevExpress.XtraEditors.Controls.ShowDropDown.Never;
+		// EditValueChanging fires before a typed value is accepted, and a handler can set e.Cancel
+		// to keep the old value. The handler sits on the repository item, so it runs for every
+		// cell that uses qtyEdit; here that is only colLineCost.
+		this.qtyEdit.EditValueChanging += new global::DevExpress.XtraEditors.Controls.ChangingEventHandler(this.OnNetEdited);
+		this.colLineSale.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.colLineSale.AppearanceCell.Options.UseFont = true;
+		this.colLineSale.AppearanceHeader.BackColor = global::System.Drawing.Color.White;
+		this.colLineSale.AppearanceHeader.BorderColor = global::System.Drawing.Color.White;
+		this.colLineSale.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.colLineSale.AppearanceHeader.ForeColor = global::System.Drawing.Color.FromArgb(52, 99, 169);
+		this.colLineSale.AppearanceHeader.Options.UseBackColor = true;
+		this.colLineSale.AppearanceHeader.Options.UseBorderColor = true;
+		this.colLineSale.AppearanceHeader.Options.UseFont = true;
+		this.colLineSale.AppearanceHeader.Options.UseForeColor = true;
+		this.colLineSale.AppearanceHeader.Options.UseTextOptions = true;
+		this.colLineSale.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colLineSale.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+		this.colLineSale.Caption = global::StringTable.sj(137675670);
+		// As with colLineCost, AllowEdit false keeps unitPriceEdit from opening in this column.
+		// OnRatioEdited runs from here only while AllowEdit is true.
+		this.colLineSale.ColumnEdit = this.unitPriceEdit;
+		this.colLineSale.DisplayFormat.FormatString = global::StringTable.sj(137640560);
+		this.colLineSale.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Custom;
+		this.colLineSale.FieldName = global::StringTable.sj(137675108);
+		this.colLineSale.Name = global::StringTable.sj(137641382);
+		this.colLineSale.OptionsColumn.AllowEdit = false;
+		this.colLineSale.Visible = true;
+		this.colLineSale.VisibleIndex = 5;
+		this.colLineSale.Width = 70;
+		this.unitPriceEdit.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.unitPriceEdit.Appearance.Options.UseFont = true;
+		this.unitPriceEdit.AutoHeight = false;
+		this.unitPriceEdit.DisplayFormat.FormatString = global::StringTable.sj(137640560);
+		this.unitPriceEdit.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Custom;
+		this.unitPriceEdit.EditFormat.FormatString = global::StringTable.sj(137640528);
+		this.unitPriceEdit.EditFormat.FormatType = global::DevExpress.Utils.FormatType.Custom;
+		this.unitPriceEdit.Mask.EditMask = global::StringTable.sj(137640528);
+		this.unitPriceEdit.Name = global::StringTable.sj(137641364);
+		this.unitPriceEdit.ShowDropDown = global::DevExpress.XtraEditors.Controls.ShowDropDown.Never;
+		this.unitPriceEdit.EditValueChanging += new global::DevExpress.XtraEditors.Controls.ChangingEventHandler(this.OnRatioEdited);
+		this.colMargin.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.colMargin.AppearanceCell.Options.UseFont = true;
+		this.colMargin.AppearanceHeader.BackColor = global::System.Drawing.Color.White;
+		this.colMargin.AppearanceHeader.BorderColor = global::System.Drawing.Color.White;
+		this.colMargin.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.colMargin.AppearanceHeader.ForeColor = global::System.Drawing.Color.FromArgb(52, 99, 169);
+		this.colMargin.AppearanceHeader.Options.UseBackColor = true;
+		this.colMargin.AppearanceHeader.Options.UseBorderColor = true;
+		this.colMargin.AppearanceHeader.Options.UseFont = true;
+		this.colMargin.AppearanceHeader.Options.UseForeColor = true;
+		this.colMargin.AppearanceHeader.Options.UseTextOptions = true;
+		this.colMargin.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colMargin.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+		this.colMargin.Caption = global::StringTable.sj(137670723);
+		// discountEdit is attached, but with AllowEdit false OnPercentEdited is reached from this
+		// column only once the column is made editable.
+		this.colMargin.ColumnEdit = this.discountEdit;
+		this.colMargin.DisplayFormat.FormatString = global::StringTable.sj(137641346);
+		this.colMargin.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Custom;
+		this.colMargin.FieldName = global::StringTable.sj(137674896);
+		this.colMargin.Name = global::StringTable.sj(137641463);
+		this.colMargin.OptionsColumn.AllowEdit = false;
+		this.colMargin.OptionsColumn.AllowGroup = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colMargin.OptionsColumn.AllowIncrementalSearch = false;
+		this.colMargin.OptionsColumn.AllowMerge = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colMargin.OptionsColumn.AllowMove = false;
+		this.colMargin.OptionsColumn.AllowShowHide = false;
+		this.colMargin.OptionsColumn.AllowSort = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colMargin.OptionsColumn.ShowInCustomizationForm = false;
+		this.colMargin.OptionsColumn.ShowInExpressionEditor = false;
+		this.colMargin.OptionsFilter.AllowAutoFilter = false;
+		this.colMargin.OptionsFilter.AllowFilter = false;
+		this.colMargin.Visible = true;
+		this.colMargin.VisibleIndex = 6;
+		this.colMargin.Width = 37;
+		this.discountEdit.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.discountEdit.Appearance.Options.UseFont = true;
+		this.discountEdit.AutoHeight = false;
+		this.discountEdit.DisplayFormat.FormatString = global::StringTable.sj(137641346);
+		this.discountEdit.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Custom;
+		this.discountEdit.EditFormat.FormatString = global::StringTable.sj(137641346);
+		this.discountEdit.EditFormat.FormatType = global::DevExpress.Utils.FormatType.Custom;
+		this.discountEdit.Mask.EditMask = global::StringTable.sj(137641445);
+		this.discountEdit.Name = global::StringTable.sj(137641448);
+		this.discountEdit.ShowDropDown = global::DevExpress.XtraEditors.Controls.ShowDropDown.Never;
+		this.discountEdit.EditValueChanging += new global::DevExpress.XtraEditors.Controls.ChangingEventHandler(this.OnPercentEdited);
+		this.colUnitPrice.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.colUnitPrice.AppearanceCell.Options.UseFont = true;
+		this.colUnitPrice.AppearanceHeader.BackColor = global::System.Drawing.Color.White;
+		this.colUnitPrice.AppearanceHeader.BorderColor = global::System.Drawing.Color.White;
+		this.colUnitPrice.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.colUnitPrice.AppearanceHeader.ForeColor = global::System.Drawing.Color.FromArgb(52, 99, 169);
+		this.colUnitPrice.AppearanceHeader.Options.UseBackColor = true;
+		this.colUnitPrice.AppearanceHeader.Options.UseBorderColor = true;
+		this.colUnitPrice.AppearanceHeader.Options.UseFont = true;
+		this.colUnitPrice.AppearanceHeader.Options.UseForeColor = true;
+		this.colUnitPrice.AppearanceHeader.Options.UseTextOptions = true;
+		this.colUnitPrice.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colUnitPrice.AppearanceHeader.TextOptions.VAlignment = global::DevExpress.Utils.VertAlignment.Center;
+		this.colUnitPrice.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+		this.colUnitPrice.Caption = global::StringTable.sj(137641423);
+		// weightEdit is attached, but with AllowEdit false OnPriceEdited is reached from this
+		// column only once the column is made editable.
+		this.colUnitPrice.ColumnEdit = this.weightEdit;
+		this.colUnitPrice.DisplayFormat.FormatString = global::StringTable.sj(137640560);
+		this.colUnitPrice.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Custom;
+		this.colUnitPrice.FieldName = global::StringTable.sj(137674889);
+		this.colUnitPrice.Name = global::StringTable.sj(137674889);
+		this.colUnitPrice.OptionsColumn.AllowEdit = false;
+		this.colUnitPrice.OptionsColumn.AllowGroup = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colUnitPrice.OptionsColumn.AllowIncrementalSearch = false;
+		this.colUnitPrice.OptionsColumn.AllowMerge = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colUnitPrice.OptionsColumn.AllowMove = false;
+		this.colUnitPrice.OptionsColumn.AllowShowHide = false;
+		this.colUnitPrice.OptionsColumn.AllowSort = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colUnitPrice.OptionsColumn.ShowInCustomizationForm = false;
+		this.colUnitPrice.OptionsColumn.ShowInExpressionEditor = false;
+		this.colUnitPrice.OptionsColumn.TabStop = false;
+		this.colUnitPrice.OptionsFilter.AllowAutoFilter = false;
+		this.colUnitPrice.OptionsFilter.AllowFilter = false;
+		this.colUnitPrice.Visible = true;
+		this.colUnitPrice.VisibleIndex = 7;
+		this.colUnitPrice.Width = 80;
+		this.weightEdit.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.weightEdit.Appearance.Options.UseFont = true;
+		this.weightEdit.AutoHeight = false;
+		this.weightEdit.DisplayFormat.FormatString = global::StringTable.sj(137640560);
+		this.weightEdit.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Custom;
+		this.weightEdit.EditFormat.FormatString = global::StringTable.sj(137640528);
+		this.weightEdit.EditFormat.FormatType = global::DevExpress.Utils.FormatType.Custom;
+		this.weightEdit.Mask.EditMask = global::StringTable.sj(137640528);
+		this.weightEdit.Name = global::StringTable.sj(137641252);
+		this.weightEdit.ShowDropDown = global::DevExpress.XtraEditors.Controls.ShowDropDown.Never;
+		this.weightEdit.EditValueChanging += new global::DevExpress.XtraEditors.Controls.ChangingEventHandler(this.OnPriceEdited);
+		this.colAmount.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.colAmount.AppearanceCell.Options.UseFont = true;
+		this.colAmount.AppearanceHeader.BackColor = global::System.Drawing.Color.White;
+		this.colAmount.AppearanceHeader.BorderColor = global::System.Drawing.Color.White;
+		this.colAmount.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.colAmount.AppearanceHeader.ForeColor = global::System.Drawing.Color.FromArgb(52, 99, 169);
+		this.colAmount.AppearanceHeader.Options.UseBackColor = true;
+		this.colAmount.AppearanceHeader.Options.UseBorderColor = true;
+		this.colAmount.AppearanceHeader.Options.UseFont = true;
+		this.colAmount.AppearanceHeader.Options.UseForeColor = true;
+		this.colAmount.AppearanceHeader.Options.UseTextOptions = true;
+		this.colAmount.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colAmount.AppearanceHeader.TextOptions.VAlignment = global::DevExpress.Utils.VertAlignment.Center;
+		this.colAmount.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+		this.colAmount.Caption = global::StringTable.sj(137641237);
+		this.colAmount.DisplayFormat.FormatString = global::StringTable.sj(137640560);
+		this.colAmount.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Custom;
+		this.colAmount.FieldName = global::StringTable.sj(137675005);
+		this.colAmount.Name = global::StringTable.sj(137675005);
+		this.colAmount.OptionsColumn.AllowEdit = false;
+		this.colAmount.OptionsColumn.AllowGroup = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colAmount.OptionsColumn.AllowIncrementalSearch = false;
+		this.colAmount.OptionsColumn.AllowMerge = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colAmount.OptionsColumn.AllowMove = false;
+		this.colAmount.OptionsColumn.AllowShowHide = false;
+		this.colAmount.OptionsColumn.AllowSort = global::DevExpress.Utils.DefaultBoolean.False;
+		this.colAmount.OptionsColumn.ShowInCustomizationForm = false;
+		this.colAmount.OptionsColumn.ShowInExpressionEditor = false;
+		this.colAmount.OptionsColumn.TabStop = false;
+		this.colAmount.OptionsFilter.AllowAutoFilter = false;
+		this.colAmount.OptionsFilter.AllowFilter = false;
+		this.colAmount.Visible = true;
+		this.colAmount.VisibleIndex = 8;
+		this.colAmount.Width = 80;
+		this.colMarginPercent.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.colMarginPercent.AppearanceCell.Options.UseFont = true;
+		this.colMarginPercent.AppearanceHeader.BackColor = global::System.Drawing.Color.White;
+		this.colMarginPercent.AppearanceHeader.BorderColor = global::System.Drawing.Color.White;
+		this.colMarginPercent.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.colMarginPercent.AppearanceHeader.ForeColor = global::System.Drawing.Color.FromArgb(52, 99, 169);
+		this.colMarginPercent.AppearanceHeader.Options.UseBackColor = true;
+		this.colMarginPercent.AppearanceHeader.Options.UseBorderColor = true;
+		this.colMarginPercent.AppearanceHeader.Options.UseFont = true;
+		this.colMarginPercent.AppearanceHeader.Options.UseForeColor = true;
+		this.colMarginPercent.AppearanceHeader.Options.UseTextOptions = true;
+		this.colMarginPercent.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colMarginPercent.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+		this.colMarginPercent.Caption = global::StringTable.sj(137641230);
+		this.colMarginPercent.FieldName = global::StringTable.sj(137674978);
+		this.colMarginPercent.Name = global::StringTable.sj(137641337);
+		this.colMarginPercent.OptionsColumn.AllowEdit = false;
+		this.colMarginPercent.Visible = true;
+		this.colMarginPercent.VisibleIndex = 9;
+		this.colMarginPercent.Width = 150;
+		this.colWeight.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.colWeight.AppearanceCell.Options.UseFont = true;
+		this.colWeight.AppearanceHeader.BackColor = global::System.Drawing.Color.White;
+		this.colWeight.AppearanceHeader.BorderColor = global::System.Drawing.Color.White;
+		this.colWeight.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.colWeight.AppearanceHeader.ForeColor = global::System.Drawing.Color.FromArgb(52, 99, 169);
+		this.colWeight.AppearanceHeader.Options.UseBackColor = true;
+		this.colWeight.AppearanceHeader.Options.UseBorderColor = true;
+		this.colWeight.AppearanceHeader.Options.UseFont = true;
+		this.colWeight.AppearanceHeader.Options.UseForeColor = true;
+		this.colWeight.AppearanceHeader.Options.UseTextOptions = true;
+		this.colWeight.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colWeight.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+		this.colWeight.Caption = global::StringTable.sj(137641303);
+		this.colWeight.FieldName = global::StringTable.sj(137674806);
+		this.colWeight.Name = global::StringTable.sj(137641282);
+		this.colWeight.OptionsColumn.AllowEdit = false;
+		this.colWeight.Visible = true;
+		this.colWeight.VisibleIndex = 10;
+		this.colVolume.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.colVolume.AppearanceCell.Options.UseFont = true;
+		this.colVolume.AppearanceHeader.BackColor = global::System.Drawing.Color.White;
+		this.colVolume.AppearanceHeader.BorderColor = global::System.Drawing.Color.White;
+		this.colVolume.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.colVolume.AppearanceHeader.ForeColor = global::System.Drawing.Color.FromArgb(52, 99, 169);
+		this.colVolume.AppearanceHeader.Options.UseBackColor = true;
+		this.colVolume.AppearanceHeader.Options.UseBorderColor = true;
+		this.colVolume.AppearanceHeader.Options.UseFont = true;
+		this.colVolume.AppearanceHeader.Options.UseForeColor = true;
+		this.colVolume.AppearanceHeader.Options.UseTextOptions = true;
+		this.colVolume.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colVolume.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+		this.colVolume.Caption = global::StringTable.sj(137641136);
+		this.colVolume.DisplayFormat.FormatString = global::StringTable.sj(137641117);
+		// FormatType DateTime applies the format string as a date pattern, so the bound field has
+		// to hold DateTime values for it to take effect.
+		this.colVolume.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.DateTime;
+		this.colVolume.FieldName = global::StringTable.sj(137660485);
+		this.colVolume.Name = global::StringTable.sj(137641100);
+		this.colVolume.OptionsColumn.AllowEdit = false;
+		this.colVolume.Visible = true;
+		this.colVolume.VisibleIndex = 11;
+		this.colStatus.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.colStatus.AppearanceCell.Options.UseFont = true;
+		this.colStatus.AppearanceHeader.BackColor = global::System.Drawing.Color.White;
+		this.colStatus.AppearanceHeader.BorderColor = global::System.Drawing.Color.White;
+		this.colStatus.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.colStatus.AppearanceHeader.ForeColor = global::System.Drawing.Color.FromArgb(52, 99, 169);
+		this.colStatus.AppearanceHeader.Options.UseBackColor = true;
+		this.colStatus.AppearanceHeader.Options.UseBorderColor = true;
+		this.colStatus.AppearanceHeader.Options.UseFont = true;
+		this.colStatus.AppearanceHeader.Options.UseForeColor = true;
+		this.colStatus.AppearanceHeader.Options.UseTextOptions = true;
+		this.colStatus.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colStatus.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+		this.colStatus.Caption = global::StringTable.sj(137641210);
+		// colCustomerGroup in the lookup view binds the same field string and shows the same
+		// caption.
+		this.colStatus.FieldName = global::StringTable.sj(137674768);
+		this.colStatus.Name = global::StringTable.sj(137641169);
+		this.colStatus.OptionsColumn.AllowEdit = false;
+		this.colStatus.Visible = true;
+		this.colStatus.VisibleIndex = 12;
+		this.colStatus.Width = 100;
+		// A Splitter docks Left by default and resizes the control docked just before it, which is
+		// gridPanel. It keeps working only while it stays between gridPanel and bottomPanel in the
+		// Add order above.
+		this.splitter.BackColor = global::System.Drawing.Color.White;
+		this.splitter.Location = new global::System.Drawing.Point(230, 38);
+		this.splitter.Name = global::StringTable.sj(137641167);
+		this.splitter.Size = new global::System.Drawing.Size(8, 433);
+		this.splitter.TabIndex = 0;
+		this.splitter.TabStop = false;
+		this.gridPanel.Appearance.BackColor = global::System.Drawing.Color.White;
+		this.gridPanel.Appearance.Options.UseBackColor = true;
+		this.gridPanel.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+		// The same reverse docking applies here. filterPanel takes the top 8 px and sidePanel the
+		// bottom 8 px (y = 425). centerPanel takes a 2 px strip on the right, bottomSidePanel the
+		// next 278 px from y = 8, and messagePanel fills the rest. That gives messagePanel 230 - 2
+		// = 228 px of width and 425 - 286 = 139 px of height. messagePanel is added first because
+		// the Fill control has to be docked last.
+		this.gridPanel.Controls.Add(this.messagePanel);
+		this.gridPanel.Controls.Add(this.bottomSidePanel);
+		this.gridPanel.Controls.Add(this.centerPanel);
+		this.gridPanel.Controls.Add(this.sidePanel);
+		this.gridPanel.Controls.Add(this.filterPanel);
+		this.gridPanel.Dock = global::System.Windows.Forms.DockStyle.Left;
+		this.gridPanel.Location = new global::System.Drawing.Point(0, 38);
+		this.gridPanel.Name = global::StringTable.sj(137641023);
+		this.gridPanel.Size = new global::System.Drawing.Size(230, 433);
+		this.gridPanel.TabIndex = 0;
+		this.messagePanel.AutoScroll = true;
+		this.messagePanel.Controls.Add(this.hintLabel);
+		this.messagePanel.Dock = global::System.Windows.Forms.DockStyle.Fill;
+		this.messagePanel.Location = new global::System.Drawing.Point(0, 286);
+		this.messagePanel.Name = global::StringTable.sj(137641006);
+		this.messagePanel.Size = new global::System.Drawing.Size(228, 139);
+		this.messagePanel.TabIndex = 36;
+		this.hintLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137664987), 9f);
+		this.hintLabel.Appearance.ForeColor = global::System.Drawing.Color.Black;
+		this.hintLabel.Appearance.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Near;
+		this.hintLabel.AutoSizeMode = global::DevExpress.XtraEditors.LabelAutoSizeMode.None;
+		// The hand cursor and the Click handler make this label behave as a link to
+		// OpenInformForm.
+		this.hintLabel.Cursor = global::System.Windows.Forms.Cursors.Hand;
+		this.hintLabel.Dock = global::System.Windows.Forms.DockStyle.Top;
+		this.hintLabel.Location = new global::System.Drawing.Point(0, 0);
+		this.hintLabel.Name = global::StringTable.sj(137640991);
+		this.hintLabel.Padding = new global::System.Windows.Forms.Padding(10, 0, 0, 3);
+		this.hintLabel.Size = new global::System.Drawing.Size(228, 17);
+		this.hintLabel.TabIndex = 49;
+		this.hintLabel.Text = global::StringTable.sj(137640971);
+		this.hintLabel.Click += new global::System.EventHandler(this.OpenInformForm);
+		this.bottomSidePanel.Controls.Add(this.okButton);
+		this.bottomSidePanel.Controls.Add(this.infoLabel);
+		this.bottomSidePanel.Controls.Add(this.itemLookUp);
+		this.bottomSidePanel.Controls.Add(this.quantityEdit);
+		this.bottomSidePanel.Controls.Add(this.productNameLabel);
+		this.bottomSidePanel.Controls.Add(this.summaryTitleLabel);
+		this.bottomSidePanel.Controls.Add(this.buttonPanel);
+		this.bottomSidePanel.Controls.Add(this.refreshButton);
+		this.bottomSidePanel.Controls.Add(this.nextPageButton);
+		this.bottomSidePanel.Controls.Add(this.summaryValueLabel);
+		this.bottomSidePanel.Controls.Add(this.firstPageButton);
+		this.bottomSidePanel.Controls.Add(this.totalCountLabel);
+		this.bottomSidePanel.Controls.Add(this.priceEdit);
+		this.bottomSidePanel.Controls.Add(this.totalCostEdit);
+		this.bottomSidePanel.Controls.Add(this.totalsTitleLabel);
+		this.bottomSidePanel.Controls.Add(this.rightPanel);
+		this.bottomSidePanel.Controls.Add(this.barcodeEdit);
+		this.bottomSidePanel.Controls.Add(this.topPanel);
+		this.bottomSidePanel.Controls.Add(this.leftPanel);
+		this.bottomSidePanel.Dock = global::System.Windows.Forms.DockStyle.Top;
+		this.bottomSidePanel.Location = new global::System.Drawing.Point(0, 8);
+		this.bottomSidePanel.Name = global::StringTable.sj(137663323);
+		this.bottomSidePanel.Size = new global::System.Drawing.Size(228, 278);
+		this.bottomSidePanel.TabIndex = 57;
+		this.okButton.Appearance.BackColor = global::System.Drawing.Color.White;
+		this.okButton.Appearance.BorderColor = global::System.Drawing.Color.Gainsboro;
+		this.okButton.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f, global::System.Drawing.FontStyle.Bold);
+		this.okButton.Appearance.ForeColor = global::System.Drawing.Color.Black;
+		this.okButton.Appearance.Options.UseBackColor = true;
+		this.okButton.Appearance.Options.UseBorderColor = true;
+		this.okButton.Appearance.Options.UseFont = true;
+		this.okButton.Appearance.Options.UseForeColor = true;
+		this.okButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Simple;
+		this.okButton.Location = new global::System.Drawing.Point(12, 6);
+		this.okButton.Name = global::StringTable.sj(137641042);
+		this.okButton.Size = new global::System.Drawing.Size(205, 23);
+		this.okButton.TabIndex = 43;
+		this.okButton.Text = global::StringTable.sj(137641036);
+		this.okButton.ToolTip = global::StringTable.sj(137641863);
+		this.okButton.Click += new global::System.EventHandler(this.OpenDocumentEditor);
+		this.infoLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.infoLabel.Appearance.ForeColor = global::System.Drawing.Color.Black;
+		this.infoLabel.Appearance.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Far;
+		this.infoLabel.Location = new global::System.Drawing.Point(29, 140);
+		this.infoLabel.Margin = new global::System.Windows.Forms.Padding(0);
+		this.infoLabel.Name = global::StringTable.sj(137641782);
+		this.infoLabel.Padding = new global::System.Windows.Forms.Padding(2, 0, 0, 0);
+		this.infoLabel.Size = new global::System.Drawing.Size(73, 16);
+		this.infoLabel.TabIndex = 11;
+		this.infoLabel.Text = global::StringTable.sj(137641762);
+		this.itemLookUp.Location = new global::System.Drawing.Point(27, 67);
+		this.itemLookUp.Name = global::StringTable.sj(137641735);
+		// AllowNullInput lets the user clear the selection back to null, which shows NullText.
+		// OnLookupChanged must cope with a null EditValue.
+		this.itemLookUp.Properties.AllowNullInput = global::DevExpress.Utils.DefaultBoolean.True;
+		this.itemLookUp.Properties.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.itemLookUp.Properties.Appearance.Options.UseFont = true;
+		this.itemLookUp.Properties.AppearanceDropDown.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.itemLookUp.Properties.AppearanceDropDown.Options.UseFont = true;
+		this.itemLookUp.Properties.AppearanceFocused.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.itemLookUp.Properties.AppearanceFocused.Options.UseFont = true;
+		// AutoHeight false is what lets the 28 px height set below hold, instead of a height based
+		// on the font.
+		this.itemLookUp.Properties.AutoHeight = false;
+		this.itemLookUp.Properties.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Office2003;
+		this.itemLookUp.Properties.Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[]
+		{
+			new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
+		});
+		this.itemLookUp.Properties.DisplayMember = global::StringTable.sj(137677660);
+		// ImmediatePopup opens the list as soon as the user types. Contains filtering matches the
+		// typed text anywhere in the display text, not only at the start.
+		this.itemLookUp.Properties.ImmediatePopup = true;
+		this.itemLookUp.Properties.NullText = global::StringTable.sj(137641842);
+		this.itemLookUp.Properties.NullValuePromptShowForEmptyValue = true;
+		this.itemLookUp.Properties.PopupFilterMode = global::DevExpress.XtraEditors.PopupFilterMode.Contains;
+		this.itemLookUp.Properties.PopupFormMinSize = new global::System.Drawing.Size(400, 0);
+		// The eight lookup columns keep their own widths and sum to 200+100+60+60+50+80+100+80 =
+		// 730 px. The 750 px popup shows all of them with 20 px to spare. Widening a column or
+		// narrowing the popup brings a horizontal scrollbar. The popup never shrinks below the 400
+		// px minimum set above.
+		this.itemLookUp.Properties.PopupFormSize = new global::System.Drawing.Size(750, 0);
+		// The combo button still opens the list. DoubleClick adds opening it by double-clicking
+		// the text area.
+		this.itemLookUp.Properties.ShowDropDown = global::DevExpress.XtraEditors.Controls.ShowDropDown.DoubleClick;
+		this.itemLookUp.Properties.ShowNullValuePromptWhenFocused = true;
+		this.itemLookUp.Properties.TextEditStyle = global::DevExpress.XtraEditors.Controls.TextEditStyles.Standard;
+		// EditValue holds the ValueMember field of the chosen row, not the name shown. Code
+		// reading itemLookUp.EditValue gets that field.
+		this.itemLookUp.Properties.ValueMember = global::StringTable.sj(137661738);
+		this.itemLookUp.Properties.View = this.customerView;
+		this.itemLookUp.Size = new global::System.Drawing.Size(190, 28);
+		this.itemLookUp.TabIndex = 1;
+		this.itemLookUp.EditValueChanged += new global::System.EventHandler(this.OnLookupChanged);
+		this.itemLookUp.Enter += new global::System.EventHandler(this.OnLookupEnter);
+		this.itemLookUp.KeyDown += new global::System.Windows.Forms.KeyEventHandler(this.OnLookupKeyDown);
+		this.customerView.Appearance.FocusedRow.BackColor = global::System.Drawing.Color.Aqua;
+		this.customerView.Appearance.FocusedRow.Options.UseBackColor = true;
+		this.customerView.Columns.AddRange(new global::DevExpress.XtraGrid.Columns.GridColumn[]
+		{
+			this.colCustomerName,
+			this.colCustomerCode,
+			this.colCustomerCity,
+			this.colCustomerPhone,
+			this.colCustomerEmail,
+			this.colCustomerGroup,
+			this.colCustomerCredit,
+			this.colHistoryDate
+		});
+		this.customerView.FocusRectStyle = global::DevExpress.XtraGrid.Views.Grid.DrawFocusRectStyle.RowFocus;
+		this.customerView.Name = global::StringTable.sj(137641809);
+		// Rows in the popup can be picked but not edited.
+		this.customerView.OptionsBehavior.Editable = false;
+		this.customerView.OptionsFilter.AllowColumnMRUFilterList = false;
+		this.customerView.OptionsFilter.AllowFilterEditor = false;
+		this.customerView.OptionsSelection.EnableAppearanceFocusedCell = false;
+		this.customerView.OptionsView.ColumnAutoWidth = false;
+		this.customerView.OptionsView.ShowGroupPanel = false;
+		this.customerView.OptionsView.ShowIndicator = false;
+		this.colCustomerName.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colCustomerName.AppearanceCell.Options.UseFont = true;
+		this.colCustomerName.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colCustomerName.AppearanceHeader.Options.UseFont = true;
+		this.colCustomerName.AppearanceHeader.Options.UseTextOptions = true;
+		this.colCustomerName.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colCustomerName.Caption = global::StringTable.sj(137640675);
+		this.colCustomerName.FieldName = global::StringTable.sj(137677660);
+		this.colCustomerName.Name = global::StringTable.sj(137641655);
+		this.colCustomerName.Visible = true;
+		this.colCustomerName.VisibleIndex = 0;
+		this.colCustomerName.Width = 200;
+		this.colCustomerCode.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colCustomerCode.AppearanceCell.Options.UseFont = true;
+		this.colCustomerCode.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colCustomerCode.AppearanceHeader.Options.UseFont = true;
+		this.colCustomerCode.AppearanceHeader.Options.UseTextOptions = true;
+		this.colCustomerCode.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colCustomerCode.Caption = global::StringTable.sj(137640694);
+		this.colCustomerCode.FieldName = global::StringTable.sj(137674942);
+		this.colCustomerCode.Name = global::StringTable.sj(137641637);
+		this.colCustomerCode.Visible = true;
+		this.colCustomerCode.VisibleIndex = 1;
+		this.colCustomerCode.Width = 100;
+		this.colCustomerCity.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colCustomerCity.AppearanceCell.Options.UseFont = true;
+		this.colCustomerCity.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colCustomerCity.AppearanceHeader.Options.UseFont = true;
+		this.colCustomerCity.AppearanceHeader.Options.UseTextOptions = true;
+		this.colCustomerCity.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colCustomerCity.Caption = global::StringTable.sj(137641619);
+		this.colCustomerCity.DisplayFormat.FormatString = global::StringTable.sj(137640560);
+		this.colCustomerCity.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.colCustomerCity.FieldName = global::StringTable.sj(137675127);
+		this.colCustomerCity.Name = global::StringTable.sj(137641606);
+		this.colCustomerCity.Visible = true;
+		this.colCustomerCity.VisibleIndex = 2;
+		this.colCustomerCity.Width = 60;
+		this.colCustomerPhone.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colCustomerPhone.AppearanceCell.Options.UseFont = true;
+		this.colCustomerPhone.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colCustomerPhone.AppearanceHeader.Options.UseFont = true;
+		this.colCustomerPhone.AppearanceHeader.Options.UseTextOptions = true;
+		this.colCustomerPhone.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colCustomerPhone.Caption = global::StringTable.sj(137641715);
+		this.colCustomerPhone.DisplayFormat.FormatString = global::StringTable.sj(137640486);
+		this.colCustomerPhone.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.colCustomerPhone.FieldName = global::StringTable.sj(137676096);
+		this.colCustomerPhone.Name = global::StringTable.sj(137641708);
+		this.colCustomerPhone.Visible = true;
+		this.colCustomerPhone.VisibleIndex = 3;
+		this.colCustomerPhone.Width = 60;
+		this.colCustomerEmail.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colCustomerEmail.AppearanceCell.Options.UseFont = true;
+		this.colCustomerEmail.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colCustomerEmail.AppearanceHeader.Options.UseFont = true;
+		this.colCustomerEmail.AppearanceHeader.Options.UseTextOptions = true;
+		this.colCustomerEmail.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colCustomerEmail.Caption = global::StringTable.sj(137640646);
+		this.colCustomerEmail.FieldName = global::StringTable.sj(137674927);
+		this.colCustomerEmail.Name = global::StringTable.sj(137641689);
+		this.colCustomerEmail.Visible = true;
+		this.colCustomerEmail.VisibleIndex = 4;
+		this.colCustomerEmail.Width = 50;
+		this.colCustomerGroup.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colCustomerGroup.AppearanceCell.Options.UseFont = true;
+		this.colCustomerGroup.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colCustomerGroup.AppearanceHeader.Options.UseFont = true;
+		this.colCustomerGroup.AppearanceHeader.Options.UseTextOptions = true;
+		this.colCustomerGroup.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colCustomerGroup.Caption = global::StringTable.sj(137641210);
+		this.colCustomerGroup.FieldName = global::StringTable.sj(137674768);
+		this.colCustomerGroup.Name = global::StringTable.sj(137641526);
+		this.colCustomerGroup.Visible = true;
+		this.colCustomerGroup.VisibleIndex = 5;
+		this.colCustomerGroup.Width = 80;
+		this.colCustomerCredit.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colCustomerCredit.AppearanceCell.Options.UseFont = true;
+		this.colCustomerCredit.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colCustomerCredit.AppearanceHeader.Options.UseFont = true;
+		this.colCustomerCredit.AppearanceHeader.Options.UseTextOptions = true;
+		this.colCustomerCredit.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colCustomerCredit.Caption = global::StringTable.sj(137641507);
+		this.colCustomerCredit.FieldName = global::StringTable.sj(137641478);
+		this.colCustomerCredit.Name = global::StringTable.sj(137641483);
+		this.colCustomerCredit.Visible = true;
+		this.colCustomerCredit.VisibleIndex = 6;
+		this.colCustomerCredit.Width = 100;
+		this.colHistoryDate.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colHistoryDate.AppearanceCell.Options.UseFont = true;
+		this.colHistoryDate.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colHistoryDate.AppearanceHeader.Options.UseFont = true;
+		this.colHistoryDate.AppearanceHeader.Options.UseTextOptions = true;
+		this.colHistoryDate.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colHistoryDate.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+		this.colHistoryDate.Caption = global::StringTable.sj(137641592);
+		this.colHistoryDate.FieldName = global::StringTable.sj(137641567);
+		this.colHistoryDate.Name = global::StringTable.sj(137641550);
+		this.colHistoryDate.Visible = true;
+		this.colHistoryDate.VisibleIndex = 7;
+		this.colHistoryDate.Width = 80;
+		// new decimal(int[] { lo, mid, hi, flags }) builds a decimal from its four 32-bit parts,
+		// with the scale in bits 16-23 of flags and the sign in bit 31. { 1, 0, 0, 0 } is the
+		// whole number 1, so the quantity box starts at one.
+		this.quantityEdit.EditValue = new decimal(new int[]
+		{
+			1,
+			0,
+			0,
+			0
+		});
+		this.quantityEdit.Location = new global::System.Drawing.Point(119, 136);
+		this.quantityEdit.Name = global::StringTable.sj(137638331);
+		this.quantityEdit.Properties.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 13f);
+		this.quantityEdit.Properties.Appearance.Options.UseFont = true;
+		// AppearanceReadOnly applies only while ReadOnly is true. ReadOnly is not set on
+		// quantityEdit here, so the pale yellow appears only when code makes it read-only.
+		this.quantityEdit.Properties.AppearanceReadOnly.BackColor = global::System.Drawing.Color.FromArgb(255, 255, 192);
+		this.quantityEdit.Properties.AppearanceReadOnly.Options.UseBackColor = true;
+		// AutoHeight false keeps the 22 px height below instead of growing to fit the 13 pt font.
+		this.quantityEdit.Properties.AutoHeight = false;
+		this.quantityEdit.Properties.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+		this.quantityEdit.Properties.DisplayFormat.FormatString = global::StringTable.sj(137638315);
+		this.quantityEdit.Properties.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.quantityEdit.Properties.EditFormat.FormatString = global::StringTable.sj(137638315);
+		this.quantityEdit.Properties.EditFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.quantityEdit.Properties.Mask.AutoComplete = global::DevExpress.XtraEditors.Mask.AutoCompleteType.Strong;
+		this.quantityEdit.Properties.Mask.EditMask = global::StringTable.sj(137638315);
+		// NullText is what the box shows when EditValue is null instead of a number.
+		this.quantityEdit.Properties.NullText = global::StringTable.sj(137638290);
+		this.quantityEdit.RightToLeft = global::System.Windows.Forms.RightToLeft.No;
+		this.quantityEdit.Size = new global::System.Drawing.Size(98, 22);
+		this.quantityEdit.TabIndex = 2;
+		// These handlers are attached after EditValue is set to 1 above, so that start value does
+		// not raise HandleProductChanged. Every later change raises it, including changes made by
+		// code.
+		this.quantityEdit.EditValueChanged += new global::System.EventHandler(this.HandleProductChanged);
+		this.quantityEdit.Enter += new global::System.EventHandler(this.SelectQuantityOnEnter);
+		this.quantityEdit.KeyDown += new global::System.Windows.Forms.KeyEventHandler(this.HandleQuantityKeyDown);
+		this.productNameLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137664987), 9f);
+		this.productNameLabel.Appearance.ForeColor = global::System.Drawing.Color.Black;
+		this.productNameLabel.Appearance.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Far;
+		this.productNameLabel.AutoSizeMode = global::DevExpress.XtraEditors.LabelAutoSizeMode.None;
+		this.productNameLabel.Location = new global::System.Drawing.Point(8, 243);
+		this.productNameLabel.Name = global::StringTable.sj(137638278);
+		this.productNameLabel.Size = new global::System.Drawing.Size(209, 14);
+		this.productNameLabel.TabIndex = 16;
+		this.productNameLabel.Text = global::StringTable.sj(137638389);
+		this.summaryTitleLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.summaryTitleLabel.Appearance.ForeColor = global::System.Drawing.Color.Black;
+		this.summaryTitleLabel.Appearance.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Far;
+		this.summaryTitleLabel.Location = new global::System.Drawing.Point(7, 73);
+		this.summaryTitleLabel.Margin = new global::System.Windows.Forms.Padding(0);
+		this.summaryTitleLabel.Name = global::StringTable.sj(137638396);
+		this.summaryTitleLabel.Padding = new global::System.Windows.Forms.Padding(2, 0, 0, 0);
+		this.summaryTitleLabel.Size = new global::System.Drawing.Size(17, 16);
+		this.summaryTitleLabel.TabIndex = 26;
+		this.summaryTitleLabel.Text = global::StringTable.sj(137638376);
+		this.buttonPanel.BackColor = global::System.Drawing.Color.Transparent;
+		this.buttonPanel.Controls.Add(this.anchorButton);
+		this.buttonPanel.Location = new global::System.Drawing.Point(27, 208);
+		this.buttonPanel.Name = global::StringTable.sj(137638367);
+		this.buttonPanel.Size = new global::System.Drawing.Size(160, 31);
+		this.buttonPanel.TabIndex = 36;
+		// anchorButton ends at 131 + 28 = 159 inside the 160 px buttonPanel. Being anchored right,
+		// it keeps that 1 px gap if the panel is widened.
+		this.anchorButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.anchorButton.Appearance.BackColor = global::System.Drawing.Color.Transparent;
+		this.anchorButton.Appearance.BorderColor = global::System.Drawing.Color.Transparent;
+		this.anchorButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.anchorButton.Appearance.Options.UseBackColor = true;
+		this.anchorButton.Appearance.Options.UseBorderColor = true;
+		this.anchorButton.Appearance.Options.UseForeColor = true;
+		this.anchorButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.anchorButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleLeft;
+		this.anchorButton.Location = new global::System.Drawing.Point(131, 5);
+		this.anchorButton.Name = global::StringTable.sj(137638197);
+		this.anchorButton.Size = new global::System.Drawing.Size(28, 23);
+		this.anchorButton.TabIndex = 57;
+		this.anchorButton.ToolTip = global::StringTable.sj(137638191);
+		this.anchorButton.Click += new global::System.EventHandler(this.AddSnapshotButton);
+		this.refreshButton.BackColor = global::System.Drawing.Color.Green;
+		this.refreshButton.FlatAppearance.BorderColor = global::System.Drawing.Color.Gray;
+		this.refreshButton.FlatStyle = global::System.Windows.Forms.FlatStyle.Flat;
+		this.refreshButton.Image = (global::System.Drawing.Image)componentResourceManager.GetObject(global::StringTable.sj(137638054));
+		this.refreshButton.Location = new global::System.Drawing.Point(187, 35);
+		this.refreshButton.Margin = new global::System.Windows.Forms.Padding(0);
+		this.refreshButton.Name = global::StringTable.sj(137638043);
+		this.refreshButton.Size = new global::System.Drawing.Size(30, 28);
+		this.refreshButton.TabIndex = 22;
+		// refreshButton is a plain Windows Forms Button, which has no ToolTip property, so its tip
+		// goes through the shared ToolTip component. The DevExpress buttons carry their own
+		// ToolTip text.
+		this.tooltip.SetToolTip(this.refreshButton, global::StringTable.sj(137638134));
+		// A Windows Forms Button ignores BackColor while UseVisualStyleBackColor is true. This
+		// false is what lets the green background show.
+		this.refreshButton.UseVisualStyleBackColor = false;
+		this.refreshButton.Click += new global::System.EventHandler(this.ReloadGrid);
+		this.nextPageButton.Appearance.BackColor = global::System.Drawing.Color.Transparent;
+		this.nextPageButton.Appearance.BorderColor = global::System.Drawing.Color.Transparent;
+		this.nextPageButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.nextPageButton.Appearance.Options.UseBackColor = true;
+		this.nextPageButton.Appearance.Options.UseBorderColor = true;
+		this.nextPageButton.Appearance.Options.UseForeColor = true;
+		this.nextPageButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.nextPageButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleLeft;
+		this.nextPageButton.Location = new global::System.Drawing.Point(189, 213);
+		this.nextPageButton.Name = global::StringTable.sj(137638081);
+		this.nextPageButton.Size = new global::System.Drawing.Size(28, 23);
+		this.nextPageButton.TabIndex = 55;
+		this.nextPageButton.Text = global::StringTable.sj(137637945);
+		this.nextPageButton.ToolTip = global::StringTable.sj(137637920);
+		this.nextPageButton.Click += new global::System.EventHandler(this.ShowProductPhoto);
+		this.summaryValueLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.summaryValueLabel.Appearance.ForeColor = global::System.Drawing.Color.Black;
+		this.summaryValueLabel.Appearance.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Far;
+		this.summaryValueLabel.Location = new global::System.Drawing.Point(7, 41);
+		this.summaryValueLabel.Margin = new global::System.Windows.Forms.Padding(0);
+		this.summaryValueLabel.Name = global::StringTable.sj(137662654);
+		this.summaryValueLabel.Padding = new global::System.Windows.Forms.Padding(2, 0, 0, 0);
+		this.summaryValueLabel.Size = new global::System.Drawing.Size(17, 16);
+		this.summaryValueLabel.TabIndex = 25;
+		this.summaryValueLabel.Text = global::StringTable.sj(137637959);
+		this.firstPageButton.Appearance.BackColor = global::System.Drawing.Color.Transparent;
+		this.firstPageButton.Appearance.BorderColor = global::System.Drawing.Color.Transparent;
+		this.firstPageButton.Appearance.ForeColor = global::System.Drawing.Color.Black;
+		this.firstPageButton.Appearance.Options.UseBackColor = true;
+		this.firstPageButton.Appearance.Options.UseBorderColor = true;
+		this.firstPageButton.Appearance.Options.UseForeColor = true;
+		this.firstPageButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.firstPageButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleLeft;
+		this.firstPageButton.Location = new global::System.Drawing.Point(8, 135);
+		this.firstPageButton.Name = global::StringTable.sj(137637966);
+		this.firstPageButton.Size = new global::System.Drawing.Size(15, 23);
+		this.firstPageButton.TabIndex = 56;
+		this.firstPageButton.Text = global::StringTable.sj(137671352);
+		this.firstPageButton.ToolTip = global::StringTable.sj(137638844);
+		this.firstPageButton.Click += new global::System.EventHandler(this.ShowQuantityDialog);
+		this.totalCountLabel.Appearance.BackColor = global::System.Drawing.Color.Transparent;
+		this.totalCountLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.totalCountLabel.Appearance.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Far;
+		this.totalCountLabel.Location = new global::System.Drawing.Point(29, 106);
+		this.totalCountLabel.Margin = new global::System.Windows.Forms.Padding(0);
+		this.totalCountLabel.Name = global::StringTable.sj(137638907);
+		this.totalCountLabel.Padding = new global::System.Windows.Forms.Padding(2, 0, 0, 0);
+		this.totalCountLabel.Size = new global::System.Drawing.Size(61, 16);
+		this.totalCountLabel.TabIndex = 29;
+		this.totalCountLabel.Text = global::StringTable.sj(137638870);
+		// With all four parts zero, the decimal is 0 with no scale, so the price box starts at
+		// zero. The value is set before RecalculateTotal is attached below, so it does not trigger
+		// it.
+		this.priceEdit.EditValue = new decimal(new int[]
+		{
+			0,
+			0,
+			0,
+			0
+		});
+		this.priceEdit.Location = new global::System.Drawing.Point(104, 101);
+		this.priceEdit.Name = global::StringTable.sj(137638861);
+		this.priceEdit.Properties.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 13f);
+		this.priceEdit.Properties.Appearance.Options.UseFont = true;
+		this.priceEdit.Properties.AppearanceReadOnly.BackColor = global::System.Drawing.Color.White;
+		this.priceEdit.Properties.AppearanceReadOnly.Options.UseBackColor = true;
+		this.priceEdit.Properties.AutoHeight = false;
+		this.priceEdit.Properties.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+		this.priceEdit.Properties.DisplayFormat.FormatString = global::StringTable.sj(137638695);
+		this.priceEdit.Properties.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.priceEdit.Properties.EditFormat.FormatString = global::StringTable.sj(137638695);
+		this.priceEdit.Properties.EditFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.priceEdit.Properties.Mask.AutoComplete = global::DevExpress.XtraEditors.Mask.AutoCompleteType.Strong;
+		this.priceEdit.Properties.Mask.EditMask = global::StringTable.sj(137638695);
+		// UseMaskAsDisplayFormat makes the unfocused text follow the mask. The display format,
+		// edit format and mask all use the same string here, so the text does not shift when focus
+		// enters or leaves.
+		this.priceEdit.Properties.Mask.UseMaskAsDisplayFormat = true;
+		this.priceEdit.Properties.NullText = global::StringTable.sj(137638702);
+		// ReadOnly blocks typing but not focus. The Enter and KeyDown handlers wired below still
+		// fire, and AppearanceReadOnly keeps the box white so it does not look disabled.
+		// EditValueChanged still fires when code sets the value, so RecalculateTotal runs on every
+		// programmatic price change.
+		this.priceEdit.Properties.ReadOnly = true;
+		this.priceEdit.RightToLeft = global::System.Windows.Forms.RightToLeft.No;
+		this.priceEdit.Size = new global::System.Drawing.Size(113, 22);
+		this.priceEdit.TabIndex = 27;
+		this.priceEdit.EditValueChanged += new global::System.EventHandler(this.RecalculateTotal);
+		this.priceEdit.Enter += new global::System.EventHandler(this.SelectUnitPriceOnEnter);
+		this.priceEdit.KeyDown += new global::System.Windows.Forms.KeyEventHandler(this.FocusQuantityOnReturn);
+		this.totalCostEdit.EditValue = new decimal(new int[]
+		{
+			0,
+			0,
+			0,
+			0
+		});
+		this.totalCostEdit.Location = new global::System.Drawing.Point(104, 170);
+		this.totalCostEdit.Name = global::StringTable.sj(137638674);
+		this.totalCostEdit.Properties.Appearance.BackColor = global::System.Drawing.Color.FromArgb(245, 245, 247);
+		this.totalCostEdit.Properties.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 14f, global::System.Drawing.FontStyle.Bold);
+		this.totalCostEdit.Properties.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.totalCostEdit.Properties.Appearance.Options.UseBackColor = true;
+		this.totalCostEdit.Properties.Appearance.Options.UseFont = true;
+		this.totalCostEdit.Properties.Appearance.Options.UseForeColor = true;
+		this.totalCostEdit.Properties.AppearanceReadOnly.BackColor = global::System.Drawing.Color.FromArgb(254, 121, 81);
+		this.totalCostEdit.Properties.AppearanceReadOnly.Options.UseBackColor = true;
+		this.totalCostEdit.Properties.AutoHeight = false;
+		this.totalCostEdit.Properties.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+		this.totalCostEdit.Properties.DisplayFormat.FormatString = global::StringTable.sj(137638695);
+		this.totalCostEdit.Properties.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.totalCostEdit.Properties.EditFormat.FormatString = global::StringTable.sj(137638695);
+		this.totalCostEdit.Properties.EditFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.totalCostEdit.Properties.Mask.AutoComplete = global::DevExpress.XtraEditors.Mask.AutoCompleteType.Strong;
+		this.totalCostEdit.Properties.Mask.EditMask = global::StringTable.sj(137638695);
+		this.totalCostEdit.Properties.Mask.UseMaskAsDisplayFormat = true;
+		this.totalCostEdit.Properties.NullText = global::StringTable.sj(137638656);
+		// Because the editor is read-only, AppearanceReadOnly.BackColor (254, 121, 81) is the
+		// background actually shown under the white bold text set above. If ReadOnly is turned
+		// off, the background falls back to Appearance.BackColor (245, 245, 247), and white text
+		// on it is barely visible. Change the two together.
+		this.totalCostEdit.Properties.ReadOnly = true;
+		this.totalCostEdit.RightToLeft = global::System.Windows.Forms.RightToLeft.No;
+		this.totalCostEdit.Size = new global::System.Drawing.Size(113, 30);
+		this.totalCostEdit.TabIndex = 28;
+		this.totalsTitleLabel.Appearance.BackColor = global::System.Drawing.Color.Transparent;
+		this.totalsTitleLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.totalsTitleLabel.Appearance.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Far;
+		this.totalsTitleLabel.Location = new global::System.Drawing.Point(29, 178);
+		this.totalsTitleLabel.Margin = new global::System.Windows.Forms.Padding(0);
+		this.totalsTitleLabel.Name = global::StringTable.sj(137638773);
+		this.totalsTitleLabel.Padding = new global::System.Windows.Forms.Padding(2, 0, 0, 0);
+		this.totalsTitleLabel.Size = new global::System.Drawing.Size(65, 16);
+		this.totalsTitleLabel.TabIndex = 30;
+		this.totalsTitleLabel.Text = global::StringTable.sj(137638753);
+		this.rightPanel.BackColor = global::System.Drawing.Color.LightGray;
+		this.rightPanel.Location = new global::System.Drawing.Point(27, 163);
+		this.rightPanel.Name = global::StringTable.sj(137663310);
+		// rightPanel, topPanel and leftPanel are 190 x 1 LightGray strips drawn as rule lines at y
+		// = 163, 206 and 128. Their 1 px height is what makes them lines.
+		this.rightPanel.Size = new global::System.Drawing.Size(190, 1);
+		this.rightPanel.TabIndex = 45;
+		// The side-panel controls share a right edge at x = 217. barcodeEdit ends at 27 + 156 =
+		// 183 and refreshButton fills 187 to 217. itemLookUp (27 + 190), quantityEdit (119 + 98),
+		// priceEdit and totalCostEdit (104 + 113), okButton (12 + 205) and productNameLabel (8 +
+		// 209) all end there too. That leaves 11 px to the edge of the 228 px panel.
+		this.barcodeEdit.Location = new global::System.Drawing.Point(27, 35);
+		this.barcodeEdit.Name = global::StringTable.sj(137638746);
+		this.barcodeEdit.Properties.Appearance.BorderColor = global::System.Drawing.Color.Silver;
+		this.barcodeEdit.Properties.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
+		this.barcodeEdit.Properties.Appearance.Options.UseBorderColor = true;
+		this.barcodeEdit.Properties.Appearance.Options.UseFont = true;
+		// AutoHeight false lets the 28 px height below hold, matching itemLookUp under it.
+		this.barcodeEdit.Properties.AutoHeight = false;
+		this.barcodeEdit.Properties.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Office2003;
+		this.barcodeEdit.Properties.NullText = global::StringTable.sj(137675744);
+		this.barcodeEdit.Size = new global::System.Drawing.Size(156, 28);
+		// TabIndex 0, 1 and 2 give the keyboard order barcodeEdit, itemLookUp, quantityEdit within
+		// bottomSidePanel.
+		this.barcodeEdit.TabIndex = 0;
+		this.barcodeEdit.EditValueChanged += new global::System.EventHandler(this.OnBarcodeTextChanged);
+		this.barcodeEdit.Enter += new global::System.EventHandler(this.OnBarcodeEnter);
+		this.barcodeEdit.KeyDown += new global::System.Windows.Forms.KeyEventHandler(this.OnBarcodeKeyDown);
+		// KeyPress fires after KeyDown and carries the typed character, so FilterDigitKeys can
+		// reject characters one keystroke at a time. Text put in by code does not pass through it.
+		this.barcodeEdit.KeyPress += new global::System.Windows.Forms.KeyPressEventHandler(this.FilterDigitKeys);
+		this.topPanel.BackColor = global::System.Drawing.Color.LightGray;
+		this.topPanel.Location = new global::System.Drawing.Point(27, 206);
+		this.topPanel.Name = global::StringTable.sj(137663384);
+		this.topPanel.Size = new global::System.Drawing.Size(190, 1);
+		this.topPanel.TabIndex = 44;
+		this.leftPanel.BackColor = global::System.Drawing.Color.LightGray;
+		this.leftPanel.Location = new global::System.Drawing.Point(27, 128);
+		this.leftPanel.Name = global::StringTable.sj(137662475);
+		this.leftPanel.Size = new global::System.Drawing.Size(190, 1);
+		this.leftPanel.TabIndex = 36;
+		this.centerPanel.BackColor = global::System.Drawing.Color.Silver;
+		this.centerPanel.Dock = global::System.Windows.Forms.DockStyle.Right;
+		this.centerPanel.Location = new global::System.Drawing.Point(228, 8);
+		this.centerPanel.Name = global::StringTable.sj(137638731);
+		// A 2 px silver strip docked right inside gridPanel draws the edge next to the splitter.
+		this.centerPanel.Size = new global::System.Drawing.Size(2, 417);
+		this.centerPanel.TabIndex = 47;
+		this.sidePanel.Dock = global::System.Windows.Forms.DockStyle.Bottom;
+		this.sidePanel.Location = new global::System.Drawing.Point(0, 425);
+		this.sidePanel.Name = global::StringTable.sj(137638590);
+		this.sidePanel.Size = new global::System.Drawing.Size(230, 8);
+		this.sidePanel.TabIndex = 53;
+		this.filterPanel.Dock = global::System.Windows.Forms.DockStyle.Top;
+		this.filterPanel.Location = new global::System.Drawing.Point(0, 0);
+		this.filterPanel.Name = global::StringTable.sj(137638561);
+		this.filterPanel.Size = new global::System.Drawing.Size(230, 8);
+		this.filterPanel.TabIndex = 51;
+		this.footerPanel.Appearance.BackColor = global::System.Drawing.Color.FromArgb(81, 158, 217);
+		this.footerPanel.Appearance.Options.UseBackColor = true;
+		this.footerPanel.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+		this.footerPanel.Controls.Add(this.bottomMainPanel);
+		this.footerPanel.Controls.Add(this.recordCountLabel);
+		this.footerPanel.Controls.Add(this.statusStrip);
+		this.footerPanel.Controls.Add(this.marginEdit);
+		this.footerPanel.Controls.Add(this.marginLabel);
+		this.footerPanel.Controls.Add(this.discountLabel);
+		this.footerPanel.Controls.Add(this.taxLabel);
+		this.footerPanel.Controls.Add(this.changeEdit);
+		this.footerPanel.Controls.Add(this.profitEdit);
+		this.footerPanel.Controls.Add(this.profitLabel);
+		this.footerPanel.Controls.Add(this.marginPercentEdit);
+		this.footerPanel.Controls.Add(this.salesEdit);
+		this.footerPanel.Controls.Add(this.salesLabel);
+		this.footerPanel.Controls.Add(this.costLabel);
+		this.footerPanel.Controls.Add(this.costEdit);
+		this.footerPanel.Dock = global::System.Windows.Forms.DockStyle.Bottom;
+		this.footerPanel.Location = new global::System.Drawing.Point(0, 471);
+		this.footerPanel.Name = global::StringTable.sj(137638548);
+		this.footerPanel.Size = new global::System.Drawing.Size(917, 63);
+		this.footerPanel.TabIndex = 4;
+		this.bottomMainPanel.Location = new global::System.Drawing.Point(81, 12);
+		this.bottomMainPanel.Name = global::StringTable.sj(137638530);
+		this.bottomMainPanel.Size = new global::System.Drawing.Size(150, 40);
+		this.bottomMainPanel.TabIndex = 40;
+		this.recordCountLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 11f, global::System.Drawing.FontStyle.Bold);
+		this.recordCountLabel.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.recordCountLabel.Location = new global::System.Drawing.Point(242, 4);
+		this.recordCountLabel.Name = global::StringTable.sj(137638655);
+		this.recordCountLabel.Size = new global::System.Drawing.Size(8, 18);
+		this.recordCountLabel.TabIndex = 39;
+		this.recordCountLabel.Text = global::StringTable.sj(137661255);
+		// This strip is not docked and does not auto-size, so it stays a fixed 66 x 39 box at (12,
+		// 12) inside footerPanel instead of spanning the bottom of the form. It holds only
+		// moreButton, which is 65 x 39 to fill it. The sizing grip is turned off so none is drawn
+		// inside the box.
+		this.statusStrip.AutoSize = false;
+		this.statusStrip.Dock = global::System.Windows.Forms.DockStyle.None;
+		// Item images on this strip are scaled to 20 x 20 unless an item turns scaling off.
+		this.statusStrip.ImageScalingSize = new global::System.Drawing.Size(20, 20);
+		this.statusStrip.Items.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		{
+			this.moreButton
+		});
+		this.statusStrip.Location = new global::System.Drawing.Point(12, 12);
+		this.statusStrip.Name = global::StringTable.sj(137638625);
+		this.statusStrip.RenderMode = global::System.Windows.Forms.ToolStripRenderMode.Professional;
+		this.statusStrip.Size = new global::System.Drawing.Size(66, 39);
+		this.statusStrip.SizingGrip = false;
+		this.statusStrip.TabIndex = 0;
+		this.moreButton.BackColor = global::System.Drawing.Color.FromArgb(244, 116, 87);
+		this.moreButton.DisplayStyle = global::System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+		// Every module command on the form hangs off this single drop-down, in the order listed.
+		// Separators split it into groups.
+		this.moreButton.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		{
+			this.reportMenuItem,
+			this.refreshMenuItem,
+			this.reportSeparator,
+			this.contextPrintItem,
+			this.saveSeparator,
+			this.copyMenuItem,
+			this.importMenuItem2,
+			this.filterMenuItem,
+			this.fileSeparator,
+			this.fileMenuItem,
+			this.toolsMenuItem,
+			this.exportMenuItem,
+			this.importMenuItem,
+			this.printMenuItem,
+			this.fileMenuSeparator,
+			this.editMenuItem,
+			this.viewMenuItem,
+			this.shortcutMenuItem,
+			this.saveMenuItem,
+			this.priceMenuItem,
+			this.viewGridMenuItem,
+			this.archiveMenuItem,
+			this.refreshSeparator,
+			this.closeMenuItem,
+			this.accountMenuItem
+		});
+		this.moreButton.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.moreButton.ForeColor = global::System.Drawing.Color.Black;
+		this.moreButton.Image = (global::System.Drawing.Image)componentResourceManager.GetObject(global::StringTable.sj(137638622));
+		// Pixels of exactly this color in the image are drawn transparent.
+		this.moreButton.ImageTransparentColor = global::System.Drawing.Color.Magenta;
+		this.moreButton.Margin = new global::System.Windows.Forms.Padding(0);
+		this.moreButton.Name = global::StringTable.sj(137638454);
+		this.moreButton.Size = new global::System.Drawing.Size(65, 39);
+		this.moreButton.Text = global::StringTable.sj(137638436);
+		this.reportMenuItem.BackColor = global::System.Drawing.Color.FromArgb(192, 255, 192);
+		this.reportMenuItem.Name = global::StringTable.sj(137638427);
+		this.reportMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.reportMenuItem.Text = global::StringTable.sj(137638519);
+		this.reportMenuItem.Click += new global::System.EventHandler(this.OpenUserManuals);
+		this.refreshMenuItem.Name = global::StringTable.sj(137638470);
+		this.refreshMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.refreshMenuItem.Text = global::StringTable.sj(137639345);
+		this.refreshMenuItem.Click += new global::System.EventHandler(this.ShowSyncStatus);
+		this.reportSeparator.Name = global::StringTable.sj(137639314);
+		this.reportSeparator.Size = new global::System.Drawing.Size(229, 6);
+		// Items that carry a drop-down have no Click handler of their own. This applies to
+		// contextPrintItem, copyMenuItem, importMenuItem2, toolsMenuItem, viewGridMenuItem,
+		// archiveMenuItem and accountMenuItem; they only open their submenu.
+		this.contextPrintItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		{
+			this.contextExportItem,
+			this.contextSeparator2,
+			this.contextUndoItem,
+			this.contextRedoItem,
+			this.emailMenuItem,
+			this.faxMenuItem,
+			this.logoutMenuItem,
+			this.contextSaveItem,
+			this.lockMenuItem,
+			this.unlockMenuItem,
+			this.contextSeparator3,
+			this.contextCloseItem,
+			this.groupMenuItem,
+			this.columnsMenuItem,
+			this.zoomOutMenuItem,
+			this.contextSeparator4,
+			this.contextHelpItem,
+			this.layoutMenuItem,
+			this.languageSeparator,
+			this.aboutMenuItem,
+			this.quickMenuItem,
+			this.sendMenuItem,
+			this.barcodeMenuItem,
+			this.profileMenuItem
+		});
+		this.contextPrintItem.Name = global::StringTable.sj(137639304);
+		this.contextPrintItem.Size = new global::System.Drawing.Size(232, 22);
+		this.contextPrintItem.Text = global::StringTable.sj(137639365);
+		this.contextExportItem.BackColor = global::System.Drawing.Color.FromArgb(192, 255, 192);
+		this.contextExportItem.Name = global::StringTable.sj(137639220);
+		this.contextExportItem.Size = new global::System.Drawing.Size(242, 22);
+		this.contextExportItem.Text = global::StringTable.sj(137639204);
+		this.contextExportItem.Click += new global::System.EventHandler(this.OpenProfileDialog);
+		this.contextSeparator2.Name = global::StringTable.sj(137639171);
+		this.contextSeparator2.Size = new global::System.Drawing.Size(239, 6);
+		// Most module entries in this drop-down start disabled, and a ToolStripMenuItem raises
+		// Click only while Enabled is true. ShowStatusMessage and the handlers on the other
+		// disabled items below cannot run from the menu until code enables their item. None of
+		// these items has ShortcutKeys, so enabling them is the only way in.
+		this.contextUndoItem.Enabled = false;
+		this.contextUndoItem.Name = global::StringTable.sj(137639289);
+		this.contextUndoItem.Size = new global::System.Drawing.Size(242, 22);
+		this.contextUndoItem.Text = global::StringTable.sj(137639255);
+		this.contextUndoItem.Click += new global::System.EventHandler(this.ShowStatusMessage);
+		this.contextRedoItem.Enabled = false;
+		// ImageScaling None keeps this item's image at its own size rather than the menu's scaling
+		// size.
+		this.contextRedoItem.ImageScaling = global::System.Windows.Forms.ToolStripItemImageScaling.None;
+		this.contextRedoItem.Name = global::StringTable.sj(137639244);
+		this.contextRedoItem.Size = new global::System.Drawing.Size(242, 22);
+		this.contextRedoItem.Text = global::StringTable.sj(137639076);
+		this.contextRedoItem.Click += new global::System.EventHandler(this.OpenWarehouseSetup);
+		this.emailMenuItem.Name = global::StringTable.sj(137639049);
+		this.emailMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.emailMenuItem.Text = global::StringTable.sj(137639136);
+		this.emailMenuItem.Click += new global::System.EventHandler(this.OpenPrinterSettings);
+		this.faxMenuItem.Name = global::StringTable.sj(137638973);
+		this.faxMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.faxMenuItem.Text = global::StringTable.sj(137638933);
+		// faxMenuItem is enabled but hidden and has no shortcut. OpenSettlement runs only if code
+		// makes the item visible or calls the handler directly.
+		this.faxMenuItem.Visible = false;
+		this.faxMenuItem.Click += new global::System.EventHandler(this.OpenSettlement);
+		this.logoutMenuItem.Enabled = false;
+		this.logoutMenuItem.Name = global::StringTable.sj(137639034);
+		this.logoutMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.logoutMenuItem.Text = global::StringTable.sj(137638992);
+		this.logoutMenuItem.Click += new global::System.EventHandler(this.OpenPhoneAppSettings);
+		this.contextSaveItem.Enabled = false;
+		this.contextSaveItem.Name = global::StringTable.sj(137639843);
+		this.contextSaveItem.Size = new global::System.Drawing.Size(242, 22);
+		this.contextSaveItem.Text = global::StringTable.sj(137632787);
+		this.contextSaveItem.Click += new global::System.EventHandler(this.OpenUserManagement);
+		this.lockMenuItem.Enabled = false;
+		this.lockMenuItem.Name = global::StringTable.sj(137639837);
+		this.lockMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.lockMenuItem.Text = global::StringTable.sj(137639927);
+		this.lockMenuItem.Click += new global::System.EventHandler(this.OpenRoleManagement);
+		this.unlockMenuItem.Enabled = false;
+		this.unlockMenuItem.Name = global::StringTable.sj(137639900);
+		this.unlockMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.unlockMenuItem.Text = global::StringTable.sj(137639730);
+		this.unlockMenuItem.Click += new global::System.EventHandler(this.OpenModulePermissions);
+		this.contextSeparator3.Name = global::StringTable.sj(137639683);
+		this.contextSeparator3.Size = new global::System.Drawing.Size(239, 6);
+		this.contextCloseItem.Enabled = false;
+		this.contextCloseItem.Name = global::StringTable.sj(137639801);
+		this.contextCloseItem.Size = new global::System.Drawing.Size(242, 22);
+		this.contextCloseItem.Text = global::StringTable.sj(137639765);
+		this.contextCloseItem.Click += new global::System.EventHandler(this.OpenPartners);
+		this.groupMenuItem.Enabled = false;
+		this.groupMenuItem.Name = global::StringTable.sj(137639590);
+		this.groupMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.groupMenuItem.Text = global::StringTable.sj(137639572);
+		this.groupMenuItem.Click += new global::System.EventHandler(this.OpenTransferHistory);
+		this.columnsMenuItem.Enabled = false;
+		this.columnsMenuItem.Name = global::StringTable.sj(137639675);
+		this.columnsMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.columnsMenuItem.Text = global::StringTable.sj(137639660);
+		this.columnsMenuItem.Click += new global::System.EventHandler(this.OpenCart);
+		this.zoomOutMenuItem.Enabled = false;
+		this.zoomOutMenuItem.Name = global::StringTable.sj(137639485);
+		this.zoomOutMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.zoomOutMenuItem.Text = global::StringTable.sj(137639442);
+		this.zoomOutMenuItem.Click += new global::System.EventHandler(this.OpenProductBags);
+		this.contextSeparator4.Name = global::StringTable.sj(137639539);
+		this.contextSeparator4.Size = new global::System.Drawing.Size(239, 6);
+		this.contextHelpItem.Enabled = false;
+		this.contextHelpItem.Name = global::StringTable.sj(137639529);
+		this.contextHelpItem.Size = new global::System.Drawing.Size(242, 22);
+		this.contextHelpItem.Text = global::StringTable.sj(137639493);
+		this.contextHelpItem.Click += new global::System.EventHandler(this.OpenCostRefresh);
+		this.layoutMenuItem.Enabled = false;
+		this.layoutMenuItem.Name = global::StringTable.sj(137636258);
+		this.layoutMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.layoutMenuItem.Text = global::StringTable.sj(137636227);
+		this.layoutMenuItem.Click += new global::System.EventHandler(this.OpenMinusProductReport);
+		this.languageSeparator.Name = global::StringTable.sj(137636290);
+		this.languageSeparator.Size = new global::System.Drawing.Size(239, 6);
+		this.aboutMenuItem.Enabled = false;
+		this.aboutMenuItem.Name = global::StringTable.sj(137636135);
+		this.aboutMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.aboutMenuItem.Text = global::StringTable.sj(137636112);
+		this.aboutMenuItem.Click += new global::System.EventHandler(this.OpenUserActionLog);
+		this.quickMenuItem.Enabled = false;
+		this.quickMenuItem.Name = global::StringTable.sj(137636203);
+		this.quickMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.quickMenuItem.Text = global::StringTable.sj(137636163);
+		this.quickMenuItem.Click += new global::System.EventHandler(this.OpenStockMoveHistory);
+		this.sendMenuItem.Enabled = false;
+		this.sendMenuItem.Name = global::StringTable.sj(137635998);
+		this.sendMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.sendMenuItem.Text = global::StringTable.sj(137635978);
+		this.sendMenuItem.Click += new global::System.EventHandler(this.OpenPosMachines);
+		this.barcodeMenuItem.Enabled = false;
+		this.barcodeMenuItem.Name = global::StringTable.sj(137636051);
+		this.barcodeMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.barcodeMenuItem.Text = global::StringTable.sj(137636037);
+		// barcodeMenuItem is both disabled and hidden, so both flags must change before the menu
+		// can reach OpenCashRegisters.
+		this.barcodeMenuItem.Visible = false;
+		this.barcodeMenuItem.Click += new global::System.EventHandler(this.OpenCashRegisters);
+		// profileMenuItem is already enabled but hidden. Showing it is enough to make OpenDataSend
+		// reachable from the menu.
+		this.profileMenuItem.Enabled = true;
+		this.profileMenuItem.Name = global::StringTable.sj(137635874);
+		this.profileMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.profileMenuItem.Text = global::StringTable.sj(137635865);
+		this.profileMenuItem.Visible = false;
+		this.profileMenuItem.Click += new global::System.EventHandler(this.OpenDataSend);
+		this.saveSeparator.Name = global::StringTable.sj(137635946);
+		this.saveSeparator.Size = new global::System.Drawing.Size(229, 6);
+		this.copyMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		{
+			this.deleteMenuItem,
+			this.undoMenuItem
+		});
+		this.copyMenuItem.Name = global::StringTable.sj(137635904);
+		this.copyMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.copyMenuItem.Text = global::StringTable.sj(137636784);
+		this.deleteMenuItem.Name = global::StringTable.sj(137636755);
+		this.deleteMenuItem.Size = new global::System.Drawing.Size(219, 22);
+		this.deleteMenuItem.Text = global::StringTable.sj(137636745);
+		this.deleteMenuItem.Click += new global::System.EventHandler(this.RunDatabaseImport);
+		this.undoMenuItem.Name = global::StringTable.sj(137636804);
+		this.undoMenuItem.Size = new global::System.Drawing.Size(219, 22);
+		this.undoMenuItem.Text = global::StringTable.sj(137636668);
+		this.undoMenuItem.Click += new global::System.EventHandler(this.RunFileImport);
+		this.importMenuItem2.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		{
+			this.redoMenuItem,
+			this.selectAllMenuItem,
+			this.languageMenuItem,
+			this.diagnosticsMenuItem
+		});
+		this.importMenuItem2.Name = global::StringTable.sj(137636613);
+		this.importMenuItem2.Size = new global::System.Drawing.Size(232, 22);
+		this.importMenuItem2.Text = global::StringTable.sj(137636725);
+		this.redoMenuItem.Name = global::StringTable.sj(137636694);
+		this.redoMenuItem.Size = new global::System.Drawing.Size(305, 22);
+		this.redoMenuItem.Text = global::StringTable.sj(137636686);
+		this.redoMenuItem.Click += new global::System.EventHandler(this.OpenExportTool);
+		this.selectAllMenuItem.Name = global::StringTable.sj(137636485);
+		this.selectAllMenuItem.Size = new global::System.Drawing.Size(305, 22);
+		this.selectAllMenuItem.Text = global::StringTable.sj(137636607);
+		this.selectAllMenuItem.Click += new global::System.EventHandler(this.OpenImportTool);
+		this.languageMenuItem.Name = global::StringTable.sj(137636558);
+		this.languageMenuItem.Size = new global::System.Drawing.Size(305, 22);
+		this.languageMenuItem.Text = global::StringTable.sj(137636410);
+		this.languageMenuItem.Click += new global::System.EventHandler(this.OpenStockTransferTool);
+		this.diagnosticsMenuItem.Name = global::StringTable.sj(137636473);
+		this.diagnosticsMenuItem.Size = new global::System.Drawing.Size(305, 22);
+		this.diagnosticsMenuItem.Text = global::StringTable.sj(137636433);
+		this.diagnosticsMenuItem.Click += new global::System.EventHandler(this.OpenReportTool);
+		this.filterMenuItem.Name = global::StringTable.sj(137637262);
+		this.filterMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.filterMenuItem.Text = global::StringTable.sj(137640932);
+		this.filterMenuItem.Click += new global::System.EventHandler(this.SyncWithVat);
+		this.fileSeparator.Name = global::StringTable.sj(137637369);
+		this.fileSeparator.Size = new global::System.Drawing.Size(229, 6);
+		this.fileMenuItem.Enabled = false;
+		this.fileMenuItem.Name = global::StringTable.sj(137637343);
+		this.fileMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.fileMenuItem.Text = global::StringTable.sj(137637325);
+		this.fileMenuItem.Click += new global::System.EventHandler(this.OpenStockCounting);
+		this.toolsMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		{
+			this.sortAscMenuItem,
+			this.duplicateMenuItem,
+			this.currencyMenuItem
+		});
+		this.toolsMenuItem.Name = global::StringTable.sj(137637158);
+		this.toolsMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.toolsMenuItem.Text = global::StringTable.sj(137637137);
+		this.sortAscMenuItem.Enabled = false;
+		this.sortAscMenuItem.Name = global::StringTable.sj(137637134);
+		this.sortAscMenuItem.Size = new global::System.Drawing.Size(223, 22);
+		this.sortAscMenuItem.Text = global::StringTable.sj(137637240);
+		this.sortAscMenuItem.Click += new global::System.EventHandler(this.OpenProductReport);
+		this.duplicateMenuItem.Enabled = false;
+		this.duplicateMenuItem.Name = global::StringTable.sj(137637215);
+		this.duplicateMenuItem.Size = new global::System.Drawing.Size(223, 22);
+		this.duplicateMenuItem.Text = global::StringTable.sj(137637196);
+		this.duplicateMenuItem.Click += new global::System.EventHandler(this.OpenAllProductReport);
+		this.currencyMenuItem.Enabled = false;
+		this.currencyMenuItem.Name = global::StringTable.sj(137637033);
+		this.currencyMenuItem.Size = new global::System.Drawing.Size(223, 22);
+		this.currencyMenuItem.Text = global::StringTable.sj(137637006);
+		this.currencyMenuItem.Click += new global::System.EventHandler(this.OpenSupplierReturns);
+		this.exportMenuItem.Enabled = false;
+		this.exportMenuItem.Name = global::StringTable.sj(137637081);
+		this.exportMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.exportMenuItem.Text = global::StringTable.sj(137636914);
+		this.exportMenuItem.Click += new global::System.EventHandler(this.OpenProductEditor);
+		this.importMenuItem.Enabled = false;
+		this.importMenuItem.Name = global::StringTable.sj(137636889);
+		this.importMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.importMenuItem.Text = global::StringTable.sj(137636979);
+		this.importMenuItem.Click += new global::System.EventHandler(this.OpenProductCategories);
+		this.printMenuItem.Enabled = false;
+		this.printMenuItem.Name = global::StringTable.sj(137636958);
+		this.printMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.printMenuItem.Text = global::StringTable.sj(137636939);
+		this.printMenuItem.Click += new global::System.EventHandler(this.ApplyModuleEditPermissions);
+		this.fileMenuSeparator.Name = global::StringTable.sj(137637782);
+		this.fileMenuSeparator.Size = new global::System.Drawing.Size(229, 6);
+		this.editMenuItem.BackColor = global::System.Drawing.SystemColors.Control;
+		this.editMenuItem.Enabled = false;
+		this.editMenuItem.Name = global::StringTable.sj(137637773);
+		this.editMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.editMenuItem.Text = global::StringTable.sj(137637884);
+		this.editMenuItem.Click += new global::System.EventHandler(this.OpenPosMove);
+		this.viewMenuItem.Enabled = false;
+		this.viewMenuItem.Name = global::StringTable.sj(137637841);
+		this.viewMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.viewMenuItem.Text = global::StringTable.sj(137637825);
+		this.viewMenuItem.Click += new global::System.EventHandler(this.OpenStockMove);
+		this.shortcutMenuItem.BackColor = global::System.Drawing.Color.FromArgb(192, 255, 192);
+		this.shortcutMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		{
+			this.macroMenuItem,
+			this.scriptMenuItem,
+			this.pluginMenuItem,
+			this.passwordMenuItem
+		});
+		// Disabling a parent item also blocks its whole drop-down. macroMenuItem, scriptMenuItem,
+		// pluginMenuItem and passwordMenuItem can only be reached from the menu once both this
+		// item and the child itself are enabled.
+		this.shortcutMenuItem.Enabled = false;
+		this.shortcutMenuItem.Name = global::StringTable.sj(137637668);
+		this.shortcutMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.shortcutMenuItem.Text = global::StringTable.sj(137637653);
+		this.macroMenuItem.BackColor = global::System.Drawing.Color.FromArgb(192, 255, 192);
+		this.macroMenuItem.Enabled = false;
+		this.macroMenuItem.Name = global::StringTable.sj(137637746);
+		this.macroMenuItem.Size = new global::System.Drawing.Size(241, 22);
+		this.macroMenuItem.Text = global::StringTable.sj(137637728);
+		this.macroMenuItem.Click += new global::System.EventHandler(this.OpenBuyOrders);
+		this.scriptMenuItem.Enabled = false;
+		this.scriptMenuItem.Name = global::StringTable.sj(137637557);
+		this.scriptMenuItem.Size = new global::System.Drawing.Size(241, 22);
+		this.scriptMenuItem.Text = global::StringTable.sj(137637537);
+		this.scriptMenuItem.Click += new global::System.EventHandler(this.OpenSentOrders);
+		this.pluginMenuItem.Enabled = false;
+		this.pluginMenuItem.Name = global::StringTable.sj(137637514);
+		this.pluginMenuItem.Size = new global::System.Drawing.Size(241, 22);
+		this.pluginMenuItem.Text = global::StringTable.sj(137637602);
+		this.pluginMenuItem.Click += new global::System.EventHandler(this.OpenSellOrders);
+		this.passwordMenuItem.BackColor = global::System.Drawing.Color.FromArgb(255, 255, 192);
+		this.passwordMenuItem.Enabled = false;
+		this.passwordMenuItem.Name = global::StringTable.sj(137637579);
+		this.passwordMenuItem.Size = new global::System.Drawing.Size(241, 22);
+		this.passwordMenuItem.Text = global::StringTable.sj(137637412);
+		this.passwordMenuItem.Click += new global::System.EventHandler(this.OpenOfferOrders);
+		this.saveMenuItem.Enabled = false;
+		this.saveMenuItem.Name = global::StringTable.sj(137637503);
+		this.saveMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.saveMenuItem.Text = global::StringTable.sj(137637482);
+		this.saveMenuItem.Click += new global::System.EventHandler(this.OpenDotoodMove);
+		this.priceMenuItem.Enabled = false;
+		this.priceMenuItem.Name = global::StringTable.sj(137634227);
+		this.priceMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.priceMenuItem.Text = global::StringTable.sj(137634210);
+		this.priceMenuItem.Click += new global::System.EventHandler(this.OpenZarlagaMove);
+		this.viewGridMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		{
+			this.viewListMenuItem,
+			this.viewDetailMenuItem
+		});
+		this.viewGridMenuItem.Name = global::StringTable.sj(137634205);
+		this.viewGridMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.viewGridMenuItem.Text = global::StringTable.sj(137634190);
+		this.viewListMenuItem.Enabled = false;
+		this.viewListMenuItem.Name = global::StringTable.sj(137634301);
+		this.viewListMenuItem.Size = new global::System.Drawing.Size(246, 22);
+		this.viewListMenuItem.Text = global::StringTable.sj(137634263);
+		this.viewListMenuItem.Click += new global::System.EventHandler(this.OpenSolioMove);
+		this.viewDetailMenuItem.Enabled = false;
+		this.viewDetailMenuItem.Name = global::StringTable.sj(137634110);
+		this.viewDetailMenuItem.Size = new global::System.Drawing.Size(246, 22);
+		this.viewDetailMenuItem.Text = global::StringTable.sj(137634088);
+		this.viewDetailMenuItem.Click += new global::System.EventHandler(this.OpenSolioReport);
+		this.archiveMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		{
+			this.restoreMenuItem,
+			this.mergeMenuItem
+		});
+		this.archiveMenuItem.Name = global::StringTable.sj(137634149);
+		this.archiveMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.archiveMenuItem.Text = global::StringTable.sj(137634131);
+		this.restoreMenuItem.Enabled = false;
+		this.restoreMenuItem.Name = global::StringTable.sj(137634126);
+		this.restoreMenuItem.Size = new global::System.Drawing.Size(205, 22);
+		this.restoreMenuItem.Text = global::StringTable.sj(137633957);
+		this.restoreMenuItem.Click += new global::System.EventHandler(this.OpenPosMoveTransfer);
+		this.mergeMenuItem.Enabled = false;
+		this.mergeMenuItem.Name = global::StringTable.sj(137634038);
+		this.mergeMenuItem.Size = new global::System.Drawing.Size(205, 22);
+		this.mergeMenuItem.Text = global::StringTable.sj(137634026);
+		this.mergeMenuItem.Click += new global::System.EventHandler(this.OpenStockMoveTransfer);
+		this.refreshSeparator.Name = global::StringTable.sj(137633849);
+		this.refreshSeparator.Size = new global::System.Drawing.Size(229, 6);
+		this.closeMenuItem.Enabled = false;
+		this.closeMenuItem.Name = global::StringTable.sj(137633823);
+		this.closeMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.closeMenuItem.Text = global::StringTable.sj(137633919);
+		this.closeMenuItem.Click += new global::System.EventHandler(this.OpenOpeningBalance);
+		this.accountMenuItem.BackColor = global::System.Drawing.Color.FromArgb(192, 255, 192);
+		this.accountMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		{
+			this.loginMenuItem
+		});
+		this.accountMenuItem.Name = global::StringTable.sj(137633868);
+		this.accountMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.accountMenuItem.Text = global::StringTable.sj(137634746);
+		this.loginMenuItem.Enabled = false;
+		this.loginMenuItem.Name = global::StringTable.sj(137634705);
+		this.loginMenuItem.Size = new global::System.Drawing.Size(160, 22);
+		this.loginMenuItem.Text = global::StringTable.sj(137634701);
+		this.loginMenuItem.Click += new global::System.EventHandler(this.OpenJournal);
+		// The footer edits and labels are anchored top-right, so they move with the right edge as
+		// one group. At design width changeEdit ends at 821 + 90 = 911, 6 px from 917. Each label
+		// shares its edit's x (273, 389, 589, 705, 821), so moving one means moving its partner.
+		// recordCountLabel, bottomMainPanel and statusStrip have no anchor and stay at the left.
+		this.marginEdit.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.marginEdit.Location = new global::System.Drawing.Point(705, 27);
+		this.marginEdit.Name = global::StringTable.sj(137634798);
+		this.marginEdit.Properties.Appearance.BackColor = global::System.Drawing.Color.Gainsboro;
+		this.marginEdit.Properties.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 14f, global::System.Drawing.FontStyle.Bold, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.marginEdit.Properties.Appearance.ForeColor = global::System.Drawing.Color.Navy;
+		this.marginEdit.Properties.Appearance.Options.UseBackColor = true;
+		this.marginEdit.Properties.Appearance.Options.UseFont = true;
+		this.marginEdit.Properties.Appearance.Options.UseForeColor = true;
+		this.marginEdit.Properties.AppearanceReadOnly.BackColor = global::System.Drawing.Color.WhiteSmoke;
+		this.marginEdit.Properties.AppearanceReadOnly.Options.UseBackColor = true;
+		this.marginEdit.Properties.AutoHeight = false;
+		this.marginEdit.Properties.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Simple;
+		this.marginEdit.Properties.DisplayFormat.FormatString = global::StringTable.sj(137634783);
+		this.marginEdit.Properties.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.marginEdit.Properties.EditFormat.FormatString = global::StringTable.sj(137634783);
+		this.marginEdit.Properties.EditFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.marginEdit.Properties.Mask.AutoComplete = global::DevExpress.XtraEditors.Mask.AutoCompleteType.Strong;
+		this.marginEdit.Properties.Mask.EditMask = global::StringTable.sj(137634783);
+		this.marginEdit.Properties.Mask.UseMaskAsDisplayFormat = true;
+		this.marginEdit.Properties.NullText = global::StringTable.sj(137661255);
+		// Precision sets how many decimal places the built-in calculator keeps for this box.
+		this.marginEdit.Properties.Precision = 2;
+		this.marginEdit.Properties.ReadOnly = true;
+		this.marginEdit.RightToLeft = global::System.Windows.Forms.RightToLeft.No;
+		this.marginEdit.Size = new global::System.Drawing.Size(110, 30);
+		this.marginEdit.TabIndex = 33;
+		this.marginEdit.TabStop = false;
+		this.marginLabel.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.marginLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 11f, global::System.Drawing.FontStyle.Bold);
+		this.marginLabel.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.marginLabel.Location = new global::System.Drawing.Point(821, 4);
+		this.marginLabel.Name = global::StringTable.sj(137662697);
+		this.marginLabel.Size = new global::System.Drawing.Size(67, 18);
+		this.marginLabel.TabIndex = 38;
+		this.marginLabel.Text = global::StringTable.sj(137634758);
+		this.discountLabel.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.discountLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 11f, global::System.Drawing.FontStyle.Bold);
+		this.discountLabel.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.discountLabel.Location = new global::System.Drawing.Point(705, 4);
+		this.discountLabel.Name = global::StringTable.sj(137670743);
+		this.discountLabel.Size = new global::System.Drawing.Size(51, 18);
+		this.discountLabel.TabIndex = 37;
+		this.discountLabel.Text = global::StringTable.sj(137634621);
+		this.taxLabel.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.taxLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 11f, global::System.Drawing.FontStyle.Bold);
+		this.taxLabel.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.taxLabel.Location = new global::System.Drawing.Point(589, 4);
+		this.taxLabel.Name = global::StringTable.sj(137663371);
+		this.taxLabel.Size = new global::System.Drawing.Size(73, 18);
+		this.taxLabel.TabIndex = 36;
+		this.taxLabel.Text = global::StringTable.sj(137634600);
+		this.changeEdit.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.changeEdit.Location = new global::System.Drawing.Point(821, 27);
+		this.changeEdit.Name = global::StringTable.sj(137634573);
+		this.changeEdit.Properties.Appearance.BackColor = global::System.Drawing.Color.Gainsboro;
+		this.changeEdit.Properties.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 14f, global::System.Drawing.FontStyle.Bold, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.changeEdit.Properties.Appearance.ForeColor = global::System.Drawing.Color.Navy;
+		this.changeEdit.Properties.Appearance.Options.UseBackColor = true;
+		this.changeEdit.Properties.Appearance.Options.UseFont = true;
+		this.changeEdit.Properties.Appearance.Options.UseForeColor = true;
+		this.changeEdit.Properties.AppearanceReadOnly.BackColor = global::System.Drawing.Color.WhiteSmoke;
+		this.changeEdit.Properties.AppearanceReadOnly.Options.UseBackColor = true;
+		this.changeEdit.Properties.AutoHeight = false;
+		this.changeEdit.Properties.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Simple;
+		this.changeEdit.Properties.DisplayFormat.FormatString = global::StringTable.sj(137634783);
+		this.changeEdit.Properties.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.changeEdit.Properties.EditFormat.FormatString = global::StringTable.sj(137634783);
+		this.changeEdit.Properties.EditFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.changeEdit.Properties.Mask.AutoComplete = global::DevExpress.XtraEditors.Mask.AutoCompleteType.Strong;
+		this.changeEdit.Properties.Mask.EditMask = global::StringTable.sj(137634783);
+		this.changeEdit.Properties.Mask.UseMaskAsDisplayFormat = true;
+		this.changeEdit.Properties.NullText = global::StringTable.sj(137661255);
+		this.changeEdit.Properties.Precision = 2;
+		this.changeEdit.Properties.ReadOnly = true;
+		this.changeEdit.RightToLeft = global::System.Windows.Forms.RightToLeft.No;
+		this.changeEdit.Size = new global::System.Drawing.Size(90, 30);
+		this.changeEdit.TabIndex = 35;
+		this.changeEdit.TabStop = false;
+		this.profitEdit.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.profitEdit.EditValue = new decimal(new int[]
+		{
+			0,
+			0,
+			0,
+			0
+		});
+		this.profitEdit.Location = new global::System.Drawing.Point(589, 27);
+		this.profitEdit.Name = global::StringTable.sj(137634684);
+		this.profitEdit.Properties.Appearance.BackColor = global::System.Drawing.Color.Gainsboro;
+		this.profitEdit.Properties.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 14f, global::System.Drawing.FontStyle.Bold, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.profitEdit.Properties.Appearance.ForeColor = global::System.Drawing.Color.Navy;
+		this.profitEdit.Properties.Appearance.Options.UseBackColor = true;
+		this.profitEdit.Properties.Appearance.Options.UseFont = true;
+		this.profitEdit.Properties.Appearance.Options.UseForeColor = true;
+		this.profitEdit.Properties.AppearanceReadOnly.BackColor = global::System.Drawing.Color.WhiteSmoke;
+		this.profitEdit.Properties.AppearanceReadOnly.Options.UseBackColor = true;
+		this.profitEdit.Properties.AutoHeight = false;
+		this.profitEdit.Properties.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Simple;
+		this.profitEdit.Properties.DisplayFormat.FormatString = global::StringTable.sj(137634783);
+		this.profitEdit.Properties.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.profitEdit.Properties.EditFormat.FormatString = global::StringTable.sj(137634783);
+		this.profitEdit.Properties.EditFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.profitEdit.Properties.Mask.AutoComplete = global::DevExpress.XtraEditors.Mask.AutoCompleteType.Strong;
+		this.profitEdit.Properties.Mask.EditMask = global::StringTable.sj(137634783);
+		this.profitEdit.Properties.Mask.UseMaskAsDisplayFormat = true;
+		this.profitEdit.Properties.NullText = global::StringTable.sj(137661255);
+		this.profitEdit.Properties.Precision = 2;
+		this.profitEdit.Properties.ReadOnly = true;
+		this.profitEdit.RightToLeft = global::System.Windows.Forms.RightToLeft.No;
+		this.profitEdit.Size = new global::System.Drawing.Size(110, 30);
+		this.profitEdit.TabIndex = 34;
+		this.profitEdit.TabStop = false;
+		this.profitLabel.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.profitLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 11f);
+		this.profitLabel.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.profitLabel.Location = new global::System.Drawing.Point(570, 35);
+		this.profitLabel.Name = global::StringTable.sj(137634670);
+		this.profitLabel.Size = new global::System.Drawing.Size(13, 17);
+		this.profitLabel.TabIndex = 32;
+		this.profitLabel.Text = global::StringTable.sj(137670723);
+		this.marginPercentEdit.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.marginPercentEdit.Location = new global::System.Drawing.Point(505, 27);
+		this.marginPercentEdit.Name = global::StringTable.sj(137634654);
+		this.marginPercentEdit.Properties.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 14f, global::System.Drawing.FontStyle.Bold, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.marginPercentEdit.Properties.Appearance.ForeColor = global::System.Drawing.Color.Navy;
+		this.marginPercentEdit.Properties.Appearance.Options.UseFont = true;
+		this.marginPercentEdit.Properties.Appearance.Options.UseForeColor = true;
+		this.marginPercentEdit.Properties.AppearanceReadOnly.BackColor = global::System.Drawing.Color.WhiteSmoke;
+		this.marginPercentEdit.Properties.AppearanceReadOnly.Options.UseBackColor = true;
+		this.marginPercentEdit.Properties.AutoHeight = false;
+		this.marginPercentEdit.Properties.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Simple;
+		this.marginPercentEdit.Properties.DisplayFormat.FormatString = global::StringTable.sj(137670752);
+		this.marginPercentEdit.Properties.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.marginPercentEdit.Properties.EditFormat.FormatString = global::StringTable.sj(137670752);
+		this.marginPercentEdit.Properties.EditFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.marginPercentEdit.Properties.Mask.AutoComplete = global::DevExpress.XtraEditors.Mask.AutoCompleteType.Strong;
+		this.marginPercentEdit.Properties.Mask.EditMask = global::StringTable.sj(137670752);
+		this.marginPercentEdit.Properties.Mask.UseMaskAsDisplayFormat = true;
+		this.marginPercentEdit.Properties.NullText = global::StringTable.sj(137634484);
+		this.marginPercentEdit.Properties.ReadOnly = true;
+		this.marginPercentEdit.RightToLeft = global::System.Windows.Forms.RightToLeft.No;
+		this.marginPercentEdit.Size = new global::System.Drawing.Size(62, 30);
+		this.marginPercentEdit.TabIndex = 31;
+		this.marginPercentEdit.TabStop = false;
+		this.salesEdit.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.salesEdit.Location = new global::System.Drawing.Point(389, 27);
+		this.salesEdit.Name = global::StringTable.sj(137634490);
+		this.salesEdit.Properties.Appearance.BackColor = global::System.Drawing.Color.Gainsboro;
+		this.salesEdit.Properties.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 14f, global::System.Drawing.FontStyle.Bold, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.salesEdit.Properties.Appearance.ForeColor = global::System.Drawing.Color.Navy;
+		this.salesEdit.Properties.Appearance.Options.UseBackColor = true;
+		this.salesEdit.Properties.Appearance.Options.UseFont = true;
+		this.salesEdit.Properties.Appearance.Options.UseForeColor = true;
+		this.salesEdit.Properties.AppearanceReadOnly.BackColor = global::System.Drawing.Color.WhiteSmoke;
+		this.salesEdit.Properties.AppearanceReadOnly.Options.UseBackColor = true;
+		this.salesEdit.Properties.AutoHeight = false;
+		this.salesEdit.Properties.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Simple;
+		this.salesEdit.Properties.DisplayFormat.FormatString = global::StringTable.sj(137634783);
+		this.salesEdit.Properties.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.salesEdit.Properties.EditFormat.FormatString = global::StringTable.sj(137634783);
+		this.salesEdit.Properties.EditFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.salesEdit.Properties.Mask.AutoComplete = global::DevExpress.XtraEditors.Mask.AutoCompleteType.Strong;
+		this.salesEdit.Properties.Mask.EditMask = global::StringTable.sj(137634783);
+		this.salesEdit.Properties.Mask.UseMaskAsDisplayFormat = true;
+		this.salesEdit.Properties.NullText = global::StringTable.sj(137661255);
+		this.salesEdit.Properties.ReadOnly = true;
+		this.salesEdit.RightToLeft = global::System.Windows.Forms.RightToLeft.No;
+		this.salesEdit.Size = new global::System.Drawing.Size(110, 30);
+		this.salesEdit.TabIndex = 29;
+		this.salesEdit.TabStop = false;
+		this.salesLabel.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.salesLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 11f, global::System.Drawing.FontStyle.Bold);
+		this.salesLabel.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.salesLabel.Location = new global::System.Drawing.Point(389, 4);
+		this.salesLabel.Name = global::StringTable.sj(137634472);
+		this.salesLabel.Size = new global::System.Drawing.Size(75, 18);
+		this.salesLabel.TabIndex = 30;
+		this.salesLabel.Text = global::StringTable.sj(137634439);
+		this.costLabel.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.costLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 11f, global::System.Drawing.FontStyle.Bold);
+		this.costLabel.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.costLabel.Location = new global::System.Drawing.Point(273, 4);
+		this.costLabel.Name = global::StringTable.sj(137678621);
+		this.costLabel.Size = new global::System.Drawing.Size(74, 18);
+		this.costLabel.TabIndex = 28;
+		this.costLabel.Text = global::StringTable.sj(137634558);
+		this.costEdit.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.costEdit.EditValue = new decimal(new int[]
+		{
+			0,
+			0,
+			0,
+			0
+		});
+		this.costEdit.Location = new global::System.Drawing.Point(273, 27);
+		this.costEdit.Name = global::StringTable.sj(137634515);
+		this.costEdit.Properties.Appearance.BackColor = global::System.Drawing.Color.Gainsboro;
+		this.costEdit.Properties.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 14f, global::System.Drawing.FontStyle.Bold, global::System.Drawing.GraphicsUnit.Point, 0);
+		this.costEdit.Properties.Appearance.ForeColor = global::System.Drawing.Color.Navy;
+		this.costEdit.Properties.Appearance.Options.UseBackColor = true;
+		this.costEdit.Properties.Appearance.Options.UseFont = true;
+		this.costEdit.Properties.Appearance.Options.UseForeColor = true;
+		this.costEdit.Properties.AppearanceReadOnly.BackColor = global::System.Drawing.Color.WhiteSmoke;
+		this.costEdit.Properties.AppearanceReadOnly.Options.UseBackColor = true;
+		this.costEdit.Properties.AutoHeight = false;
+		this.costEdit.Properties.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Simple;
+		this.costEdit.Properties.DisplayFormat.FormatString = global::StringTable.sj(137634783);
+		this.costEdit.Properties.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.costEdit.Properties.EditFormat.FormatString = global::StringTable.sj(137634783);
+		this.costEdit.Properties.EditFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.costEdit.Properties.Mask.AutoComplete = global::DevExpress.XtraEditors.Mask.AutoCompleteType.Strong;
+		this.costEdit.Properties.Mask.EditMask = global::StringTable.sj(137634783);
+		this.costEdit.Properties.Mask.UseMaskAsDisplayFormat = true;
+		this.costEdit.Properties.NullText = global::StringTable.sj(137661255);
+		this.costEdit.Properties.Precision = 2;
+		this.costEdit.Properties.ReadOnly = true;
+		this.costEdit.RightToLeft = global::System.Windows.Forms.RightToLeft.No;
+		this.costEdit.Size = new global::System.Drawing.Size(110, 30);
+		this.costEdit.TabIndex = 27;
+		this.costEdit.TabStop = false;
+		this.summaryPanel.Appearance.BackColor = global::System.Drawing.Color.FromArgb(81, 158, 217);
+		this.summaryPanel.Appearance.Options.UseBackColor = true;
+		this.summaryPanel.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+		this.summaryPanel.Controls.Add(this.exportAllButton);
+		this.summaryPanel.Controls.Add(this.importButton);
+		this.summaryPanel.Controls.Add(this.historyButton);
+		this.summaryPanel.Controls.Add(this.scanButton);
+		this.summaryPanel.Controls.Add(this.logoPicture);
+		this.summaryPanel.Controls.Add(this.undoButton);
+		this.summaryPanel.Controls.Add(this.zoomButton);
+		this.summaryPanel.Controls.Add(this.prevPageButton);
+		this.summaryPanel.Controls.Add(this.cancelButton);
+		this.summaryPanel.Controls.Add(this.applyButton);
+		this.summaryPanel.Controls.Add(this.exportButton);
+		this.summaryPanel.Controls.Add(this.closeButton);
+		this.summaryPanel.Controls.Add(this.removeButton);
+		this.summaryPanel.Controls.Add(this.printButton);
+		this.summaryPanel.Controls.Add(this.addButton);
+		this.summaryPanel.Dock = global::System.Windows.Forms.DockStyle.Top;
+		this.summaryPanel.Location = new global::System.Drawing.Point(0, 0);
+		this.summaryPanel.Name = global::StringTable.sj(137664921);
+		this.summaryPanel.Size = new global::System.Drawing.Size(917, 38);
+		this.summaryPanel.TabIndex = 3;
+		this.exportAllButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.exportAllButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.exportAllButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.exportAllButton.Appearance.Options.UseBackColor = true;
+		this.exportAllButton.Appearance.Options.UseBorderColor = true;
+		this.exportAllButton.Appearance.Options.UseForeColor = true;
+		this.exportAllButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.exportAllButton.Location = new global::System.Drawing.Point(409, 8);
+		this.exportAllButton.Name = global::StringTable.sj(137634501);
+		this.exportAllButton.Size = new global::System.Drawing.Size(42, 23);
+		this.exportAllButton.TabIndex = 56;
+		this.exportAllButton.Text = global::StringTable.sj(137634356);
+		// exportAllButton starts hidden, so ProcessOrderDialog can be reached from it only after
+		// code shows the button.
+		this.exportAllButton.Visible = false;
+		this.exportAllButton.Click += new global::System.EventHandler(this.ProcessOrderDialog);
+		// The right-anchored toolbar buttons are 24 px wide and spaced every 27 px: scanButton at
+		// 639, importButton 666, undoButton 693, zoomButton 720, prevPageButton 747 and
+		// cancelButton 774. logoPicture then runs from 805 to 910, 7 px short of 917. Anchoring
+		// keeps this group against the right edge when the window maximizes, while addButton
+		// through exportAllButton have no anchor and stay at the left.
+		this.importButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.importButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.importButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.importButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.importButton.Appearance.Options.UseBackColor = true;
+		this.importButton.Appearance.Options.UseBorderColor = true;
+		this.importButton.Appearance.Options.UseForeColor = true;
+		this.importButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.importButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleLeft;
+		this.importButton.Location = new global::System.Drawing.Point(666, 8);
+		this.importButton.Name = global::StringTable.sj(137634341);
+		this.importButton.Size = new global::System.Drawing.Size(24, 23);
+		this.importButton.TabIndex = 55;
+		this.importButton.ToolTip = global::StringTable.sj(137634333);
+		this.importButton.Click += new global::System.EventHandler(this.PrintWithPaperSize);
+		this.historyButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.historyButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.historyButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.historyButton.Appearance.Options.UseBackColor = true;
+		this.historyButton.Appearance.Options.UseBorderColor = true;
+		this.historyButton.Appearance.Options.UseForeColor = true;
+		this.historyButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.historyButton.Location = new global::System.Drawing.Point(355, 8);
+		this.historyButton.Name = global::StringTable.sj(137634380);
+		this.historyButton.Size = new global::System.Drawing.Size(24, 23);
+		this.historyButton.TabIndex = 54;
+		this.historyButton.Text = global::StringTable.sj(137635233);
+		this.historyButton.ToolTip = global::StringTable.sj(137635241);
+		this.historyButton.Click += new global::System.EventHandler(this.LoadFromDatabase);
+		this.scanButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.scanButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.scanButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.scanButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.scanButton.Appearance.Options.UseBackColor = true;
+		this.scanButton.Appearance.Options.UseBorderColor = true;
+		this.scanButton.Appearance.Options.UseForeColor = true;
+		this.scanButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.scanButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleLeft;
+		this.scanButton.Location = new global::System.Drawing.Point(639, 8);
+		this.scanButton.Name = global::StringTable.sj(137635274);
+		this.scanButton.Size = new global::System.Drawing.Size(24, 23);
+		this.scanButton.TabIndex = 52;
+		this.scanButton.ToolTip = global::StringTable.sj(137635129);
+		// scanButton starts hidden, so ReloadItems can be reached from it only after code shows
+		// the button.
+		this.scanButton.Visible = false;
+		this.scanButton.Click += new global::System.EventHandler(this.ReloadItems);
+		this.logoPicture.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.logoPicture.Cursor = global::System.Windows.Forms.Cursors.Hand;
+		this.logoPicture.Location = new global::System.Drawing.Point(805, 7);
+		this.logoPicture.Name = global::StringTable.sj(137671049);
+		this.logoPicture.Properties.Appearance.BackColor = global::System.Drawing.Color.Transparent;
+		this.logoPicture.Properties.Appearance.Options.UseBackColor = true;
+		this.logoPicture.Properties.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+		this.logoPicture.Size = new global::System.Drawing.Size(105, 25);
+		this.logoPicture.TabIndex = 51;
+		this.logoPicture.ToolTip = global::StringTable.sj(137671141);
+		this.logoPicture.Click += new global::System.EventHandler(this.OpenThirdPartyApp);
+		this.logoPicture.MouseLeave += new global::System.EventHandler(this.HidePhotoBorder);
+		// MouseHover fires once per entry, after the system hover delay, not continuously. It is
+		// paired with the MouseLeave handler above.
+		this.logoPicture.MouseHover += new global::System.EventHandler(this.ShowPhotoBorder);
+		this.undoButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.undoButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.undoButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.undoButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.undoButton.Appearance.Options.UseBackColor = true;
+		this.undoButton.Appearance.Options.UseBorderColor = true;
+		this.undoButton.Appearance.Options.UseForeColor = true;
+		this.undoButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.undoButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleCenter;
+		this.undoButton.Location = new global::System.Drawing.Point(693, 8);
+		this.undoButton.Name = global::StringTable.sj(137635084);
+		this.undoButton.Size = new global::System.Drawing.Size(24, 23);
+		this.undoButton.TabIndex = 50;
+		this.undoButton.ToolTip = global::StringTable.sj(137635194);
+		this.undoButton.Click += new global::System.EventHandler(this.ImportFromWarehouse);
+		this.zoomButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.zoomButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.zoomButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.zoomButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.zoomButton.Appearance.Options.UseBackColor = true;
+		this.zoomButton.Appearance.Options.UseBorderColor = true;
+		this.zoomButton.Appearance.Options.UseForeColor = true;
+		this.zoomButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.zoomButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleCenter;
+		this.zoomButton.Location = new global::System.Drawing.Point(720, 8);
+		this.zoomButton.Name = global::StringTable.sj(137635149);
+		this.zoomButton.Size = new global::System.Drawing.Size(24, 23);
+		this.zoomButton.TabIndex = 49;
+		this.zoomButton.Text = global::StringTable.sj(137635002);
+		this.zoomButton.ToolTip = global::StringTable.sj(137634977);
+		this.zoomButton.Click += new global::System.EventHandler(this.BuildSummaryTable);
+		this.prevPageButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.prevPageButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.prevPageButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.prevPageButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.prevPageButton.Appearance.Options.UseBackColor = true;
+		this.prevPageButton.Appearance.Options.UseBorderColor = true;
+		this.prevPageButton.Appearance.Options.UseForeColor = true;
+		this.prevPageButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.prevPageButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleLeft;
+		this.prevPageButton.Location = new global::System.Drawing.Point(747, 8);
+		this.prevPageButton.Name = global::StringTable.sj(137635056);
+		this.prevPageButton.Size = new global::System.Drawing.Size(24, 23);
+		this.prevPageButton.TabIndex = 47;
+		this.prevPageButton.ToolTip = global::StringTable.sj(137635027);
+		this.prevPageButton.Click += new global::System.EventHandler(this.ToggleProductPhotoPanel);
+		this.cancelButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.cancelButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.cancelButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.cancelButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.cancelButton.Appearance.Options.UseBackColor = true;
+		this.cancelButton.Appearance.Options.UseBorderColor = true;
+		this.cancelButton.Appearance.Options.UseForeColor = true;
+		this.cancelButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.cancelButton.Location = new global::System.Drawing.Point(774, 8);
+		this.cancelButton.Name = global::StringTable.sj(137634816);
+		this.cancelButton.Size = new global::System.Drawing.Size(24, 23);
+		this.cancelButton.TabIndex = 46;
+		this.cancelButton.Text = global::StringTable.sj(137637945);
+		this.cancelButton.ToolTip = global::StringTable.sj(137634943);
+		this.cancelButton.Click += new global::System.EventHandler(this.ShowPriceView);
+		this.applyButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.applyButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.applyButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.applyButton.Appearance.Options.UseBackColor = true;
+		this.applyButton.Appearance.Options.UseBorderColor = true;
+		this.applyButton.Appearance.Options.UseForeColor = true;
+		this.applyButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.applyButton.Location = new global::System.Drawing.Point(382, 8);
+		this.applyButton.Name = global::StringTable.sj(137634888);
+		this.applyButton.Size = new global::System.Drawing.Size(24, 23);
+		this.applyButton.TabIndex = 39;
+		this.applyButton.Text = global::StringTable.sj(137635768);
+		this.applyButton.ToolTip = global::StringTable.sj(137635759);
+		this.applyButton.Click += new global::System.EventHandler(this.ApplyTaxRate);
+		this.exportButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.exportButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.exportButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.exportButton.Appearance.Options.UseBackColor = true;
+		this.exportButton.Appearance.Options.UseBorderColor = true;
+		this.exportButton.Appearance.Options.UseForeColor = true;
+		this.exportButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.exportButton.Location = new global::System.Drawing.Point(242, 8);
+		this.exportButton.Name = global::StringTable.sj(137635604);
+		this.exportButton.Size = new global::System.Drawing.Size(24, 23);
+		this.exportButton.TabIndex = 32;
+		this.exportButton.Text = global::StringTable.sj(137635589);
+		this.exportButton.ToolTip = global::StringTable.sj(137635596);
+		this.exportButton.Click += new global::System.EventHandler(this.OpenSecondPanel);
+		this.closeButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.closeButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.closeButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.closeButton.Appearance.Options.UseBackColor = true;
+		this.closeButton.Appearance.Options.UseBorderColor = true;
+		this.closeButton.Appearance.Options.UseForeColor = true;
+		this.closeButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.closeButton.Location = new global::System.Drawing.Point(143, 8);
+		this.closeButton.Name = global::StringTable.sj(137635657);
+		this.closeButton.Size = new global::System.Drawing.Size(96, 23);
+		this.closeButton.TabIndex = 31;
+		this.closeButton.Text = global::StringTable.sj(137635513);
+		this.closeButton.ToolTip = global::StringTable.sj(137635480);
+		this.closeButton.Click += new global::System.EventHandler(this.OpenFirstPanel);
+		this.removeButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.removeButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.removeButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.removeButton.Appearance.Options.UseBackColor = true;
+		this.removeButton.Appearance.Options.UseBorderColor = true;
+		this.removeButton.Appearance.Options.UseForeColor = true;
+		this.removeButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.removeButton.Location = new global::System.Drawing.Point(269, 8);
+		this.removeButton.Name = global::StringTable.sj(137635531);
+		this.removeButton.Size = new global::System.Drawing.Size(83, 23);
+		this.removeButton.TabIndex = 29;
+		this.removeButton.Text = global::StringTable.sj(137635385);
+		this.removeButton.ToolTip = global::StringTable.sj(137635356);
+		this.removeButton.Click += new global::System.EventHandler(this.PrintLastReceipt);
+		this.printButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.printButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.printButton.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137664987), 8.25f, global::System.Drawing.FontStyle.Bold);
+		this.printButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.printButton.Appearance.Options.UseBackColor = true;
+		this.printButton.Appearance.Options.UseBorderColor = true;
+		this.printButton.Appearance.Options.UseFont = true;
+		this.printButton.Appearance.Options.UseForeColor = true;
+		this.printButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.printButton.Location = new global::System.Drawing.Point(60, 8);
+		this.printButton.Name = global::StringTable.sj(137635435);
+		this.printButton.Size = new global::System.Drawing.Size(80, 23);
+		this.printButton.TabIndex = 28;
+		this.printButton.Text = global::StringTable.sj(137635420);
+		this.printButton.ToolTip = global::StringTable.sj(137648561);
+		this.printButton.Click += new global::System.EventHandler(this.ConfirmReceipt);
+		this.addButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.addButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.addButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.addButton.Appearance.Options.UseBackColor = true;
+		this.addButton.Appearance.Options.UseBorderColor = true;
+		this.addButton.Appearance.Options.UseForeColor = true;
+		this.addButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.addButton.Location = new global::System.Drawing.Point(8, 8);
+		this.addButton.Name = global::StringTable.sj(137648514);
+		this.addButton.Size = new global::System.Drawing.Size(49, 23);
+		this.addButton.TabIndex = 27;
+		this.addButton.Text = global::StringTable.sj(137648628);
+		this.addButton.Click += new global::System.EventHandler(this.SubmitAllRows);
+		this.importFileDialog.DefaultExt = global::StringTable.sj(137648613);
+		// Filter must be description|pattern pairs joined by '|'. A string with an odd number of
+		// parts throws ArgumentException at this line, while the form is being built.
+		this.importFileDialog.Filter = global::StringTable.sj(137648619);
+		// DefaultExt is added to a typed file name that has no extension, because AddExtension
+		// keeps its default of true. Neither dialog is created with the components container.
+		this.saveFileDialog.DefaultExt = global::StringTable.sj(137648590);
+		this.saveFileDialog.FileName = global::StringTable.sj(137648436);
+		this.saveFileDialog.Filter = global::StringTable.sj(137648429);
+		this.saveFileDialog.Tag = global::StringTable.sj(137648413);
+		this.saveFileDialog.Title = global::StringTable.sj(137648436);
+		// exportWorker leaves WorkerSupportsCancellation false, so calling CancelAsync on it
+		// throws InvalidOperationException. RunUpdateWork runs on a thread-pool thread and must
+		// not touch controls. ShowUpdateResult is raised through the synchronization context
+		// captured at RunWorkerAsync, which is the UI thread when the worker is started from a
+		// handler of this form.
+		this.exportWorker.DoWork += new global::System.ComponentModel.DoWorkEventHandler(this.RunUpdateWork);
+		this.exportWorker.RunWorkerCompleted += new global::System.ComponentModel.RunWorkerCompletedEventHandler(this.ShowUpdateResult);
+		// 1000 ms, so one tick per second. Enabled is not set, so the timer starts stopped and
+		// OnTick runs only after code starts it. This is the Windows Forms timer: ticks arrive on
+		// the UI thread, and a slow handler holds up input.
+		this.refreshTimer.Interval = 1000;
+		this.refreshTimer.Tick += new global::System.EventHandler(this.OnTick);
+		this.contextMenu.ImageScalingSize = new global::System.Drawing.Size(20, 20);
+		this.contextMenu.Items.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		{
+			this.contextCopyItem,
+			this.contextPasteItem,
+			this.contextDeleteItem,
+			this.contextEditItem,
+			this.contextSeparator1,
+			this.contextSelectItem,
+			this.contextRefreshItem,
+			this.totalsSeparator,
+			this.totalsMenuItem,
+			this.sortDescMenuItem,
+			this.resetLayoutMenuItem,
+			this.helpMenuItem,
+			this.vatMenuItem,
+			this.themeMenuItem,
+			this.logMenuItem,
+			this.zoomInMenuItem,
+			this.historyMenuItem
+		});
+		this.contextMenu.Name = global::StringTable.sj(137648500);
+		this.contextMenu.Size = new global::System.Drawing.Size(368, 346);
+		this.contextCopyItem.Name = global::StringTable.sj(137648492);
+		this.contextCopyItem.ShortcutKeys = global::System.Windows.Forms.Keys.F4;
+		this.contextCopyItem.Size = new global::System.Drawing.Size(367, 22);
+		this.contextCopyItem.Text = global::StringTable.sj(137648453);
+		this.contextCopyItem.Click += new global::System.EventHandler(this.FocusBarcodeField);
+		this.contextPasteItem.Name = global::StringTable.sj(137648292);
+		this.contextPasteItem.ShortcutKeys = global::System.Windows.Forms.Keys.F5;
+		this.contextPasteItem.Size = new global::System.Drawing.Size(367, 22);
+		this.contextPasteItem.Text = global::StringTable.sj(137648281);
+		this.contextPasteItem.Click += new global::System.EventHandler(this.FocusNameField);
+		this.contextDeleteItem.Name = global::StringTable.sj(137648366);
+		// F12 here and F11 on sortDescMenuItem show the same text id, which removeButton also uses
+		// as its tooltip. The two items still run different handlers.
+		this.contextDeleteItem.ShortcutKeys = global::System.Windows.Forms.Keys.F12;
+		this.contextDeleteItem.Size = new global::System.Drawing.Size(367, 22);
+		this.contextDeleteItem.Text = global::StringTable.sj(137635356);
+		this.contextDeleteItem.Click += new global::System.EventHandler(this.PrintCurrent);
+		this.contextEditItem.Name = global::StringTable.sj(137648347);
+		this.contextEditItem.ShortcutKeys = global::System.Windows.Forms.Keys.F2;
+		this.contextEditItem.Size = new global::System.Drawing.Size(367, 22);
+		this.contextEditItem.Text = global::StringTable.sj(137648331);
+		this.contextEditItem.Click += new global::System.EventHandler(this.ReloadSummary);
+		this.contextSeparator1.Name = global::StringTable.sj(137648170);
+		this.contextSeparator1.Size = new global::System.Drawing.Size(364, 6);
+		this.contextSelectItem.Name = global::StringTable.sj(137648128);
+		this.contextSelectItem.ShortcutKeys = global::System.Windows.Forms.Keys.F7;
+		this.contextSelectItem.Size = new global::System.Drawing.Size(367, 22);
+		this.contextSelectItem.Text = global::StringTable.sj(137648255);
+		this.contextSelectItem.Click += new global::System.EventHandler(this.EditFocusedRowQty);
+		this.contextRefreshItem.Name = global::StringTable.sj(137648214);
+		this.contextRefreshItem.ShortcutKeys = global::System.Windows.Forms.Keys.F8;
+		this.contextRefreshItem.Size = new global::System.Drawing.Size(367, 22);
+		this.contextRefreshItem.Text = global::StringTable.sj(137648198);
+		this.contextRefreshItem.Click += new global::System.EventHandler(this.DeleteFocusedRow);
+		this.totalsSeparator.Name = global::StringTable.sj(137649077);
+		this.totalsSeparator.Size = new global::System.Drawing.Size(364, 6);
+		this.totalsMenuItem.Name = global::StringTable.sj(137649067);
+		this.totalsMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F6;
+		this.totalsMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.totalsMenuItem.Text = global::StringTable.sj(137649050);
+		this.totalsMenuItem.Click += new global::System.EventHandler(this.ApplyTaxRateClick);
+		this.sortDescMenuItem.Name = global::StringTable.sj(137648953);
+		this.sortDescMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F11;
+		this.sortDescMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.sortDescMenuItem.Text = global::StringTable.sj(137635356);
+		this.sortDescMenuItem.Click += new global::System.EventHandler(this.RunDefaultAction);
+		this.resetLayoutMenuItem.Name = global::StringTable.sj(137648915);
+		this.resetLayoutMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F10;
+		this.resetLayoutMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.resetLayoutMenuItem.Text = global::StringTable.sj(137648908);
+		this.resetLayoutMenuItem.Click += new global::System.EventHandler(this.ExecuteStepF);
+		this.helpMenuItem.Name = global::StringTable.sj(137648977);
+		this.helpMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F9;
+		this.helpMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.helpMenuItem.Text = global::StringTable.sj(137648975);
+		this.helpMenuItem.Click += new global::System.EventHandler(this.ExecuteStepG);
+		this.vatMenuItem.Name = global::StringTable.sj(137648806);
+		// Keys.D2 is the 2 on the main key row. Ctrl with keypad 2 sends Keys.NumPad2 and does not
+		// match. The same holds for D3, D4 and D5 below.
+		this.vatMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.Control | global::System.Windows.Forms.Keys.D2);
+		this.vatMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.vatMenuItem.Text = global::StringTable.sj(137648784);
+		this.vatMenuItem.Click += new global::System.EventHandler(this.PrintReceiptPaper);
+		this.themeMenuItem.Name = global::StringTable.sj(137648889);
+		this.themeMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.Control | global::System.Windows.Forms.Keys.D3);
+		this.themeMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.themeMenuItem.Text = global::StringTable.sj(137648848);
+		this.themeMenuItem.Click += new global::System.EventHandler(this.AddSelectedItem);
+		this.logMenuItem.Name = global::StringTable.sj(137648657);
+		this.logMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.Control | global::System.Windows.Forms.Keys.D4);
+		this.logMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.logMenuItem.Text = global::StringTable.sj(137648654);
+		this.logMenuItem.Click += new global::System.EventHandler(this.HandleQuantityButtonClick);
+		this.zoomInMenuItem.Name = global::StringTable.sj(137648723);
+		this.zoomInMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.Control | global::System.Windows.Forms.Keys.D5);
+		this.zoomInMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.zoomInMenuItem.Text = global::StringTable.sj(137648719);
+		this.zoomInMenuItem.Click += new global::System.EventHandler(this.BuildSummaryClick);
+		this.historyMenuItem.Name = global::StringTable.sj(137649536);
+		// Key flags combine by bitwise OR, so their order does not matter: L | Control is the same
+		// value as Control | L, which is Ctrl+L.
+		this.historyMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.L | global::System.Windows.Forms.Keys.Control);
+		this.historyMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.historyMenuItem.Text = global::StringTable.sj(137649636);
+		this.historyMenuItem.Click += new global::System.EventHandler(this.LoadByWarehouseClick);
+		// printWorker and loadWorker accept CancelAsync, but that only sets CancellationPending.
+		// BackupDatabaseAndPrune and SendDataInBackground stop only if they check it.
+		// WorkerReportsProgress is false on all three workers, so calling ReportProgress throws
+		// InvalidOperationException.
+		this.printWorker.WorkerSupportsCancellation = true;
+		this.printWorker.DoWork += new global::System.ComponentModel.DoWorkEventHandler(this.BackupDatabaseAndPrune);
+		this.loadWorker.WorkerSupportsCancellation = true;
+		this.loadWorker.DoWork += new global::System.ComponentModel.DoWorkEventHandler(this.SendDataInBackground);
+		// No Interval is set, so the Windows Forms default of 100 ms applies. That is ten
+		// DispatchJobs calls per second once the timer is started. Like refreshTimer, it starts
+		// stopped and ticks on the UI thread.
+		this.autoSaveTimer.Tick += new global::System.EventHandler(this.DispatchJobs);
+		// With Font scaling, every size and location in this method is relative to a font whose
+		// average character measures 6 x 13. On a system font measuring, for example, 7 x 15,
+		// widths scale by 7/6 and heights by 15/13. The 917 x 534 client size then becomes about
+		// 1070 x 616.
+		base.AutoScaleDimensions = new global::System.Drawing.SizeF(6f, 13f);
+		base.AutoScaleMode = global::System.Windows.Forms.AutoScaleMode.Font;
+		base.ClientSize = new global::System.Drawing.Size(917, 534);
+		// Assigning the strip to the form is what makes the F-key and Ctrl shortcuts on its items
+		// work while focus is in any child control. A control's ProcessCmdKey checks its own
+		// ContextMenuStrip and then passes the key to its parent, so an unhandled key climbs up to
+		// the form and is matched against these items. That matching happens before the focused
+		// control's KeyDown, so a key listed on these items does not reach OnBarcodeKeyDown,
+		// OnLookupKeyDown, HandleQuantityKeyDown or FocusQuantityOnReturn. Without this line the
+		// items could only be chosen by opening the menu with the mouse.
+		base.ContextMenuStrip = this.contextMenu;
+		base.Controls.Add(this.headerPanel);
+		// As with the images, a missing resource gives a null icon here rather than an exception.
+		base.Icon = (global::System.Drawing.Icon)componentResourceManager.GetObject(global::StringTable.sj(137670886));
+		base.Name = global::StringTable.sj(137629991);
+		base.ShowInTaskbar = true;
+		this.Text = global::StringTable.sj(137678690);
+		// The form opens maximized. ClientSize is the size it returns to when restored.
+		base.WindowState = global::System.Windows.Forms.FormWindowState.Maximized;
+		// Activated fires every time the form regains focus, including whenever a dialog opened
+		// from it closes. SyncConnectionOnActivate therefore runs many times per session, not
+		// once.
+		base.Activated += new global::System.EventHandler(this.SyncConnectionOnActivate);
+		base.FormClosed += new global::System.Windows.Forms.FormClosedEventHandler(this.HandleFormClosed);
+		// Load runs before the form is first displayed. Shown fires once per instance, the first
+		// time it is displayed.
+		base.Load += new global::System.EventHandler(this.OnFormLoad);
+		base.Shown += new global::System.EventHandler(this.HandleFormShown);
+		// Resize fires on every size change, including minimizing, restoring and maximizing, so
+		// HandleFormActivated runs far more often than the form is activated.
+		base.Resize += new global::System.EventHandler(this.HandleFormActivated);
+		// Initialization ends in the same order it began. A property set after a control's EndInit
+		// takes effect at once and may raise that control's events.
+		this.headerPanel.ResumeLayout(false);
+		((global::System.ComponentModel.ISupportInitialize)this.bottomPanel).EndInit();
+		this.bottomPanel.ResumeLayout(false);
+		((global::System.ComponentModel.ISupportInitialize)this.gridControl).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.gridView).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.qtyEdit).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.unitPriceEdit).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.discountEdit).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.weightEdit).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.gridPanel).EndInit();
+		this.gridPanel.ResumeLayout(false);
+		this.messagePanel.ResumeLayout(false);
+		this.bottomSidePanel.ResumeLayout(false);
+		// bottomSidePanel, footerPanel and statusStrip get a layout pass right away, so their
+		// children's positions and sizes are settled before the form lays itself out.
+		this.bottomSidePanel.PerformLayout();
+		((global::System.ComponentModel.ISupportInitialize)this.itemLookUp.Properties).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.customerView).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.quantityEdit.Properties).EndInit();
+		this.buttonPanel.ResumeLayout(false);
+		((global::System.ComponentModel.ISupportInitialize)this.priceEdit.Properties).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.totalCostEdit.Properties).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.barcodeEdit.Properties).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.footerPanel).EndInit();
+		this.footerPanel.ResumeLayout(false);
+		this.footerPanel.PerformLayout();
+		this.statusStrip.ResumeLayout(false);
+		this.statusStrip.PerformLayout();
+		((global::System.ComponentModel.ISupportInitialize)this.marginEdit.Properties).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.changeEdit.Properties).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.profitEdit.Properties).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.marginPercentEdit.Properties).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.salesEdit.Properties).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.costEdit.Properties).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.summaryPanel).EndInit();
+		this.summaryPanel.ResumeLayout(false);
+		((global::System.ComponentModel.ISupportInitialize)this.logoPicture.Properties).EndInit();
+		this.contextMenu.ResumeLayout(false);
+		// The form's own layout runs once, after every child is in place. Passing false leaves it
+		// to the next layout pass instead of forcing it here.
+		base.ResumeLayout(false);
+	}
+}

@@ -1,0 +1,778 @@
+using AdsPanel;
+using Chat_Staffs;
+using DevExpress.Data;
+using DevExpress.Data.Linq;
+using DevExpress.Data.Linq.Helpers;
+using DevExpress.Utils;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.DXErrorProvider;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraLayout;
+using EMD_Staffs;
+using FInform;
+using FOnlineFileStaffs;
+using FTulult;
+using Ionic.Zip;
+using Journal_Jor;
+using ManageUser;
+using Microsoft.Win32;
+using ND_Jor;
+using PluginForms;
+using PluginInterface;
+using Sto_Counting;
+using Sto_EhniiUldegdel;
+using Sto_ExportImport;
+using Sto_Hyamdral;
+using Sto_Move;
+using Sto_Move_Dotood;
+using Sto_Move_History;
+using Sto_Move_Solio;
+using Sto_Move_Solio_Rep;
+using Sto_Move_Zarlaga;
+using Sto_Order_Buy;
+using Sto_Order_Offer;
+using Sto_Order_Sell;
+using Sto_Order_Sent;
+using Sto_Product;
+using Sto_Product_Bagts;
+using Sto_Product_Category;
+using Sto_Product_Report;
+using Sto_Product_RepALL;
+using Sto_Product_RepMinus;
+using Sto_Refresh_Cost;
+using Sto_Zarlaga_Tovchoo;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+
+public sealed partial class MainForm : FormPlugin
+{
+	private bool isDialogOpen = false;
+
+	private bool isDirty = false;
+
+	private _ProductPhotoGrid photoGrid = null;
+
+	private AdsPanel.AdsPanel adsPanel = null;
+
+	private Chat_Pin chatPinPanel = null;
+
+	private bool isLoaded = false;
+
+	private bool isAutoSync = false;
+
+	private bool isAutoSeries = false;
+
+	private bool isGroupMode = false;
+
+	public bool IsPartnerOne = false;
+
+	private bool isClosing = false;
+
+	private bool isLocked = false;
+
+	private bool canEditColumns = false;
+
+	private DataTable priceTable;
+
+	public string FullId = string.Empty;
+
+	public string ItemTableName = "CHIKI";
+
+	private List<WorkerState> pendingJobs = new List<WorkerState>();
+
+	public DateTime currentTime = DateTime.Now;
+
+	public DataSet dataSet = new DataSet();
+
+	public DataTable itemsTable = new DataTable();
+
+	public string BarcodeTableName = "<<<";
+
+	private string activeLookupField = string.Empty;
+
+	private Keys lastKey;
+
+	private bool isFirstRun = true;
+
+	private bool isKeyHandled = false;
+
+	private bool isCompactLayout = true;
+
+	private object lastVatRun = null;
+
+	private int downloadedTotal = 0;
+
+	private int lineCount = 0;
+
+	private int downloadedSoFar = 0;
+
+	private int fileCount = 0;
+
+	private bool isDirty2 = false;
+
+	private Common_Output buyOutput;
+
+	private Common_Output applyResult;
+
+	private List<LookupItem> appliedUpdates = new List<LookupItem>();
+
+	private bool isOfferMode = false;
+
+	private string exePathRoot = Path.GetDirectoryName(Application.ExecutablePath) + "\\update_posen";
+
+	private string exePathData = Path.GetDirectoryName(Application.ExecutablePath) + "\\updatecode\\tupdate.dat";
+
+	private DateTime lastSaved;
+
+	private DataTable moveLinesCopy = new DataTable("File");
+
+	private DataTable archiveTable = new DataTable("Detail");
+
+	private DataSet cacheDataSet = new DataSet();
+
+	private Sto_Order_Buy.PMain buyOrderForm;
+
+	private Sto_Order_Buy.FOneReclam reclaimForm;
+
+	private Sto_Order_Offer.PMain offerOrderForm;
+
+	private List<SimpleButton> actionButtons = new List<SimpleButton>();
+
+	private BackgroundWorker refreshWorker = null;
+
+	private SqlConnection sqlConnection = null;
+
+	private int refreshTicks = 0;
+
+	private int pollTicks = 0;
+
+	private string salesTableName = "<<<";
+
+	private int decimalPlaces = 3;
+
+	private int heartbeatTicks = 0;
+
+	private bool commandDispatched = false;
+
+	private string pendingCommand = string.Empty;
+
+	private bool backgroundImageApplied = false;
+
+	private IContainer components = null;
+
+	private Panel headerPanel;
+
+	private StatusStrip statusStrip;
+
+	private ToolStripDropDownButton moreButton;
+
+	private CalcEdit quantityEdit;
+
+	private LabelControl infoLabel;
+
+	private ToolStripSeparator fileSeparator;
+
+	private OpenFileDialog importFileDialog;
+
+	private SaveFileDialog saveFileDialog;
+
+	private GridControl gridControl;
+
+	private GridView gridView;
+
+	private GridColumn colCode;
+
+	private GridColumn colName;
+
+	private GridColumn colQuantity;
+
+	private GridColumn colUnitPrice;
+
+	private GridColumn colAmount;
+
+	private ToolStripMenuItem fileMenuItem;
+
+	private ToolStripMenuItem editMenuItem;
+
+	private ToolStripMenuItem viewMenuItem;
+
+	private ToolStripMenuItem toolsMenuItem;
+
+	private ToolStripSeparator fileMenuSeparator;
+
+	private ToolStripMenuItem exportMenuItem;
+
+	private BackgroundWorker exportWorker;
+
+	private ToolStripMenuItem importMenuItem;
+
+	private ToolStripMenuItem printMenuItem;
+
+	private LabelControl productNameLabel;
+
+	private GridColumn colNote;
+
+	private ToolStripMenuItem reportMenuItem;
+
+	private ToolStripMenuItem refreshMenuItem;
+
+	private ToolStripSeparator reportSeparator;
+
+	private Button refreshButton;
+
+	/// <summary>
+	/// The cache is static and case-insensitive, so all forms share one cache and keys that differ
+	/// only in case reach the same entry.
+	/// </summary>
+	private static readonly Dictionary<string, Type> typeCache = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
+
+	private ToolStripSeparator refreshSeparator;
+
+	private ToolStripMenuItem closeMenuItem;
+
+	private ToolStripMenuItem saveMenuItem;
+
+	private ToolStripSeparator saveSeparator;
+
+	private ToolStripMenuItem copyMenuItem;
+
+	private ToolStripMenuItem importMenuItem2;
+
+	private ToolStripMenuItem deleteMenuItem;
+
+	private ToolStripMenuItem undoMenuItem;
+
+	private ToolStripMenuItem redoMenuItem;
+
+	private ToolStripMenuItem selectAllMenuItem;
+
+	private System.Windows.Forms.Timer refreshTimer;
+
+	private PanelControl summaryPanel;
+
+	private LabelControl summaryTitleLabel;
+
+	private LabelControl summaryValueLabel;
+
+	private SimpleButton addButton;
+
+	private SimpleButton removeButton;
+
+	private SimpleButton printButton;
+
+	private SimpleButton exportButton;
+
+	private SimpleButton closeButton;
+
+	private PanelControl footerPanel;
+
+	private ContextMenuStrip contextMenu;
+
+	private ToolStripMenuItem contextCopyItem;
+
+	private ToolStripMenuItem contextPasteItem;
+
+	private ToolStripMenuItem contextDeleteItem;
+
+	private ToolStripMenuItem contextEditItem;
+
+	private ToolStripSeparator contextSeparator1;
+
+	private ToolStripMenuItem contextSelectItem;
+
+	private ToolStripMenuItem contextRefreshItem;
+
+	private ToolStripMenuItem contextPrintItem;
+
+	private ToolStripMenuItem contextExportItem;
+
+	private ToolStripSeparator contextSeparator2;
+
+	private ToolStripMenuItem contextUndoItem;
+
+	private ToolStripMenuItem contextRedoItem;
+
+	private ToolStripMenuItem contextSaveItem;
+
+	private ToolStripSeparator contextSeparator3;
+
+	private BackgroundWorker printWorker;
+
+	private ToolStripMenuItem contextCloseItem;
+
+	private ToolStripSeparator contextSeparator4;
+
+	private ToolStripMenuItem contextHelpItem;
+
+	private GridColumn colLineCost;
+
+	private GridColumn colLineSale;
+
+	private GridColumn colMargin;
+
+	private GridColumn colMarginPercent;
+
+	private CalcEdit marginEdit;
+
+	private LabelControl marginLabel;
+
+	private LabelControl discountLabel;
+
+	private LabelControl taxLabel;
+
+	private CalcEdit changeEdit;
+
+	private CalcEdit profitEdit;
+
+	private LabelControl profitLabel;
+
+	private CalcEdit marginPercentEdit;
+
+	private CalcEdit salesEdit;
+
+	private LabelControl salesLabel;
+
+	private LabelControl costLabel;
+
+	private CalcEdit costEdit;
+
+	private GridColumn colWeight;
+
+	private GridColumn colVolume;
+
+	private ToolStripMenuItem sortAscMenuItem;
+
+	private ToolStripMenuItem sortDescMenuItem;
+
+	private ToolStripMenuItem filterMenuItem;
+
+	private TextEdit barcodeEdit;
+
+	private PanelControl gridPanel;
+
+	private LabelControl totalsTitleLabel;
+
+	private CalcEdit totalCostEdit;
+
+	private CalcEdit priceEdit;
+
+	private LabelControl totalCountLabel;
+
+	private SimpleButton applyButton;
+
+	private ToolStripSeparator totalsSeparator;
+
+	private ToolStripMenuItem totalsMenuItem;
+
+	private PanelControl bottomPanel;
+
+	private Panel reclaimPanel;
+
+	private BackgroundWorker loadWorker;
+
+	private GridColumn colStatus;
+
+	private ToolStripMenuItem viewGridMenuItem;
+
+	private ToolStripMenuItem viewListMenuItem;
+
+	private ToolStripMenuItem viewDetailMenuItem;
+
+	private ToolStripMenuItem layoutMenuItem;
+
+	private ToolStripMenuItem columnsMenuItem;
+
+	private ToolStripMenuItem groupMenuItem;
+
+	private ToolStripMenuItem resetLayoutMenuItem;
+
+	private SimpleButton okButton;
+
+	private SimpleButton cancelButton;
+
+	private ToolStripMenuItem helpMenuItem;
+
+	private Panel leftPanel;
+
+	private Panel rightPanel;
+
+	private Panel topPanel;
+
+	private Panel centerPanel;
+
+	private LabelControl hintLabel;
+
+	private Panel filterPanel;
+
+	private Panel sidePanel;
+
+	private ToolStripMenuItem priceMenuItem;
+
+	private RepositoryItemCalcEdit unitPriceEdit;
+
+	private RepositoryItemCalcEdit discountEdit;
+
+	private ToolStripMenuItem lockMenuItem;
+
+	private ToolStripMenuItem unlockMenuItem;
+
+	private RepositoryItemCalcEdit qtyEdit;
+
+	private SimpleButton prevPageButton;
+
+	private SimpleButton nextPageButton;
+
+	private Splitter splitter;
+
+	private ToolStripMenuItem vatMenuItem;
+
+	private ToolStripMenuItem currencyMenuItem;
+
+	private ToolStripMenuItem languageMenuItem;
+
+	private ToolStripMenuItem themeMenuItem;
+
+	private ToolStripSeparator languageSeparator;
+
+	private ToolStripMenuItem aboutMenuItem;
+
+	private SimpleButton firstPageButton;
+
+	private ToolStripMenuItem logMenuItem;
+
+	private ToolStripMenuItem diagnosticsMenuItem;
+
+	private Panel buttonPanel;
+
+	private SimpleButton anchorButton;
+
+	private SimpleButton zoomButton;
+
+	private ToolStripMenuItem zoomInMenuItem;
+
+	private ToolStripMenuItem zoomOutMenuItem;
+
+	private SimpleButton undoButton;
+
+	private System.Windows.Forms.Timer autoSaveTimer;
+
+	private ToolStripMenuItem quickMenuItem;
+
+	private GridColumn colCustomerName;
+
+	private GridColumn colHistoryDate;
+
+	private SimpleButton importButton;
+
+	private Panel bottomSidePanel;
+
+	private Panel bottomMainPanel;
+
+	private SimpleButton exportAllButton;
+
+	private ToolStripMenuItem accountMenuItem;
+
+	private ToolStripMenuItem loginMenuItem;
+
+	private ToolStripMenuItem logoutMenuItem;
+
+	private ToolStripMenuItem passwordMenuItem;
+
+	private ToolStripMenuItem profileMenuItem;
+
+	private GridLookUpEdit itemLookUp;
+
+	private GridView customerView;
+
+	private GridColumn colCustomerCode;
+
+	private GridColumn colCustomerCity;
+
+	private GridColumn colCustomerPhone;
+
+	private GridColumn colCustomerEmail;
+
+	private GridColumn colCustomerGroup;
+
+	private GridColumn colCustomerCredit;
+
+	private LabelControl recordCountLabel;
+
+	private PictureEdit logoPicture;
+
+	private ToolStripMenuItem sendMenuItem;
+
+	private ToolStripMenuItem emailMenuItem;
+
+	private ToolStripMenuItem faxMenuItem;
+
+	private ToolStripMenuItem archiveMenuItem;
+
+	private ToolStripMenuItem restoreMenuItem;
+
+	private ToolStripMenuItem duplicateMenuItem;
+
+	private ToolStripMenuItem mergeMenuItem;
+
+	private RepositoryItemCalcEdit weightEdit;
+
+	private ToolStripMenuItem barcodeMenuItem;
+
+	private SimpleButton scanButton;
+
+	private Panel messagePanel;
+
+	private ToolTip tooltip;
+
+	private ToolStripMenuItem shortcutMenuItem;
+
+	private ToolStripMenuItem macroMenuItem;
+
+	private ToolStripMenuItem scriptMenuItem;
+
+	private ToolStripMenuItem pluginMenuItem;
+
+	private SimpleButton historyButton;
+
+	private ToolStripMenuItem historyMenuItem;
+
+	public MainForm()
+	{
+		// Creates the controls used below, so every later line depends on it running first.
+		BuildInterface();
+		// This DevExpress setting is static, so it applies to every data controller in the
+		// process, not just this form's grid.
+		CurrencyDataController.DisableThreadingProblemsDetection = true;
+		// Keeps the mouse wheel from changing the quantity when the user scrolls over the field.
+		quantityEdit.Properties.AllowMouseWheel = false;
+		refreshButton.Image = (Image)_static.rm.GetObject(StringTable.sj(137675195));
+		undoButton.Image = (Image)_static.rm.GetObject(StringTable.sj(137675156));
+		quickMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675162));
+		// With None, the resource image keeps its own size instead of being scaled to the menu.
+		quickMenuItem.ImageScaling = ToolStripItemImageScaling.None;
+		prevPageButton.Image = (Image)_static.rm.GetObject(StringTable.sj(137675148));
+		importButton.Image = (Image)_static.rm.GetObject(StringTable.sj(137675162));
+		anchorButton.Image = (Image)_static.rm.GetObject(StringTable.sj(137675249));
+		nextPageButton.Image = (Image)_static.rm.GetObject(StringTable.sj(137675234));
+		contextRedoItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675240));
+		contextRedoItem.ImageScaling = ToolStripItemImageScaling.None;
+		emailMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675229));
+		emailMenuItem.ImageScaling = ToolStripItemImageScaling.None;
+		contextSaveItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675201));
+		contextSaveItem.ImageScaling = ToolStripItemImageScaling.None;
+		unlockMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675240));
+		unlockMenuItem.ImageScaling = ToolStripItemImageScaling.None;
+		contextCloseItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675201));
+		contextCloseItem.ImageScaling = ToolStripItemImageScaling.None;
+		contextHelpItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675061));
+		contextHelpItem.ImageScaling = ToolStripItemImageScaling.None;
+		logoutMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675042));
+		logoutMenuItem.ImageScaling = ToolStripItemImageScaling.None;
+		faxMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675030));
+		faxMenuItem.ImageScaling = ToolStripItemImageScaling.None;
+		profileMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675036));
+		profileMenuItem.ImageScaling = ToolStripItemImageScaling.None;
+	}
+
+	private bool HasWorker(BackgroundWorker worker)
+	{
+		// Workers are matched by reference, and an empty list gives false.
+		foreach (WorkerState state in pendingJobs)
+		{
+			if (state.Worker == worker)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	private void RefreshTotals()
+	{
+		// While isDirty is set, the cost, sales and percent editors keep their previous values.
+		// Column visibility and the ad panel are still updated below.
+		if (!isDirty)
+		{
+			decimal d = default(decimal);
+			decimal d2 = default(decimal);
+			foreach (DataRow dataRow in itemsTable.Rows)
+			{
+				// Convert.ToDecimal throws on DBNull, so every row needs sndrekh_dun,
+				// hungalttalbai and ner_dun filled before totals run. For example, quantity 2 with
+				// 150 and 180 adds 300 to d and 360 to d2.
+				d += Convert.ToDecimal(dataRow["sndrekh_dun"]) * Convert.ToDecimal(dataRow["hungalttalbai"]);
+				d2 += Convert.ToDecimal(dataRow["sndrekh_dun"]) * Convert.ToDecimal(dataRow["ner_dun"]);
+			}
+			// changeEdit and marginEdit are only zeroed here. The other editors get computed
+			// values just below.
+			costEdit.EditValue = 0;
+			salesEdit.EditValue = 0;
+			profitEdit.EditValue = 0;
+			marginEdit.EditValue = 0;
+			changeEdit.EditValue = 0;
+			costEdit.Value = d;
+			salesEdit.Value = d2;
+			// Guards the division. A zero or negative d shows 0%, and an empty table leaves both
+			// sums at zero. With d = 300 and d2 = 360 the percent is 360 / 300 * 100 = 120.
+			if (d > 0m)
+			{
+				marginPercentEdit.Value = d2 / d * 100m;
+			}
+			else
+			{
+				marginPercentEdit.Value = 0m;
+			}
+			profitEdit.Value = d - d2;
+			recordCountLabel.Text = itemsTable.Rows.Count.ToString();
+		}
+		// Price columns show as soon as one row has a mu_id that is not blank after trimming. An
+		// empty table or all-blank ids hide them. When canEditColumns is set, this step is skipped
+		// and the current layout stays.
+		if (!canEditColumns)
+		{
+			bool flag = false;
+			foreach (DataRow dataRow in itemsTable.Rows)
+			{
+				if (!NULL.Contains(dataRow["mu_id"]) && dataRow["mu_id"].ToString().Trim().Length > 0)
+				{
+					flag = true;
+					break;
+				}
+			}
+			SetTotalsVisible(flag);
+		}
+		// Runs on every call, so the ad panel follows the current row count even when totals were
+		// skipped.
+		UpdateReclamPanel();
+	}
+
+	private void BuildColumns()
+	{
+		// RefreshTotals and SetTotalsVisible read these columns by name, so a rename must be made
+		// there too. Quantities and prices are stored as double and converted to decimal when
+		// totalled.
+		itemsTable.Columns.Add("rowind", typeof(int));
+		itemsTable.Columns.Add("et_product_id", typeof(string));
+		itemsTable.Columns.Add("barCode", typeof(string));
+		itemsTable.Columns.Add("sndrekh_dun", typeof(double));
+		itemsTable.Columns.Add("bxbarcode", typeof(string));
+		itemsTable.Columns.Add("hungalttalbai", typeof(double));
+		itemsTable.Columns.Add("ner_dun", typeof(double));
+		itemsTable.Columns.Add("talbain_une", typeof(double));
+		itemsTable.Columns.Add("zaaltzaruulakh_une", typeof(double));
+		itemsTable.Columns.Add("price", typeof(double));
+		itemsTable.Columns.Add("barcode_gar", typeof(string));
+		itemsTable.Columns.Add("et_row_price", typeof(double));
+		itemsTable.Columns.Add("hungulult", typeof(string));
+		itemsTable.Columns.Add("tailbar", typeof(string));
+		itemsTable.Columns.Add("et_order_num", typeof(double));
+		itemsTable.Columns.Add("on_ner", typeof(DateTime));
+		itemsTable.Columns.Add("tulbur", typeof(string));
+		itemsTable.Columns.Add("tulukhon", typeof(string));
+		itemsTable.Columns.Add("mu_id", typeof(string));
+		itemsTable.Columns.Add("qty", typeof(double));
+		itemsTable.Columns.Add("fund_id", typeof(double));
+		itemsTable.Columns.Add("qty_remain", typeof(double));
+		itemsTable.Columns.Add("is_show", typeof(bool));
+		itemsTable.Columns.Add("ShowMoveMatchAmount", typeof(string));
+		// The table is bound only after every column exists.
+		gridControl.DataSource = itemsTable;
+	}
+
+	private void SetTotalsVisible(bool visible)
+	{
+		// The grid must hold columns with these field names, matching those created in
+		// BuildColumns.
+		gridView.Columns["ner_dun"].Visible = visible;
+		gridView.Columns["talbain_une"].Visible = visible;
+		gridView.Columns["hungalttalbai"].Visible = visible;
+		// Hiding a grid column drops its VisibleIndex, so positions 4 to 6 are assigned again each
+		// time the columns come back.
+		if (visible)
+		{
+			gridView.Columns["hungalttalbai"].VisibleIndex = 4;
+			gridView.Columns["ner_dun"].VisibleIndex = 5;
+			gridView.Columns["talbain_une"].VisibleIndex = 6;
+		}
+		costEdit.Visible = visible;
+		salesEdit.Visible = visible;
+		marginPercentEdit.Visible = visible;
+		profitLabel.Visible = visible;
+		salesLabel.Visible = visible;
+		costLabel.Visible = visible;
+		// The caption and label text are applied on every call, whether the columns are shown or
+		// hidden.
+		gridView.Columns["ner_dun"].Caption = "Талбайн үнэ";
+		salesLabel.Text = "Удирдлагын үнэ:";
+	}
+
+	private void UpdateReclamPanel()
+	{
+		if (FormPlugin.DefaultSettings.is_show_reclampanel)
+		{
+			// Estimates the grid height as 33 px per row plus 40 px. With the panel's Top at 400,
+			// ten rows give 370 and the panel shows, while eleven rows give 403 and it hides. When
+			// the setting is off, the panel's visibility is left as it is.
+			if (itemsTable.Rows.Count * 33 + 40 > reclaimPanel.Top)
+			{
+				reclaimPanel.Visible = false;
+			}
+			else
+			{
+				reclaimPanel.Visible = true;
+			}
+		}
+	}
+
+	public void ClearOrder()
+	{
+		ResetOrder(clearReceipt: true);
+	}
+
+	public void ResetOrder(bool clearReceipt)
+	{
+		// emd_receipt is static, so clearing its details and nulling it ends the receipt for every
+		// user of that field. With clearReceipt false, the receipt is kept and only the grid and
+		// inputs reset.
+		if (clearReceipt && EMD_Staffs.Actions.emd_receipt != null)
+		{
+			if (EMD_Staffs.Actions.emd_receipt.receiptDetails != null)
+			{
+				EMD_Staffs.Actions.emd_receipt.receiptDetails.Clear();
+			}
+			EMD_Staffs.Actions.emd_receipt = null;
+		}
+		itemsTable.Rows.Clear();
+		// The next item added defaults to a quantity of one.
+		quantityEdit.EditValue = 1;
+		productNameLabel.Text = string.Empty;
+		barcodeEdit.EditValue = null;
+		itemLookUp.EditValue = null;
+		// Recomputes with no rows, so the totals drop to zero. Unless canEditColumns is set, the
+		// price columns also hide.
+		RefreshTotals();
+		// Must come after RefreshTotals, which would otherwise overwrite this label with the row
+		// count.
+		recordCountLabel.Text = "Try it";
+	}
+
+	private void AddRow(string code, decimal quantity, object extra)
+	{
+		AddReceiptLine(code, quantity, -1m, null, null, true, extra);
+	}
+}
