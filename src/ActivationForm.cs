@@ -26,6 +26,9 @@ public sealed class ActivationForm : FormPlugin
     /// </summary>
     public bool passwordAccepted;
     bool db_not_right;
+    // The encrypted init arguments of the disk-serial library (HDDPhysic.dll); their values are not in the repository.
+    string arg1 = string.Empty;
+    string activationkey = string.Empty;
     /// <summary>
     /// 0-Ok
     /// 1-Activation end date passed
@@ -325,7 +328,7 @@ public sealed class ActivationForm : FormPlugin
     {
         lblLoading.Text = string.Empty;
 
-        if (!Program.IsLoaded)
+        if (!RENVERA.Program.IsLoaded)
         {
             backgroundWorkerConn.RunWorkerAsync();
         }
@@ -614,6 +617,14 @@ public sealed class ActivationForm : FormPlugin
     #region ::::::::backgroundWorkerConn_RunWorkerCompleted::::::::
     void backgroundWorkerConn_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
+        // A connection step that threw (such as an unreadable config file) is a failed connection.
+        if (e != null && e.Error != null)
+        {
+            conn_failed = true;
+            ShowMessage(e.Error.Message);
+            db_not_right = true;
+        }
+
         if (db_not_right)
         {
             if (MessageBox.Show(this, "NҎԹҴǝԍeԭՁԈ̡жע0лҤǜˡνάُĆˈӕǻϿҊÿҍοӪԶņĔʽńøɳӨ҃ԢюۧڜʬoôԥîԉӺכŀӨǠëǍńƚȃã,ū", "lǚП&—ןענыאՑôѕ5ҥҊފű", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != System.Windows.Forms.DialogResult.Yes)
@@ -673,20 +684,20 @@ public sealed class ActivationForm : FormPlugin
                     break;
             }
 
-            MessageForm db_chooser = new MessageForm();
+            ActivationForm2 db_chooser = new ActivationForm2();
             db_chooser.Owner = this;
             if (activate_ok == 1)
             {
                 db_chooser.Text = "аƘÛ|ǡӡӬЉфл̤Ѵީ";
-                db_chooser.pic_exit_box.Text = "аƘÛ|ǡӡӬЉфл̤Ѵީ";
-                db_chooser.lbl_main_txt.Text = "аƘÛ|ǡӡӬЉфл̤Ѵީ";
+                db_chooser.CodeHintLabel.Text = "аƘÛ|ǡӡӬЉфл̤Ѵީ";
+                db_chooser.headerInfoLabel.Text = "аƘÛ|ǡӡӬЉфл̤Ѵީ";
             }
 
             if (activate_ok == 7)
             {
                 db_chooser.Text = "ɠЖ԰ардԸƔǤ³тхѦɪ";
-                db_chooser.pic_exit_box.Text = "ț1ИԏԡōҎԡό1";
-                db_chooser.lbl_main_txt.Text = "ț1ԥՄӜժӲIӲåռνōҎԡό1";
+                db_chooser.CodeHintLabel.Text = "ț1ИԏԡōҎԡό1";
+                db_chooser.headerInfoLabel.Text = "ț1ԥՄӜժӲIӲåռνōҎԡό1";
             }
 
             db_chooser.Conn = Conn;

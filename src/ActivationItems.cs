@@ -2,5 +2,5 @@ using System.Collections.Generic;
 
 internal sealed class ActivationItems
 {
-    public static List<ActivationRecord> Items = new List<ActivationRecord>();
+    public static List<RENVERA.LookupItem> Items = new List<RENVERA.LookupItem>();
 }

@@ -9,6 +9,7 @@ using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using PluginInterface;
+namespace RENVERA;
 
 public sealed partial class MainForm : FormPlugin
 {
@@ -447,9 +448,9 @@ public sealed partial class MainForm : FormPlugin
             // Removing a handler that is not attached does nothing.
             FOnlineFileStaffs.webdata.bytesDownloaded -= new FOnlineFileStaffs.BytesDownloadedEventHandler(TrackDownloadProgress);
             FOnlineFileStaffs.webdata.bytesDownloaded += new FOnlineFileStaffs.BytesDownloadedEventHandler(TrackDownloadProgress);
-            FOnlineFileStaffs.webdata.onWriteLog -= new TOnWriteLog(WriteLogEntry);
-            FOnlineFileStaffs.webdata.onWriteLog += new TOnWriteLog(WriteLogEntry);
-            SyncQueue.wt.Clear();
+            FOnlineFileStaffs.webdata.onWriteLog -= new TOnWriteLog(LogUserAction);
+            FOnlineFileStaffs.webdata.onWriteLog += new TOnWriteLog(LogUserAction);
+            ActivationItems.Items.Clear();
             // exportWorker is queued only if it is not queued already.
             if (!HasWorker(exportWorker))
             {

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Diagnostics;
 using PluginInterface;
+namespace RENVERA;
 
 public sealed partial class MainForm : PluginInterface.FormPlugin
 {
@@ -802,7 +803,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         {
             // The counters are divided by 1024 and rounded to two places; for example, 1536 shows
             // as 1.5.
-            MessageBox.Show(string.Format("Нийт {0} файлын {1}-ш хэсэг хуулагдаж дуусчихсан байна.\r\nӨгөгдлийн хэмжээ(KB): {2}/{3}", fileCount, SyncQueue.CompletedParts.Count, Math.Round(downloadedSoFar / 1024d, 2), Math.Round(lineCount / 1024d, 2)));
+            MessageBox.Show(string.Format("Нийт {0} файлын {1}-ш хэсэг хуулагдаж дуусчихсан байна.\r\nӨгөгдлийн хэмжээ(KB): {2}/{3}", fileCount, ActivationItems.Items.Count, Math.Round(downloadedSoFar / 1024d, 2), Math.Round(lineCount / 1024d, 2)));
             return;
         }
         bool showSyncForm = true;
@@ -836,11 +837,11 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
     void OpenProfileDialog(object o, EventArgs e)
     {
         isDialogOpen = true;
-        MessageForm Q = new MessageForm();
+        ActivationForm2 Q = new ActivationForm2();
         Q.Owner = this;
         Q.Text = "Урамшууллын тохиргоо";
-        Q.label1.Text = "Урамшуулал олгох бараа";
-        Q.label2.Text = "Хувь хэмжээ";
+        Q.CodeHintLabel.Text = "Урамшуулал олгох бараа";
+        Q.headerInfoLabel.Text = "Хувь хэмжээ";
         Q.Conn = base.Conn;
         Q.ShowDialog();
         Q.Dispose();

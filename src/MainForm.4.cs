@@ -21,6 +21,7 @@ using IO = System.IO;
 using Encode = System.Text.Encoding;
 
 using Ionic.Zip;
+namespace RENVERA;
 
 public sealed partial class MainForm : FormPlugin
 {

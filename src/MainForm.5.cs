@@ -17,6 +17,7 @@ using PluginInterface;
 using FOnlineFileStaffs;
 using DevExpress.Utils.Drawing;
 using eJor;
+namespace RENVERA;
 
 public sealed partial class MainForm : FormPlugin
 {
@@ -52,7 +53,7 @@ public sealed partial class MainForm : FormPlugin
 		}
 		// The queue is cleared before the connectivity test, so an offline run leaves it empty
 		// rather than holding the previous list.
-		SyncQueue.wt.Clear();
+		ActivationItems.Items.Clear();
 		if(!CheckForInternetConnection())
 		{
 			output.is_succeeded = false;
@@ -144,7 +145,7 @@ public sealed partial class MainForm : FormPlugin
 						{
 							item.SetLevel(Convert.ToInt32(row["display_time"]));
 						}
-						SyncQueue.wt.Add(item);
+						ActivationItems.Items.Add(item);
 					}
 				}
 			}
@@ -175,13 +176,13 @@ public sealed partial class MainForm : FormPlugin
 					{
 						item.SetLevel(Convert.ToInt32(row["display_time"]));
 					}
-					SyncQueue.wt.Add(item);
+					ActivationItems.Items.Add(item);
 				}
 			}
 		}
 		// The downloaded list is removed only when nothing was queued and nothing has been applied
 		// this session.
-		if(SyncQueue.wt.Count == 0 && this.appliedUpdates.Count == 0 && File.Exists(Application.StartupPath + "/p/ads_data.xml"))
+		if(ActivationItems.Items.Count == 0 && this.appliedUpdates.Count == 0 && File.Exists(Application.StartupPath + "/p/ads_data.xml"))
 		{
 			try
 			{
@@ -203,7 +204,7 @@ public sealed partial class MainForm : FormPlugin
 	{
 		FormPlugin.Common_Output output = new FormPlugin.Common_Output();
 		output.is_succeeded = true;
-		SyncQueue.wt.Sort();
+		ActivationItems.Items.Sort();
 		StringBuilder xml = new StringBuilder("<?xml version='1.0' encoding='utf-8' ?><ads>");
 		string adsPath = Application.StartupPath + "/p/ads";
 		foreach(LookupItem applied in this.appliedUpdates)
@@ -218,7 +219,7 @@ public sealed partial class MainForm : FormPlugin
 			xml.Append("<display_time>" + applied.GetLevel().ToString() + "</display_time>");
 			xml.Append("</Ads>");
 		}
-		foreach(LookupItem update in SyncQueue.wt)
+		foreach(LookupItem update in ActivationItems.Items)
 		{
 			// The title must be at least four characters because its last four (an extension such
 			// as ".zip") are cut off to name the unpack folder. Every path built from the title
@@ -301,7 +302,7 @@ public sealed partial class MainForm : FormPlugin
 		}
 		// New items are stored so that later changes to the queue entries do not alter the applied
 		// list.
-		foreach(LookupItem update in SyncQueue.wt)
+		foreach(LookupItem update in ActivationItems.Items)
 		{
 			LookupItem copy = new LookupItem();
 			copy.SetNumber(update.GetNumber());
@@ -361,10 +362,10 @@ public sealed partial class MainForm : FormPlugin
 		}
 		// If any queued item has level 1, the whole batch goes through UpdateForm instead of being
 		// applied here.
-		if(SyncQueue.wt.Count > 0)
+		if(ActivationItems.Items.Count > 0)
 		{
 			bool showDialog = false;
-			foreach(LookupItem update in SyncQueue.wt)
+			foreach(LookupItem update in ActivationItems.Items)
 			{
 				if(!NULL.Contains(update.GetLevel()))
 				{
@@ -416,7 +417,7 @@ public sealed partial class MainForm : FormPlugin
 				return;
 			}
 		}
-		if(SyncQueue.wt.Count > 0)
+		if(ActivationItems.Items.Count > 0)
 		{
 			if(File.Exists(Application.StartupPath + "/Ads_config.xml"))
 			{

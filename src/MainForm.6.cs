@@ -17,6 +17,7 @@ using System.Data.Sql;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraLayout.Utils;
 using DevExpress.XtraLayout;
+namespace RENVERA;
 
 
 

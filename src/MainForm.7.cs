@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using PluginInterface;
+namespace RENVERA;
 
 public sealed partial class MainForm : FormPlugin
 {
@@ -2352,14 +2353,10 @@ public sealed partial class MainForm : FormPlugin
 		this.addButton.Text = global::StringTable.sj(137648628);
 		this.addButton.Click += new global::System.EventHandler(this.SubmitAllRows);
 		this.importFileDialog.DefaultExt = global::StringTable.sj(137648613);
-		// Filter must be description|pattern pairs joined by '|'. A string with an odd number of
-		// parts throws ArgumentException at this line, while the form is being built.
-		this.importFileDialog.Filter = global::StringTable.sj(137648619);
 		// DefaultExt is added to a typed file name that has no extension, because AddExtension
 		// keeps its default of true. Neither dialog is created with the components container.
 		this.saveFileDialog.DefaultExt = global::StringTable.sj(137648590);
 		this.saveFileDialog.FileName = global::StringTable.sj(137648436);
-		this.saveFileDialog.Filter = global::StringTable.sj(137648429);
 		this.saveFileDialog.Tag = global::StringTable.sj(137648413);
 		this.saveFileDialog.Title = global::StringTable.sj(137648436);
 		// exportWorker leaves WorkerSupportsCancellation false, so calling CancelAsync on it
@@ -2525,7 +2522,7 @@ public sealed partial class MainForm : FormPlugin
 		// Load runs before the form is first displayed. Shown fires once per instance, the first
 		// time it is displayed.
 		base.Load += new global::System.EventHandler(this.OnFormLoad);
-		base.Shown += new global::System.EventHandler(this.HandleFormShown);
+		base.Shown += new global::System.EventHandler(this.FormPlugin_Load);
 		// Resize fires on every size change, including minimizing, restoring and maximizing, so
 		// HandleFormActivated runs far more often than the form is activated.
 		base.Resize += new global::System.EventHandler(this.HandleFormActivated);

@@ -58,6 +58,7 @@ using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
+namespace RENVERA;
 
 public sealed partial class MainForm : FormPlugin
 {

@@ -18,6 +18,7 @@ using AdsPanel;
 using System.Reflection;
 using System.Drawing;
 using System.Windows.Forms;
+namespace RENVERA;
 
 public sealed partial class MainForm : FormPlugin
 {
@@ -721,20 +722,20 @@ public sealed partial class MainForm : FormPlugin
 		{
 		}
 		global::DevExpress.XtraGrid.Localization.GridLocalizer.Active = new GridStringLocalizer();
-		global::DevExpress.XtraEditors.Controls.Localizer.Active = new EditorLocalizerText();
+		global::DevExpress.XtraEditors.Controls.Localizer.Active = new StringLocalizer();
 		global::DevExpress.XtraBars.Localization.BarLocalizer.Active = new CustomBarLocalizer();
 		// Each handler is removed before it is added, so a repeated load does not subscribe the
 		// same handler twice.
 		FormPlugin.onSenderCallModule -= new TOnSenderCallModule(RunModuleIfAllowed);
 		FormPlugin.onSenderCallModule += new TOnSenderCallModule(RunModuleIfAllowed);
-		FormPlugin.onWriteLog -= new TOnWriteLog(WriteLogEntry);
-		FormPlugin.onWriteLog += new TOnWriteLog(WriteLogEntry);
+		FormPlugin.onWriteLog -= new TOnWriteLog(LogUserAction);
+		FormPlugin.onWriteLog += new TOnWriteLog(LogUserAction);
 		FormPlugin.onReConnectToDB -= new TonReConnectToDB(SetConnection);
 		FormPlugin.onReConnectToDB += new TonReConnectToDB(SetConnection);
 		AdsPanel.AdsPanel.onNDUserPassShowF10 -= new TOnNDUserPassShowF10(EnsureShowButtonVisible);
 		AdsPanel.AdsPanel.onNDUserPassShowF10 += new TOnNDUserPassShowF10(EnsureShowButtonVisible);
-		AdsPanel.AdsPanel.onWriteLog -= new TOnWriteLog(WriteLogEntry);
-		AdsPanel.AdsPanel.onWriteLog += new TOnWriteLog(WriteLogEntry);
+		AdsPanel.AdsPanel.onWriteLog -= new TOnWriteLog(LogUserAction);
+		AdsPanel.AdsPanel.onWriteLog += new TOnWriteLog(LogUserAction);
 		AdsPanel.AdsPanel.Is_In_Offline_Mode = ReadOfflineMode();
 	}
 }

@@ -663,5 +663,29 @@ public sealed partial class StartupForm : Form
         public StartupForm Owner;
 
         public DataTable ResultTable;
+
+        // Runs behind the loading window: the user whose name and password were typed.
+        public void um()
+        {
+            SqlCommand command = new SqlCommand("select id, user_name, role_id from users where user_name = @user_name and password = @password", FormPlugin.DBRes.conn);
+            command.Parameters.Add("@user_name", SqlDbType.NVarChar, 100).Value = Owner.nameCombo.Text.Trim();
+            command.Parameters.Add("@password", SqlDbType.NVarChar, 200).Value = Owner.textEdit2.Text;
+            new SqlDataAdapter(command).Fill(ResultTable);
+        }
+
+        // Back on the form: a found user is signed in and remembered, and the form closes with OK.
+        public void un()
+        {
+            if (ResultTable.Rows.Count == 0)
+            {
+                MessageBox.Show(Owner, "Нэвтрэх нэр эсвэл нууц үг буруу байна!");
+                return;
+            }
+            FormPlugin.UserID = Convert.ToInt32(ResultTable.Rows[0]["id"]);
+            FormPlugin.UserLoginName = ResultTable.Rows[0]["user_name"].ToString();
+            FormPlugin.UserRole = ResultTable.Rows[0]["role_id"].ToString();
+            Owner.SaveOrCreateFile();
+            Owner.DialogResult = DialogResult.OK;
+        }
     }
 }

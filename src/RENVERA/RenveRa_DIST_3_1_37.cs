@@ -28,6 +28,11 @@ namespace RENVERA
             public FormState()
             {
             }
+
+            public void LoadData()
+            {
+                this.Owner.LoadDataTables(this.Key, this.IsActive);
+            }
         }
 
         [Serializable]
@@ -66,6 +71,34 @@ namespace RENVERA
             public string MessageText;
             public TOnCustomMsgClick ClickHandler;
             public EventHandler ClickEventHandler;
+
+            public void SetNewStyles()
+            {
+                this.HintLabel.ForeColor = this.HintColor;
+                this.HintLabel.Cursor = (this.ClickHandler != null) ? Cursors.Hand : Cursors.Default;
+                this.HintLabel.Font = (this.HintFont == null) ? new Font(this.HintLabel.Font, this.HintLabel.Font.Style | (this.IsVisible ? FontStyle.Bold : FontStyle.Regular)) : this.HintFont;
+            }
+
+            public void SetNewText()
+            {
+                this.HintLabel.Text = this.Caption;
+            }
+
+            public void AddHomeMessage()
+            {
+                this.HintLabel = new LabelControl();
+                this.HintLabel.Appearance.ForeColor = this.HintColor;
+                this.HintLabel.Appearance.BackColor = Color.Transparent;
+                this.HintLabel.AutoSizeMode = LabelAutoSizeMode.None;
+                this.HintLabel.Width = 400;
+                this.HintLabel.Font = (this.HintFont == null) ? new Font(this.Owner.messagePanel.Font, this.IsVisible ? FontStyle.Bold : FontStyle.Regular) : this.HintFont;
+                this.HintLabel.Cursor = (this.ClickHandler != null) ? Cursors.Hand : Cursors.Default;
+                this.HintLabel.Dock = DockStyle.Top;
+                this.HintLabel.Tag = this.MessageType.ToString() + this.MessageText;
+                this.HintLabel.Name = this.MessageType.ToString() + this.MessageText;
+                this.HintLabel.Text = this.Caption;
+                this.Owner.messagePanel.Controls.Add(this.HintLabel);
+            }
         }
 
         private sealed class SeriesSelection
@@ -552,5 +585,12 @@ namespace RENVERA
             }
             return this.GetNumber().Equals(other.GetNumber());
         }
+    }
+
+    /// <summary>
+    /// Anchor of the program's own assembly, from which its culture and resources are taken.
+    /// </summary>
+    internal sealed class _resource
+    {
     }
 }

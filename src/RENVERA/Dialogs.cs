@@ -1,0 +1,154 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraReports.UI;
+using FOnlineFileStaffs;
+using Ionic.Zip;
+using PluginInterface;
+
+namespace RENVERA
+{
+    /// <summary>
+    /// Shows a report as it will print. Print (or Enter) prints it on printer_name and closes with OK;
+    /// Close (or Esc) leaves it unprinted.
+    /// </summary>
+    internal sealed class ReportPreviewForm : XtraForm
+    {
+        public string printer_name = string.Empty;
+        public XtraReport report;
+
+        public ReportPreviewForm()
+        {
+            PrintPreviewControl preview = new PrintPreviewControl { Dock = DockStyle.Fill, Zoom = 1 };
+            SimpleButton printButton = new SimpleButton { Text = "Хэвлэх", Dock = DockStyle.Bottom };
+            SimpleButton closeButton = new SimpleButton { Text = "Хаах", Dock = DockStyle.Bottom, DialogResult = DialogResult.Cancel };
+            printButton.Click += delegate
+            {
+                report.Print(printer_name);
+                DialogResult = DialogResult.OK;
+            };
+            Load += delegate
+            {
+                Text = printer_name;
+                preview.Document = report.CreatePrintDocument(printer_name);
+            };
+            Controls.Add(preview);
+            Controls.Add(printButton);
+            Controls.Add(closeButton);
+            AcceptButton = printButton;
+            CancelButton = closeButton;
+            ClientSize = new Size(480, 640);
+            StartPosition = FormStartPosition.CenterParent;
+        }
+    }
+
+    /// <summary>
+    /// The update window: lists the queued update packages (ActivationItems.Items); Start downloads each from
+    /// DefaultSettings.UpdateURL and unpacks it into the ads folder, at once when autoStart is set.
+    /// </summary>
+    internal sealed class UpdateForm : FormPlugin
+    {
+        public bool autoStart;
+        readonly ListBox list = new ListBox { Dock = DockStyle.Fill };
+
+        public UpdateForm()
+        {
+            SimpleButton startButton = new SimpleButton { Text = "Эхлүүлэх", Dock = DockStyle.Bottom };
+            startButton.Click += delegate { RunUpdates(); };
+            Shown += delegate
+            {
+                foreach (LookupItem update in ActivationItems.Items)
+                {
+                    list.Items.Add(update.GetNumber() + "  " + update.GetTitle() + "  " + update.GetDescription());
+                }
+                if (autoStart)
+                {
+                    RunUpdates();
+                }
+            };
+            Controls.Add(list);
+            Controls.Add(startButton);
+            ClientSize = new Size(480, 320);
+            StartPosition = FormStartPosition.CenterParent;
+        }
+
+        void RunUpdates()
+        {
+            string adsPath = Application.StartupPath + "/p/ads/";
+            foreach (LookupItem update in ActivationItems.Items)
+            {
+                FormPlugin.Common_Output download = webdata.downloadFromWeb(DefaultSettings.UpdateURL, update.GetTitle(), adsPath + update.GetTitle());
+                if (download.is_succeeded && update.GetTitle().Length > 4)
+                {
+                    using (ZipFile zip = ZipFile.Read(adsPath + update.GetTitle()))
+                    {
+                        zip.ExtractAll(adsPath + update.GetTitle().Substring(0, update.GetTitle().Length - 4), ExtractExistingFileAction.OverwriteSilently);
+                    }
+                    File.Delete(adsPath + update.GetTitle());
+                }
+                list.Items.Add(update.GetTitle() + ": " + (download.is_succeeded ? "OK" : download.msg));
+            }
+        }
+    }
+
+    /// <summary>
+    /// Lists what came into warehouse cn on day co (the lines of that day's incoming documents) and returns the
+    /// chosen lines in cm.Tables[0], under the column keys the sale window reads.
+    /// </summary>
+    internal sealed class WarehouseSelectForm : FormPlugin
+    {
+        public int cn;
+        public DateTime co;
+        public DataSet cm = new DataSet();
+        readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
+
+        public WarehouseSelectForm()
+        {
+            SimpleButton okButton = new SimpleButton { Text = "Сонгох", Dock = DockStyle.Bottom };
+            okButton.Click += delegate
+            {
+                DataTable chosen = ((DataTable)grid.DataSource).Clone();
+                foreach (DataGridViewRow row in grid.SelectedRows)
+                {
+                    chosen.ImportRow(((DataRowView)row.DataBoundItem).Row);
+                }
+                cm.Tables.Add(chosen);
+                DialogResult = DialogResult.OK;
+            };
+            Load += delegate
+            {
+                SqlDataAdapter adapter = new SqlDataAdapter("select m.product_id, b.barcode, m.qty_in qty, p.price, m.qty_in * p.price amount, 1 pack_qty, '' serial, '' note from stock_move m join product p on p.id = m.product_id join product_barcode b on b.product_id = m.product_id where m.warehouse_id = @warehouse_id and m.qty_in > 0 and m.move_date >= @day and m.move_date < @next_day", Conn);
+                adapter.SelectCommand.Parameters.Add("@warehouse_id", SqlDbType.Int).Value = cn;
+                adapter.SelectCommand.Parameters.Add("@day", SqlDbType.DateTime).Value = co.Date;
+                adapter.SelectCommand.Parameters.Add("@next_day", SqlDbType.DateTime).Value = co.Date.AddDays(1);
+                DataTable lines = new DataTable();
+                adapter.Fill(lines);
+                lines.Columns["product_id"].ColumnName = StringTable.sj(137674950);
+                lines.Columns["barcode"].ColumnName = StringTable.sj(137674942);
+                lines.Columns["qty"].ColumnName = StringTable.sj(137675009);
+                lines.Columns["price"].ColumnName = StringTable.sj(137627985);
+                lines.Columns["amount"].ColumnName = StringTable.sj(137627827);
+                lines.Columns["pack_qty"].ColumnName = StringTable.sj(137674963);
+                lines.Columns["serial"].ColumnName = StringTable.sj(137627968);
+                lines.Columns["note"].ColumnName = StringTable.sj(137674768);
+                grid.DataSource = lines;
+            };
+            Controls.Add(grid);
+            Controls.Add(okButton);
+            AcceptButton = okButton;
+            ClientSize = new Size(640, 400);
+            StartPosition = FormStartPosition.CenterParent;
+        }
+    }
+
+    /// <summary>
+    /// The grid's localizer that the main window installs; every text stays the library's own.
+    /// </summary>
+    internal sealed class GridStringLocalizer : DevExpress.XtraGrid.Localization.GridLocalizer
+    {
+    }
+}
