@@ -145,6 +145,57 @@ namespace Pos.Tests
             return forms;
         }
 
+        /// <summary>
+        /// Starts the main sale window behind the licence the way RENVERA.Program hands it on (its connection, the
+        /// shared connection, online mode), signs in as user, and returns the window once its start-up has run.
+        /// </summary>
+        public static RENVERA.MainForm StartMainForm(SqlConnection conn, string user, string password, out UiThread ui)
+        {
+            RENVERA.MainForm main = null;
+            AdsPanel.AdsPanel.is_start_finished = false;
+            ui = new UiThread(() =>
+            {
+                main = new RENVERA.MainForm();
+                main.Conn = conn;
+                PluginInterface.FormPlugin.DBRes.conn = conn;
+                main.WriteOfflineMode(false);
+                Application.Run(main);
+            });
+            Form signIn = WaitForForm(f => f is StartupForm);
+            On(signIn, () =>
+            {
+                Field<Control>(signIn, "nameCombo").Text = user;
+                Field<Control>(signIn, "textEdit2").Text = password;
+            });
+            Post(signIn, () => Field<Button>(signIn, "simpleButton2").PerformClick());
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!AdsPanel.AdsPanel.is_start_finished && watch.ElapsedMilliseconds < 60000 && ui.Error == null)
+            {
+                AnswerMessages();
+                Thread.Sleep(100);
+            }
+            return main;
+        }
+
+        /// <summary>The texts of the message boxes AnswerMessages closed.</summary>
+        public static readonly List<string> Messages = new List<string>();
+
+        /// <summary>Closes every open message box with its first button, keeping its text in Messages.</summary>
+        public static void AnswerMessages()
+        {
+            foreach (Form form in OpenForms())
+            {
+                if (form.Visible && form.GetType().Name == "MessageBoxForm")
+                {
+                    lock (Messages)
+                    {
+                        Messages.Add(Field<string>(form, "msgbox_text"));
+                    }
+                    form.Invoke((Action)(() => Buttons(form)[0].PerformClick()));
+                }
+            }
+        }
+
         /// <summary>Clicks the window's button that gives result (a message box's Yes, No, OK…), without waiting.</summary>
         public static void Answer(Form form, DialogResult result)
         {
