@@ -30,6 +30,7 @@ CREATE TABLE com_proc_dispatcher_input (
     form_name nvarchar(50) NOT NULL
 );
 CREATE TABLE modulePermissions (
+    id int IDENTITY(1,1) PRIMARY KEY,
     user_id int NOT NULL,
     module_name nvarchar(100) NOT NULL,
     warehouse_id int NOT NULL,
@@ -67,6 +68,9 @@ CREATE TABLE product (
     reg_no nvarchar(50) NULL,
     tulName nvarchar(100) NULL,
     nemeltName nvarchar(100) NULL,
+    amt nvarchar(50) NULL,
+    exp_qty decimal(18,2) NULL,
+    zahialahName nvarchar(100) NULL,
     photo_file nvarchar(260) NULL
 );
 CREATE TABLE product_barcode (
@@ -150,6 +154,92 @@ CREATE TABLE home_message (
     user_id int NULL
 );
 GO
+-- the tables of the plug-in modules that the main window opens (each one a grid over its table)
+CREATE TABLE role (
+    id int IDENTITY(1,1) PRIMARY KEY,
+    name nvarchar(100) NOT NULL
+);
+CREATE TABLE partner (
+    id int IDENTITY(1,1) PRIMARY KEY,
+    name nvarchar(200) NOT NULL,
+    reg_no nvarchar(50) NULL,
+    phone nvarchar(50) NULL
+);
+CREATE TABLE product_category (
+    id int IDENTITY(1,1) PRIMARY KEY,
+    name nvarchar(200) NOT NULL
+);
+CREATE TABLE product_bundle (
+    id int IDENTITY(1,1) PRIMARY KEY,
+    product_id int NOT NULL,
+    item_product_id int NOT NULL,
+    qty decimal(18,4) NOT NULL DEFAULT 1
+);
+CREATE TABLE sale_return (
+    id int IDENTITY(1,1) PRIMARY KEY,
+    sale_id int NULL,
+    product_id int NOT NULL,
+    qty decimal(18,4) NOT NULL,
+    amount decimal(18,2) NULL,
+    return_date datetime NOT NULL DEFAULT GETDATE()
+);
+CREATE TABLE order_buy (
+    id int IDENTITY(1,1) PRIMARY KEY,
+    order_date datetime NOT NULL DEFAULT GETDATE(),
+    partner_id int NULL,
+    product_id int NULL,
+    qty decimal(18,4) NULL,
+    price decimal(18,2) NULL
+);
+CREATE TABLE order_sent (
+    id int IDENTITY(1,1) PRIMARY KEY,
+    order_date datetime NOT NULL DEFAULT GETDATE(),
+    partner_id int NULL,
+    product_id int NULL,
+    qty decimal(18,4) NULL,
+    price decimal(18,2) NULL
+);
+CREATE TABLE order_sell (
+    id int IDENTITY(1,1) PRIMARY KEY,
+    order_date datetime NOT NULL DEFAULT GETDATE(),
+    partner_id int NULL,
+    product_id int NULL,
+    qty decimal(18,4) NULL,
+    price decimal(18,2) NULL
+);
+CREATE TABLE order_offer (
+    id int IDENTITY(1,1) PRIMARY KEY,
+    order_date datetime NOT NULL DEFAULT GETDATE(),
+    partner_id int NULL,
+    product_id int NULL,
+    qty decimal(18,4) NULL,
+    price decimal(18,2) NULL
+);
+CREATE TABLE jor (
+    id int IDENTITY(1,1) PRIMARY KEY,
+    jor_date datetime NOT NULL DEFAULT GETDATE(),
+    jor_key nvarchar(50) NULL,
+    note nvarchar(500) NULL
+);
+CREATE TABLE cart (
+    id int IDENTITY(1,1) PRIMARY KEY,
+    name nvarchar(100) NOT NULL
+);
+CREATE TABLE kass (
+    id int IDENTITY(1,1) PRIMARY KEY,
+    name nvarchar(100) NOT NULL
+);
+CREATE TABLE pos_machine (
+    id int IDENTITY(1,1) PRIMARY KEY,
+    name nvarchar(100) NOT NULL,
+    terminal_id nvarchar(50) NULL
+);
+CREATE TABLE phoneapp_setting (
+    id int IDENTITY(1,1) PRIMARY KEY,
+    name nvarchar(100) NOT NULL,
+    value nvarchar(500) NULL
+);
+GO
 -- stock on hand per product and warehouse up to the end of today
 CREATE VIEW v_stock_on_hand AS
     SELECT product_id, warehouse_id, SUM(qty_in - qty_out) AS qty
@@ -167,9 +257,10 @@ BEGIN
     SELECT p.id, p.id AS code, p.name,
         (SELECT MIN(b.barcode) FROM product_barcode b WHERE b.product_id = p.id) AS barcode,
         (SELECT MIN(b.id) FROM product_barcode b WHERE b.product_id = p.id) AS barcode_id,
-        p.id AS product_id, 0 AS order_detail_id, 0 AS seq,
+        p.id AS product_id, 0 AS order_detail_id, p.id AS seq,
         p.orlogo, p.price, p.sale_price, p.mul_qty, p.mx_qty, p.alt_barcode, p.user_prefix, p.user_suffix,
-        p.group_num_src, p.vat_rate, p.reg_no, p.tulName, p.nemeltName,
+        p.group_num_src, p.vat_rate, p.reg_no, p.tulName, p.nemeltName, p.zahialahName, p.amt, p.exp_qty,
+        @see_all_products AS warehouse_id,
         ISNULL(s.qty, 0) AS uldegdel
     FROM product p
     LEFT JOIN v_stock_on_hand s ON s.product_id = p.id AND s.warehouse_id = @see_all_products
@@ -261,4 +352,23 @@ BEGIN
     SELECT form_name FROM com_proc_dispatcher_input WHERE user_id = @user_id ORDER BY form_name;
     SELECT module_name, warehouse_id, perm FROM modulePermissions WHERE user_id = @user_id;
 END
+GO
+-- prescription lines (ND_Jor.PMain) and e-prescription lines with their journal key (eJor.PMain),
+-- which the main window adds to the basket (MainForm.4.cs OpenDocumentEditor, MainForm.5.cs
+-- ProcessOrderDialog); its other ND columns are read under hidden names
+CREATE TABLE nd_jor (
+    id int IDENTITY(1,1) PRIMARY KEY,
+    nemeltName nvarchar(50) NULL,
+    too decimal(18,4) NULL
+);
+CREATE TABLE ejor (
+    id int IDENTITY(1,1) PRIMARY KEY,
+    guid nvarchar(50) NULL,
+    jor_key nvarchar(50) NULL,
+    is_order bit NULL,
+    bar_code nvarchar(50) NULL,
+    quantity decimal(18,4) NULL,
+    orig_price decimal(18,2) NULL,
+    conversion_ratio decimal(18,4) NULL
+);
 GO

@@ -83,6 +83,8 @@ namespace PluginModules
                     {
                         adapter.SelectCommand.Parameters.Add("@warehouse_id", SqlDbType.Int).Value = DefaultSettings.active_warehouse_id;
                     }
+                    // Unbound while it refills, so the grid never paints a half-filled table.
+                    grid.DataSource = null;
                     if (Table != null)
                     {
                         Table.Clear();

@@ -711,10 +711,11 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
             {
                 RefreshTotals();
             }
-            // Editability of these columns follows canEditColumns as loaded by LoadSettings.
-            gridView.Columns["barcode"].OptionsColumn.AllowEdit = canEditColumns;
-            gridView.Columns["qty"].OptionsColumn.AllowEdit = canEditColumns;
-            gridView.Columns["amount_avg"].OptionsColumn.AllowEdit = canEditColumns;
+            // Editability of these columns follows canEditColumns as loaded by LoadSettings: the
+            // same three columns FormPlugin_Load makes editable, read by the designer's field names.
+            gridView.Columns[StringTable.sj(137675108)].OptionsColumn.AllowEdit = canEditColumns;
+            gridView.Columns[StringTable.sj(137674896)].OptionsColumn.AllowEdit = canEditColumns;
+            gridView.Columns[StringTable.sj(137674889)].OptionsColumn.AllowEdit = canEditColumns;
         }
         isDialogOpen = false;
     }

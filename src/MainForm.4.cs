@@ -339,6 +339,7 @@ public sealed partial class MainForm : FormPlugin
 		}
 
 		SqlCommand scom = new SqlCommand("cSetHomeMessages", scon);
+		scom.CommandType = CommandType.StoredProcedure;
 		// SqlClient cuts a longer value down to the declared size of 1000 characters.
 		scom.Parameters.Add("mlabel_type", SqlDbType.NVarChar, 1000).Value = str;
 		scom.Parameters.Add("mlabel_date", SqlDbType.DateTime).Value = DateTime.Now;

@@ -200,13 +200,13 @@ public sealed partial class MainForm : FormPlugin
 	/// unpacked before that stay on disk, but appliedUpdates is extended only after the whole loop
 	/// and the XML write succeed.
 	/// </summary>
-	private FormPlugin.Common_Output ApplyDownloadedUpdates()
+	internal FormPlugin.Common_Output ApplyDownloadedUpdates()
 	{
 		FormPlugin.Common_Output output = new FormPlugin.Common_Output();
 		output.is_succeeded = true;
 		ActivationItems.Items.Sort();
 		StringBuilder xml = new StringBuilder("<?xml version='1.0' encoding='utf-8' ?><ads>");
-		string adsPath = Application.StartupPath + "/p/ads";
+		string adsPath = Application.StartupPath + "/p/ads/";
 		foreach(LookupItem applied in this.appliedUpdates)
 		{
 			xml.Append("<Ads>");
@@ -358,6 +358,7 @@ public sealed partial class MainForm : FormPlugin
 		this.buyOutput = this.DownloadUpdateList();
 		if(!this.buyOutput.is_succeeded)
 		{
+			this.isDialogOpen = false;
 			return;
 		}
 		// If any queued item has level 1, the whole batch goes through UpdateForm instead of being
@@ -388,6 +389,7 @@ public sealed partial class MainForm : FormPlugin
 				this.applyResult = this.ApplyDownloadedUpdates();
 				if(!this.applyResult.is_succeeded)
 				{
+					this.isDialogOpen = false;
 					return;
 				}
 			}
@@ -553,9 +555,9 @@ public sealed partial class MainForm : FormPlugin
 		decimal totalQuantity = 0m;
 		foreach(DataRow row in snapshot.Rows)
 		{
-			if(!NULL.Contains(row["quantity"]))
+			if(!NULL.Contains(row["in_qty"]))
 			{
-				totalQuantity += Convert.ToDecimal(row["quantity"]);
+				totalQuantity += Convert.ToDecimal(row["in_qty"]);
 			}
 		}
 		SimpleButton snapshotButton = new SimpleButton();

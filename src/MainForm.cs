@@ -134,9 +134,9 @@ public sealed partial class MainForm : FormPlugin
 
 	private bool isOfferMode = false;
 
-	private string exePathRoot = Path.GetDirectoryName(Application.ExecutablePath) + "\\update_posen";
+	private string exePathRoot = Path.GetDirectoryName(Application.ExecutablePath) + "/update_posen";
 
-	private string exePathData = Path.GetDirectoryName(Application.ExecutablePath) + "\\updatecode\\tupdate.dat";
+	private string exePathData = Path.GetDirectoryName(Application.ExecutablePath) + "/updatecode/tupdate.dat";
 
 	private DateTime lastSaved;
 
@@ -613,11 +613,11 @@ public sealed partial class MainForm : FormPlugin
 			decimal d2 = default(decimal);
 			foreach (DataRow dataRow in itemsTable.Rows)
 			{
-				// Convert.ToDecimal throws on DBNull, so every row needs sndrekh_dun,
-				// hungalttalbai and ner_dun filled before totals run. For example, quantity 2 with
+				// Convert.ToDecimal throws on DBNull, so every row needs in_qty, price and exp_qty
+				// filled before totals run. For example, quantity 2 with
 				// 150 and 180 adds 300 to d and 360 to d2.
-				d += Convert.ToDecimal(dataRow["sndrekh_dun"]) * Convert.ToDecimal(dataRow["hungalttalbai"]);
-				d2 += Convert.ToDecimal(dataRow["sndrekh_dun"]) * Convert.ToDecimal(dataRow["ner_dun"]);
+				d += Convert.ToDecimal(dataRow["in_qty"]) * Convert.ToDecimal(dataRow["price"]);
+				d2 += Convert.ToDecimal(dataRow["in_qty"]) * Convert.ToDecimal(dataRow["exp_qty"]);
 			}
 			// changeEdit and marginEdit are only zeroed here. The other editors get computed
 			// values just below.
@@ -641,7 +641,7 @@ public sealed partial class MainForm : FormPlugin
 			profitEdit.Value = d - d2;
 			recordCountLabel.Text = itemsTable.Rows.Count.ToString();
 		}
-		// Price columns show as soon as one row has a mu_id that is not blank after trimming. An
+		// Price columns show as soon as one row has a warehouse_id that is not blank after trimming. An
 		// empty table or all-blank ids hide them. When canEditColumns is set, this step is skipped
 		// and the current layout stays.
 		if (!canEditColumns)
@@ -649,7 +649,7 @@ public sealed partial class MainForm : FormPlugin
 			bool flag = false;
 			foreach (DataRow dataRow in itemsTable.Rows)
 			{
-				if (!NULL.Contains(dataRow["mu_id"]) && dataRow["mu_id"].ToString().Trim().Length > 0)
+				if (!NULL.Contains(dataRow["warehouse_id"]) && dataRow["warehouse_id"].ToString().Trim().Length > 0)
 				{
 					flag = true;
 					break;
@@ -667,48 +667,48 @@ public sealed partial class MainForm : FormPlugin
 		// RefreshTotals and SetTotalsVisible read these columns by name, so a rename must be made
 		// there too. Quantities and prices are stored as double and converted to decimal when
 		// totalled.
-		itemsTable.Columns.Add("rowind", typeof(int));
-		itemsTable.Columns.Add("et_product_id", typeof(string));
-		itemsTable.Columns.Add("barCode", typeof(string));
-		itemsTable.Columns.Add("sndrekh_dun", typeof(double));
-		itemsTable.Columns.Add("bxbarcode", typeof(string));
-		itemsTable.Columns.Add("hungalttalbai", typeof(double));
-		itemsTable.Columns.Add("ner_dun", typeof(double));
-		itemsTable.Columns.Add("talbain_une", typeof(double));
-		itemsTable.Columns.Add("zaaltzaruulakh_une", typeof(double));
+		itemsTable.Columns.Add("seq", typeof(int));
+		itemsTable.Columns.Add("barcode", typeof(string));
+		itemsTable.Columns.Add("alt_barcode", typeof(string));
+		itemsTable.Columns.Add("in_qty", typeof(double));
+		itemsTable.Columns.Add("serias_no", typeof(string));
 		itemsTable.Columns.Add("price", typeof(double));
-		itemsTable.Columns.Add("barcode_gar", typeof(string));
-		itemsTable.Columns.Add("et_row_price", typeof(double));
-		itemsTable.Columns.Add("hungulult", typeof(string));
-		itemsTable.Columns.Add("tailbar", typeof(string));
-		itemsTable.Columns.Add("et_order_num", typeof(double));
-		itemsTable.Columns.Add("on_ner", typeof(DateTime));
-		itemsTable.Columns.Add("tulbur", typeof(string));
-		itemsTable.Columns.Add("tulukhon", typeof(string));
-		itemsTable.Columns.Add("mu_id", typeof(string));
+		itemsTable.Columns.Add("exp_qty", typeof(double));
+		itemsTable.Columns.Add("percent", typeof(double));
 		itemsTable.Columns.Add("qty", typeof(double));
+		itemsTable.Columns.Add("amt", typeof(double));
+		itemsTable.Columns.Add("group_num_src", typeof(string));
+		itemsTable.Columns.Add("mul_qty", typeof(double));
+		itemsTable.Columns.Add("product_id", typeof(string));
+		itemsTable.Columns.Add("group_num", typeof(string));
+		itemsTable.Columns.Add("et_order_num", typeof(double));
+		itemsTable.Columns.Add("exp_date", typeof(DateTime));
+		itemsTable.Columns.Add("tulbur", typeof(string));
+		itemsTable.Columns.Add("vat_rate", typeof(string));
+		itemsTable.Columns.Add("warehouse_id", typeof(string));
+		itemsTable.Columns.Add("mx_qty", typeof(double));
 		itemsTable.Columns.Add("fund_id", typeof(double));
-		itemsTable.Columns.Add("qty_remain", typeof(double));
-		itemsTable.Columns.Add("is_show", typeof(bool));
-		itemsTable.Columns.Add("ShowMoveMatchAmount", typeof(string));
+		itemsTable.Columns.Add("intQty", typeof(double));
+		itemsTable.Columns.Add("reg_no", typeof(bool));
+		itemsTable.Columns.Add("loading", typeof(string));
 		// The table is bound only after every column exists.
 		gridControl.DataSource = itemsTable;
 	}
 
 	private void SetTotalsVisible(bool visible)
 	{
-		// The grid must hold columns with these field names, matching those created in
-		// BuildColumns.
-		gridView.Columns["ner_dun"].Visible = visible;
-		gridView.Columns["talbain_une"].Visible = visible;
-		gridView.Columns["hungalttalbai"].Visible = visible;
+		// The same three grid columns that FormPlugin_Load hides, read by the same keys (the
+		// designer's field names).
+		gridView.Columns[StringTable.sj(137675108)].Visible = visible;
+		gridView.Columns[StringTable.sj(137674896)].Visible = visible;
+		gridView.Columns[StringTable.sj(137675127)].Visible = visible;
 		// Hiding a grid column drops its VisibleIndex, so positions 4 to 6 are assigned again each
 		// time the columns come back.
 		if (visible)
 		{
-			gridView.Columns["hungalttalbai"].VisibleIndex = 4;
-			gridView.Columns["ner_dun"].VisibleIndex = 5;
-			gridView.Columns["talbain_une"].VisibleIndex = 6;
+			gridView.Columns[StringTable.sj(137675127)].VisibleIndex = 4;
+			gridView.Columns[StringTable.sj(137675108)].VisibleIndex = 5;
+			gridView.Columns[StringTable.sj(137674896)].VisibleIndex = 6;
 		}
 		costEdit.Visible = visible;
 		salesEdit.Visible = visible;
@@ -718,7 +718,7 @@ public sealed partial class MainForm : FormPlugin
 		costLabel.Visible = visible;
 		// The caption and label text are applied on every call, whether the columns are shown or
 		// hidden.
-		gridView.Columns["ner_dun"].Caption = "Талбайн үнэ";
+		gridView.Columns[StringTable.sj(137675108)].Caption = "Талбайн үнэ";
 		salesLabel.Text = "Удирдлагын үнэ:";
 	}
 

@@ -140,7 +140,7 @@ public sealed partial class MainForm : FormPlugin
 					{
 						DataRow dataRow5 = fChooseSeriesNo.dtTemp_Used_Series.NewRow();
 						dataRow5["group_num"] = dataRow4["group_num"];
-						dataRow5["price"] = dataRow4["price"];
+						dataRow5["price"] = dataRow4["et_order_num"];
 						dataRow5["exp_date"] = dataRow4["exp_date"];
 						dataRow5["exp_qty"] = dataRow4["in_qty"];
 						dataRow5["source_table_type"] = "C";
@@ -247,9 +247,9 @@ public sealed partial class MainForm : FormPlugin
 					d2 = Convert.ToDecimal(dataRow9["price"]);
 				}
 				decimal d3 = 0m;
-				if (!((List<object>)FormPlugin.NULL).Contains(dataRow10["price"]))
+				if (!((List<object>)FormPlugin.NULL).Contains(dataRow10["et_order_num"]))
 				{
-					d3 = Convert.ToDecimal(dataRow10["price"]);
+					d3 = Convert.ToDecimal(dataRow10["et_order_num"]);
 				}
 				// Lines merge only when seq, batch group_num and batch price all match. Otherwise
 				// a new line is added.
@@ -303,23 +303,23 @@ public sealed partial class MainForm : FormPlugin
 				dataRow11["group_num"] = dataRow9["group_num"];
 				if (!((List<object>)FormPlugin.NULL).Contains(dataRow9["price"]))
 				{
-					dataRow11["price"] = dataRow9["price"];
+					dataRow11["et_order_num"] = dataRow9["price"];
 				}
 				dataRow11["exp_date"] = dataRow9["exp_date"];
 				if (!((List<object>)FormPlugin.NULL).Contains(dataRow9["in_qty"]))
 				{
-					dataRow11["in_qty"] = Convert.ToDecimal(dataRow9["in_qty"]);
+					dataRow11["fund_id"] = Convert.ToDecimal(dataRow9["in_qty"]);
 				}
-				dataRow11["amt"] = array2[0]["amt"];
+				dataRow11["tulbur"] = array2[0]["amt"];
 				if (array2[0]["user_suffix"].ToString().Trim().Length > 0)
 				{
 					if (!((List<object>)FormPlugin.NULL).Contains(array2[0]["amt"]) && array2[0]["amt"].ToString().Trim().Length > 0)
 					{
-						dataRow11["amt"] = dataRow11["amt"]?.ToString() + "/" + array2[0]["user_suffix"].ToString().Trim();
+						dataRow11["tulbur"] = dataRow11["tulbur"]?.ToString() + "/" + array2[0]["user_suffix"].ToString().Trim();
 					}
 					else
 					{
-						dataRow11["amt"] = array2[0]["user_suffix"].ToString().Trim();
+						dataRow11["tulbur"] = array2[0]["user_suffix"].ToString().Trim();
 					}
 				}
 				dataRow11["vat_rate"] = array2[0]["vat_rate"];

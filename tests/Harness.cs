@@ -8,6 +8,9 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Pos.Tests
 {
@@ -152,10 +155,12 @@ namespace Pos.Tests
         public static RENVERA.MainForm StartMainForm(SqlConnection conn, string user, string password, out UiThread ui)
         {
             RENVERA.MainForm main = null;
-            AdsPanel.AdsPanel.is_start_finished = false;
+            bool started = false;
             ui = new UiThread(() =>
             {
                 main = new RENVERA.MainForm();
+                // Runs after the program's own Shown handler (FormPlugin_Load) has returned, however it ended.
+                main.Shown += delegate { started = true; };
                 main.Conn = conn;
                 PluginInterface.FormPlugin.DBRes.conn = conn;
                 main.WriteOfflineMode(false);
@@ -169,7 +174,7 @@ namespace Pos.Tests
             });
             Post(signIn, () => Field<Button>(signIn, "simpleButton2").PerformClick());
             Stopwatch watch = Stopwatch.StartNew();
-            while (!AdsPanel.AdsPanel.is_start_finished && watch.ElapsedMilliseconds < 60000 && ui.Error == null)
+            while (!started && watch.ElapsedMilliseconds < 60000 && ui.Error == null)
             {
                 AnswerMessages();
                 Thread.Sleep(100);

@@ -31,6 +31,9 @@ namespace AdsPanel
         // Nothing here sets these: they keep their defaults until something gives them a value.
         public static bool is_forbid_posmain_f8;
         public static bool is_show_zahialga_menu;
+
+        // The main window's background: the first ads picture, loaded once per run (the host applies
+        // and disposes it).
         public static bool is_Img_Main_Back_Loaded;
         public static Image img_Main_Back;
 
@@ -172,28 +175,48 @@ namespace AdsPanel
                 }
             }
             found.Sort(StringComparer.OrdinalIgnoreCase);
+            if (!is_Img_Main_Back_Loaded && found.Count > 0)
+            {
+                try
+                {
+                    using (Image image = Image.FromFile(found[0]))
+                    {
+                        img_Main_Back = new Bitmap(image);
+                    }
+                    is_Img_Main_Back_Loaded = true;
+                }
+                catch (Exception)
+                {
+                }
+            }
             e.Result = found;
         }
 
         private void PicturesListed(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (IsDisposed || e.Error != null)
+            if (IsDisposed || Disposing || !IsHandleCreated || e.Error != null)
             {
+                return;
+            }
+            // Mono may raise this on another thread than the panel's: the pictures are shown on the panel's own.
+            if (InvokeRequired)
+            {
+                BeginInvoke((MethodInvoker)delegate { PicturesListed(sender, e); });
                 return;
             }
             pictures = (List<string>)e.Result;
             shown = -1;
-            ShowNext();
-            turnTimer.Enabled = pictures.Count > 1;
+            if (pictures.Count > 0)
+            {
+                ShowNext();
+            }
+            turnTimer.Enabled = true;
         }
 
-        // Shows the next picture; after the last one the list is read again, so new packages appear.
+        // Shows the next picture; after the last one (or with none) the list is read again on the
+        // next turn, so newly unpacked packages appear.
         private void ShowNext()
         {
-            if (pictures.Count == 0)
-            {
-                return;
-            }
             shown++;
             if (shown >= pictures.Count)
             {

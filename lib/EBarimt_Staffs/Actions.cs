@@ -46,9 +46,6 @@ namespace EBarimt_Staffs
 
     public static class Actions
     {
-        // The PosAPI service's address (it runs on this machine).
-        public static string posapi_url = "http://127.0.0.1:7080/posapi/";
-
         private static JObject Call(string name, object body)
         {
             using (WebClient client = new WebClient())
@@ -57,12 +54,12 @@ namespace EBarimt_Staffs
                 string answer;
                 if (body == null)
                 {
-                    answer = client.DownloadString(posapi_url + name);
+                    answer = client.DownloadString(FormPlugin.DefaultSettings.posapi_url + name);
                 }
                 else
                 {
                     client.Headers[HttpRequestHeader.ContentType] = "application/json";
-                    answer = client.UploadString(posapi_url + name, JsonConvert.SerializeObject(body));
+                    answer = client.UploadString(FormPlugin.DefaultSettings.posapi_url + name, JsonConvert.SerializeObject(body));
                 }
                 return JObject.Parse(answer);
             }
@@ -187,14 +184,24 @@ namespace EBarimt_Staffs
             worker.DoWork += delegate(object sender, DoWorkEventArgs e) { e.Result = Actions.SendData(); };
             worker.RunWorkerCompleted += delegate(object sender, RunWorkerCompletedEventArgs e)
             {
-                SendData_Output output = (SendData_Output)e.Result;
-                success = output.success;
-                result = output.success ? output.message : output.errorCode.ToString() + ": " + output.message;
-                resultLabel.Text = result;
-                closeButton.Enabled = true;
+                // Mono may raise this on another thread than the window's: the answer is shown on the window's own.
+                if (InvokeRequired)
+                {
+                    BeginInvoke((MethodInvoker)delegate { ShowResult((SendData_Output)e.Result); });
+                    return;
+                }
+                ShowResult((SendData_Output)e.Result);
             };
             Shown += delegate { worker.RunWorkerAsync(); };
             FormClosing += delegate(object sender, FormClosingEventArgs e) { e.Cancel = worker.IsBusy; };
+        }
+
+        private void ShowResult(SendData_Output output)
+        {
+            success = output.success;
+            result = output.success ? output.message : output.errorCode.ToString() + ": " + output.message;
+            resultLabel.Text = result;
+            closeButton.Enabled = true;
         }
     }
 }

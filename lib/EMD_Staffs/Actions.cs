@@ -25,9 +25,6 @@ namespace EMD_Staffs
     {
         // The e-prescription receipt attached to the sale being rung up; null when there is none.
         public static EmdReceipt emd_receipt;
-
-        // The Ministry of Health's service address (a stand-in on this machine).
-        public static string emd_url = "http://127.0.0.1:7080/emd/";
     }
 
     // Sends the sale lines of the chosen days (tables sale, sale_line, product) to the ministry's
@@ -82,7 +79,7 @@ namespace EMD_Staffs
                 {
                     client.Encoding = Encoding.UTF8;
                     client.Headers[HttpRequestHeader.ContentType] = "application/json";
-                    JObject answer = JObject.Parse(client.UploadString(Actions.emd_url + "receipts", JsonConvert.SerializeObject(lines)));
+                    JObject answer = JObject.Parse(client.UploadString(DefaultSettings.emd_url + "receipts", JsonConvert.SerializeObject(lines)));
                     return ((bool?)answer["success"] ?? false ? "OK: " : "Алдаа: ") + (string)answer["message"];
                 }
             }

@@ -12,9 +12,6 @@ namespace EPos_Kanb_Staffs
 {
     public class FSettlement : FormPlugin
     {
-        // The card terminal's service address (a stand-in on this machine).
-        public static string epos_url = "http://127.0.0.1:7080/epos/";
-
         private Button settleButton = new Button();
         private Label resultLabel = new Label();
 
@@ -41,7 +38,7 @@ namespace EPos_Kanb_Staffs
                 {
                     client.Encoding = Encoding.UTF8;
                     client.Headers[HttpRequestHeader.ContentType] = "application/json";
-                    JObject answer = JObject.Parse(client.UploadString(epos_url + "settlement", "{}"));
+                    JObject answer = JObject.Parse(client.UploadString(DefaultSettings.epos_url + "settlement", "{}"));
                     if (!((bool?)answer["success"] ?? false))
                     {
                         return "Алдаа: " + (string)answer["message"];

@@ -1,6 +1,6 @@
 // PluginForms: the one layout the receipt reports share. A report fills a ReceiptDoc with text
 // lines, label/value pairs, item rows (name, qty, price, amount) and rules; the doc measures them
-// at the paper's width and draws them page by page onto a bitmap's Graphics.
+// at the paper's width and draws them page by page (on the printer's Graphics or a preview bitmap's).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -23,6 +23,8 @@ namespace PluginForms
         private readonly List<Item> items = new List<Item>();
         private int next;              // the first item of the next page
         public float FontSize = 8f;
+        private float unitsPerInch = 100f;
+        private float unit = 1f;        // a hundredth of an inch in the Graphics' units
 
         public void Text(string text, bool bold, float size, StringAlignment align)
         {
@@ -65,9 +67,9 @@ namespace PluginForms
         private float Height(Graphics g, Item item, float width)
         {
             if (item.Rule)
-                return 6f * Unit(g);
+                return 6f * unit;
             float h = 0f;
-            using (Font font = ItemFont(g, item))
+            using (Font font = ItemFont(item))
             {
                 for (int i = 0; i < item.Cells.Length; i++)
                 {
@@ -76,24 +78,24 @@ namespace PluginForms
                 }
             }
             // A little room below the text, so underscores and descenders are not clipped.
-            return h + 2f * Unit(g);
+            return h + 2f * unit;
         }
 
-        // The doc draws on a bitmap in pixels: a hundredth of an inch, and an item's font, at the
-        // bitmap's resolution (fonts in pixels, since Mono sizes point fonts at 96 dpi on any bitmap).
-        private static float Unit(Graphics g)
+        // An item's font in the Graphics' own units (unitsPerInch of them to an inch), since Mono
+        // sizes point fonts at 96 dpi whatever it draws on. Nimbus Sans (URW, which ghostscript
+        // brings) is a CFF font: cups-pdf's ghostscript keeps its text in the PDF, where it garbles
+        // the Cyrillic of a TrueType font such as DejaVu. Where it is missing, a sans font stands in.
+        private Font ItemFont(Item item)
         {
-            return g.DpiY / 100f;
+            return new Font("Nimbus Sans", item.Size * unitsPerInch / 72f, item.Bold ? FontStyle.Bold : FontStyle.Regular, GraphicsUnit.Pixel);
         }
 
-        private static Font ItemFont(Graphics g, Item item)
+        // Draws from where the last page stopped, in a Graphics whose unit is 1/unitsPerInch of an
+        // inch; returns true while items are left for another page.
+        public bool DrawPage(Graphics g, RectangleF area, float unitsPerInch)
         {
-            return new Font(FontFamily.GenericSansSerif, item.Size * g.DpiY / 72f, item.Bold ? FontStyle.Bold : FontStyle.Regular, GraphicsUnit.Pixel);
-        }
-
-        // Draws from where the last page stopped; returns true while items are left for another page.
-        public bool DrawPage(Graphics g, RectangleF area)
-        {
+            this.unitsPerInch = unitsPerInch;
+            unit = unitsPerInch / 100f;
             float y = area.Top;
             while (next < items.Count)
             {
@@ -103,12 +105,12 @@ namespace PluginForms
                     return true;
                 if (item.Rule)
                 {
-                    using (Pen pen = new Pen(Color.Black, Unit(g)) { DashStyle = System.Drawing.Drawing2D.DashStyle.Dash })
+                    using (Pen pen = new Pen(Color.Black, unit) { DashStyle = System.Drawing.Drawing2D.DashStyle.Dash })
                         g.DrawLine(pen, area.Left, y + h / 2, area.Right, y + h / 2);
                 }
                 else
                 {
-                    using (Font font = ItemFont(g, item))
+                    using (Font font = ItemFont(item))
                     {
                         float x = area.Left;
                         for (int i = 0; i < item.Cells.Length; i++)

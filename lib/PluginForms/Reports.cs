@@ -17,6 +17,7 @@ namespace PluginForms
     public abstract class ReceiptReport : XtraReport
     {
         private ReceiptDoc doc;
+        private bool preview;
 
         // widthMm 75 or 56 for rolls (long pages that continue on the roll), 0 for an A5 sheet.
         protected ReceiptReport(int widthMm)
@@ -40,6 +41,7 @@ namespace PluginForms
 
         protected override void OnBeginPrint(PrintEventArgs e)
         {
+            preview = !IsPrinting;
             doc = new ReceiptDoc();
             // The 56 mm roll takes a smaller font.
             doc.FontSize = PageWidth < 250 ? 7f : 8f;
@@ -55,18 +57,27 @@ namespace PluginForms
             base.OnBeginPrint(e);
         }
 
-        // The page is drawn onto a 300 dpi bitmap that then goes onto the printer's page: Mono's
-        // printer Graphics draws text larger than it measures it, a bitmap's Graphics does not.
+        // On the printer the page is drawn in points, so its text goes to the printer (and the PDF) as
+        // text: Mono's printer Graphics places text in points whatever the page unit. The preview's page
+        // is a bitmap, whose Graphics Mono draws text on in pixels: there the page is drawn onto a
+        // 300 dpi bitmap of its own that then goes onto the preview's page.
         protected override void OnPrintPage(PrintPageEventArgs e)
         {
             Rectangle area = e.MarginBounds;
+            if (!preview)
+            {
+                e.Graphics.PageUnit = GraphicsUnit.Point;
+                e.HasMorePages = doc.DrawPage(e.Graphics, new RectangleF(area.X * 0.72f, area.Y * 0.72f, area.Width * 0.72f, area.Height * 0.72f), 72f);
+                base.OnPrintPage(e);
+                return;
+            }
             using (Bitmap page = new Bitmap(area.Width * 3, area.Height * 3))
             {
                 page.SetResolution(300, 300);
                 using (Graphics g = Graphics.FromImage(page))
                 {
                     g.Clear(Color.White);
-                    e.HasMorePages = doc.DrawPage(g, new RectangleF(0, 0, page.Width, page.Height));
+                    e.HasMorePages = doc.DrawPage(g, new RectangleF(0, 0, page.Width, page.Height), 300f);
                 }
                 e.Graphics.DrawImage(page, area);
             }

@@ -32,11 +32,19 @@ namespace PluginInterface
             label.TextAlign = ContentAlignment.MiddleCenter;
             label.Text = caption;
             Controls.Add(label);
-            worker.DoWork += delegate { this.process(); };
-            worker.RunWorkerCompleted += delegate(object sender, RunWorkerCompletedEventArgs e)
+            // Closed on the form's own thread, not from RunWorkerCompleted: Mono posts that to the thread
+            // that first made a WinForms sync context, which (with several UI threads) may be gone.
+            worker.DoWork += delegate
             {
-                error = e.Error;
-                Close();
+                try
+                {
+                    this.process();
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+                BeginInvoke((MethodInvoker)Close);
             };
             Shown += delegate { worker.RunWorkerAsync(); };
         }

@@ -80,6 +80,11 @@ namespace PluginInterface
             public static string UpdateURL = string.Empty;
             // Base address of the product's web API (banner, manuals, connection check).
             public static string WebApiURL = string.Empty;
+            // Addresses of the outside services: the e-receipt PosAPI, the e-prescription register
+            // and the card terminal.
+            public static string posapi_url = string.Empty;
+            public static string emd_url = string.Empty;
+            public static string epos_url = string.Empty;
             public static string nd_username = string.Empty;
             public static string nd_password = string.Empty;
             public static string posapi_id = string.Empty;

@@ -113,7 +113,7 @@ namespace PluginInterface
             if (DBRes.conn == null)
             {
                 Common_Output output = new Common_Output();
-                output.msg = "No database connection.";
+                output.msg = "Өгөгдлийн сантай холбогдоогүй байна.";
                 return output;
             }
             string connectionString = DBRes.conn == openedConn ? openedConnString : DBRes.conn.ConnectionString;

@@ -1,20 +1,13 @@
-using System;
-using System.Data;
-using System.Data.SqlClient;
 using System.Drawing;
-using System.IO;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using DevExpress.XtraReports.UI;
-using FOnlineFileStaffs;
-using Ionic.Zip;
 using PluginInterface;
 
 namespace RENVERA
 {
     /// <summary>
-    /// The update window: lists the queued update packages (ActivationItems.Items); Start downloads each from
-    /// DefaultSettings.UpdateURL and unpacks it into the ads folder, at once when autoStart is set.
+    /// The update window: lists the queued update packages (ActivationItems.Items); Start downloads, unpacks and
+    /// lists them (MainForm.ApplyDownloadedUpdates), at once when autoStart is set.
     /// </summary>
     internal sealed class UpdateForm : FormPlugin
     {
@@ -42,21 +35,23 @@ namespace RENVERA
             StartPosition = FormStartPosition.CenterParent;
         }
 
+        // Applies the queue through the main window's own ApplyDownloadedUpdates (download, unpack, list),
+        // and shows its result; an auto-started run that succeeds closes the window.
         void RunUpdates()
         {
-            string adsPath = Application.StartupPath + "/p/ads/";
-            foreach (LookupItem update in ActivationItems.Items)
+            foreach (Form form in Application.OpenForms)
             {
-                FormPlugin.Common_Output download = webdata.downloadFromWeb(DefaultSettings.UpdateURL, update.GetTitle(), adsPath + update.GetTitle());
-                if (download.is_succeeded && update.GetTitle().Length > 4)
+                MainForm main = form as MainForm;
+                if (main != null)
                 {
-                    using (ZipFile zip = ZipFile.Read(adsPath + update.GetTitle()))
+                    FormPlugin.Common_Output result = main.ApplyDownloadedUpdates();
+                    list.Items.Add(result.is_succeeded ? "OK" : result.msg);
+                    if (result.is_succeeded && autoStart)
                     {
-                        zip.ExtractAll(adsPath + update.GetTitle().Substring(0, update.GetTitle().Length - 4), ExtractExistingFileAction.OverwriteSilently);
+                        Close();
                     }
-                    File.Delete(adsPath + update.GetTitle());
+                    return;
                 }
-                list.Items.Add(update.GetTitle() + ": " + (download.is_succeeded ? "OK" : download.msg));
             }
         }
     }

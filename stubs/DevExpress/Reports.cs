@@ -72,13 +72,25 @@ namespace DevExpress.XtraReports.UI
             return doc;
         }
 
+        // True while Print runs: the pages go to the printer, not to a preview (Mono's preview
+        // reports no PrintToPreview action).
+        protected bool IsPrinting { get; private set; }
+
         // Prints straight to the named printer, with no dialog.
         public void Print(string printerName)
         {
             using (PrintDocument doc = CreatePrintDocument(printerName))
             {
                 doc.PrintController = new StandardPrintController();
-                doc.Print();
+                IsPrinting = true;
+                try
+                {
+                    doc.Print();
+                }
+                finally
+                {
+                    IsPrinting = false;
+                }
             }
         }
 

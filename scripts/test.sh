@@ -1,0 +1,20 @@
+#!/usr/bin/env bash
+# Builds everything, then runs each test in a test process of its own: every test drives the program's windows on
+# a UI thread of its own, and Mono's WinForms does not keep several such threads apart in one process.
+set -u
+cd "$(dirname "$0")/.."
+dotnet build Pos.slnx -nologo -v q || exit 1
+passed=0
+failed=0
+for test in $(dotnet test tests/Pos.Tests.csproj --no-build --list-tests | sed -n 's/^    \([^(]*\).*/\1/p' | sort -u); do
+    if timeout 600 dotnet test tests/Pos.Tests.csproj --no-build --nologo --filter "FullyQualifiedName=$test" > /tmp/pos-test.log 2>&1; then
+        passed=$((passed + 1))
+        echo "passed: $test"
+    else
+        failed=$((failed + 1))
+        echo "FAILED: $test"
+        grep -v '^\s*$' /tmp/pos-test.log | tail -40
+    fi
+done
+echo "$passed passed, $failed failed"
+[ "$failed" -eq 0 ]
