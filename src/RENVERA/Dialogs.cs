@@ -2,12 +2,8 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
-using System.IO;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using DevExpress.XtraReports.UI;
-using FOnlineFileStaffs;
-using Ionic.Zip;
 using PluginInterface;
 
 namespace RENVERA

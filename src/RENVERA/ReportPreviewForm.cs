@@ -1,14 +1,7 @@
-using System;
-using System.Data;
-using System.Data.SqlClient;
 using System.Drawing;
-using System.IO;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraReports.UI;
-using FOnlineFileStaffs;
-using Ionic.Zip;
-using PluginInterface;
 
 namespace RENVERA
 {
