@@ -217,6 +217,31 @@ namespace Pos.Tests
         }
 
         [Fact]
+        public void UpdateDownloadsUnpacksAndListsThePackageAndTheAdsPanelShowsIt()
+        {
+            StartWeb();
+            Directory.CreateDirectory(Path.Combine(web, "ads"));
+            File.WriteAllText(Path.Combine(web, "ads/ads_data.xml"), AdsList(0, 1));
+            WritePackage("pack1.zip", "ad1.png");
+            SqlConnection conn = NewShop();
+            Harness.UiThread ui;
+            RENVERA.MainForm main = Harness.StartMainForm(conn, "ann", "pw", out ui);
+            Until(() => File.Exists(App + "/p/ads/ads_data.xml"));
+            Assert.True(File.Exists(App + "/p/ads/pack1/ad1.png"));
+            Assert.Contains("<file_name>pack1.zip</file_name>", File.ReadAllText(App + "/p/ads/ads_data.xml"));
+            AdsPanel.AdsPanel ads = Harness.Field<AdsPanel.AdsPanel>(main, "adsPanel");
+            Until(() => Harness.On(main, () => Harness.Field<PictureBox>(ads, "picture").Image != null));
+            // The first picture becomes the sale grid's background once, on refreshTimer's tick. (The online
+            // start-up ends at the hidden permission query before it starts refreshTimer: started here as its
+            // last step would.)
+            Harness.On(main, () => Harness.Field<System.Windows.Forms.Timer>(main, "refreshTimer").Start());
+            Until(() => Harness.On(main, () => Harness.Field<Control>(main, "gridControl").BackgroundImage != null));
+            Assert.Null(AdsPanel.AdsPanel.img_Main_Back);
+            Close(main, ui);
+            Assert.Null(ui.Error);
+        }
+
+        [Fact]
         public void ALevelOnePackageIsAppliedThroughTheUpdateWindow()
         {
             StartWeb();
