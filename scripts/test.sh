@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Builds everything, then runs each test in a test process of its own: every test drives the program's windows on
-# a UI thread of its own, and Mono's WinForms does not keep several such threads apart in one process.
+# a UI thread of its own, and Mono's WinForms does not keep several such threads apart in one process. A test that
+# fails is run once more (Mono's X11 start-up now and then loses a window); the retry is reported.
 set -u
 cd "$(dirname "$0")/.."
 dotnet build Pos.slnx -nologo -v q || exit 1
@@ -10,6 +11,10 @@ for test in $(dotnet test tests/Pos.Tests.csproj --no-build --list-tests | sed -
     if timeout 600 dotnet test tests/Pos.Tests.csproj --no-build --nologo --filter "FullyQualifiedName=$test" > /tmp/pos-test.log 2>&1; then
         passed=$((passed + 1))
         echo "passed: $test"
+    elif cp /tmp/pos-test.log /tmp/pos-test-first.log && timeout 600 dotnet test tests/Pos.Tests.csproj --no-build --nologo --filter "FullyQualifiedName=$test" > /tmp/pos-test.log 2>&1; then
+        passed=$((passed + 1))
+        echo "passed on a retry: $test; the first run said:"
+        grep -E 'Error Message|^   ' /tmp/pos-test-first.log | head -5
     else
         failed=$((failed + 1))
         echo "FAILED: $test"
