@@ -194,7 +194,8 @@ namespace Pos.Tests
                 pay.dt_grid = basket;
                 pay.ShowDialog();
             });
-            Harness.WaitForForm(f => f == pay);
+            // The window fills the paid amount with the total as it loads.
+            Harness.WaitForForm(f => f == pay && Harness.On(pay, () => pay.tbTulsunDun.Value) == 5500m);
             Harness.On(pay, () => pay.tbTulsunDun.Value = paid);
             Assert.Equal(change, Harness.On(pay, () => pay.tbHariult.Value));
             Harness.Messages.Clear();
