@@ -182,6 +182,37 @@ namespace Pos.Tests
             return main;
         }
 
+        /// <summary>A catalog with a cashier (ann/pw), two products with barcodes 1001 and 1002 and stock in warehouse 1.</summary>
+        public static SqlConnection Shop()
+        {
+            SqlConnection conn = Open(NewCatalog());
+            Exec(conn, "insert into users (user_name, password, role_id) values ('ann', 'pw', 1)");
+            Exec(conn, "insert into tWarehouse (name) values ('main')");
+            Exec(conn, "insert into product (name, price, mul_qty, orlogo, vat_rate) values ('Сүү', 1500, 1, 1, 10), ('Талх', 2500, 1, 1, 10)");
+            Exec(conn, "insert into product_barcode (barcode, product_id) values ('1001', 1), ('1002', 2)");
+            Exec(conn, "insert into stock_move (product_id, warehouse_id, qty_in, qty_out) values (1, 1, 10, 0), (2, 1, 5, 0)");
+            PluginInterface.FormPlugin.DefaultSettings.active_warehouse_id = 1;
+            return conn;
+        }
+
+        /// <summary>
+        /// Signs in as ann, then runs the two steps of the start-up's tail that the basket needs: the start-up itself
+        /// ends at its hidden permission query (MainForm.2.cs), before BuildColumns and ClearOrder. Then the cashier
+        /// presses refresh, which loads the stock and the barcodes.
+        /// </summary>
+        public static RENVERA.MainForm OpenSaleWindow(SqlConnection conn, out UiThread ui)
+        {
+            RENVERA.MainForm main = StartMainForm(conn, "ann", "pw", out ui);
+            AnswerMessages();
+            On(main, () =>
+            {
+                Call(main, "BuildColumns");
+                Call(main, "ClearOrder");
+                Field<Button>(main, "refreshButton").PerformClick();
+            });
+            return main;
+        }
+
         /// <summary>The texts of the message boxes AnswerMessages closed.</summary>
         public static readonly List<string> Messages = new List<string>();
 

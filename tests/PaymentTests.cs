@@ -61,13 +61,7 @@ namespace Pos.Tests
 
         static SqlConnection Shop()
         {
-            SqlConnection conn = Harness.Open(Harness.NewCatalog());
-            Harness.Exec(conn, "insert into users (user_name, password, role_id) values ('ann', 'pw', 1)");
-            Harness.Exec(conn, "insert into tWarehouse (name) values ('main')");
-            Harness.Exec(conn, "insert into product (name, price, mul_qty, vat_rate) values ('Сүү', 1500, 1, 10), ('Талх', 2500, 1, 10)");
-            Harness.Exec(conn, "insert into product_barcode (barcode, product_id) values ('1001', 1), ('1002', 2)");
-            Harness.Exec(conn, "insert into stock_move (product_id, warehouse_id, qty_in, qty_out) values (1, 1, 10, 0), (2, 1, 5, 0)");
-            FormPlugin.DefaultSettings.active_warehouse_id = 1;
+            SqlConnection conn = Harness.Shop();
             FormPlugin.DefaultSettings.printer_name = string.Empty;
             FormPlugin.DefaultSettings.PrinterPaperWidth = 76;
             FormPlugin.DefaultSettings.barimt_print_count = 1;
@@ -75,19 +69,10 @@ namespace Pos.Tests
             return conn;
         }
 
-        // Signs in; the start-up ends at its hidden permission query before it builds the basket, so
-        // its two last steps run here (as in SaleTests).
         static RENVERA.MainForm Open(SqlConnection conn, out Harness.UiThread ui)
         {
-            RENVERA.MainForm main = Harness.StartMainForm(conn, "ann", "pw", out ui);
-            Harness.AnswerMessages();
+            RENVERA.MainForm main = Harness.OpenSaleWindow(conn, out ui);
             Harness.Messages.Clear();
-            Harness.On(main, () =>
-            {
-                Harness.Call(main, "BuildColumns");
-                Harness.Call(main, "ClearOrder");
-                Harness.Field<Button>(main, "refreshButton").PerformClick();
-            });
             return main;
         }
 
@@ -288,9 +273,9 @@ namespace Pos.Tests
             RENVERA.MainForm main = Open(conn, out ui);
             // F10's prescription lines are read under hidden column names (MainForm.4.cs:950).
             Assert.Contains("137675087", Journal(main, "OpenDocumentEditor", "ND_Jor.PMain"));
-            // The e-order's line goes through the barcode box, whose name look-up filters the items by a
-            // hidden expression (RENVERA/MainForm.cs HandleProductChanged).
-            Assert.Contains("137686595", Journal(main, "ProcessOrderDialog", "eJor.PMain"));
+            // The e-order's line goes through the barcode box, whose name look-up reads the item's prices
+            // under hidden column names (RENVERA/MainForm.cs ApplyProductPrices).
+            Assert.Contains("137674963", Journal(main, "ProcessOrderDialog", "eJor.PMain"));
         }
     }
 }

@@ -15,33 +15,11 @@ namespace Pos.Tests
 {
     public class SaleTests
     {
-        // A catalog with a cashier, two products with barcodes and stock in warehouse 1.
-        static SqlConnection Shop()
-        {
-            SqlConnection conn = Harness.Open(Harness.NewCatalog());
-            Harness.Exec(conn, "insert into users (user_name, password, role_id) values ('ann', 'pw', 1)");
-            Harness.Exec(conn, "insert into tWarehouse (name) values ('main')");
-            Harness.Exec(conn, "insert into product (name, price, mul_qty, orlogo) values ('Milk', 1500, 1, 1), ('Bread', 2500, 1, 1)");
-            Harness.Exec(conn, "insert into product_barcode (barcode, product_id) values ('1001', 1), ('1002', 2)");
-            Harness.Exec(conn, "insert into stock_move (product_id, warehouse_id, qty_in, qty_out) values (1, 1, 10, 0), (2, 1, 5, 0)");
-            FormPlugin.DefaultSettings.active_warehouse_id = 1;
-            return conn;
-        }
-
-        // Signs in, then runs the two steps of the start-up's tail that the basket needs: the start-up
-        // itself ends at its hidden permission query (MainForm.2.cs), before BuildColumns and ClearOrder.
-        // Then the cashier presses refresh, which loads the stock and the barcodes.
+        // Signs in, keeping the messages of the start-up, and opens the sale window with the stock loaded.
         static RENVERA.MainForm Open(SqlConnection conn, out Harness.UiThread ui)
         {
             Harness.Messages.Clear();
-            RENVERA.MainForm main = Harness.StartMainForm(conn, "ann", "pw", out ui);
-            Do(main, () =>
-            {
-                Harness.Call(main, "BuildColumns");
-                Harness.Call(main, "ClearOrder");
-            });
-            Do(main, () => Harness.Field<Button>(main, "refreshButton").PerformClick());
-            return main;
+            return Harness.OpenSaleWindow(conn, out ui);
         }
 
         // Runs action on the window's thread and answers the message boxes it opens until it returns.
@@ -105,7 +83,7 @@ namespace Pos.Tests
         [Fact]
         public void SignInRefusesAnEmptyNameOrPasswordAndAWrongPasswordThenSignsIn()
         {
-            SqlConnection conn = Shop();
+            SqlConnection conn = Harness.Shop();
             FormPlugin.DBRes.conn = conn;
             FormPlugin.is_db_online = true;
             StartupForm form = null;
@@ -141,7 +119,7 @@ namespace Pos.Tests
         public void ASignedInCashierScansTwoKnownBarcodesAndAnUnknownOneAndAddsToALine()
         {
             Harness.UiThread ui;
-            RENVERA.MainForm main = Open(Shop(), out ui);
+            RENVERA.MainForm main = Open(Harness.Shop(), out ui);
             // The start-up ends at its hidden permission query, in its own error message.
             Assert.Contains(Harness.Messages, m => m.Contains("137685269"));
             Assert.Contains("ann", main.Text);
@@ -167,11 +145,91 @@ namespace Pos.Tests
             Harness.On(main, () => main.Close());
         }
 
+        // Enter on an unknown barcode, then the FD1 answer "create a product".
+        static void AskToCreate(RENVERA.MainForm main, string code)
+        {
+            TextEdit box = Harness.Field<TextEdit>(main, "barcodeEdit");
+            Do(box, () => box.Text = code);
+            Harness.Post(box, () => typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new KeyEventArgs(Keys.Enter) }));
+            Form question = Harness.WaitForForm(f => f is PluginForms.FD1);
+            Harness.Post(question, () =>
+            {
+                foreach (Control control in question.Controls)
+                {
+                    if (control.Text == "Шинэ бараа үүсгэх")
+                    {
+                        ((Button)control).PerformClick();
+                    }
+                }
+            });
+        }
+
+        [Fact]
+        public void AnUnknownBarcodeCreatesAProductOnlyWithThePermissionToDoSo()
+        {
+            SqlConnection conn = Harness.Shop();
+            Harness.UiThread ui;
+            RENVERA.MainForm main = Open(conn, out ui);
+            Harness.Messages.Clear();
+            AskToCreate(main, "777");
+            Harness.WaitForForm(f => f.GetType().Name == "MessageBoxForm");
+            Harness.AnswerMessages();
+            Assert.Equal(new string[] { "Шинээр бараа үүсгэх эрх хүрхэгүй байна." }, Harness.Messages.ToArray());
+
+            Harness.Exec(conn, "insert into modulePermissions (user_id, module_name, warehouse_id, perm) values (1, 'FCreateProduct', 1, 1)");
+            AskToCreate(main, "777");
+            Form create = Harness.WaitForForm(f => f is PluginForms.FCreateProduct);
+            Assert.Equal("777", Harness.On(create, () => Harness.Field<TextEdit>(create, "tbBarCode").Text));
+            Harness.On(create, () =>
+            {
+                Harness.Field<TextEdit>(create, "tbName").Text = "Цай";
+                Harness.Field<CalcEdit>(create, "tbPrice").Value = 900;
+                Harness.Field<CalcEdit>(create, "tbQty").Value = 4;
+            });
+            Harness.Post(create, () => ((Button)create.AcceptButton).PerformClick());
+            Do(main, () => { });
+            Assert.Equal(3, Convert.ToInt32(Harness.Scalar(conn, "select b.product_id from product_barcode b join product p on p.id = b.product_id where b.barcode = '777' and p.name = N'Цай' and p.price = 900")));
+            Assert.Equal(4m, Convert.ToDecimal(Harness.Scalar(conn, "select sum(qty_in) from stock_move where product_id = 3 and warehouse_id = 1")));
+            // The window reloaded its stock, the new product among it.
+            Assert.Equal(4m, Convert.ToDecimal(Harness.Field<DataSet>(main, "dataSet").Tables[main.ItemTableName].Select("id = 3")[0]["uldegdel"]));
+            Harness.On(main, () => main.Close());
+        }
+
+        // The batch chooser's first-expiry-first-out proposal: expired batches are passed over, what the
+        // receipt already takes from a batch is not offered again, and a shortfall is left open.
+        [Fact]
+        public void TheBatchChooserTakesTheEarliestUnexpiredBatchesFirst()
+        {
+            PluginForms.FChooseSeriesNo chooser = new PluginForms.FChooseSeriesNo();
+            DataTable batches = chooser.ds.Tables[chooser.tSeries];
+            batches.Columns.Add("is_validate_error", typeof(int));
+            batches.Rows.Add(1, "1", "A", 100m, new DateTime(2030, 1, 1), 5m, false, null, null, 0);
+            batches.Rows.Add(2, "1", "B", 100m, new DateTime(2020, 1, 1), 5m, false, null, null, 1);
+            batches.Rows.Add(3, "1", "C", 100m, new DateTime(2029, 1, 1), 3m, false, null, null, 0);
+            batches.Rows.Add(4, "1", "D", 100m, new DateTime(2031, 1, 1), 9m, false, null, null, 0);
+            chooser.dtTemp_Used_Series.Rows.Add("C", 100m, new DateTime(2029, 1, 1), 1m, "C");
+            chooser.is_use_InQty = true;
+            chooser.tbQtyZarlaga.Value = 9;
+            chooser.SelectProperRow(false);
+            List<string> taken = new List<string>();
+            foreach (DataRow row in batches.Rows)
+            {
+                taken.Add(row["group_num"] + ":" + (row["used"].Equals(true) ? string.Format("{0:0.##}", row["exp_qty"]) : "-"));
+            }
+            Assert.Equal("A:5 B:- C:2 D:2", string.Join(" ", taken));
+            Assert.Equal(new DateTime(2029, 1, 1), chooser.date_end);
+
+            chooser.tbQtyZarlaga.Value = 30;
+            chooser.SelectProperRow(false);
+            Assert.Equal(16m, Convert.ToDecimal(batches.Compute("sum(exp_qty)", "used = true")));
+            chooser.Dispose();
+        }
+
         [Fact]
         public void AnEmptyBarcodeEndsInItsOwnMessage()
         {
             Harness.UiThread ui;
-            RENVERA.MainForm main = Open(Shop(), out ui);
+            RENVERA.MainForm main = Open(Harness.Shop(), out ui);
             Harness.Messages.Clear();
             Press(Harness.Field<CalcEdit>(main, "quantityEdit"), Keys.Enter);
             Assert.Equal(new string[] { "Илэрц/Баркод хоосон байна..." }, Harness.Messages.ToArray());
@@ -182,7 +240,7 @@ namespace Pos.Tests
         [Fact]
         public void RefreshReloadsTheStockOnHand()
         {
-            SqlConnection conn = Shop();
+            SqlConnection conn = Harness.Shop();
             Harness.UiThread ui;
             RENVERA.MainForm main = Open(conn, out ui);
             Harness.Exec(conn, "insert into stock_move (product_id, warehouse_id, qty_in, qty_out) values (1, 1, 0, 4), (1, 2, 50, 0)");
@@ -197,7 +255,7 @@ namespace Pos.Tests
         public void ABasketIsParkedAndRestoredAndF8AsksBeforeDeleting()
         {
             Harness.UiThread ui;
-            RENVERA.MainForm main = Open(Shop(), out ui);
+            RENVERA.MainForm main = Open(Harness.Shop(), out ui);
             Scan(main, "1001");
             Scan(main, "1002");
             Do(main, () => Harness.Field<Control>(main, "anchorButton").GetType().GetMethod("PerformClick").Invoke(Harness.Field<Control>(main, "anchorButton"), null));
@@ -223,7 +281,7 @@ namespace Pos.Tests
         public void ThePriceCheckerAndTheInfoDialogOpenOverTheItemTable()
         {
             Harness.UiThread ui;
-            RENVERA.MainForm main = Open(Shop(), out ui);
+            RENVERA.MainForm main = Open(Harness.Shop(), out ui);
             // F9 (the context menu's helpMenuItem shortcut) runs ExecuteStepG.
             Harness.Post(main, () => Harness.Call(main, "ExecuteStepG", null, null));
             Form price = Harness.WaitForForm(f => f.GetType().Name == "FSeePrice");
