@@ -1,5 +1,5 @@
-// Test harness: starts the SQL Server stand-in once per run, and drives the program's windows on their own
-// STA thread the way a user would (find the open window, set its fields, click, answer its dialogs).
+// Test harness: takes the SQL Server stand-in that scripts/test.sh started (or starts one), and drives the program's
+// windows on their own STA thread the way a user would (find the open window, set its fields, click, answer its dialogs).
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -37,7 +37,12 @@ namespace Pos.Tests
         {
             lock (typeof(Harness))
             {
-                if (server == null)
+                // scripts/test.sh starts one stand-in for the whole run and ends it; only a test run on its own starts one here.
+                if (port == 0 && Environment.GetEnvironmentVariable("POS_TEST_SQL_PORT") != null)
+                {
+                    port = int.Parse(Environment.GetEnvironmentVariable("POS_TEST_SQL_PORT"));
+                }
+                if (port == 0)
                 {
                     string data = Path.Combine(Path.GetTempPath(), "pos-tests-" + Guid.NewGuid().ToString("N"));
                     ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(Root, "stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll") + "\" 0 \"" + data + "\"");
