@@ -387,6 +387,7 @@ public sealed class ActivationForm : FormPlugin {
     }
 
     private void addTextLine(string txt) {
+        if (lblStatus.InvokeRequired) { lblStatus.Invoke(new Action<string>(addTextLine), txt); return; }
         lblStatus.Text = lblStatus.Text + txt + Environment.NewLine;
     }
 

@@ -373,6 +373,7 @@ public sealed class ActivationForm : FormPlugin
         string config_file_cont = System.IO.File.ReadAllText(Path.GetDirectoryName(Application.ExecutablePath) + StringTable.sj(137658752));
         string[] config_pars = config_file_cont.Split(new char[] { ';' });
         string db_name = string.Empty;
+        string config_com_server = string.Empty;
 
         foreach (string cur_conf_par in config_pars)
         {
@@ -382,7 +383,7 @@ public sealed class ActivationForm : FormPlugin
                 if (conf_par_sides[0].ToLower().Trim() == "server" ||
                     conf_par_sides[0].ToLower().Trim() == "data source")
                 {
-                    FormPlugin.com_server = conf_par_sides[1].Trim();
+                    FormPlugin.com_server = config_com_server = conf_par_sides[1].Trim();
                     if (FormPlugin.com_server.ToString().Trim() == "core_online" ||
                         FormPlugin.com_server.ToString().Trim().Contains("berservir") ||
                         FormPlugin.com_server.ToString().Trim() == "*$$@$,2ղӎӬӍ0ղԩнѬ0ղԏнүʄ-215ןҠяղאײӳнŗŒ" ||
@@ -499,7 +500,7 @@ public sealed class ActivationForm : FormPlugin
                     {
                         string config_file_cont00 = System.IO.File.ReadAllText(Path.GetDirectoryName(Application.ExecutablePath) + StringTable.sj(137658752));
 
-                        config_file_cont00 = config_file_cont00.Replace(backup_com_server, FormPlugin.com_server.ToString());
+                        config_file_cont00 = config_file_cont00.Replace(config_com_server, FormPlugin.com_server.ToString());
                         System.IO.File.WriteAllText(Path.GetDirectoryName(Application.ExecutablePath) + StringTable.sj(137658752), config_file_cont00);
                     }
                     catch (Exception exc999)
@@ -551,6 +552,11 @@ public sealed class ActivationForm : FormPlugin
                                 ShowMessage("core: " + FormPlugin.com_server.ToString() + " классд холбогдоход алдаа гарлаа! DB нэр бүртгэлгүй байж болох юм! - Error: " + exB.Message);
                                 db_not_right = true;
                                 break;
+                            }
+                            finally
+                            {
+                                DBCheckComm.Dispose();
+                                DBCheckConn.Close();
                             }
                             if (db_exists == null || db_exists == DBNull.Value)
                             {
@@ -715,6 +721,12 @@ public sealed class ActivationForm : FormPlugin
     #region ::::::::ShowMessage::::::::
     void ShowMessage(string txt)
     {
+        // DoWork runs on the worker's thread: the label is written on its own thread.
+        if (lblLoading.InvokeRequired)
+        {
+            lblLoading.Invoke(new Action<string>(ShowMessage), txt);
+            return;
+        }
         lblLoading.Text = lblLoading.Text + txt + Environment.NewLine;
     }
     #endregion

@@ -89,7 +89,7 @@ public sealed partial class LauncherForm : FormPlugin
                         // counts only while that date is today or later. A part shorter than six
                         // digits or not numeric throws and sends the whole load to the embedded
                         // fallback picture.
-                        if ((new DateTime(2000 + Convert.ToInt32(array[3].Substring(0, 2)), Convert.ToInt32(array[3].Substring(2, 2)), Convert.ToInt32(array[3].Substring(4, 2))) - DateTime.Now).TotalDays >= 0.0)
+                        if ((new DateTime(2000 + Convert.ToInt32(array[3].Substring(0, 2)), Convert.ToInt32(array[3].Substring(2, 2)), Convert.ToInt32(array[3].Substring(4, 2))) - DateTime.Today).TotalDays >= 0.0)
                         {
                             if (maxRund < Convert.ToInt32(array[2]))
                             {
@@ -412,7 +412,8 @@ public sealed partial class LauncherForm : FormPlugin
         this.bannerPanel = new System.Windows.Forms.Panel();
         this.eBarimtPicture = new DevExpress.XtraEditors.PictureEdit();
         this.taxPicture = new DevExpress.XtraEditors.PictureEdit();
-        this.startTimer = new System.Windows.Forms.Timer();
+        this.components = new System.ComponentModel.Container();
+        this.startTimer = new System.Windows.Forms.Timer(this.components);
         ((System.ComponentModel.ISupportInitialize)this.passwordEdit.Properties).BeginInit();
         ((System.ComponentModel.ISupportInitialize)this.NameCombo.Properties).BeginInit();
         ((System.ComponentModel.ISupportInitialize)this.emptySpaceItem).BeginInit();

@@ -101,7 +101,7 @@ internal sealed class StringLocalizer : DevExpress.XtraEditors.Controls.Localize
         if (id == (StringId)70)
             return "Өмнөх бичлэг рүү очих (Up, PageUp, Ctrl+PageUp)";
         if (id == (StringId)67)
-            return "Дараах бичлэг рүү очих (Up, PageUp, Ctrl+PageUp)";
+            return "Дараах бичлэг рүү очих (Down, PageDown, Ctrl+PageDown)";
         if (id == (StringId)64)
             return "Сүүлийн бичлэг руу очих (Ctrl+End)";
         if (id == (StringId)69)
