@@ -193,7 +193,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin {
                         fMoveManageLine.Dispose();
                         return result14;
                     }
-                    if (array[1] == "print.barimt.cost") {
+                    if (string.Join(".", array, 1, array.Length - 1) == "print.barimt.cost") {
                         rep = new Sto_Move.repBarimtByCost();
                         // oParam[0] is converted with ToString, so a null first element throws
                         // here.
@@ -315,7 +315,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin {
                     pTulult.Dispose();
                     return result28;
                 }
-                if (array.Length > 1 && array[1] == "pos.machine") {
+                if (array.Length > 1 && string.Join(".", array, 1, array.Length - 1) == "pos.machine") {
                     FTulult.FChoosePosMachine frm_PosMachine = new FTulult.FChoosePosMachine();
                     frm_PosMachine.Conn = Conn;
                     ModuleResult result29 = frm_PosMachine.ShowDialog(frm_PosMachine, oParam);
@@ -524,7 +524,9 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin {
             // The parent form is set before ShowDialog, because the modal call does not return
             // until the dialog closes.
             pME._parent_form = oCallerForm;
-            return pME.ShowDialog(pME, oParam);
+            ModuleResult resultLine = pME.ShowDialog(pME, oParam);
+            pME.Dispose();
+            return resultLine;
         }
         return new ModuleResult(ModuleResultType.mrtNotFound);
     }

@@ -260,8 +260,7 @@ public sealed partial class HomeForm : FormPlugin
         if (System.IO.File.Exists(Application.StartupPath + "\\costupdater_new.exe"))
         {
             // The helper is swapped by deleting the old copy, copying the new one over it, then
-            // deleting the new file. Only IOException is caught here, so other file errors such as
-            // access denied are not handled at this level.
+            // deleting the new file. Any file error, access denied included, is caught here.
             try
             {
                 // if exists costupdater.exe file, then delete.
@@ -272,7 +271,7 @@ public sealed partial class HomeForm : FormPlugin
                 System.IO.File.Copy(Application.StartupPath + "\\costupdater_new.exe", Application.StartupPath + "\\costupdater.exe", true);
                 System.IO.File.Delete(Application.StartupPath + "\\costupdater_new.exe");
             }
-            catch (IOException iox)
+            catch (Exception iox)
             {
                 ShowHomeMessage("Өртөг тооцоолох модул хуулж шинэчлэхэд алдаа гарсан." + iox.Message, HomeMessageType.Success);
             }
@@ -291,7 +290,7 @@ public sealed partial class HomeForm : FormPlugin
                 System.IO.File.Copy(Application.StartupPath + "\\ebarimt_new_alsario.exe", Application.StartupPath + "\\ebarimt_alsario.exe", true);
                 System.IO.File.Delete(Application.StartupPath + "\\ebarimt_new_alsario.exe");
             }
-            catch (IOException iox)
+            catch (Exception iox)
             {
                 ShowHomeMessage("ebarimt_alsario modul хуулж шинэчлэхэд алдаа гарсан." + iox.Message, HomeMessageType.Success);
             }
@@ -805,8 +804,8 @@ public sealed partial class HomeForm : FormPlugin
             OpenOfflineSalesForm();
             // When a task has started today, the reset button moves into the slot of the first
             // hidden button. If none of them is hidden, it keeps its own position.
-            DBRes.Fill(dataSet, "exec spTask_Status_Is_Start_Today_New " + UserID.ToString(), "spTask_Status_Is_Start_Today_New");
-            if (dataSet.Tables["spTask_Status_Is_Start_Today_New"].Rows.Count > 0)
+            bool isTaskStatusLoaded = DBRes.Fill(dataSet, "exec spTask_Status_Is_Start_Today_New " + UserID.ToString(), "spTask_Status_Is_Start_Today_New");
+            if (isTaskStatusLoaded && dataSet.Tables["spTask_Status_Is_Start_Today_New"].Rows.Count > 0)
             {
                 if (!applyDiscountButton.Visible)
                     resetButton.Left = applyDiscountButton.Left;

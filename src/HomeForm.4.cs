@@ -125,7 +125,7 @@ public sealed partial class HomeForm : FormPlugin
         string print = GetDefaultPrinterName();
         if (print == string.Empty)
         {
-            SetOrShowErrMsg(CommonData.Error_Connection);
+            SetOrShowErrMsg("Хэвлэгч байхгүй байна");
             return;
         }
         XtraReport report = null;
@@ -734,7 +734,7 @@ public sealed partial class HomeForm : FormPlugin
             }
             else
             {
-                MessageBox.Show(this, "Тоо хэмжээ 0-ээс их байна!", "FormPlugin.HomeMessageType.Name", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(this, "Тоо хэмжээ 0-ээс их байна!", PluginInterface._static.words.caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 quantityEdit.SelectAll();
             }
         }
@@ -819,11 +819,11 @@ public sealed partial class HomeForm : FormPlugin
         }
         if (f.ShowDialog() == DialogResult.OK)
         {
-            if (qty_config == 1)
+            if (qty_config == 1 && f.tbInQty.Value != 0)
             {
                 // The entered quantity is scaled by the ratio against the dialog's in-quantity:
-                // tbQty 3 with tbInQty 10 gives 0.3. A zero in-quantity makes the decimal division
-                // throw.
+                // tbQty 3 with tbInQty 10 gives 0.3. A zero in-quantity takes the entered quantity
+                // as it is.
                 quantityEdit.Value = 1 / f.tbInQty.Value * f.tbQty.Value;
             }
             else
@@ -876,8 +876,8 @@ public sealed partial class HomeForm : FormPlugin
         else
         {
             // When qty_config is null or zero, sale_price is used directly, and a null sale_price
-            // makes Convert.ToDecimal return 0.
-            priceEdit.Value = Convert.ToDecimal(row["sale_price"]);
+            // gives 0.
+            priceEdit.Value = NULL.Contains(row["sale_price"]) ? 0 : Convert.ToDecimal(row["sale_price"]);
         }
     }
 }

@@ -48,7 +48,7 @@ public sealed partial class HomeForm : FormPlugin
             // This only runs when the barcode is not among the existing codes, is not blank, and
             // the program is not in offline mode. In offline mode an unknown code goes straight on
             // to AddRecord, which receives it as typed.
-            if (this.dataSet.Tables[barcodeTableName].Select("((is_exist = 'Y') OR (v_statuslog_is_exist = 'Y')) AND (PRODUCTCODE = '" + FormPlugin.EscapeEqualOperator(barcodeEdit.Text.Trim()) + "')").Length == 0 && barcodeEdit.Text.Trim().Length > 0 && this.GetOfflineMode() == false)
+            if (this.dataSet.Tables[barcodeTableName].Select("((is_exist = 'Y') OR (v_statuslog_is_exist = 'Y')) AND (PRODUCTCODE = " + FormPlugin.EscapeEqualOperator(barcodeEdit.Text.Trim()) + ")").Length == 0 && barcodeEdit.Text.Trim().Length > 0 && this.GetOfflineMode() == false)
             {
                 bool addNew = false;
                 // The split into a product code and a quantity is tried only when ExtraFlag is set
@@ -64,7 +64,7 @@ public sealed partial class HomeForm : FormPlugin
                     // A match means the first seven characters are the code of a product sold by
                     // weight or measure. The scanned code is then replaced by that short code, and
                     // its tail is used as the quantity.
-                    if (this.dataSet.Tables[barcodeTableName].Select("IsKativBar_Exist = '" + FormPlugin.EscapeEqualOperator(tempKatBarProductCode) + "'").Length >= 1)
+                    if (this.dataSet.Tables[barcodeTableName].Select("IsKativBar_Exist = " + FormPlugin.EscapeEqualOperator(tempKatBarProductCode)).Length >= 1)
                     {
                         try
                         {
@@ -283,7 +283,7 @@ public sealed partial class HomeForm : FormPlugin
             // The lookup is cleared first, so it is left empty when the text matches no active
             // barcode.
             productLookup.EditValue = null;
-            DataRow[] foundRow = this.dataSet.Tables[barcodeTableName].Select("((is_exist = 'Y') OR (v_statuslog_is_exist = 'Y')) AND (PRODUCTCODE = '" + this.barcodeEdit.Text.Trim() + "')");
+            DataRow[] foundRow = this.dataSet.Tables[barcodeTableName].Select("((is_exist = 'Y') OR (v_statuslog_is_exist = 'Y')) AND (PRODUCTCODE = " + FormPlugin.EscapeEqualOperator(this.barcodeEdit.Text.Trim()) + ")");
             if (foundRow.Length > 0)
             {
                 DataRow[] foundRow0 = this.dataSet.Tables[ProductTableName].Select("is_exist = 'Y' AND (IsKativBar_is_exist = 'Y') AND (IsKativBar_Exist = '" + foundRow[0]["v_statuslog_IsKativBar_Exist"].ToString() + "')");
@@ -322,7 +322,7 @@ public sealed partial class HomeForm : FormPlugin
             catch { IsAnumeric = false; }
             if (!IsAnumeric)
             {
-                DataRow[] foundRow0 = this.dataSet.Tables[ProductTableName].Select("is_exist = 'Y' AND IsKativBar_Name = '" + FormPlugin.EscapeEqualOperator(productLookup.Text) + "'");
+                DataRow[] foundRow0 = this.dataSet.Tables[ProductTableName].Select("is_exist = 'Y' AND IsKativBar_Name = " + FormPlugin.EscapeEqualOperator(productLookup.Text));
                 if (foundRow0.Length > 0)
                 {
                     productLookup.EditValue = foundRow0[0]["v_statuslog_product_id"];
@@ -435,6 +435,7 @@ public sealed partial class HomeForm : FormPlugin
         function.Conn = this.Conn;
         function.Text = "User Definition";
         function.ShowDialog();
+        function.Dispose();
     }
     #endregion
 
@@ -677,7 +678,7 @@ public sealed partial class HomeForm : FormPlugin
             while (jRows <= jRowsCount)
             {
                 DataRow row = itemsTable.Rows[jRows - 1];
-                if (dataSet.Tables[ProductTableName].Select("PRODUCTCODE = '" + row["ProductCode"].ToString()).Length == 0)
+                if (dataSet.Tables[ProductTableName].Select("PRODUCTCODE = '" + row["ProductCode"].ToString() + "'").Length == 0)
                 {
                     itemsTable.Rows.Remove(row);
                     jRowsCount = itemsTable.Rows.Count;
@@ -819,10 +820,12 @@ public sealed partial class HomeForm : FormPlugin
                 adsPanel.SRLOG("LoginEV", string.Empty);
             }
 
-            // If settings fail to load, the handler returns early. In that case the window is not
-            // disposed and isDialogOpen stays true.
+            // If settings fail to load, the handler returns early, after disposing the window and
+            // clearing isDialogOpen.
             if (!LoadSettings())
             {
+                Functions.Dispose();
+                isDialogOpen = false;
                 return;
             }
             if (OfferEnabled)
@@ -871,6 +874,8 @@ public sealed partial class HomeForm : FormPlugin
             {
                 if (!LoadSettings())
                 {
+                    function.Dispose();
+                    isDialogOpen = false;
                     return;
                 }
                 FormPlugin.ShowLoading(new FLoadingForm.TheProcess(AutoLoadStockData), StringLookup.gk(-737741330));

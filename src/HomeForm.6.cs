@@ -313,7 +313,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 					label.Cursor = ((onCustomMsgClick2 != null || homeMessageType2 == FormPlugin.HomeMessageType.Notification) ? Cursors.Hand : Cursors.Default);
 					if (font2 == null)
 					{
-						label.Font = new Font(label.Font, label.Font.Style | ((!bold2) ? FontStyle.Regular : FontStyle.Bold));
+						label.Font = new Font(label.Font, bold2 ? (label.Font.Style | FontStyle.Bold) : (label.Font.Style & ~FontStyle.Bold));
 					}
 					else
 					{
@@ -423,7 +423,8 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			return;
 		}
 		SqlCommand sqlCommand = new SqlCommand("INSERT INTO tProgramErrLog(fShowPartner1_ID,vErrorMessage,dtDateTime,bIsRestart) VALUES(@fShowPartner1_ID,@vErrorMessage,@dtDateTime,@bIsRestart)", Conn);
-		sqlCommand.Parameters.Add("@fShowPartner1_ID", SqlDbType.NVarChar, 1000).Value = message;
+		sqlCommand.Parameters.Add("@fShowPartner1_ID", SqlDbType.Int).Value = PluginInterface.FormPlugin.DefaultSettings.suulgats_id;
+		sqlCommand.Parameters.Add("@vErrorMessage", SqlDbType.NVarChar, 1000).Value = message;
 		sqlCommand.Parameters.Add("@dtDateTime", SqlDbType.DateTime).Value = DateTime.Now;
 		sqlCommand.Parameters.Add("@bIsRestart", SqlDbType.Bit).Value = isRestart;
 		try
@@ -572,8 +573,10 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 				// DataSet rejects duplicate table names.
 				System.Data.DataTable dataTable = new System.Data.DataTable(productPhotoGrid.tProductList);
 				dataTable = dataSet.Tables[ProductTableName].Copy();
+				dataTable.TableName = productPhotoGrid.tProductList;
 				System.Data.DataTable dataTable2 = new System.Data.DataTable(productPhotoGrid.tBarcodes);
 				dataTable2 = dataSet.Tables[barcodeTableName].Copy();
+				dataTable2.TableName = productPhotoGrid.tBarcodes;
 				if (productPhotoGrid.ds.Tables.IndexOf(productPhotoGrid.tProductList) >= 0)
 				{
 					productPhotoGrid.ds.Tables.Remove(productPhotoGrid.tProductList);
@@ -589,7 +592,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 		}
 		else if (!GetOfflineMode())
 		{
-			if (!PluginInterface.FormPlugin.DBRes.Fill(dataSet, "EXEC sp_POS_Zahialgiin_unit" + addTulsunDun + ",0,0,0", "tZahialgiin_Unit"))
+			if (!PluginInterface.FormPlugin.DBRes.Fill(dataSet, "EXEC sp_POS_Zahialgiin_unit " + addTulsunDun + ",0,0,0", "tZahialgiin_Unit"))
 			{
 				return;
 			}

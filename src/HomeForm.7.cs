@@ -103,12 +103,14 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         productPhotoGrid.warehouse_id = DefaultSettings.active_warehouse_id;
 
         DataTable dt = new DataTable(productPhotoGrid.tProductList);
-        // The named table made just above is replaced by the copy, so the copy keeps the name of
-        // the source table rather than tProductList; the same holds for the barcode table below.
+        // The named table made just above is replaced by the copy, so the copy is renamed to
+        // tProductList; the same holds for the barcode table below.
         dt = dataSet.Tables[ProductTableName].Copy();
+        dt.TableName = productPhotoGrid.tProductList;
 
         DataTable barcodes = new DataTable(productPhotoGrid.tBarcodes);
         barcodes = dataSet.Tables[barcodeTableName].Copy();
+        barcodes.TableName = productPhotoGrid.tBarcodes;
 
         productPhotoGrid.ds.Tables.Add(dt);
         productPhotoGrid.ds.Tables.Add(barcodes);
@@ -397,9 +399,12 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         // The filter text is built by appending the row value straight onto a prefix, so the value
         // must be a plain number for the Select expression to parse.
         DataRow[] products = dataSet.Tables[ProductTableName].Select(StringLookup.gk(-737741180) + row[StringLookup.gk(-737748753)].ToString());
-        // Returns without disposing the dialog when the product is not found in the table.
+        // Disposes the dialog and returns when the product is not found in the table.
         if (products.Length == 0)
+        {
+            f.Dispose();
             return;
+        }
 
         if (!NULL.Contains(products[0][StringLookup.gk(-737739888)]))
             f._in_qty = Convert.ToInt32(products[0][StringLookup.gk(-737739888)]);

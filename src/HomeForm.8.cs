@@ -240,6 +240,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
             updateList.Append(StringLookup.gk(-737762055));
         }
 
+        List<ActivationRecord> failedUpdates = new List<ActivationRecord>();
         foreach (ActivationRecord update in ActivationItems.Items)
         {
             string url = DefaultSettings.UpdateURL;
@@ -250,7 +251,11 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
                 url = url.Replace(StringLookup.gk(-737761850), StringLookup.gk(-737761838));
                 downloaded = webdata.downloadFromWeb(url, update.ip(), updateDirectory + update.ip(), false);
             }
-            if (!downloaded) continue;
+            if (!downloaded)
+            {
+                failedUpdates.Add(update);
+                continue;
+            }
 
             string extractDirectory = updateDirectory + update.ip().Substring(0, update.ip().Length - 4) + StringLookup.gk(-737762276);
             if (!Directory.Exists(extractDirectory)) Directory.CreateDirectory(extractDirectory);
@@ -295,6 +300,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 
         foreach (ActivationRecord update in ActivationItems.Items)
         {
+            if (failedUpdates.Contains(update)) continue;
             ActivationRecord applied = new ActivationRecord();
             applied.io(update.io());
             applied.io(update.xq());
@@ -312,30 +318,36 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 
         isPrinting = true;
         isDialogOpen = true;
-        DownloadUpdateManifest();
-        if (ActivationItems.Items.Count > 0)
+        try
         {
-            bool needsReclaim = false;
-            foreach (ActivationRecord update in ActivationItems.Items)
+            DownloadUpdateManifest();
+            if (ActivationItems.Items.Count > 0)
             {
-                if (!NULL.Contains(update.xr()) && Convert.ToInt32(update.xr()) == 1)
+                bool needsReclaim = false;
+                foreach (ActivationRecord update in ActivationItems.Items)
                 {
-                    needsReclaim = true;
-                    break;
+                    if (!NULL.Contains(update.xr()) && Convert.ToInt32(update.xr()) == 1)
+                    {
+                        needsReclaim = true;
+                        break;
+                    }
+                }
+                if (needsReclaim)
+                {
+                    ReclaimForm reclaimForm = new ReclaimForm { gp = true, Conn = Conn };
+                    reclaimForm.ShowDialog();
+                    reclaimForm.Dispose();
+                }
+                else
+                {
+                    DownloadAndExtractUpdates();
                 }
             }
-            if (needsReclaim)
-            {
-                ReclaimForm reclaimForm = new ReclaimForm { gp = true, Conn = Conn };
-                reclaimForm.ShowDialog();
-                reclaimForm.Dispose();
-            }
-            else
-            {
-                DownloadAndExtractUpdates();
-            }
         }
-        isDialogOpen = false;
+        finally
+        {
+            isDialogOpen = false;
+        }
     }
 
     private void OnUpdateCompleted(object sender, RunWorkerCompletedEventArgs e)
