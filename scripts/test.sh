@@ -5,6 +5,8 @@
 # stand-in serves the whole run (each test makes its own catalog on it) and is ended when the run ends.
 set -u
 cd "$(dirname "$0")/.."
+# As the start does (run.sh), so that the program's backslashed paths name the real files.
+export MONO_IOMAP=all
 dotnet build Pos.slnx -nologo -v q || exit 1
 data=$(mktemp -d /tmp/pos-tests-XXXXXX)
 dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll 0 "$data/db" > "$data/server.log" &

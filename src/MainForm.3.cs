@@ -817,7 +817,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
                 if (File.Exists(Application.StartupPath + "\\syncParam.txt"))
                 {
                     showSyncForm = false;
-                    Process.Start(new ProcessStartInfo() { FileName = Application.StartupPath + "\\SyncManager\\DownloadManager.exe" });
+                    Process.Start(new ProcessStartInfo() { FileName = Application.StartupPath + "\\DownloadManager.exe" });
                 }
             }
         }

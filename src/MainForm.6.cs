@@ -249,11 +249,11 @@ public sealed partial class MainForm : FormPlugin
 
             if (DateTime.Now.Hour == hour && DateTime.Now.Minute == minute)
             {
-                // True when there was no earlier run, or when the last run was at another
-                // hour:minute. The timer fires several times within the target minute, but the job
-                // is queued only once.
+                // True when there was no earlier run, or when the last run was on another day or
+                // at another hour:minute. The timer fires several times within the target minute,
+                // but the job is queued only once.
                 if (NULL.Contains(this.lastVatRun) || !(NULL.Contains(this.lastVatRun) || (
-                    Convert.ToDateTime(this.lastVatRun).Hour == hour && Convert.ToDateTime(this.lastVatRun).Minute == minute)))
+                    Convert.ToDateTime(this.lastVatRun).Date == DateTime.Today && Convert.ToDateTime(this.lastVatRun).Hour == hour && Convert.ToDateTime(this.lastVatRun).Minute == minute)))
                 {
                     if (!this.loadWorker.IsBusy && !this.HasWorker(this.loadWorker))
                     {

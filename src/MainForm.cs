@@ -162,7 +162,7 @@ public sealed partial class MainForm : FormPlugin
 
 	private int pollTicks = 0;
 
-	private string salesTableName = "<<<";
+	private string salesTableName = "buyorder";
 
 	private int decimalPlaces = 3;
 

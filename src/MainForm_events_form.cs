@@ -164,7 +164,7 @@ public sealed partial class MainForm : FormPlugin
 						fChooseSeriesNo.is_show_series = isLoaded;
 						ShowLoading(delegate
 						{
-							isConfirmed = true;
+							isConfirmed = !fChooseSeriesNo.LoadSeries();
 						}, "Гарала шүүж байна...");
 						if (isConfirmed)
 						{

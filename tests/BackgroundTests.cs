@@ -39,7 +39,7 @@ namespace Pos.Tests
 
         static void Clean()
         {
-            foreach (string path in new[] { App + "/p", App + "/ads_data.xml", App + "/Ads_config.xml", App + "/startup" })
+            foreach (string path in new[] { App + "/p", App + "/ads_data.xml", App + "/Ads_config.xml", App + "/startup", App + "/DownloadManager.exe", App + "/syncParam.txt" })
             {
                 if (Directory.Exists(path))
                 {
@@ -237,6 +237,14 @@ namespace Pos.Tests
             Harness.On(main, () => Harness.Field<System.Windows.Forms.Timer>(main, "refreshTimer").Start());
             Until(() => Harness.On(main, () => Harness.Field<Control>(main, "gridControl").BackgroundImage != null));
             Assert.Null(AdsPanel.AdsPanel.img_Main_Back);
+
+            // With a package in, the sync menu item starts the download manager that sits beside the program
+            // with its parameter file (its backslashed paths reach them through MONO_IOMAP, as in scripts/test.sh).
+            File.WriteAllText(App + "/DownloadManager.exe", "#!/bin/sh\ntouch '" + web + "/manager'\n");
+            Process.Start("chmod", "+x \"" + App + "/DownloadManager.exe\"").WaitForExit();
+            File.WriteAllText(App + "/syncParam.txt", string.Empty);
+            Harness.Post(main, () => Harness.Field<ToolStripItem>(main, "refreshMenuItem").PerformClick());
+            Until(() => File.Exists(web + "/manager"));
             Close(main, ui);
             Assert.Null(ui.Error);
         }
@@ -380,10 +388,16 @@ namespace Pos.Tests
 
             // At auto_sync_VAT_time refreshTimer queues loadWorker, which sends and logs. (The online start-up
             // ends at the hidden permission query before it starts refreshTimer: started here as its last step would.)
+            // The last timed send was yesterday at that time.
+            System.Reflection.FieldInfo lastRun = typeof(RENVERA.MainForm).GetField("lastVatRun", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
             Harness.On(main, () => Harness.Field<System.Windows.Forms.Timer>(main, "refreshTimer").Start());
             Until(() =>
             {
                 FormPlugin.DefaultSettings.auto_sync_VAT_time = DateTime.Now.Hour * 60 + DateTime.Now.Minute;
+                if (!(lastRun.GetValue(main) is DateTime) || ((DateTime)lastRun.GetValue(main)).Date != DateTime.Today)
+                {
+                    lastRun.SetValue(main, DateTime.Now.AddDays(-1));
+                }
                 return Convert.ToInt32(Harness.Scalar(conn, "select count(*) from home_message where label_type = '137633544' and is_notify_item = 1")) == 1;
             }, true, 70000);
             Assert.Equal(1, Convert.ToInt32(Harness.Scalar(conn, "select count(*) from home_message where is_notify_item = 1 and label_type = @p0", "Цахим баримт амжилттай синк хийлээ.")));

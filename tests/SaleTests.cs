@@ -225,6 +225,24 @@ namespace Pos.Tests
             chooser.Dispose();
         }
 
+        // A warehouse that sells by batch without showing the chooser takes the earliest unexpired batch itself
+        // (here before its batch table has loaded in the background).
+        [Fact]
+        public void ABatchWarehouseWithoutTheChooserSellsFromTheEarliestUnexpiredBatch()
+        {
+            SqlConnection conn = Harness.Shop();
+            Harness.Exec(conn, "insert into product_series (product_id, warehouse_id, group_num, exp_date, price, qty) values (1, 1, 'A', '2020-01-01', 1500, 5), (1, 1, 'B', '2031-01-01', 1500, 5), (1, 1, 'C', '2030-01-01', 1500, 5)");
+            Harness.UiThread ui;
+            RENVERA.MainForm main = Open(conn, out ui);
+            typeof(RENVERA.MainForm).GetField("isAutoSync", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
+            Harness.Messages.Clear();
+            Scan(main, "1001");
+            Assert.Empty(Harness.Messages);
+            Assert.Equal("1001:1:1500:0:1500:1500", Basket(main));
+            Assert.Equal("C", Harness.Field<DataTable>(main, "itemsTable").Rows[0]["group_num"]);
+            Harness.On(main, () => main.Close());
+        }
+
         [Fact]
         public void AnEmptyBarcodeEndsInItsOwnMessage()
         {

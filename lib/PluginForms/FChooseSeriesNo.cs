@@ -106,8 +106,8 @@ namespace PluginForms
         }
 
         // Reads the warehouse's batches of group_num that still have stock. Columns beyond the table's
-        // own are added to it.
-        private void LoadSeries()
+        // own are added to it. False when the read failed (its error is shown).
+        public bool LoadSeries()
         {
             DataTable src = new DataTable();
             try
@@ -124,7 +124,7 @@ namespace PluginForms
             catch (Exception ex)
             {
                 SetOrShowErrMsg(ex.Message);
-                return;
+                return false;
             }
             DataTable t = ds.Tables[tSeries];
             foreach (DataColumn c in src.Columns)
@@ -140,6 +140,7 @@ namespace PluginForms
                 n["used"] = false;
                 t.Rows.Add(n);
             }
+            return true;
         }
 
         private static decimal Number(object v)
