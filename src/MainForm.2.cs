@@ -280,6 +280,7 @@ public sealed partial class MainForm : FormPlugin
                             catch
                             {
                             }
+                            updateLog.Tables.Clear();
                             break;
                         }
                         LogWithInnerConnection(StringTable.sj(137690753));
@@ -721,7 +722,7 @@ public sealed partial class MainForm : FormPlugin
             {
                 closeMenuItem.Enabled = true;
             }
-            // The inner connection is closed only after this query succeeds.
+            // The inner connection is closed whether or not this query succeeds.
             if (PluginInterface.FormPlugin.DBRes.Fill(dataSet, StringTable.sj(137686756), StringTable.sj(137660828), CommandType.Text, false, innerConnection, null))
             {
                 try
@@ -772,6 +773,10 @@ public sealed partial class MainForm : FormPlugin
                     }
                 }
             }
+            else
+            {
+                innerConnection.Close();
+            }
             if (PluginInterface.FormPlugin.DefaultSettings.IsEPosConnected)
             {
                 faxMenuItem.Visible = true;
@@ -799,10 +804,10 @@ public sealed partial class MainForm : FormPlugin
         if (!ReadOfflineMode())
         {
             OpenOfflineSalesForm();
-            PluginInterface.FormPlugin.DBRes.Fill(dataSet, StringTable.sj(137683245) + PluginInterface.FormPlugin.UserID.ToString(), StringTable.sj(137683294));
             // exportAllButton takes the position of the first hidden button among apply, history
-            // and remove. If all three are visible, it keeps its design-time position.
-            if (dataSet.Tables[StringTable.sj(137683294)].Rows.Count > 0)
+            // and remove. If all three are visible, it keeps its design-time position. A failed
+            // query leaves it hidden.
+            if (PluginInterface.FormPlugin.DBRes.Fill(dataSet, StringTable.sj(137683245) + PluginInterface.FormPlugin.UserID.ToString(), StringTable.sj(137683294)) && dataSet.Tables[StringTable.sj(137683294)].Rows.Count > 0)
             {
                 if (!applyButton.Visible)
                 {

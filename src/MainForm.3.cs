@@ -292,9 +292,9 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
                     productId = Convert.ToInt32(nameRows[0]["id"]);
                 }
             }
-            // Ids below 1, including the -1 left by a failed parse with no name match, clear the
-            // entry fields.
-            if (productId < 1)
+            // Ids below 1, including the -1 left by a failed parse with no name match, and ids of no
+            // item clear the entry fields.
+            if (productId < 1 || dataSet.Tables[ItemTableName].Select("id = " + productId.ToString()).Length == 0)
             {
                 productNameLabel.Text = string.Empty;
                 priceEdit.Value = 0;
@@ -357,7 +357,16 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
                 // A non-integer EditValue leaves the label, price and quantity unchanged.
                 return;
             }
-            DataRow product = dataSet.Tables[ItemTableName].Select("id = " + productId.ToString())[0];
+            DataRow[] productRows = dataSet.Tables[ItemTableName].Select("id = " + productId.ToString());
+            // An integer that is no item's id clears them, as an empty value does.
+            if (productRows.Length == 0)
+            {
+                productNameLabel.Text = string.Empty;
+                priceEdit.Value = 0;
+                quantityEdit.Value = 1;
+                return;
+            }
+            DataRow product = productRows[0];
             productNameLabel.Text = product["code"].ToString() + " - " + product["name"].ToString();
             quantityEdit.EditValue = product["orlogo"];
             ApplyProductPrices(product);
@@ -590,7 +599,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
             for (int index = 1; index <= rowCount; )
             {
                 DataRow row = itemsTable.Rows[index - 1];
-                if (dataSet.Tables[ItemTableName].Select("code = " + row["product_id"].ToString()).Length == 0)
+                if (dataSet.Tables[ItemTableName].Select("code = " + EscapeEqualOperator(row["product_id"].ToString())).Length == 0)
                 {
                     itemsTable.Rows.Remove(row);
                     rowCount = itemsTable.Rows.Count;
@@ -701,6 +710,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
             }
             if (!LoadSettings())
             {
+                isDialogOpen = false;
                 return;
             }
             if (canEditColumns)
@@ -743,6 +753,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
             {
                 if (!LoadSettings())
                 {
+                    isDialogOpen = false;
                     return;
                 }
                 ReloadWithAutoLoad();

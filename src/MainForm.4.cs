@@ -270,7 +270,11 @@ public sealed partial class MainForm : FormPlugin
 				// BeginInvoke queues the change on the panel's UI thread and returns at once. If
 				// queuing fails, for example before the panel's handle exists, the update is
 				// dropped.
-				this.messagePanel.BeginInvoke(new Action(item.SetNewStyles));
+				try
+				{
+					this.messagePanel.BeginInvoke(new Action(item.SetNewStyles));
+				}
+				catch { }
 			}
 
 			if (item.HintLabel.Text != item.Caption)

@@ -699,6 +699,7 @@ public sealed partial class MainForm : FormPlugin
 				{
 					MessageBox.Show(this, errors, "Алдаа", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					this.ClearOrder();
+					this.isDialogOpen = false;
 					return;
 				}
 				this.OpenReceiptForm(journalForm.guid, journalForm.jor_key);
@@ -750,6 +751,7 @@ public sealed partial class MainForm : FormPlugin
 		SqlDataAdapter adapter = new SqlDataAdapter("sp__get_top30_buyorder", this.sqlConnection);
 		// 600 seconds, i.e. ten minutes.
 		adapter.SelectCommand.CommandTimeout = 600;
+		adapter.SelectCommand.CommandType = CommandType.StoredProcedure;
 		adapter.SelectCommand.Parameters.Add("@warehouse_id", System.Data.SqlDbType.Int).Value = PluginInterface.FormPlugin.DefaultSettings.active_warehouse_id;
 		DataSet result = new DataSet();
 		try

@@ -366,12 +366,12 @@ public sealed partial class MainForm : FormPlugin
 			num = 1m;
 		}
 		decimal result = Convert.ToDecimal(row["price"]);
-		if (num != 1m && FormPlugin.DefaultSettings.is_use_sale_price_unit && !((List<object>)FormPlugin.NULL).Contains(row["sale_price"]) && Convert.ToDecimal(row["sale_price"]) > 0m)
+		if (num != 1m && quantity != 0m && FormPlugin.DefaultSettings.is_use_sale_price_unit && !((List<object>)FormPlugin.NULL).Contains(row["sale_price"]) && Convert.ToDecimal(row["sale_price"]) > 0m)
 		{
 			// Mixes the pack price for whole packs with the per-unit sale price for the loose
 			// rest, then scales back to a pack price. With mul_qty 10, price 100, sale_price 12
-			// and quantity 15: (1*100 + 5*12) / 15 * 10 = 106.67. A quantity of zero makes this
-			// division throw.
+			// and quantity 15: (1*100 + 5*12) / 15 * 10 = 106.67. A quantity of zero keeps the pack
+			// price, since there is nothing to mix.
 			result = (Math.Floor(quantity / num) * Convert.ToDecimal(row["price"]) + quantity % num * Convert.ToDecimal(row["sale_price"])) / quantity * num;
 		}
 		return result;

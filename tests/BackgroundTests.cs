@@ -295,6 +295,8 @@ namespace Pos.Tests
                 }
                 return false;
             }));
+            // The failed run no longer counts as an open dialog, so later update and backup runs go ahead.
+            Assert.False(Harness.Field<bool>(main, "isDialogOpen"));
             Close(main, ui);
         }
 

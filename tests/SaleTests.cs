@@ -243,6 +243,45 @@ namespace Pos.Tests
             Harness.On(main, () => main.Close());
         }
 
+        // A number typed in the item look-up that is no item's id or name clears the entry fields; the value change
+        // and the Enter key run on the window's thread, so an error they throw reaches the test.
+        [Fact]
+        public void ALookupNumberThatNamesNoItemClearsTheEntryFields()
+        {
+            Harness.UiThread ui;
+            RENVERA.MainForm main = Open(Harness.Shop(), out ui);
+            TextBox box = Harness.Field<TextBox>(Harness.Field<GridLookUpEdit>(main, "itemLookUp"), "Box");
+            Control name = Harness.Field<Control>(main, "productNameLabel");
+            Harness.On(main, () =>
+            {
+                name.Text = "1 - Сүү";
+                box.Text = "99";
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new KeyEventArgs(Keys.Enter) });
+            });
+            Assert.Equal("", Harness.On(main, () => name.Text));
+            Assert.Equal("", Basket(main));
+            Harness.On(main, () => main.Close());
+        }
+
+        // The batch table that loads in the background after a refresh holds the active warehouse's batches only.
+        [Fact]
+        public void TheBackgroundBatchLoadTakesTheActiveWarehousesBatches()
+        {
+            SqlConnection conn = Harness.Shop();
+            Harness.Exec(conn, "insert into product_series (product_id, warehouse_id, group_num, exp_date, price, qty) values (1, 1, 'A', '2031-01-01', 1500, 5), (1, 2, 'W2', '2031-01-01', 1500, 5)");
+            Harness.UiThread ui;
+            RENVERA.MainForm main = Open(conn, out ui);
+            typeof(RENVERA.MainForm).GetField("isAutoSync", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
+            Do(main, () => Harness.Field<Button>(main, "refreshButton").PerformClick());
+            DataSet data = Harness.Field<DataSet>(main, "dataSet");
+            for (int i = 0; i < 300 && !data.Tables.Contains("buyorder"); i++)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.Equal(new object[] { "A" }, Array.ConvertAll(data.Tables["buyorder"].Select(), r => r["group_num"]));
+            Harness.On(main, () => main.Close());
+        }
+
         [Fact]
         public void AnEmptyBarcodeEndsInItsOwnMessage()
         {
@@ -323,6 +362,7 @@ namespace Pos.Tests
         [InlineData(15, 10, 100, 12, false, 100)]
         [InlineData(15, 1, 100, 12, true, 100)]
         [InlineData(15, 10, 100, 0, true, 100)]
+        [InlineData(0, 10, 100, 12, true, 100)]
         public void PackPricing(decimal quantity, decimal mulQty, decimal price, decimal salePrice, bool saleUnit, decimal expected)
         {
             DataTable item = new DataTable();

@@ -322,7 +322,10 @@ namespace RENVERA
             DataRow[] itemRows = dataSet.Tables[ItemTableName].Select(
                 StringTable.sj(137633465) + focusedRow[StringTable.sj(137675087)].ToString());
             if (itemRows.Length == 0)
+            {
+                editForm.Dispose();
                 return;
+            }
 
             if (!NULL.Contains(itemRows[0][StringTable.sj(137632693)]))
                 editForm._in_qty = Convert.ToInt32(itemRows[0][StringTable.sj(137632693)]);
@@ -747,8 +750,8 @@ namespace RENVERA
 
             // lineCount holds the size of the file now arriving. A chunk that would push the
             // running count past it is treated as the start of the next file. For total 100, count
-            // 90, chunk 20: 90 is added to downloadedTotal, the count resets to 0, fileCount goes
-            // up by one, and that chunk of 20 is not added anywhere.
+            // 90, chunk 20: 90 is added to downloadedTotal, fileCount goes up by one, and the count
+            // starts again from that chunk of 20.
             if ((downloadedSoFar + e.downloaded) <= lineCount)
             {
                 downloadedSoFar += e.downloaded;
@@ -756,7 +759,7 @@ namespace RENVERA
             else
             {
                 downloadedTotal += downloadedSoFar;
-                downloadedSoFar = 0;
+                downloadedSoFar = e.downloaded;
                 fileCount++;
             }
         }

@@ -746,10 +746,10 @@ namespace RENVERA
                     // recalculated.
                     return;
                 }
-                // The item must exist in ItemTableName, because an empty Select result makes
-                // rows[0] throw.
+                // An id of no item in ItemTableName leaves the price as it is.
                 DataRow[] rows = dataSet.Tables[ItemTableName].Select(StringTable.Get(137686595) + id.ToString());
-                ApplyProductPrices(rows[0]);
+                if (rows.Length > 0)
+                    ApplyProductPrices(rows[0]);
             }
             // e.g. a price of 2500 and a quantity of 3 give a total of 7500.
             totalCostEdit.Value = priceEdit.Value * quantityEdit.Value;
@@ -828,7 +828,7 @@ namespace RENVERA
 
         private void ApplyProductPrices(DataRow row)
         {
-            // A null or zero divisor takes the price column as it is.
+            // A null or zero divisor takes the price column as it is, or 0 when it is null.
             if (!NULL.Contains(row[StringTable.Get(137674963)]) && Convert.ToDecimal(row[StringTable.Get(137674963)]) != 0)
             {
                 if (!NULL.Contains(row[StringTable.Get(137675127)]))
@@ -859,7 +859,7 @@ namespace RENVERA
                 priceEdit.Value = 0;
                 return;
             }
-            priceEdit.Value = Convert.ToDecimal(row[StringTable.Get(137675127)]);
+            priceEdit.Value = NULL.Contains(row[StringTable.Get(137675127)]) ? 0 : Convert.ToDecimal(row[StringTable.Get(137675127)]);
         }
         #endregion
     }
