@@ -294,7 +294,8 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
             }
             // Ids below 1, including the -1 left by a failed parse with no name match, and ids of no
             // item clear the entry fields.
-            if (productId < 1 || dataSet.Tables[ItemTableName].Select("id = " + productId.ToString()).Length == 0)
+            DataRow[] productRows = dataSet.Tables[ItemTableName].Select("id = " + productId.ToString());
+            if (productId < 1 || productRows.Length == 0)
             {
                 productNameLabel.Text = string.Empty;
                 priceEdit.Value = 0;
@@ -302,7 +303,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
             }
             else
             {
-                DataRow product = dataSet.Tables[ItemTableName].Select("id = " + productId.ToString())[0];
+                DataRow product = productRows[0];
                 barcodeEdit.Text = product["barcode"].ToString();
                 productNameLabel.Text = product["code"].ToString() + " - " + product["name"].ToString();
                 // The quantity defaults to the product's "orlogo" value.

@@ -225,16 +225,24 @@ namespace Pos.Tests
             chooser.Dispose();
         }
 
+        // The shop with milk's batches (product_series values of product_id 1), its sale window open, and the
+        // warehouse switched to selling by batch after the stock load.
+        static RENVERA.MainForm OpenBatchWarehouse(string batches, out Harness.UiThread ui)
+        {
+            SqlConnection conn = Harness.Shop();
+            Harness.Exec(conn, "insert into product_series (product_id, warehouse_id, group_num, exp_date, price, qty) values " + batches);
+            RENVERA.MainForm main = Open(conn, out ui);
+            typeof(RENVERA.MainForm).GetField("isAutoSync", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
+            return main;
+        }
+
         // A warehouse that sells by batch without showing the chooser takes the earliest unexpired batch itself
         // (here before its batch table has loaded in the background).
         [Fact]
         public void ABatchWarehouseWithoutTheChooserSellsFromTheEarliestUnexpiredBatch()
         {
-            SqlConnection conn = Harness.Shop();
-            Harness.Exec(conn, "insert into product_series (product_id, warehouse_id, group_num, exp_date, price, qty) values (1, 1, 'A', '2020-01-01', 1500, 5), (1, 1, 'B', '2031-01-01', 1500, 5), (1, 1, 'C', '2030-01-01', 1500, 5)");
             Harness.UiThread ui;
-            RENVERA.MainForm main = Open(conn, out ui);
-            typeof(RENVERA.MainForm).GetField("isAutoSync", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
+            RENVERA.MainForm main = OpenBatchWarehouse("(1, 1, 'A', '2020-01-01', 1500, 5), (1, 1, 'B', '2031-01-01', 1500, 5), (1, 1, 'C', '2030-01-01', 1500, 5)", out ui);
             Harness.Messages.Clear();
             Scan(main, "1001");
             Assert.Empty(Harness.Messages);
@@ -267,11 +275,8 @@ namespace Pos.Tests
         [Fact]
         public void TheBackgroundBatchLoadTakesTheActiveWarehousesBatches()
         {
-            SqlConnection conn = Harness.Shop();
-            Harness.Exec(conn, "insert into product_series (product_id, warehouse_id, group_num, exp_date, price, qty) values (1, 1, 'A', '2031-01-01', 1500, 5), (1, 2, 'W2', '2031-01-01', 1500, 5)");
             Harness.UiThread ui;
-            RENVERA.MainForm main = Open(conn, out ui);
-            typeof(RENVERA.MainForm).GetField("isAutoSync", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
+            RENVERA.MainForm main = OpenBatchWarehouse("(1, 1, 'A', '2031-01-01', 1500, 5), (1, 2, 'W2', '2031-01-01', 1500, 5)", out ui);
             Do(main, () => Harness.Field<Button>(main, "refreshButton").PerformClick());
             DataSet data = Harness.Field<DataSet>(main, "dataSet");
             for (int i = 0; i < 300 && !data.Tables.Contains("buyorder"); i++)
