@@ -216,10 +216,10 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
                 // the amount is divided by qty / unitQty. Example: qty 2, unitQty 10, price 5,
                 // amount 100 gives unit price 50 and a per-unit amount of 100 / 0.2 = 500. qty is
                 // already known to be non-zero here, so the division cannot fail.
-                AddProduct(dr["product_group_name"].ToString(), qty, -1, price * unitQty, amount / (qty / unitQty), true, DBNull.Value);
+                AddProductByBarcode(dr["product_group_name"].ToString(), qty, -1, price * unitQty, amount / (qty / unitQty), true, DBNull.Value);
 
-                // Takes the last row on the assumption that AddProduct appended the imported line
-                // at the end; if it merged into an existing row instead, the note goes onto
+                // Takes the last row on the assumption that AddProductByBarcode appended the imported
+                // line at the end; if it merged into an existing row instead, the note goes onto
                 // whatever row is last.
                 if (itemsTable.Rows.Count > 0)
                 {
@@ -260,7 +260,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
             if (MessageBox.Show(this, StringLookup.gk(-737801391), StringLookup.gk(-737767311),
                 MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                 return;
-            ClearItems();
+            ResetDocument();
         }
 
         DataSet groupSet = new DataSet();
@@ -274,7 +274,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
             decimal price = 0;
             if (!NULL.Contains(dr["qty"]))
                 qty = Convert.ToDecimal(dr["qty"]);
-            // Zero or null quantities are skipped so they never reach AddProduct.
+            // Zero or null quantities are skipped so they never reach AddProductByBarcode.
             if (qty == 0)
                 continue;
 
@@ -282,7 +282,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
             // price is never set from the row and is always 0 here.
             priceEdit.Value = price;
             quantityEdit.Value = qty;
-            AddProduct(dr["product_group_name"].ToString(), qty, DBNull.Value);
+            AddProductByBarcode(dr["product_group_name"].ToString(), qty, DBNull.Value);
         }
         groupSet.Tables.Clear();
         groupSet.Dispose();
@@ -416,9 +416,9 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
             // Throws if the entered text is not a decimal number; nothing catches it here.
             decimal qty = Convert.ToDecimal(f.tbQty.EditValue.ToString().Trim());
             f.Dispose();
-            decimal price = CalculatePrice(qty, products[0]);
-            UpdateItemRow(row, qty, price, products[0], null, -1);
-            CountTotal();
+            decimal price = CalculateUnitPrice(qty, products[0]);
+            FillLineAmounts(row, qty, price, products[0], null, -1);
+            RefreshTotals();
             return;
         }
         f.Dispose();
@@ -443,7 +443,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
             WriteLogEntry(row["group_number"].ToString(), row["product_group_name"].ToString(),
                 row["product_code"].ToString(), row["price_max"]);
             gridView.DeleteRow(gridView.FocusedRowHandle);
-            CountTotal();
+            RefreshTotals();
         }
     }
 
@@ -518,7 +518,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
                 row["DISC_PERCENT"] = 14.285714285714288;
                 row["total_price"] = (price - discount) * Convert.ToDouble(row["qty"]);
             }
-            CountTotal();
+            RefreshTotals();
         }
         f.Dispose();
     }
@@ -670,7 +670,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         gridView.SetRowCellValue(gridView.FocusedRowHandle, "total_price",
             (product_price - DISCOUNT_AMOUNT) * qty);
 
-        CountTotal();
+        RefreshTotals();
     }
 
     private void OnDiscountPercentChanging(object sender, ChangingEventArgs e)
@@ -705,7 +705,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         gridView.SetRowCellValue(gridView.FocusedRowHandle, "total_price",
             (product_price - protion) * qty);
 
-        CountTotal();
+        RefreshTotals();
     }
 
     void OnUnitPriceChanging(object sender, ChangingEventArgs e)
@@ -746,6 +746,6 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         gridView.SetRowCellValue(gridView.FocusedRowHandle, "total_price",
             final_price * qty);
 
-        CountTotal();
+        RefreshTotals();
     }
 }

@@ -47,7 +47,7 @@ public sealed partial class HomeForm : FormPlugin
             if (this.dataSet.Tables.IndexOf(barcodeTableName) < 0 || this.dataSet.Tables.IndexOf(ProductTableName) < 0) return;
             // This only runs when the barcode is not among the existing codes, is not blank, and
             // the program is not in offline mode. In offline mode an unknown code goes straight on
-            // to AddRecord, which receives it as typed.
+            // to AddProductByBarcode, which receives it as typed.
             if (this.dataSet.Tables[barcodeTableName].Select("((is_exist = 'Y') OR (v_statuslog_is_exist = 'Y')) AND (PRODUCTCODE = " + FormPlugin.EscapeEqualOperator(barcodeEdit.Text.Trim()) + ")").Length == 0 && barcodeEdit.Text.Trim().Length > 0 && this.GetOfflineMode() == false)
             {
                 bool addNew = false;
@@ -204,7 +204,7 @@ public sealed partial class HomeForm : FormPlugin
                     return;
                 }
 
-                this.AddRecord(barcodeEdit.Text.Trim(), quantityEdit.Value, StringLookup.gk(-737740029));
+                this.AddProductByBarcode(barcodeEdit.Text.Trim(), quantityEdit.Value, StringLookup.gk(-737740029));
                 // The box is cleared after a successful add, so the next scan starts empty.
                 barcodeEdit.Text = String.Empty;
                 return;
@@ -375,7 +375,7 @@ public sealed partial class HomeForm : FormPlugin
 
                 // Unlike the barcode path, the barcode box is selected rather than cleared after
                 // the add, so the chosen code stays visible.
-                this.AddRecord(barcodeEdit.Text, quantityEdit.Value, StringLookup.gk(-737740555));
+                this.AddProductByBarcode(barcodeEdit.Text, quantityEdit.Value, StringLookup.gk(-737740555));
                 this.barcodeEdit.SelectAll();
                 return;
             }
@@ -830,11 +830,11 @@ public sealed partial class HomeForm : FormPlugin
             }
             if (OfferEnabled)
             {
-                UpdateMenuVisibility(true);
+                SetCostColumnsVisible(true);
             }
             else
             {
-                UpdateMenuVisibility();
+                RefreshTotals();
             }
 
             // Editing of name, price and amount in the grid follows OfferEnabled, which can change

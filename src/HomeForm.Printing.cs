@@ -19,12 +19,13 @@ public sealed partial class HomeForm : FormPlugin
     }
     private void OnFormActivatedRefresh(object sender, EventArgs e)
     {
-        // Activation during the initial load is ignored so FormLoad does not run twice.
+        // Activation during the initial load is ignored, so the panel is not updated while the
+        // form is still loading.
         if (this.isLoading)
         {
             return;
         }
-        FormLoad();
+        UpdateReclamPanelVisibility();
     }
 
     private void SyncConnectionOnActivate(object sender, EventArgs e)
@@ -721,8 +722,8 @@ public sealed partial class HomeForm : FormPlugin
             // re-entry.
             if (Convert.ToDecimal(quantityEdit.Value) > 0)
             {
-                // The entry mode decides both how the text is looked up and where focus goes next.
-                OpenModule(barcodeEdit.Text, quantityEdit.Value, IsItemTextEntry ? "text" : "barcode");
+                // The entry mode is passed on as the line's remark and decides where focus goes next.
+                AddProductByBarcode(barcodeEdit.Text, quantityEdit.Value, IsItemTextEntry ? "text" : "barcode");
                 if (IsItemTextEntry)
                 {
                     barcodeEdit.Focus();

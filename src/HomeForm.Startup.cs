@@ -189,7 +189,7 @@ public sealed partial class HomeForm : FormPlugin
         // read-only setting.
         if (OfferEnabled)
         {
-            sh(true);
+            SetCostColumnsVisible(true);
             gridView.Columns["Column1"].OptionsColumn.AllowEdit = true;
             gridView.Columns["address"].OptionsColumn.AllowEdit = true;
             gridView.Columns["add_description"].OptionsColumn.AllowEdit = true;
@@ -392,7 +392,7 @@ public sealed partial class HomeForm : FormPlugin
             //
             ActivationItems.Items.Clear();
             //
-            if (!sh(loadWorker))
+            if (!IsWorkerQueued(loadWorker))
             {
                 jobQueue.Add(new BackgroundTaskEntry(loadWorker, "Шинэчлэл татах"));
             }
@@ -817,8 +817,8 @@ public sealed partial class HomeForm : FormPlugin
             }
         }
         //
-        si();
-        sk();
+        CreateItemColumns();
+        ResetDocument();
         //
         reportExportMenuItem.Visible = false;
         reportPreviewMenuItem.Enabled = DefaultSettings.is_enable_VAT;

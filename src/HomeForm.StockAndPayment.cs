@@ -635,7 +635,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 
 	/// <summary>
 	/// Sends one log entry per visible grid row, reading the code, name, size and balance group
-	/// columns, then refreshes the sale state. Nothing is done while the ads panel forbids this key
+	/// columns, then resets the document. Nothing is done while the ads panel forbids this key
 	/// action.
 	/// </summary>
 	private void ProcessGridRows(object sender, EventArgs e)
@@ -648,7 +648,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 		{
 			WriteLogEntry(gridView.GetDataRow(i)["vProduct_Code"].ToString(), gridView.GetDataRow(i)["sProductName"].ToString(), gridView.GetDataRow(i)["vProduct_Size"].ToString(), gridView.GetDataRow(i)["UldegdelBuleg"]);
 		}
-		RefreshSaleState();
+		ResetDocument();
 	}
 
 	/// <summary>
@@ -663,11 +663,11 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 		if (text != string.Empty)
 		{
 			MessageBox.Show(this, text, "ЗАРЛАГА ӨГӨХ АЛДАА", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-			// After a failed check with an active e-prescription receipt, the sale state is
-			// refreshed so the basket does not stay half-loaded.
+			// After a failed check with an active e-prescription receipt, the document is
+			// reset so the basket does not stay half-loaded.
 			if (EMD_Staffs.Actions.emd_receipt != null)
 			{
-				RefreshSaleState();
+				ResetDocument();
 			}
 			return;
 		}
@@ -696,7 +696,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 				{
 					PrintOfflineVatReceipt(-1);
 				}
-				RefreshSaleState();
+				ResetDocument();
 			}
 			else
 			{
@@ -790,11 +790,11 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 		fTulbur.ehealth_jor_key = ehealth_jor_key;
 		fTulbur.dt_grid = itemsTable.Copy();
 		fTulbur.IsPartner1 = CostEnabled;
-		// The customer card is checked again before payment when the sale comes from an
-		// e-prescription or a journal key.
+		// When the sale comes from an e-prescription or a journal key, the order lines are cleared
+		// before payment and the receipt is kept; the dialog already holds its copy of the lines.
 		if (EMD_Staffs.Actions.emd_receipt != null || ehealth_jor_key != string.Empty)
 		{
-			CheckCustomeCard(false);
+			ResetDocument(false);
 		}
 		// The dialog works on a copy of the basket, so cancelling leaves itemsTable unchanged.
 		fTulbur.ShowDialog();
@@ -814,7 +814,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 				}
 				EMD_Staffs.Actions.emd_receipt = null;
 			}
-			RefreshSaleState();
+			ResetDocument();
 			// With IsCalcMinus, only this sale's quantities are subtracted from the loaded
 			// balances instead of reloading everything.
 			if (PluginInterface.FormPlugin.DefaultSettings.IsCalcMinus)
@@ -884,7 +884,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 		{
 			if (fTulbur.is_deleteposmove_grid)
 			{
-				RefreshSaleState();
+				ResetDocument();
 			}
 			((Component)(object)fTulbur).Dispose();
 			if (EMD_Staffs.Actions.emd_receipt != null)
@@ -960,7 +960,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 				value.TableName = barcodeTableName;
 				dataSet.Tables.Add(value);
 			}
-			CheckCustomeCard(false);
+			ResetDocument(false);
 			foreach (System.Data.DataRow dataRow in pMain.ds.Tables[pMain.tDetails].Rows)
 			{
 				if (!FormPlugin.NULL.Contains(dataRow["fProduct_ID"]))
@@ -999,7 +999,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 						// Example: a count of 2, a ratio of 10 and a sale price of 500 put 20
 						// units in the quantity box and pass 5000 as the line price. The VAT
 						// amount is divided by count over ratio.
-						AddProductRow(dataRow["vProduct_Code"].ToString(), d, -1m, d2 * num, d3 / (d / num), false, System.DBNull.Value);
+						AddProductByBarcode(dataRow["vProduct_Code"].ToString(), d, -1m, d2 * num, d3 / (d / num), false, System.DBNull.Value);
 					}
 				}
 			}

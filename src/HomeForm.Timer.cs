@@ -38,7 +38,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         if (!GetOfflineMode() && noSyncTicks % 10800 == 0)
         {
             noSyncTicks = 0;
-            if (!IsJobQueued(adWorker))
+            if (!IsWorkerQueued(adWorker))
             {
                 jobQueue.Add(new BackgroundTaskEntry(adWorker, "ad_worker"));
             }
@@ -72,7 +72,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
                     }
                     else
                     {
-                        if (!IsJobQueued(reclamWorker))
+                        if (!IsWorkerQueued(reclamWorker))
                         {
                             jobQueue.Add(new BackgroundTaskEntry(reclamWorker, "1362271309"));
                         }
@@ -99,7 +99,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         if (!GetOfflineMode() && defaultRoundDigits % (PluginInterface.FormPlugin.DefaultSettings.update_interval * 60) == 0)
         {
             defaultRoundDigits = 0;
-            if (!IsJobQueued(loadWorker))
+            if (!IsWorkerQueued(loadWorker))
             {
                 jobQueue.Add(new BackgroundTaskEntry(loadWorker, "739995001"));
             }
@@ -302,8 +302,9 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
                 tableOrder.TableName = barcodeTableName;
                 dataSet.Tables.Add(tableOrder);
             }
-            // Data is reloaded after OK even when the database was not changed.
-            get_Data_base(false);
+            // The order lines are cleared after OK, keeping the receipt, even when the database was
+            // not changed.
+            ResetDocument(false);
 
             decimal pos_order_qty;
             decimal order_qty_divisor;
@@ -344,7 +345,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
                         // 2 with divisor 10 shows 20, and a unit price of 5 is passed on as 50.
                         quantityEdit.Value = pos_order_qty * order_qty_divisor;
 
-                        CheckAndAddToOrder(dr["key"].ToString(), pos_order_qty, Decimal.MinusOne, price * order_qty_divisor, amount / (pos_order_qty / order_qty_divisor), false, System.DBNull.Value);
+                        AddProductByBarcode(dr["key"].ToString(), pos_order_qty, Decimal.MinusOne, price * order_qty_divisor, amount / (pos_order_qty / order_qty_divisor), false, System.DBNull.Value);
                     }
                 }
             }
@@ -358,7 +359,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
                 if (message != string.Empty)
                 {
                     MessageBox.Show(this, message, "Order", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                    row_delete();
+                    ResetDocument();
                     isDialogOpen = false;
                     return;
                 }

@@ -35,7 +35,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
             gridView.SetRowCellValue(gridView.FocusedRowHandle, StringLookup.gk(-737748196), 0);
         gridView.SetRowCellValue(gridView.FocusedRowHandle, StringLookup.gk(-737748187), price - discount);
         gridView.SetRowCellValue(gridView.FocusedRowHandle, StringLookup.gk(-737748175), (price - discount) * quantity);
-        sh();
+        RefreshTotals();
     }
 
     private void SendDataToServer(object sender, DoWorkEventArgs e)
@@ -452,7 +452,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         }
 
         DataTable savedTable = itemsTable.Copy();
-        sk();
+        ResetDocument();
         lookupDataSet.Tables.Add(savedTable);
         if (lookupDataSet.Tables.Count <= splitButtons.Count) return;
 
@@ -497,7 +497,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
                 newRow[column.ColumnName] = savedRow[column.ColumnName];
             itemsTable.Rows.Add(newRow);
         }
-        sh();
+        RefreshTotals();
 
         splitButtons.Remove(button);
         button.Dispose();
