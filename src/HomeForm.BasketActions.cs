@@ -81,8 +81,8 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         // The flag is true when the photo panel is hidden; turning it on shrinks the left panel
         // back and tears down the photo grid with its data set so a later toggle builds a fresh
         // one.
-        isAutoRefresh = !isAutoRefresh;
-        if (isAutoRefresh)
+        isPhotoPanelHidden = !isPhotoPanelHidden;
+        if (isPhotoPanelHidden)
         {
             leftPanel.Width = 230;
             if (productPhotoGrid != null)

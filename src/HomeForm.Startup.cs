@@ -64,8 +64,8 @@ public sealed partial class HomeForm : FormPlugin
 
         // Same remove-then-add rule for the static AdsPanel events. These live on the type, so
         // they outlast this form instance.
-        AdsPanel.AdsPanel.onNDUserPassShowF10 -= ShowActionButton;
-        AdsPanel.AdsPanel.onNDUserPassShowF10 += ShowActionButton;
+        AdsPanel.AdsPanel.onNDUserPassShowF10 -= ShowNdJournalButton;
+        AdsPanel.AdsPanel.onNDUserPassShowF10 += ShowNdJournalButton;
         AdsPanel.AdsPanel.onWriteLog -= WriteLog;
         AdsPanel.AdsPanel.onWriteLog += WriteLog;
 
@@ -133,14 +133,14 @@ public sealed partial class HomeForm : FormPlugin
             }
         }
 
-        // The second action button is shown only when an nd user name is configured.
+        // The ND journal button is shown only when an nd user name is configured.
         if (DefaultSettings.nd_username.Length > 0)
         {
-            actionButton2.Visible = true;
+            ndJournalButton.Visible = true;
         }
         else
         {
-            actionButton2.Visible = false;
+            ndJournalButton.Visible = false;
         }
 
         if (DefaultSettings.HasJor)
@@ -474,11 +474,11 @@ public sealed partial class HomeForm : FormPlugin
 
             foreach (DataRow _row in dataSet.Tables["spRoleModulePermission"].Rows)
             {
-                // lastError keeps the first active class name in lower case. It is set only while
-                // it is still empty.
-                if (lastError == string.Empty && !NULL.Contains(_row["active_status_id"]) && Convert.ToBoolean(_row["active_status_id"]))
+                // autoOpenModule keeps the first active class name in lower case. It is set only
+                // while it is still empty.
+                if (autoOpenModule == string.Empty && !NULL.Contains(_row["active_status_id"]) && Convert.ToBoolean(_row["active_status_id"]))
                 {
-                    lastError = _row["menu_item_classname"].ToString().ToLower();
+                    autoOpenModule = _row["menu_item_classname"].ToString().ToLower();
                 }
                 //
                 string mtt = _row["menu_item_classname"].ToString().ToLower();
@@ -786,7 +786,7 @@ public sealed partial class HomeForm : FormPlugin
             // mode offline
             statusDropDown.Enabled = false;
             supportMenuItem.Enabled = false;
-            actionButton2.Enabled = false;
+            ndJournalButton.Enabled = false;
             moveDownButton.Enabled = false;
             moveUpButton.Enabled = false;
             languageMenuItem.Enabled = false;

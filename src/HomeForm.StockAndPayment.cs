@@ -687,7 +687,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 				// does not depend on the disposed dialog.
 				HeaderRows = fTulbur_Offline.dt_moves.Copy();
 				LineRows = fTulbur_Offline.dt_move_lines.Copy();
-				lastRefresh = base.ReviseDateTime(fTulbur_Offline.deDate.DateTime, fTulbur_Offline.systemdate, false);
+				offlineSaleDate = base.ReviseDateTime(fTulbur_Offline.deDate.DateTime, fTulbur_Offline.systemdate, false);
 				paidEdit.Value = fTulbur_Offline.tbTulsunDun.Value;
 				changeEdit.Value = fTulbur_Offline.tbHariult.Value;
 				((Component)(object)fTulbur_Offline).Dispose();

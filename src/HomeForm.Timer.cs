@@ -15,10 +15,10 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
     private void OnMainTimerTick(object sender, EventArgs e)
     {
         #region Counters
-        noSyncTicks = noSyncTicks + 1;
+        adTicks = adTicks + 1;
         tickCount = tickCount + 1;
-        defaultRoundDigits = defaultRoundDigits + 1;
-        lineCount = lineCount + 1;
+        updateTicks = updateTicks + 1;
+        heartbeatTicks = heartbeatTicks + 1;
 
         #endregion
         #region Advertisement Image
@@ -35,9 +35,9 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         #region Advertisement worker
         // The counter counts timer ticks and is reset when it fires, so the advert job is queued
         // every 10800 ticks while online.
-        if (!GetOfflineMode() && noSyncTicks % 10800 == 0)
+        if (!GetOfflineMode() && adTicks % 10800 == 0)
         {
-            noSyncTicks = 0;
+            adTicks = 0;
             if (!IsWorkerQueued(adWorker))
             {
                 jobQueue.Add(new BackgroundTaskEntry(adWorker, "ad_worker"));
@@ -55,9 +55,9 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
             // stops the job from being queued again until the minute has passed.
             if (DateTime.Now.Hour == hourVAT && DateTime.Now.Minute == minuteVAT)
             {
-                if (!reclamWorker.IsBusy && !ContainsLabel("1362271309"))
+                if (!reclamWorker.IsBusy && !IsJobKeyFired("1362271309"))
                 {
-                    allowedLabels.Add("1362271309");
+                    firedJobKeys.Add("1362271309");
                     // If the VAT service is reported disabled, automatic VAT is switched off and
                     // saved to the params file. The upload is then never queued again, even on
                     // later days.
@@ -83,11 +83,11 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
             {
                 // Outside the scheduled minute the label is removed, so the upload can fire again
                 // on the next day.
-                for (int s = 0; s < allowedLabels.Count; s++)
+                for (int s = 0; s < firedJobKeys.Count; s++)
                 {
-                    if (allowedLabels[s] == "1362271309")
+                    if (firedJobKeys[s] == "1362271309")
                     {
-                        allowedLabels.RemoveAt(s);
+                        firedJobKeys.RemoveAt(s);
                     }
                 }
             }
@@ -96,9 +96,9 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         #region "BW_Sync"
         // update_interval is multiplied by 60 to turn it into ticks for the periodic stock reload.
         // The counter is reset when it fires, so the interval restarts.
-        if (!GetOfflineMode() && defaultRoundDigits % (PluginInterface.FormPlugin.DefaultSettings.update_interval * 60) == 0)
+        if (!GetOfflineMode() && updateTicks % (PluginInterface.FormPlugin.DefaultSettings.update_interval * 60) == 0)
         {
-            defaultRoundDigits = 0;
+            updateTicks = 0;
             if (!IsWorkerQueued(loadWorker))
             {
                 jobQueue.Add(new BackgroundTaskEntry(loadWorker, "739995001"));
@@ -107,11 +107,11 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         #endregion
         #region Dispatch action
         // The requested module is opened only once, on the first tick after the flag is cleared.
-        // The key read from lastError picks which Open method runs. Unknown keys open nothing.
+        // The key read from autoOpenModule picks which Open method runs. Unknown keys open nothing.
         if (!isActionDispatched)
         {
             isActionDispatched = true;
-            string _GUID = lastError;
+            string _GUID = autoOpenModule;
 
             switch (_GUID)
             {
@@ -250,9 +250,9 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
             {
                 if (!jobQueue[0].BW.IsBusy)
                 {
-                    // The exception is loadWorker: while nothing is printing, it is restarted and
-                    // kept at the head instead of being removed.
-                    if (jobQueue[0].BW == loadWorker && !isPrinting)
+                    // The exception is loadWorker: until an update run has got past its checks, it
+                    // is restarted and kept at the head instead of being removed.
+                    if (jobQueue[0].BW == loadWorker && !hasUpdateRun)
                     {
                         jobQueue[0].isStarted = true;
                         jobQueue[0].BW.RunWorkerAsync();
@@ -266,11 +266,11 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         }
     }
 
-    private void ShowActionButton()
+    private void ShowNdJournalButton()
     {
-        if (!actionButton2.Visible)
+        if (!ndJournalButton.Visible)
         {
-            actionButton2.Visible = true;
+            ndJournalButton.Visible = true;
         }
     }
 

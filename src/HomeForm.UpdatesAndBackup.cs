@@ -316,7 +316,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         if (isDialogOpen) return;
         if (adsPanel != null && adsPanel.bw_ReclamPic != null && adsPanel.bw_ReclamPic.IsBusy) return;
 
-        isPrinting = true;
+        hasUpdateRun = true;
         isDialogOpen = true;
         try
         {
@@ -445,7 +445,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         }
 
         int maxTables = 5;
-        if (lookupDataSet.Tables.Count >= maxTables)
+        if (splitTables.Tables.Count >= maxTables)
         {
             MessageBox.Show(maxTables.ToString() + StringLookup.gk(-737796769));
             return;
@@ -453,8 +453,8 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 
         DataTable savedTable = itemsTable.Copy();
         ResetDocument();
-        lookupDataSet.Tables.Add(savedTable);
-        if (lookupDataSet.Tables.Count <= splitButtons.Count) return;
+        splitTables.Tables.Add(savedTable);
+        if (splitTables.Tables.Count <= splitButtons.Count) return;
 
         decimal total = 0;
         foreach (DataRow row in savedTable.Rows)
@@ -489,7 +489,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         }
 
         SimpleButton button = sender as SimpleButton;
-        DataTable savedTable = lookupDataSet.Tables[Convert.ToInt32(button.Tag)];
+        DataTable savedTable = splitTables.Tables[Convert.ToInt32(button.Tag)];
         foreach (DataRow savedRow in savedTable.Rows)
         {
             DataRow newRow = itemsTable.NewRow();
@@ -501,7 +501,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 
         splitButtons.Remove(button);
         button.Dispose();
-        lookupDataSet.Tables.Remove(savedTable);
+        splitTables.Tables.Remove(savedTable);
         savedTable.Dispose();
 
         for (int i = 0; i < splitButtons.Count; i++)
@@ -511,11 +511,11 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         }
     }
 
-    private bool ContainsLabel(string label)
+    private bool IsJobKeyFired(string key)
     {
-        for (int i = 0; i < allowedLabels.Count; i++)
+        for (int i = 0; i < firedJobKeys.Count; i++)
         {
-            if (allowedLabels[i] == label) return true;
+            if (firedJobKeys[i] == key) return true;
         }
         return false;
     }

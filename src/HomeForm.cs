@@ -56,17 +56,17 @@ public sealed partial class HomeForm : FormPlugin
 
 	private int fileCount;
 
-	private bool isPrinting;
+	private bool hasUpdateRun;
 
 	private bool isOfflineMode;
 
-	private DateTime lastRefresh;
+	private DateTime offlineSaleDate;
 
-	private int noSyncTicks;
+	private int adTicks;
 
 	private int tickCount;
 
-	private int lineCount;
+	private int heartbeatTicks;
 
 	private bool isActionDispatched;
 
@@ -304,7 +304,7 @@ public sealed partial class HomeForm : FormPlugin
 
 	private ToolStripMenuItem supportMenuItem;
 
-	private SimpleButton actionButton2;
+	private SimpleButton ndJournalButton;
 
 	private SimpleButton nextPageButton;
 
@@ -468,7 +468,7 @@ public sealed partial class HomeForm : FormPlugin
 
 	private bool IsItemTextEntry = true;
 
-	private bool isAutoRefresh = true;
+	private bool isPhotoPanelHidden = true;
 
 	private List<ActivationRecord> appliedUpdates = new List<ActivationRecord>();
 
@@ -480,15 +480,15 @@ public sealed partial class HomeForm : FormPlugin
 
 	private DataTable HeaderRows = new DataTable(StringLookup.gk(-737748836));
 
-	private DataSet lookupDataSet = new DataSet();
+	private DataSet splitTables = new DataSet();
 
 	private List<SimpleButton> splitButtons = new List<SimpleButton>();
 
-	private int defaultRoundDigits = 3;
+	private int updateTicks = 3;
 
-	private string lastError = string.Empty;
+	private string autoOpenModule = string.Empty;
 
-	private List<string> allowedLabels = new List<string>();
+	private List<string> firedJobKeys = new List<string>();
 
 	public HomeForm()
 	{
