@@ -102,17 +102,17 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 
         productPhotoGrid.warehouse_id = DefaultSettings.active_warehouse_id;
 
-        DataTable dt = new DataTable(productPhotoGrid.tProductList);
+        DataTable products = new DataTable(productPhotoGrid.tProductList);
         // The named table made just above is replaced by the copy, so the copy is renamed to
         // tProductList; the same holds for the barcode table below.
-        dt = dataSet.Tables[ProductTableName].Copy();
-        dt.TableName = productPhotoGrid.tProductList;
+        products = dataSet.Tables[ProductTableName].Copy();
+        products.TableName = productPhotoGrid.tProductList;
 
         DataTable barcodes = new DataTable(productPhotoGrid.tBarcodes);
         barcodes = dataSet.Tables[barcodeTableName].Copy();
         barcodes.TableName = productPhotoGrid.tBarcodes;
 
-        productPhotoGrid.ds.Tables.Add(dt);
+        productPhotoGrid.ds.Tables.Add(products);
         productPhotoGrid.ds.Tables.Add(barcodes);
         // Picking a product in the photo grid drives the same Enter-key path as typing a barcode.
         productPhotoGrid._productChoosed += new _ProductPhotoGrid._ProductChoosed(ApplyChosenProduct);
@@ -127,12 +127,12 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
     void ApplyChosenProduct(string productCode)
     {
         barcodeEdit.EditValue = productCode;
-        KeyEventArgs ee = new KeyEventArgs(Keys.Enter);
-        OnBarcodeKeyDown(barcodeEdit, ee);
+        KeyEventArgs enterKey = new KeyEventArgs(Keys.Enter);
+        OnBarcodeKeyDown(barcodeEdit, enterKey);
         // The quantity step runs only if the barcode handler left text in the box; an unknown code
         // is expected to clear it.
         if (barcodeEdit.Text.Trim() != string.Empty)
-            OnQtyKeyDown(quantityEdit, ee);
+            OnQtyKeyDown(quantityEdit, enterKey);
     }
 
     private void BuildSummaryTable(object sender, EventArgs e)
@@ -675,7 +675,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 
     private void OnDiscountPercentChanging(object sender, ChangingEventArgs e)
     {
-        decimal protion = 0;
+        decimal discount = 0;
         decimal percent = 0;
         decimal product_price = 0;
         decimal qty = 0;
@@ -694,16 +694,16 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         // DISC_PERCENT is not written here because this handler is already reacting to that cell
         // changing.
         if (product_price > 0)
-            protion = ((product_price * percent) / 100);
+            discount = ((product_price * percent) / 100);
 
         gridView.SetRowCellValue(gridView.FocusedRowHandle, "DISCOUNT_AMOUNT",
-            protion);
+            discount);
 
         gridView.SetRowCellValue(gridView.FocusedRowHandle, "final_price",
-            product_price - protion);
+            product_price - discount);
 
         gridView.SetRowCellValue(gridView.FocusedRowHandle, "total_price",
-            (product_price - protion) * qty);
+            (product_price - discount) * qty);
 
         RefreshTotals();
     }

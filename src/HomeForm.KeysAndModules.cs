@@ -283,13 +283,13 @@ public sealed partial class HomeForm : FormPlugin
             // The lookup is cleared first, so it is left empty when the text matches no active
             // barcode.
             productLookup.EditValue = null;
-            DataRow[] foundRow = this.dataSet.Tables[barcodeTableName].Select("((is_exist = 'Y') OR (v_statuslog_is_exist = 'Y')) AND (PRODUCTCODE = " + FormPlugin.EscapeEqualOperator(this.barcodeEdit.Text.Trim()) + ")");
-            if (foundRow.Length > 0)
+            DataRow[] barcodeRows = this.dataSet.Tables[barcodeTableName].Select("((is_exist = 'Y') OR (v_statuslog_is_exist = 'Y')) AND (PRODUCTCODE = " + FormPlugin.EscapeEqualOperator(this.barcodeEdit.Text.Trim()) + ")");
+            if (barcodeRows.Length > 0)
             {
-                DataRow[] foundRow0 = this.dataSet.Tables[ProductTableName].Select("is_exist = 'Y' AND (IsKativBar_is_exist = 'Y') AND (IsKativBar_Exist = '" + foundRow[0]["v_statuslog_IsKativBar_Exist"].ToString() + "')");
-                if (foundRow0.Length > 0)
+                DataRow[] productRows = this.dataSet.Tables[ProductTableName].Select("is_exist = 'Y' AND (IsKativBar_is_exist = 'Y') AND (IsKativBar_Exist = '" + barcodeRows[0]["v_statuslog_IsKativBar_Exist"].ToString() + "')");
+                if (productRows.Length > 0)
                 {
-                    productLookup.EditValue = foundRow0[0]["v_statuslog_product_id"];
+                    productLookup.EditValue = productRows[0]["v_statuslog_product_id"];
                 }
             }
         }
@@ -322,11 +322,11 @@ public sealed partial class HomeForm : FormPlugin
             catch { IsAnumeric = false; }
             if (!IsAnumeric)
             {
-                DataRow[] foundRow0 = this.dataSet.Tables[ProductTableName].Select("is_exist = 'Y' AND IsKativBar_Name = " + FormPlugin.EscapeEqualOperator(productLookup.Text));
-                if (foundRow0.Length > 0)
+                DataRow[] productRows = this.dataSet.Tables[ProductTableName].Select("is_exist = 'Y' AND IsKativBar_Name = " + FormPlugin.EscapeEqualOperator(productLookup.Text));
+                if (productRows.Length > 0)
                 {
-                    productLookup.EditValue = foundRow0[0]["v_statuslog_product_id"];
-                    iProductID = Convert.ToInt32(foundRow0[0]["v_statuslog_product_id"]);
+                    productLookup.EditValue = productRows[0]["v_statuslog_product_id"];
+                    iProductID = Convert.ToInt32(productRows[0]["v_statuslog_product_id"]);
                 }
             }
 
@@ -951,11 +951,11 @@ public sealed partial class HomeForm : FormPlugin
             if (isContinue)
             {
                 isDialogOpen = true;
-                ReclaimForm ff = new ReclaimForm();
-                ff.IsSilent = false;
-                ff.Conn = this.Conn;
-                ff.ShowDialog();
-                ff.Dispose();
+                ReclaimForm reclaimForm = new ReclaimForm();
+                reclaimForm.IsSilent = false;
+                reclaimForm.Conn = this.Conn;
+                reclaimForm.ShowDialog();
+                reclaimForm.Dispose();
                 isDialogOpen = false;
             }
         }

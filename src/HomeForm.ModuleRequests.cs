@@ -37,20 +37,20 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin {
         // With no permission row, the flags keep whatever values they had before this call, and
         // the method still returns true.
         if (dataSet.Tables["perm"].Rows.Count > 0) {
-            DataRow pR = dataSet.Tables["perm"].Rows[0];
+            DataRow permRow = dataSet.Tables["perm"].Rows[0];
             // Each flag is cleared first, so a NULL column leaves it false, never at a value from
             // an earlier load. The column read here and the flag it sets stand as written; each
             // pair on these lines goes together.
-            StockEnabled = false; if(!NULL.Contains(pR["permShowManualSelect"])) StockEnabled = Convert.ToBoolean(pR["permShowManualSelect"]);
-            PriceEnabled = false; if(!NULL.Contains(pR["permShowSallcost"])) PriceEnabled = Convert.ToBoolean(pR["permShowSallcost"]);
-            ReclamEnabled = false; if(!NULL.Contains(pR["permShowBuy"])) ReclamEnabled = Convert.ToBoolean(pR["permShowBuy"]);
-            OfferEnabled = false; if(!NULL.Contains(pR["permShowColcost"])) OfferEnabled = Convert.ToBoolean(pR["permShowColcost"]);
-            CostEnabled = false; if(!NULL.Contains(pR["permCreateReclam"])) CostEnabled = Convert.ToBoolean(pR["permCreateReclam"]);
+            StockEnabled = false; if(!NULL.Contains(permRow["permShowManualSelect"])) StockEnabled = Convert.ToBoolean(permRow["permShowManualSelect"]);
+            PriceEnabled = false; if(!NULL.Contains(permRow["permShowSallcost"])) PriceEnabled = Convert.ToBoolean(permRow["permShowSallcost"]);
+            ReclamEnabled = false; if(!NULL.Contains(permRow["permShowBuy"])) ReclamEnabled = Convert.ToBoolean(permRow["permShowBuy"]);
+            OfferEnabled = false; if(!NULL.Contains(permRow["permShowColcost"])) OfferEnabled = Convert.ToBoolean(permRow["permShowColcost"]);
+            CostEnabled = false; if(!NULL.Contains(permRow["permCreateReclam"])) CostEnabled = Convert.ToBoolean(permRow["permCreateReclam"]);
             ExtraFlag = false;
             // This column is checked for before it is read, so a result set without it leaves
             // ExtraFlag false instead of throwing. The other five columns are read without this
             // check and must be present.
-            if (dataSet.Tables["perm"].Columns.Contains("permCreateKey") && !NULL.Contains(pR["permCreateKey"])) ExtraFlag = Convert.ToBoolean(pR["permCreateKey"]);
+            if (dataSet.Tables["perm"].Columns.Contains("permCreateKey") && !NULL.Contains(permRow["permCreateKey"])) ExtraFlag = Convert.ToBoolean(permRow["permCreateKey"]);
         }
 
         return true;
@@ -61,16 +61,16 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin {
     /// modally with oParam and is disposed after it closes. Unknown or unauthorised keys return an
     /// mrtNotFound result, not null.
     /// </summary>
-    private ModuleResult OpenModule(string sq, object[] oParam) {
-        // String.Split always returns at least one element, even for an empty string, so array[0]
-        // is always present. A null sq throws here.
-        string[] array = sq.Split('.');
-        if (array.Length == 0) return new ModuleResult(ModuleResultType.mrtNotFound);
+    private ModuleResult OpenModule(string moduleKey, object[] oParam) {
+        // String.Split always returns at least one element, even for an empty string, so keyParts[0]
+        // is always present. A null moduleKey throws here.
+        string[] keyParts = moduleKey.Split('.');
+        if (keyParts.Length == 0) return new ModuleResult(ModuleResultType.mrtNotFound);
         // The role check runs before the switch, so every module key goes through it, including
         // keys no case handles. Only the first segment of the key is matched, lower-cased and
         // wrapped as a LIKE pattern: "orderBuy.basket" becomes N'sps_%orderbuy%'. Single quotes
         // are doubled so the key stays inside the N'' literal.
-        FormPlugin.fillQuery12(dataSet, "exec [sp_role_additional_permission] " + UserID + ",N'sps_%" + array[0].ToLower().Replace("'", "''") + "%',1", "role");
+        FormPlugin.fillQuery12(dataSet, "exec [sp_role_additional_permission] " + UserID + ",N'sps_%" + keyParts[0].ToLower().Replace("'", "''") + "%',1", "role");
         // No matching role row means the user gets the same not-found result as for an unknown
         // key, and no dialog opens.
         if (dataSet.Tables["role"].Rows.Count == 0) return new ModuleResult(ModuleResultType.mrtNotFound);
@@ -79,121 +79,121 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin {
         // Case labels are compared ordinally and case-sensitively, while the role check
         // lower-cases the key. "OrderBuy" can therefore pass the role check and still end as not
         // found.
-        switch (array[0]) {
+        switch (keyParts[0]) {
             case "uom":
                 com_uom.PMain pCom_uom = new com_uom.PMain();
                 pCom_uom.Conn = Conn;
-                ModuleResult result = pCom_uom.ShowDialog(pCom_uom, oParam);
+                ModuleResult uomResult = pCom_uom.ShowDialog(pCom_uom, oParam);
                 pCom_uom.Dispose();
-                return result;
+                return uomResult;
             case "cat":
                 Sto_Product_Category.PMain pSto_Product_Category = new Sto_Product_Category.PMain();
                 pSto_Product_Category.Conn = Conn;
-                ModuleResult result2 = pSto_Product_Category.ShowDialog(pSto_Product_Category, oParam);
+                ModuleResult categoryResult = pSto_Product_Category.ShowDialog(pSto_Product_Category, oParam);
                 pSto_Product_Category.Dispose();
-                return result2;
+                return categoryResult;
             case "ware":
                 Com_Warehouse.PMain pCom_Depot = new Com_Warehouse.PMain();
                 pCom_Depot.Conn = Conn;
-                ModuleResult result3 = pCom_Depot.ShowDialog(pCom_Depot, oParam);
+                ModuleResult warehouseResult = pCom_Depot.ShowDialog(pCom_Depot, oParam);
                 pCom_Depot.Dispose();
-                return result3;
+                return warehouseResult;
             case "product":
-                if (array.Length == 1) {
+                if (keyParts.Length == 1) {
                     Sto_Product.PMain pSto_Product = new Sto_Product.PMain();
                     pSto_Product.Conn = Conn;
-                    ModuleResult result4 = pSto_Product.ShowDialog(pSto_Product, oParam);
+                    ModuleResult result = pSto_Product.ShowDialog(pSto_Product, oParam);
                     pSto_Product.Dispose();
-                    return result4;
+                    return result;
                 }
-                if (array.Length == 2 && array[1] == "taviur") {
+                if (keyParts.Length == 2 && keyParts[1] == "taviur") {
                     Sto_Product.FTaviur frm_ProductTaviur = new Sto_Product.FTaviur();
                     frm_ProductTaviur.Conn = Conn;
                     // The permission scope passed here is the first key segment, so the form
                     // checks the same module the role query just checked.
                     frm_ProductTaviur.SetPermissionVars("product");
-                    ModuleResult result5 = frm_ProductTaviur.ShowDialog(frm_ProductTaviur, oParam);
+                    ModuleResult result = frm_ProductTaviur.ShowDialog(frm_ProductTaviur, oParam);
                     frm_ProductTaviur.Dispose();
-                    return result5;
+                    return result;
                 }
                 // A break in any case falls through to the final not-found result, so an unmatched
                 // sub-key acts like an unknown module.
                 break;
             case "part":
-                if (array.Length == 1) {
+                if (keyParts.Length == 1) {
                     Acc_Partner.PMain pAcc_Partner = new Acc_Partner.PMain();
                     pAcc_Partner.Conn = Conn;
-                    ModuleResult result6 = pAcc_Partner.ShowDialog(pAcc_Partner, oParam);
+                    ModuleResult result = pAcc_Partner.ShowDialog(pAcc_Partner, oParam);
                     pAcc_Partner.Dispose();
-                    return result6;
+                    return result;
                 }
-                if (array.Length == 2 && array[1] == "manage") {
+                if (keyParts.Length == 2 && keyParts[1] == "manage") {
                     Acc_Partner.FManage frm_ParManage = new Acc_Partner.FManage();
                     frm_ParManage.Conn = Conn;
                     // The permission scope passed here is the first key segment, so the form
                     // checks the same module the role query just checked.
                     frm_ParManage.SetPermissionVars("part");
-                    ModuleResult result7 = frm_ParManage.ShowDialog(frm_ParManage, oParam);
+                    ModuleResult result = frm_ParManage.ShowDialog(frm_ParManage, oParam);
                     frm_ParManage.Dispose();
-                    return result7;
+                    return result;
                 }
                 break;
             case "cart":
                 tCart.PMain pCart = new tCart.PMain();
                 pCart.Conn = Conn;
-                ModuleResult result8 = pCart.ShowDialog(pCart, oParam);
+                ModuleResult cartResult = pCart.ShowDialog(pCart, oParam);
                 pCart.Dispose();
-                return result8;
+                return cartResult;
             case "history":
-                if (array.Length == 1) {
+                if (keyParts.Length == 1) {
                     Sto_Move_History.PMain pMoveHistory = new Sto_Move_History.PMain();
                     pMoveHistory.Conn = Conn;
-                    ModuleResult result9 = pMoveHistory.ShowDialog(pMoveHistory, oParam);
+                    ModuleResult result = pMoveHistory.ShowDialog(pMoveHistory, oParam);
                     pMoveHistory.Dispose();
-                    return result9;
+                    return result;
                 }
                 // Any second segment other than "sto" or "pos" breaks out to not-found.
-                if (array.Length > 1) {
-                    if (array[1] == "sto") {
+                if (keyParts.Length > 1) {
+                    if (keyParts[1] == "sto") {
                         Sto_Move_History.FStoMoveHistory fStoMoveHistory = new Sto_Move_History.FStoMoveHistory();
                         fStoMoveHistory.Conn = Conn;
-                        ModuleResult result10 = fStoMoveHistory.ShowDialog(fStoMoveHistory, oParam);
+                        ModuleResult result = fStoMoveHistory.ShowDialog(fStoMoveHistory, oParam);
                         fStoMoveHistory.Dispose();
-                        return result10;
+                        return result;
                     }
-                    if (array[1] == "pos") {
+                    if (keyParts[1] == "pos") {
                         Sto_Move_History.FPosMoveHistory fPosMoveHistory = new Sto_Move_History.FPosMoveHistory();
                         fPosMoveHistory.Conn = Conn;
-                        ModuleResult result11 = fPosMoveHistory.ShowDialog(fPosMoveHistory, oParam);
+                        ModuleResult result = fPosMoveHistory.ShowDialog(fPosMoveHistory, oParam);
                         fPosMoveHistory.Dispose();
-                        return result11;
+                        return result;
                     }
                 }
                 break;
             case "move":
-                if (array.Length == 1) {
+                if (keyParts.Length == 1) {
                     Sto_Move.PMain pMove = new Sto_Move.PMain();
                     pMove.Conn = Conn;
-                    ModuleResult result12 = pMove.ShowDialog(pMove, oParam);
+                    ModuleResult result = pMove.ShowDialog(pMove, oParam);
                     pMove.Dispose();
-                    return result12;
+                    return result;
                 }
-                if (array.Length > 1) {
-                    if (array[1] == "manage") {
+                if (keyParts.Length > 1) {
+                    if (keyParts[1] == "manage") {
                         Sto_Move.Manage fMoveManage = new Sto_Move.Manage();
                         fMoveManage.Conn = Conn;
-                        ModuleResult result13 = fMoveManage.ShowDialog(fMoveManage, oParam);
+                        ModuleResult result = fMoveManage.ShowDialog(fMoveManage, oParam);
                         fMoveManage.Dispose();
-                        return result13;
+                        return result;
                     }
-                    if (array[1] == "manageLine") {
+                    if (keyParts[1] == "manageLine") {
                         Sto_Move.ManageLine fMoveManageLine = new Sto_Move.ManageLine();
                         fMoveManageLine.Conn = Conn;
-                        ModuleResult result14 = fMoveManageLine.ShowDialog(fMoveManageLine, oParam);
+                        ModuleResult result = fMoveManageLine.ShowDialog(fMoveManageLine, oParam);
                         fMoveManageLine.Dispose();
-                        return result14;
+                        return result;
                     }
-                    if (string.Join(".", array, 1, array.Length - 1) == "print.barimt.cost") {
+                    if (string.Join(".", keyParts, 1, keyParts.Length - 1) == "print.barimt.cost") {
                         rep = new Sto_Move.repBarimtByCost();
                         // oParam[0] is converted with ToString, so a null first element throws
                         // here.
@@ -206,301 +206,301 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin {
                 }
                 break;
             case "zarlaga":
-                if (array.Length == 1) {
+                if (keyParts.Length == 1) {
                     Sto_Move_Zarlaga.PMain pMove_Zarlaga = new Sto_Move_Zarlaga.PMain();
                     pMove_Zarlaga.Conn = Conn;
-                    ModuleResult result15 = pMove_Zarlaga.ShowDialog(pMove_Zarlaga, oParam);
+                    ModuleResult result = pMove_Zarlaga.ShowDialog(pMove_Zarlaga, oParam);
                     pMove_Zarlaga.Dispose();
-                    return result15;
+                    return result;
                 }
-                if (array.Length > 1 && array[1] == "manage") {
+                if (keyParts.Length > 1 && keyParts[1] == "manage") {
                     Sto_Move_Zarlaga.Manage pMove_ZarlagaManage = new Sto_Move_Zarlaga.Manage();
                     pMove_ZarlagaManage.Conn = Conn;
-                    ModuleResult result16 = pMove_ZarlagaManage.ShowDialog(pMove_ZarlagaManage, oParam);
+                    ModuleResult result = pMove_ZarlagaManage.ShowDialog(pMove_ZarlagaManage, oParam);
                     pMove_ZarlagaManage.Dispose();
-                    return result16;
+                    return result;
                 }
                 break;
             case "butsaalt":
-                if (array.Length == 1) {
+                if (keyParts.Length == 1) {
                     Sto_Move_Butsaalt.PMain pMove_Butsaalt = new Sto_Move_Butsaalt.PMain();
                     pMove_Butsaalt.Conn = Conn;
-                    ModuleResult result17 = pMove_Butsaalt.ShowDialog(pMove_Butsaalt, oParam);
+                    ModuleResult result = pMove_Butsaalt.ShowDialog(pMove_Butsaalt, oParam);
                     pMove_Butsaalt.Dispose();
-                    return result17;
+                    return result;
                 }
-                if (array.Length > 1 && array[1] == "manage") {
+                if (keyParts.Length > 1 && keyParts[1] == "manage") {
                     Sto_Move_Butsaalt.Manage pMove_ButsaaltManage = new Sto_Move_Butsaalt.Manage();
                     pMove_ButsaaltManage.Conn = Conn;
-                    ModuleResult result18 = pMove_ButsaaltManage.ShowDialog(pMove_ButsaaltManage, oParam);
+                    ModuleResult result = pMove_ButsaaltManage.ShowDialog(pMove_ButsaaltManage, oParam);
                     pMove_ButsaaltManage.Dispose();
-                    return result18;
+                    return result;
                 }
                 break;
             case "dotood":
-                if (array.Length == 1) {
+                if (keyParts.Length == 1) {
                     Sto_Move_Dotood.PMain pMove_Dotood = new Sto_Move_Dotood.PMain();
                     pMove_Dotood.Conn = Conn;
-                    ModuleResult result19 = pMove_Dotood.ShowDialog(pMove_Dotood, oParam);
+                    ModuleResult result = pMove_Dotood.ShowDialog(pMove_Dotood, oParam);
                     pMove_Dotood.Dispose();
-                    return result19;
+                    return result;
                 }
-                if (array.Length > 1 && array[1] == "manage") {
+                if (keyParts.Length > 1 && keyParts[1] == "manage") {
                     Sto_Move_Dotood.Manage pMove_DotoodManage = new Sto_Move_Dotood.Manage();
                     pMove_DotoodManage.Conn = Conn;
-                    ModuleResult result20 = pMove_DotoodManage.ShowDialog(pMove_DotoodManage, oParam);
+                    ModuleResult result = pMove_DotoodManage.ShowDialog(pMove_DotoodManage, oParam);
                     pMove_DotoodManage.Dispose();
-                    return result20;
+                    return result;
                 }
                 break;
             case "solio":
-                if (array.Length == 1) {
+                if (keyParts.Length == 1) {
                     Sto_Move_Solio.PMain pMove_Solio = new Sto_Move_Solio.PMain();
                     pMove_Solio.Conn = Conn;
-                    ModuleResult result21 = pMove_Solio.ShowDialog(pMove_Solio, oParam);
+                    ModuleResult result = pMove_Solio.ShowDialog(pMove_Solio, oParam);
                     pMove_Solio.Dispose();
-                    return result21;
+                    return result;
                 }
-                if (array.Length > 1 && array[1] == "manage") {
+                if (keyParts.Length > 1 && keyParts[1] == "manage") {
                     Sto_Move_Solio.FManage pFManage = new Sto_Move_Solio.FManage();
                     pFManage.Conn = Conn;
-                    ModuleResult result22 = pFManage.ShowDialog(pFManage, oParam);
+                    ModuleResult result = pFManage.ShowDialog(pFManage, oParam);
                     pFManage.Dispose();
-                    return result22;
+                    return result;
                 }
                 break;
             case "posmove":
-                if (array.Length == 1) {
+                if (keyParts.Length == 1) {
                     Pos_Move.PMain pPos_Move = new Pos_Move.PMain();
                     pPos_Move.Conn = Conn;
-                    ModuleResult result23 = pPos_Move.ShowDialog(pPos_Move, oParam);
+                    ModuleResult result = pPos_Move.ShowDialog(pPos_Move, oParam);
                     pPos_Move.Dispose();
-                    return result23;
+                    return result;
                 }
-                if (array.Length > 1 && array[1] == "manage") {
+                if (keyParts.Length > 1 && keyParts[1] == "manage") {
                     Pos_Move.Manage pMove_Manage = new Pos_Move.Manage();
                     pMove_Manage.Conn = Conn;
-                    ModuleResult result24 = pMove_Manage.ShowDialog(pMove_Manage, oParam);
+                    ModuleResult result = pMove_Manage.ShowDialog(pMove_Manage, oParam);
                     pMove_Manage.Dispose();
-                    return result24;
+                    return result;
                 }
                 break;
             case "posbutsaalt":
-                if (array.Length == 1) {
+                if (keyParts.Length == 1) {
                     Pos_Move_Butsaalt.PMain pMove_Butsaalt = new Pos_Move_Butsaalt.PMain();
                     pMove_Butsaalt.Conn = Conn;
-                    ModuleResult result25 = pMove_Butsaalt.ShowDialog(pMove_Butsaalt, oParam);
+                    ModuleResult result = pMove_Butsaalt.ShowDialog(pMove_Butsaalt, oParam);
                     pMove_Butsaalt.Dispose();
-                    return result25;
+                    return result;
                 }
-                if (array.Length > 1 && array[1] == "manage") {
+                if (keyParts.Length > 1 && keyParts[1] == "manage") {
                     Pos_Move_Butsaalt.Manage pMove_ButsaaltManage = new Pos_Move_Butsaalt.Manage();
                     pMove_ButsaaltManage.Conn = Conn;
-                    ModuleResult result26 = pMove_ButsaaltManage.ShowDialog(pMove_ButsaaltManage, oParam);
+                    ModuleResult result = pMove_ButsaaltManage.ShowDialog(pMove_ButsaaltManage, oParam);
                     pMove_ButsaaltManage.Dispose();
-                    return result26;
+                    return result;
                 }
                 break;
             case "pos":
                 tPosMachine.PMain pPosMachine = new tPosMachine.PMain();
                 pPosMachine.Conn = Conn;
-                ModuleResult result27 = pPosMachine.ShowDialog(pPosMachine, oParam);
+                ModuleResult posMachineResult = pPosMachine.ShowDialog(pPosMachine, oParam);
                 pPosMachine.Dispose();
-                return result27;
+                return posMachineResult;
             case "jor":
-                if (array.Length == 1) {
+                if (keyParts.Length == 1) {
                     FTulult.PMain pTulult = new FTulult.PMain();
                     pTulult.Conn = Conn;
-                    ModuleResult result28 = pTulult.ShowDialog(pTulult, oParam);
+                    ModuleResult result = pTulult.ShowDialog(pTulult, oParam);
                     pTulult.Dispose();
-                    return result28;
+                    return result;
                 }
-                if (array.Length > 1 && string.Join(".", array, 1, array.Length - 1) == "pos.machine") {
+                if (keyParts.Length > 1 && string.Join(".", keyParts, 1, keyParts.Length - 1) == "pos.machine") {
                     FTulult.FChoosePosMachine frm_PosMachine = new FTulult.FChoosePosMachine();
                     frm_PosMachine.Conn = Conn;
-                    ModuleResult result29 = frm_PosMachine.ShowDialog(frm_PosMachine, oParam);
+                    ModuleResult result = frm_PosMachine.ShowDialog(frm_PosMachine, oParam);
                     frm_PosMachine.Dispose();
-                    return result29;
+                    return result;
                 }
                 break;
             case "priceAvg":
                 Sto_Refresh_Cost.PMain pSto_Refresh_Cost = new Sto_Refresh_Cost.PMain();
                 pSto_Refresh_Cost.Conn = Conn;
-                ModuleResult result30 = pSto_Refresh_Cost.ShowDialog(pSto_Refresh_Cost, oParam);
+                ModuleResult costRefreshResult = pSto_Refresh_Cost.ShowDialog(pSto_Refresh_Cost, oParam);
                 pSto_Refresh_Cost.Dispose();
-                return result30;
+                return costRefreshResult;
             case "orderBuy":
-                if (array.Length == 1) {
+                if (keyParts.Length == 1) {
                     // buyMainForm is kept in a field while the dialog is open and reset to null
                     // after Dispose. The next call therefore always builds a new form and never
                     // reuses a disposed one.
                     if (buyMainForm == null) buyMainForm = new Sto_Order_Buy.PMain();
                     buyMainForm.Conn = Conn;
-                    ModuleResult result31 = buyMainForm.ShowDialog(buyMainForm, oParam);
+                    ModuleResult result = buyMainForm.ShowDialog(buyMainForm, oParam);
                     buyMainForm.Dispose();
                     buyMainForm = null;
-                    return result31;
+                    return result;
                 }
-                if (array.Length > 1) {
-                    if (array[1] == "basket") {
-                        Sto_Order_Buy.FBasket frm_ObasFundB = new Sto_Order_Buy.FBasket();
-                        frm_ObasFundB.Conn = Conn;
-                        ModuleResult result32 = frm_ObasFundB.ShowDialog(frm_ObasFundB, oParam);
-                        frm_ObasFundB.Dispose();
-                        return result32;
+                if (keyParts.Length > 1) {
+                    if (keyParts[1] == "basket") {
+                        Sto_Order_Buy.FBasket basketForm = new Sto_Order_Buy.FBasket();
+                        basketForm.Conn = Conn;
+                        ModuleResult result = basketForm.ShowDialog(basketForm, oParam);
+                        basketForm.Dispose();
+                        return result;
                     }
-                    if (array[1] == "confirm") {
+                    if (keyParts[1] == "confirm") {
                         Sto_Order_Buy.FConfirmOrder frm_OrderConfirmB = new Sto_Order_Buy.FConfirmOrder();
                         frm_OrderConfirmB.Conn = Conn;
-                        ModuleResult result33 = frm_OrderConfirmB.ShowDialog(frm_OrderConfirmB, oParam);
+                        ModuleResult result = frm_OrderConfirmB.ShowDialog(frm_OrderConfirmB, oParam);
                         frm_OrderConfirmB.Dispose();
-                        return result33;
+                        return result;
                     }
-                    if (array[1] == "msreclam") {
+                    if (keyParts[1] == "msreclam") {
                         // buyReclaimForm is handled the same way as buyMainForm: held in the field
                         // only while shown, then disposed and cleared.
                         if (buyReclaimForm == null) buyReclaimForm = new Sto_Order_Buy.FOneReclam();
                         buyReclaimForm.Conn = Conn;
-                        ModuleResult result34 = buyReclaimForm.ShowDialog(buyReclaimForm, oParam);
+                        ModuleResult result = buyReclaimForm.ShowDialog(buyReclaimForm, oParam);
                         buyReclaimForm.Dispose();
                         buyReclaimForm = null;
-                        return result34;
+                        return result;
                     }
-                    if (array[1] == "reclam") {
+                    if (keyParts[1] == "reclam") {
                         // Opens the same form type as "msreclam", but as a local instance that is
                         // never stored in the field.
                         Sto_Order_Buy.FOneReclam reclamForm = new Sto_Order_Buy.FOneReclam();
                         reclamForm.Conn = Conn;
-                        ModuleResult result35 = reclamForm.ShowDialog(reclamForm, oParam);
+                        ModuleResult result = reclamForm.ShowDialog(reclamForm, oParam);
                         reclamForm.Dispose();
-                        return result35;
+                        return result;
                     }
                 }
                 break;
             case "orderSell":
-                if (array.Length == 1) {
+                if (keyParts.Length == 1) {
                     Sto_Order_Sell.PMain pOrderS = new Sto_Order_Sell.PMain();
                     pOrderS.Conn = Conn;
-                    ModuleResult result36 = pOrderS.ShowDialog(pOrderS, oParam);
+                    ModuleResult result = pOrderS.ShowDialog(pOrderS, oParam);
                     pOrderS.Dispose();
-                    return result36;
+                    return result;
                 }
                 // Past the single-segment branch this condition is always true. It keeps the
                 // indexer below from being reached with one segment.
-                if (array.Length <= 1) break;
-                if (array[1] == "manage") {
+                if (keyParts.Length <= 1) break;
+                if (keyParts[1] == "manage") {
                     Sto_Order_Sell.Manage frm_OrderManageS = new Sto_Order_Sell.Manage();
                     frm_OrderManageS.Conn = Conn;
-                    ModuleResult result37 = frm_OrderManageS.ShowDialog(frm_OrderManageS, oParam);
+                    ModuleResult result = frm_OrderManageS.ShowDialog(frm_OrderManageS, oParam);
                     frm_OrderManageS.Dispose();
-                    return result37;
+                    return result;
                 }
-                if (array[1] == "payment") {
+                if (keyParts[1] == "payment") {
                     Sto_Order_Sell.FPayment frm_Payment = new Sto_Order_Sell.FPayment();
                     frm_Payment.Conn = Conn;
-                    ModuleResult result38 = frm_Payment.ShowDialog(frm_Payment, oParam);
+                    ModuleResult result = frm_Payment.ShowDialog(frm_Payment, oParam);
                     frm_Payment.Dispose();
-                    return result38;
+                    return result;
                 }
-                if (array[1] == "choosemark") {
+                if (keyParts[1] == "choosemark") {
                     Sto_Order_Sell.FSetBuyerProduct choosemarkForm = new Sto_Order_Sell.FSetBuyerProduct();
                     choosemarkForm.Conn = Conn;
-                    ModuleResult result39 = choosemarkForm.ShowDialog(choosemarkForm, oParam);
+                    ModuleResult result = choosemarkForm.ShowDialog(choosemarkForm, oParam);
                     choosemarkForm.Dispose();
-                    return result39;
+                    return result;
                 }
-                if (array[1] == "supply") {
+                if (keyParts[1] == "supply") {
                     Sto_Order_Sell.FSupply frm_SellOrderSupply = new Sto_Order_Sell.FSupply();
                     frm_SellOrderSupply.Conn = Conn;
-                    ModuleResult result40 = frm_SellOrderSupply.ShowDialog(frm_SellOrderSupply, oParam);
+                    ModuleResult result = frm_SellOrderSupply.ShowDialog(frm_SellOrderSupply, oParam);
                     frm_SellOrderSupply.Dispose();
-                    return result40;
+                    return result;
                 }
                 break;
             case "sentorder":
-                if (array.Length == 1) {
+                if (keyParts.Length == 1) {
                     Sto_Order_Sent.PMain pOrderSent = new Sto_Order_Sent.PMain();
                     pOrderSent.Conn = Conn;
-                    ModuleResult result41 = pOrderSent.ShowDialog(pOrderSent, oParam);
+                    ModuleResult result = pOrderSent.ShowDialog(pOrderSent, oParam);
                     pOrderSent.Dispose();
-                    return result41;
+                    return result;
                 }
                 // Past the single-segment branch this condition is always true. It keeps the
                 // indexer below from being reached with one segment.
-                if (array.Length <= 1) break;
-                if (array[1] == "manage") {
+                if (keyParts.Length <= 1) break;
+                if (keyParts[1] == "manage") {
                     Sto_Order_Sent.Manage pManageSent = new Sto_Order_Sent.Manage();
                     pManageSent.Conn = Conn;
-                    ModuleResult result42 = pManageSent.ShowDialog(pManageSent, oParam);
+                    ModuleResult result = pManageSent.ShowDialog(pManageSent, oParam);
                     pManageSent.Dispose();
-                    return result42;
+                    return result;
                 }
-                if (array[1] == "createmove") {
+                if (keyParts[1] == "createmove") {
                     Sto_Order_Sent.FCreateStoMove frm_SentCreateMove = new Sto_Order_Sent.FCreateStoMove();
                     frm_SentCreateMove.Conn = Conn;
-                    ModuleResult result43 = frm_SentCreateMove.ShowDialog(frm_SentCreateMove, oParam);
+                    ModuleResult result = frm_SentCreateMove.ShowDialog(frm_SentCreateMove, oParam);
                     frm_SentCreateMove.Dispose();
-                    return result43;
+                    return result;
                 }
                 break;
             case "tulbentuser":
-                if (array.Length == 1) {
+                if (keyParts.Length == 1) {
                     tSal_Sett_User_Bonus.PMain pSal_Sett = new tSal_Sett_User_Bonus.PMain();
                     pSal_Sett.Conn = Conn;
-                    ModuleResult result44 = pSal_Sett.ShowDialog(pSal_Sett, oParam);
+                    ModuleResult result = pSal_Sett.ShowDialog(pSal_Sett, oParam);
                     pSal_Sett.Dispose();
-                    return result44;
+                    return result;
                 }
-                if (array.Length > 1 && array[1] == "manage") {
+                if (keyParts.Length > 1 && keyParts[1] == "manage") {
                     tSal_Sett_User_Bonus.FManage pSal_Sett_Manage = new tSal_Sett_User_Bonus.FManage();
                     pSal_Sett_Manage.Conn = Conn;
-                    ModuleResult result45 = pSal_Sett_Manage.ShowDialog(pSal_Sett_Manage, oParam);
+                    ModuleResult result = pSal_Sett_Manage.ShowDialog(pSal_Sett_Manage, oParam);
                     pSal_Sett_Manage.Dispose();
-                    return result45;
+                    return result;
                 }
                 break;
             case "journalder":
-                if (array.Length == 1) {
+                if (keyParts.Length == 1) {
                     Journal_Jor.PMain pJournal_Main = new Journal_Jor.PMain();
                     pJournal_Main.Conn = Conn;
-                    ModuleResult result46 = pJournal_Main.ShowDialog(pJournal_Main, oParam);
+                    ModuleResult result = pJournal_Main.ShowDialog(pJournal_Main, oParam);
                     pJournal_Main.Dispose();
-                    return result46;
+                    return result;
                 }
-                if (array.Length > 1 && array[1] == "manage") {
+                if (keyParts.Length > 1 && keyParts[1] == "manage") {
                     Journal_Jor.FManage pJournal_Manage = new Journal_Jor.FManage();
                     pJournal_Manage.Conn = Conn;
-                    ModuleResult result47 = pJournal_Manage.ShowDialog(pJournal_Manage, oParam);
+                    ModuleResult result = pJournal_Manage.ShowDialog(pJournal_Manage, oParam);
                     pJournal_Manage.Dispose();
-                    return result47;
+                    return result;
                 }
                 break;
             case "settingphone":
-                if (array.Length == 1) {
+                if (keyParts.Length == 1) {
                     com_settings_phoneapp.PMain pSet_Phone = new com_settings_phoneapp.PMain();
                     pSet_Phone.Conn = Conn;
-                    ModuleResult result48 = pSet_Phone.ShowDialog(pSet_Phone, oParam);
+                    ModuleResult result = pSet_Phone.ShowDialog(pSet_Phone, oParam);
                     pSet_Phone.Dispose();
-                    return result48;
+                    return result;
                 }
-                if (array.Length > 1 && array[1] == "manage") {
+                if (keyParts.Length > 1 && keyParts[1] == "manage") {
                     com_settings_phoneapp.FManage pSet_PhoneManage = new com_settings_phoneapp.FManage();
                     pSet_PhoneManage.Conn = Conn;
-                    ModuleResult result49 = pSet_PhoneManage.ShowDialog(pSet_PhoneManage, oParam);
+                    ModuleResult result = pSet_PhoneManage.ShowDialog(pSet_PhoneManage, oParam);
                     pSet_PhoneManage.Dispose();
-                    return result49;
+                    return result;
                 }
                 break;
             case "offerSell":
-                if (array.Length == 1) {
+                if (keyParts.Length == 1) {
                     // offerDialog follows the same field pattern as buyMainForm: created if
                     // absent, then disposed and cleared after the dialog closes.
                     if (offerDialog == null) offerDialog = new Sto_Order_Offer.PMain();
                     offerDialog.Conn = Conn;
-                    ModuleResult result50 = offerDialog.ShowDialog(offerDialog, oParam);
+                    ModuleResult result = offerDialog.ShowDialog(offerDialog, oParam);
                     offerDialog.Dispose();
                     offerDialog = null;
-                    return result50;
+                    return result;
                 }
                 break;
         }
@@ -514,11 +514,11 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin {
     /// and handles only one key. The caller form is handed to the dialog so the dialog can act on
     /// its parent.
     /// </summary>
-    private ModuleResult OpenChildModule(string sq, DevExpress.XtraEditors.XtraForm oCallerForm, object[] oParam) {
-        string[] array = sq.Split('.');
-        // array.Length is checked before array[1] is read, so a single-segment "orderBuy" returns
+    private ModuleResult OpenChildModule(string moduleKey, DevExpress.XtraEditors.XtraForm oCallerForm, object[] oParam) {
+        string[] keyParts = moduleKey.Split('.');
+        // keyParts.Length is checked before keyParts[1] is read, so a single-segment "orderBuy" returns
         // not-found instead of throwing.
-        if (array[0] == "orderBuy" && array.Length > 1 && array[1] == "manageLine") {
+        if (keyParts[0] == "orderBuy" && keyParts.Length > 1 && keyParts[1] == "manageLine") {
             Sto_Move.ManageLine pME = new Sto_Move.ManageLine();
             pME.Conn = Conn;
             // The parent form is set before ShowDialog, because the modal call does not return

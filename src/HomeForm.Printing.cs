@@ -123,8 +123,8 @@ public sealed partial class HomeForm : FormPlugin
     /// <param name="print_width"></param>
     private void PrintTalonsWithVat(int print_width)
     {
-        string print = GetDefaultPrinterName();
-        if (print == string.Empty)
+        string printerName = GetDefaultPrinterName();
+        if (printerName == string.Empty)
         {
             SetOrShowErrMsg("Хэвлэгч байхгүй байна");
             return;
@@ -164,29 +164,29 @@ public sealed partial class HomeForm : FormPlugin
                 {
                     if (is_org_barimt)
                     {
-                        repTalon75mmVAT_Org rrx = new repTalon75mmVAT_Org();
-                        rrx.Margins.Left = DefaultSettings.BarimtMarginLeft;
-                        rrx.Margins.Right = DefaultSettings.BarimtMarginRight;
-                        rrx.full_id = DocumentFullId;
-                        report = rrx;
+                        repTalon75mmVAT_Org receipt = new repTalon75mmVAT_Org();
+                        receipt.Margins.Left = DefaultSettings.BarimtMarginLeft;
+                        receipt.Margins.Right = DefaultSettings.BarimtMarginRight;
+                        receipt.full_id = DocumentFullId;
+                        report = receipt;
 
                     }
                     else
                     {
-                        repTalon75mmVAT rr = new repTalon75mmVAT();
-                        rr.Margins.Left = DefaultSettings.BarimtMarginLeft;
-                        rr.Margins.Right = DefaultSettings.BarimtMarginRight;
-                        rr.full_id = DocumentFullId;
-                        report = rr;
+                        repTalon75mmVAT receipt = new repTalon75mmVAT();
+                        receipt.Margins.Left = DefaultSettings.BarimtMarginLeft;
+                        receipt.Margins.Right = DefaultSettings.BarimtMarginRight;
+                        receipt.full_id = DocumentFullId;
+                        report = receipt;
                     }
                 }
                 else
                 {
-                    repTalon75mm rr = new repTalon75mm();
-                    rr.Margins.Left = DefaultSettings.BarimtMarginLeft;
-                    rr.Margins.Right = DefaultSettings.BarimtMarginRight;
-                    rr.full_id = DocumentFullId;
-                    report = rr;
+                    repTalon75mm receipt = new repTalon75mm();
+                    receipt.Margins.Left = DefaultSettings.BarimtMarginLeft;
+                    receipt.Margins.Right = DefaultSettings.BarimtMarginRight;
+                    receipt.full_id = DocumentFullId;
+                    report = receipt;
                 }
             }
             if (paper_size == 56)
@@ -195,28 +195,28 @@ public sealed partial class HomeForm : FormPlugin
                 {
                     if (is_org_barimt)
                     {
-                        repTalon56mmVAT_Org rr56 = new repTalon56mmVAT_Org();
-                        rr56.Margins.Left = DefaultSettings.BarimtMarginLeft;
-                        rr56.Margins.Right = DefaultSettings.BarimtMarginRight;
-                        rr56.full_id = DocumentFullId;
-                        report = rr56;
+                        repTalon56mmVAT_Org receipt = new repTalon56mmVAT_Org();
+                        receipt.Margins.Left = DefaultSettings.BarimtMarginLeft;
+                        receipt.Margins.Right = DefaultSettings.BarimtMarginRight;
+                        receipt.full_id = DocumentFullId;
+                        report = receipt;
                     }
                     else
                     {
-                        repTalon56mmVAT rr56 = new repTalon56mmVAT();
-                        rr56.Margins.Left = DefaultSettings.BarimtMarginLeft;
-                        rr56.Margins.Right = DefaultSettings.BarimtMarginRight;
-                        rr56.full_id = DocumentFullId;
-                        report = rr56;
+                        repTalon56mmVAT receipt = new repTalon56mmVAT();
+                        receipt.Margins.Left = DefaultSettings.BarimtMarginLeft;
+                        receipt.Margins.Right = DefaultSettings.BarimtMarginRight;
+                        receipt.full_id = DocumentFullId;
+                        report = receipt;
                     }
                 }
                 else
                 {
-                    repTalon56mm rr56 = new repTalon56mm();
-                    rr56.Margins.Left = DefaultSettings.BarimtMarginLeft;
-                    rr56.Margins.Right = DefaultSettings.BarimtMarginRight;
-                    rr56.full_id = DocumentFullId;
-                    report = rr56;
+                    repTalon56mm receipt = new repTalon56mm();
+                    receipt.Margins.Left = DefaultSettings.BarimtMarginLeft;
+                    receipt.Margins.Right = DefaultSettings.BarimtMarginRight;
+                    receipt.full_id = DocumentFullId;
+                    report = receipt;
                 }
             }
             if (paper_size == 5)
@@ -228,15 +228,15 @@ public sealed partial class HomeForm : FormPlugin
 
             if (report != null)
             {
-                ReceiptPrintDialog pt = new ReceiptPrintDialog() { PrinterName = print, Report = report };
-                pt.ShowDialog();
+                ReceiptPrintDialog printDialog = new ReceiptPrintDialog() { PrinterName = printerName, Report = report };
+                printDialog.ShowDialog();
                 // The report is disposed here after the dialog closes, so each copy builds a new
                 // report.
                 if (report != null && !report.IsDisposed)
                 {
                     report.Dispose();
                 }
-                pt.Dispose();
+                printDialog.Dispose();
             }
         }
         // Card-payment slips print only for the 76 and 56 widths; rows still load on A5, but no
@@ -244,36 +244,36 @@ public sealed partial class HomeForm : FormPlugin
         if (!SkipBankTalons)
         {
             FillByTransId("SELECT CONVERT(VARCHAR(19),epos_id) epos_id FROM pos_move WITH(NOLOCK) WHERE type = 'E' AND trans_id = @trans_id", "tpos");
-            foreach (DataRow drpos in dataSet.Tables["tpos"].Rows)
+            foreach (DataRow slipRow in dataSet.Tables["tpos"].Rows)
             {
                 report = null;
                 if (paper_size == 76)
                 {
-                    repBankTalon75 oo = new repBankTalon75();
-                    oo.Margins.Left = DefaultSettings.BarimtMarginLeft;
-                    oo.Margins.Right = DefaultSettings.BarimtMarginRight;
+                    repBankTalon75 slip = new repBankTalon75();
+                    slip.Margins.Left = DefaultSettings.BarimtMarginLeft;
+                    slip.Margins.Right = DefaultSettings.BarimtMarginRight;
                     // epos_id is read as text from the query and converted back to an int for the
                     // slip report.
-                    oo.epos_id = Convert.ToInt32(drpos["epos_id"]);
-                    report = oo;
+                    slip.epos_id = Convert.ToInt32(slipRow["epos_id"]);
+                    report = slip;
                 }
                 if (paper_size == 56)
                 {
-                    repBankTalon56 oo = new repBankTalon56();
-                    oo.Margins.Left = DefaultSettings.BarimtMarginLeft;
-                    oo.Margins.Right = DefaultSettings.BarimtMarginRight;
-                    oo.epos_id = Convert.ToInt32(drpos["epos_id"]);
-                    report = oo;
+                    repBankTalon56 slip = new repBankTalon56();
+                    slip.Margins.Left = DefaultSettings.BarimtMarginLeft;
+                    slip.Margins.Right = DefaultSettings.BarimtMarginRight;
+                    slip.epos_id = Convert.ToInt32(slipRow["epos_id"]);
+                    report = slip;
                 }
                 if (report != null)
                 {
-                    ReceiptPrintDialog pt = new ReceiptPrintDialog() { PrinterName = print, Report = report };
-                    pt.ShowDialog();
+                    ReceiptPrintDialog printDialog = new ReceiptPrintDialog() { PrinterName = printerName, Report = report };
+                    printDialog.ShowDialog();
                     if (report != null && !report.IsDisposed)
                     {
                         report.Dispose();
                     }
-                    pt.Dispose();
+                    printDialog.Dispose();
                 }
             }
         }
@@ -287,8 +287,8 @@ public sealed partial class HomeForm : FormPlugin
     /// <param name="print_width"></param>
     private void PrintTalonsWithoutVat(int print_width)
     {
-        string print = GetDefaultPrinterName();
-        if (print == string.Empty)
+        string printerName = GetDefaultPrinterName();
+        if (printerName == string.Empty)
         {
             return;
         }
@@ -304,19 +304,19 @@ public sealed partial class HomeForm : FormPlugin
             //report
             if (paper_size == 76)
             {
-                repTalon75mm rr = new repTalon75mm();
-                rr.Margins.Left = DefaultSettings.BarimtMarginLeft;
-                rr.Margins.Right = DefaultSettings.BarimtMarginRight;
-                rr.full_id = DocumentFullId;
-                report = rr;
+                repTalon75mm receipt = new repTalon75mm();
+                receipt.Margins.Left = DefaultSettings.BarimtMarginLeft;
+                receipt.Margins.Right = DefaultSettings.BarimtMarginRight;
+                receipt.full_id = DocumentFullId;
+                report = receipt;
             }
             if (paper_size == 56)
             {
-                repTalon56mm rr56 = new repTalon56mm();
-                rr56.Margins.Left = DefaultSettings.BarimtMarginLeft;
-                rr56.Margins.Right = DefaultSettings.BarimtMarginRight;
-                rr56.full_id = DocumentFullId;
-                report = rr56;
+                repTalon56mm receipt = new repTalon56mm();
+                receipt.Margins.Left = DefaultSettings.BarimtMarginLeft;
+                receipt.Margins.Right = DefaultSettings.BarimtMarginRight;
+                receipt.full_id = DocumentFullId;
+                report = receipt;
             }
             if (paper_size == 5)
             {
@@ -327,46 +327,46 @@ public sealed partial class HomeForm : FormPlugin
 
             if (report != null)
             {
-                ReceiptPrintDialog pt = new ReceiptPrintDialog() { PrinterName = print, Report = report };
-                pt.ShowDialog();
+                ReceiptPrintDialog printDialog = new ReceiptPrintDialog() { PrinterName = printerName, Report = report };
+                printDialog.ShowDialog();
                 if (report != null && !report.IsDisposed)
                 {
                     report.Dispose();
                 }
-                pt.Dispose();
+                printDialog.Dispose();
             }
         }
         if (!SkipBankTalons)
         {
             FillByTransId("SELECT CONVERT(VARCHAR(19),epos_id) epos_id FROM pos_move WITH(NOLOCK) WHERE type = 'E' AND trans_id = @trans_id", "tpos");
-            foreach (DataRow drpos in dataSet.Tables["tpos"].Rows)
+            foreach (DataRow slipRow in dataSet.Tables["tpos"].Rows)
             {
                 report = null;
                 if (paper_size == 76)
                 {
-                    repBankTalon75 oo = new repBankTalon75();
-                    oo.Margins.Left = DefaultSettings.BarimtMarginLeft;
-                    oo.Margins.Right = DefaultSettings.BarimtMarginRight;
-                    oo.epos_id = Convert.ToInt32(drpos["epos_id"]);
-                    report = oo;
+                    repBankTalon75 slip = new repBankTalon75();
+                    slip.Margins.Left = DefaultSettings.BarimtMarginLeft;
+                    slip.Margins.Right = DefaultSettings.BarimtMarginRight;
+                    slip.epos_id = Convert.ToInt32(slipRow["epos_id"]);
+                    report = slip;
                 }
                 if (paper_size == 56)
                 {
-                    repBankTalon56 oo = new repBankTalon56();
-                    oo.Margins.Left = DefaultSettings.BarimtMarginLeft;
-                    oo.Margins.Right = DefaultSettings.BarimtMarginRight;
-                    oo.epos_id = Convert.ToInt32(drpos["epos_id"]);
-                    report = oo;
+                    repBankTalon56 slip = new repBankTalon56();
+                    slip.Margins.Left = DefaultSettings.BarimtMarginLeft;
+                    slip.Margins.Right = DefaultSettings.BarimtMarginRight;
+                    slip.epos_id = Convert.ToInt32(slipRow["epos_id"]);
+                    report = slip;
                 }
                 if (report != null)
                 {
-                    ReceiptPrintDialog pt = new ReceiptPrintDialog() { PrinterName = print, Report = report };
-                    pt.ShowDialog();
+                    ReceiptPrintDialog printDialog = new ReceiptPrintDialog() { PrinterName = printerName, Report = report };
+                    printDialog.ShowDialog();
                     if (report != null && !report.IsDisposed)
                     {
                         report.Dispose();
                     }
-                    pt.Dispose();
+                    printDialog.Dispose();
                 }
             }
         }
@@ -378,20 +378,20 @@ public sealed partial class HomeForm : FormPlugin
     /// </summary>
     private void PrintNehemjleh()
     {
-        string print = GetDefaultPrinterName();
-        if (print == string.Empty)
+        string printerName = GetDefaultPrinterName();
+        if (printerName == string.Empty)
         {
             return;
         }
         repNehemjlehA5 report = new repNehemjlehA5();
         report.full_id = DocumentFullId;
-        ReceiptPrintDialog pt = new ReceiptPrintDialog() { PrinterName = print, Report = report };
-        pt.ShowDialog();
+        ReceiptPrintDialog printDialog = new ReceiptPrintDialog() { PrinterName = printerName, Report = report };
+        printDialog.ShowDialog();
         if (report != null && !report.IsDisposed)
         {
             report.Dispose();
         }
-        pt.Dispose();
+        printDialog.Dispose();
     }
 
     /// <summary>
@@ -400,8 +400,8 @@ public sealed partial class HomeForm : FormPlugin
     /// <param name="print_width"></param>
     private void PrintCashOrder(int print_width)
     {
-        string print = GetDefaultPrinterName();
-        if (print == string.Empty)
+        string printerName = GetDefaultPrinterName();
+        if (printerName == string.Empty)
         {
             return;
         }
@@ -477,13 +477,13 @@ public sealed partial class HomeForm : FormPlugin
 
         if (report != null)
         {
-            ReceiptPrintDialog pt = new ReceiptPrintDialog() { PrinterName = print, Report = report };
-            pt.ShowDialog();
+            ReceiptPrintDialog printDialog = new ReceiptPrintDialog() { PrinterName = printerName, Report = report };
+            printDialog.ShowDialog();
             if (report != null && !report.IsDisposed)
             {
                 report.Dispose();
             }
-            pt.Dispose();
+            printDialog.Dispose();
         }
     }
 
@@ -499,8 +499,8 @@ public sealed partial class HomeForm : FormPlugin
         {
             return;
         }
-        string print = GetDefaultPrinterName();
-        if (print == string.Empty)
+        string printerName = GetDefaultPrinterName();
+        if (printerName == string.Empty)
         {
             return;
         }
@@ -560,32 +560,32 @@ public sealed partial class HomeForm : FormPlugin
             //report
             if (paper_size == 56)
             {
-                repTalon56mmOffline rr56 = new repTalon56mmOffline();
-                rr56.Margins.Left = DefaultSettings.BarimtMarginLeft;
-                rr56.Margins.Right = DefaultSettings.BarimtMarginRight;
-                rr56.row_move = HeaderRows.Rows[0];
-                rr56.row_lines = rows;
-                report = rr56;
+                repTalon56mmOffline receipt = new repTalon56mmOffline();
+                receipt.Margins.Left = DefaultSettings.BarimtMarginLeft;
+                receipt.Margins.Right = DefaultSettings.BarimtMarginRight;
+                receipt.row_move = HeaderRows.Rows[0];
+                receipt.row_lines = rows;
+                report = receipt;
             }
             if (paper_size == 76)
             {
-                repTalon75mmOffline rr56 = new repTalon75mmOffline();
-                rr56.Margins.Left = DefaultSettings.BarimtMarginLeft;
-                rr56.Margins.Right = DefaultSettings.BarimtMarginRight;
-                rr56.row_move = HeaderRows.Rows[0];
-                rr56.row_lines = rows;
-                report = rr56;
+                repTalon75mmOffline receipt = new repTalon75mmOffline();
+                receipt.Margins.Left = DefaultSettings.BarimtMarginLeft;
+                receipt.Margins.Right = DefaultSettings.BarimtMarginRight;
+                receipt.row_move = HeaderRows.Rows[0];
+                receipt.row_lines = rows;
+                report = receipt;
             }
 
             if (report != null)
             {
-                ReceiptPrintDialog pt = new ReceiptPrintDialog() { PrinterName = print, Report = report };
-                pt.ShowDialog();
+                ReceiptPrintDialog printDialog = new ReceiptPrintDialog() { PrinterName = printerName, Report = report };
+                printDialog.ShowDialog();
                 if (report != null && !report.IsDisposed)
                 {
                     report.Dispose();
                 }
-                pt.Dispose();
+                printDialog.Dispose();
             }
         }
         SkipBankTalons = false;
@@ -601,8 +601,8 @@ public sealed partial class HomeForm : FormPlugin
         {
             return;
         }
-        string print = GetDefaultPrinterName();
-        if (print == string.Empty)
+        string printerName = GetDefaultPrinterName();
+        if (printerName == string.Empty)
         {
             return;
         }
@@ -624,40 +624,40 @@ public sealed partial class HomeForm : FormPlugin
             //report
             if (paper_size == 56)
             {
-                repTalon56mmOffline rr56 = new repTalon56mmOffline();
-                rr56.Margins.Left = DefaultSettings.BarimtMarginLeft;
-                rr56.Margins.Right = DefaultSettings.BarimtMarginRight;
-                rr56.row_move = HeaderRows.Rows[0];
+                repTalon56mmOffline receipt = new repTalon56mmOffline();
+                receipt.Margins.Left = DefaultSettings.BarimtMarginLeft;
+                receipt.Margins.Right = DefaultSettings.BarimtMarginRight;
+                receipt.row_move = HeaderRows.Rows[0];
                 // Unlike the offline receipt, these lines are appended to the report's own
                 // row_lines list for each new report instance.
                 foreach (DataRow dr in LineRows.Rows)
                 {
-                    rr56.row_lines.Add(dr);
+                    receipt.row_lines.Add(dr);
                 }
-                report = rr56;
+                report = receipt;
             }
             if (paper_size == 76)
             {
-                repTalon75mmOffline rr56 = new repTalon75mmOffline();
-                rr56.Margins.Left = DefaultSettings.BarimtMarginLeft;
-                rr56.Margins.Right = DefaultSettings.BarimtMarginRight;
-                rr56.row_move = HeaderRows.Rows[0];
+                repTalon75mmOffline receipt = new repTalon75mmOffline();
+                receipt.Margins.Left = DefaultSettings.BarimtMarginLeft;
+                receipt.Margins.Right = DefaultSettings.BarimtMarginRight;
+                receipt.row_move = HeaderRows.Rows[0];
                 foreach (DataRow dr in LineRows.Rows)
                 {
-                    rr56.row_lines.Add(dr);
+                    receipt.row_lines.Add(dr);
                 }
-                report = rr56;
+                report = receipt;
             }
 
             if (report != null)
             {
-                ReceiptPrintDialog pt = new ReceiptPrintDialog() { PrinterName = print, Report = report };
-                pt.ShowDialog();
+                ReceiptPrintDialog printDialog = new ReceiptPrintDialog() { PrinterName = printerName, Report = report };
+                printDialog.ShowDialog();
                 if (report != null && !report.IsDisposed)
                 {
                     report.Dispose();
                 }
-                pt.Dispose();
+                printDialog.Dispose();
             }
         }
         SkipBankTalons = false;
@@ -670,8 +670,8 @@ public sealed partial class HomeForm : FormPlugin
     /// <param name="print_width"></param>
     private void PrintPriceLabels(int print_width)
     {
-        string print = GetDefaultPrinterName();
-        if (print == string.Empty)
+        string printerName = GetDefaultPrinterName();
+        if (printerName == string.Empty)
         {
             return;
         }
@@ -685,38 +685,38 @@ public sealed partial class HomeForm : FormPlugin
         // Price labels have no A5 layout; widths other than 76 and 56 print nothing.
         if (paper_size == 76)
         {
-            repPrice75mm rrx = new repPrice75mm();
-            rrx.Margins.Left = DefaultSettings.BarimtMarginLeft;
-            rrx.Margins.Right = DefaultSettings.BarimtMarginRight;
+            repPrice75mm priceLabel = new repPrice75mm();
+            priceLabel.Margins.Left = DefaultSettings.BarimtMarginLeft;
+            priceLabel.Margins.Right = DefaultSettings.BarimtMarginRight;
             // Adding PriceTable to the report's DataSet fails if that table already belongs to
             // another DataSet.
-            rrx.ds.Tables.Add(PriceTable);
-            report = rrx;
+            priceLabel.ds.Tables.Add(PriceTable);
+            report = priceLabel;
         }
         if (paper_size == 56)
         {
-            repPrice56mm rrx = new repPrice56mm();
-            rrx.Margins.Left = DefaultSettings.BarimtMarginLeft;
-            rrx.Margins.Right = DefaultSettings.BarimtMarginRight;
-            rrx.ds.Tables.Add(PriceTable);
-            report = rrx;
+            repPrice56mm priceLabel = new repPrice56mm();
+            priceLabel.Margins.Left = DefaultSettings.BarimtMarginLeft;
+            priceLabel.Margins.Right = DefaultSettings.BarimtMarginRight;
+            priceLabel.ds.Tables.Add(PriceTable);
+            report = priceLabel;
         }
 
         if (report != null)
         {
-            ReceiptPrintDialog pt = new ReceiptPrintDialog() { PrinterName = print, Report = report };
-            pt.ShowDialog();
+            ReceiptPrintDialog printDialog = new ReceiptPrintDialog() { PrinterName = printerName, Report = report };
+            printDialog.ShowDialog();
             if (report != null && !report.IsDisposed)
             {
                 report.Dispose();
             }
-            pt.Dispose();
+            printDialog.Dispose();
         }
     }
 
-    private void OnQtyKeyDown(object sender, KeyEventArgs f)
+    private void OnQtyKeyDown(object sender, KeyEventArgs e)
     {
-        if (f.KeyCode == Keys.Return)
+        if (e.KeyCode == Keys.Return)
         {
             // Only a positive quantity opens the item; zero or negative reselects the box for
             // re-entry.

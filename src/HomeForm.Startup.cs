@@ -15,7 +15,7 @@ using System.Data.SqlClient;
 
 public sealed partial class HomeForm : FormPlugin
 {
-    private void OnHomeLoad(object bf, EventArgs bg)
+    private void OnHomeLoad(object sender, EventArgs e)
     {
         // resources
         photoBox.Image = (System.Drawing.Image)_static.rm.GetObject("pm");
@@ -73,61 +73,61 @@ public sealed partial class HomeForm : FormPlugin
 
         // An empty settings string ends the load here. Everything below is skipped, including the
         // column setup, the trigger check and resetting isLoading.
-        string ax = AdsPanel.AdsPanel.LoadTohirgoo();
-        if (ax == string.Empty)
+        string settingsText = AdsPanel.AdsPanel.LoadTohirgoo();
+        if (settingsText == string.Empty)
         {
             return;
         }
         // Each switch uses the same pattern: split on a marker, then require that the text right
         // after the first occurrence, once trimmed, begins with the same token. For "a de.save
-        // D3CTS3KF b", parts3[1] trims to "D3CTS3KF b", so OfferEnabled becomes true. If the
+        // D3CTS3KF b", offerParts[1] trims to "D3CTS3KF b", so OfferEnabled becomes true. If the
         // marker is absent there is a single part, and the switch stays false.
-        string[] parts = ax.Split(new string[] { "de.openUTF" }, StringSplitOptions.None);
-        if (parts.Length > 1)
+        string[] priceParts = settingsText.Split(new string[] { "de.openUTF" }, StringSplitOptions.None);
+        if (priceParts.Length > 1)
         {
-            if (parts[1].Trim().IndexOf("D3CTS3KF") == 0)
+            if (priceParts[1].Trim().IndexOf("D3CTS3KF") == 0)
             {
                 PriceEnabled = true;
             }
         }
         // Only the segment after the first occurrence is checked, because index 1 is used. A later
         // repeat of the marker has no effect.
-        string[] parts2 = ax.Split(new string[] { "de.del" }, StringSplitOptions.None);
-        if (parts2.Length > 1)
+        string[] stockParts = settingsText.Split(new string[] { "de.del" }, StringSplitOptions.None);
+        if (stockParts.Length > 1)
         {
-            if (parts2[1].Trim().IndexOf("D3CTS3KF") == 0)
+            if (stockParts[1].Trim().IndexOf("D3CTS3KF") == 0)
             {
                 StockEnabled = true;
             }
         }
-        string[] parts3 = ax.Split(new string[] { "de.save" }, StringSplitOptions.None);
-        if (parts3.Length > 1)
+        string[] offerParts = settingsText.Split(new string[] { "de.save" }, StringSplitOptions.None);
+        if (offerParts.Length > 1)
         {
-            if (parts3[1].Trim().IndexOf("D3CTS3KF") == 0)
+            if (offerParts[1].Trim().IndexOf("D3CTS3KF") == 0)
             {
                 OfferEnabled = true;
             }
         }
-        string[] parts4 = ax.Split(new string[] { "de.print" }, StringSplitOptions.None);
-        if (parts4.Length > 1)
+        string[] costParts = settingsText.Split(new string[] { "de.print" }, StringSplitOptions.None);
+        if (costParts.Length > 1)
         {
-            if (parts4[1].Trim().IndexOf("D3CTS3KF") == 0)
+            if (costParts[1].Trim().IndexOf("D3CTS3KF") == 0)
             {
                 CostEnabled = true;
             }
         }
-        string[] parts5 = ax.Split(new string[] { "nd.print" }, StringSplitOptions.None);
-        if (parts5.Length > 1)
+        string[] reclamParts = settingsText.Split(new string[] { "nd.print" }, StringSplitOptions.None);
+        if (reclamParts.Length > 1)
         {
-            if (parts5[1].Trim().IndexOf("D3CTS3KF") == 0)
+            if (reclamParts[1].Trim().IndexOf("D3CTS3KF") == 0)
             {
                 ReclamEnabled = true;
             }
         }
-        string[] parts6 = ax.Split(new string[] { "nd.show" }, StringSplitOptions.None);
-        if (parts6.Length > 1)
+        string[] extraParts = settingsText.Split(new string[] { "nd.show" }, StringSplitOptions.None);
+        if (extraParts.Length > 1)
         {
-            if (parts6[1].Trim().IndexOf("D3CTS3KF") == 0)
+            if (extraParts[1].Trim().IndexOf("D3CTS3KF") == 0)
             {
                 ExtraFlag = true;
             }
@@ -218,10 +218,10 @@ public sealed partial class HomeForm : FormPlugin
             {
                 // EnableTriggers runs only when a folder is set and export/import is switched on.
                 // A non-empty return is shown to the user as a message.
-                string eb = EnableTriggers();
-                if (eb != string.Empty)
+                string errorText = EnableTriggers();
+                if (errorText != string.Empty)
                 {
-                    ShowHomeMessage(eb, HomeMessageType.Success, System.Drawing.Color.Black);
+                    ShowHomeMessage(errorText, HomeMessageType.Success, System.Drawing.Color.Black);
                 }
             }
         }
@@ -230,7 +230,7 @@ public sealed partial class HomeForm : FormPlugin
         isLoading = false;
     }
 
-    private void OnHomeShown(object bf, EventArgs bg)
+    private void OnHomeShown(object sender, EventArgs e)
     {
         // resources
         actionButton.Image = (System.Drawing.Image)_static.rm.GetObject("pp");
@@ -426,14 +426,14 @@ public sealed partial class HomeForm : FormPlugin
 
             // get function access rights
 
-            Common_Output outp = ConnectToInnerDB("begin transaction");
-            if (!outp.is_succeeded)
+            Common_Output connectResult = ConnectToInnerDB("begin transaction");
+            if (!connectResult.is_succeeded)
             {
-                System.Windows.Forms.MessageBox.Show(this, outp.msg);
+                System.Windows.Forms.MessageBox.Show(this, connectResult.msg);
                 return;
             }
 
-            SqlConnection wh_conn = (SqlConnection)outp.object_result;
+            SqlConnection wh_conn = (SqlConnection)connectResult.object_result;
             if (!DBRes.Fill(dataSet, "select active_status_id,menu_item_classname from tVisual_Menu_Item with (nolock) where is_window=0 and del_date is null", "tVisual_Menu_Item", CommandType.Text, false, wh_conn, null))
             {
                 try
@@ -472,218 +472,218 @@ public sealed partial class HomeForm : FormPlugin
                 }
             }
 
-            foreach (DataRow _row in dataSet.Tables["spRoleModulePermission"].Rows)
+            foreach (DataRow permissionRow in dataSet.Tables["spRoleModulePermission"].Rows)
             {
                 // autoOpenModule keeps the first active class name in lower case. It is set only
                 // while it is still empty.
-                if (autoOpenModule == string.Empty && !NULL.Contains(_row["active_status_id"]) && Convert.ToBoolean(_row["active_status_id"]))
+                if (autoOpenModule == string.Empty && !NULL.Contains(permissionRow["active_status_id"]) && Convert.ToBoolean(permissionRow["active_status_id"]))
                 {
-                    autoOpenModule = _row["menu_item_classname"].ToString().ToLower();
+                    autoOpenModule = permissionRow["menu_item_classname"].ToString().ToLower();
                 }
                 //
-                string mtt = _row["menu_item_classname"].ToString().ToLower();
+                string className = permissionRow["menu_item_classname"].ToString().ToLower();
                 // The switch picks a case from the FNV-1a hash, then compares the full string, so
                 // two names sharing a hash cannot enable the wrong item. Names are lowered first,
                 // so matching ignores case.
-                uint myHashCodeCO = Fnv1aHasher.ComputeHash(mtt);
-                switch (myHashCodeCO)
+                uint classNameHash = Fnv1aHasher.ComputeHash(className);
+                switch (classNameHash)
                 {
                     case 39533999:
-                        if (mtt == StringLookup.gk(-737745446))
+                        if (className == StringLookup.gk(-737745446))
                         {
                             contextPriceMenuItem.Enabled = true;
                         }
                         break;
                     case 278983881:
-                        if (mtt == StringLookup.gk(-737745426))
+                        if (className == StringLookup.gk(-737745426))
                         {
                             contextLockMenuItem.Enabled = true;
                         }
                         break;
                     case 61277476:
-                        if (mtt == StringLookup.gk(-737745420))
+                        if (className == StringLookup.gk(-737745420))
                         {
                             importMenuItem.Enabled = true;
                         }
                         break;
                     // Two different names enable contextNoteMenuItem, in this case and the next.
                     case 1497409299:
-                        if (mtt == StringLookup.gk(-737745892))
+                        if (className == StringLookup.gk(-737745892))
                         {
                             contextNoteMenuItem.Enabled = true;
                         }
                         break;
                     case 652245818:
-                        if (mtt == StringLookup.gk(-737745885))
+                        if (className == StringLookup.gk(-737745885))
                         {
                             contextNoteMenuItem.Enabled = true;
                         }
                         break;
                     case 859934597:
-                        if (mtt == StringLookup.gk(-737745869))
+                        if (className == StringLookup.gk(-737745869))
                         {
                             newDocumentMenuItem.Enabled = true;
                         }
                         break;
                     case 2945437499:
-                        if (mtt == StringLookup.gk(-737745852))
+                        if (className == StringLookup.gk(-737745852))
                         {
                             fileMenu.Enabled = true;
                         }
                         break;
                     case 700753336:
-                        if (mtt == StringLookup.gk(-737745811))
+                        if (className == StringLookup.gk(-737745811))
                         {
                             updateMenuItem.Enabled = true;
                         }
                         break;
                     case 4102161615:
-                        if (mtt == StringLookup.gk(-737745806))
+                        if (className == StringLookup.gk(-737745806))
                         {
                             openDocumentMenuItem.Enabled = true;
                         }
                         break;
                     case 3029028735:
-                        if (mtt == StringLookup.gk(-737745785))
+                        if (className == StringLookup.gk(-737745785))
                         {
                             duplicateMenuItem.Enabled = true;
                         }
                         break;
                     case 443226490:
-                        if (mtt == StringLookup.gk(-737745759))
+                        if (className == StringLookup.gk(-737745759))
                         {
                             helpMenu.Enabled = true;
                         }
                         break;
                     case 781137410:
-                        if (mtt == StringLookup.gk(-737745720))
+                        if (className == StringLookup.gk(-737745720))
                         {
                             aboutMenuItem.Enabled = true;
                         }
                         break;
                     case 3061990958:
-                        if (mtt == StringLookup.gk(-737745705))
+                        if (className == StringLookup.gk(-737745705))
                         {
                             printPreviewMenuItem.Enabled = true;
                         }
                         break;
                     case 1169125533:
-                        if (mtt == StringLookup.gk(-737745680))
+                        if (className == StringLookup.gk(-737745680))
                         {
                             printMenuItem.Enabled = true;
                         }
                         break;
                     case 485153786:
-                        if (mtt == StringLookup.gk(-737745146))
+                        if (className == StringLookup.gk(-737745146))
                         {
                             exportMenuItem.Enabled = true;
                         }
                         break;
                     case 1573671907:
-                        if (mtt == StringLookup.gk(-737745113))
+                        if (className == StringLookup.gk(-737745113))
                         {
                             manualMenuItem.Enabled = true;
                         }
                         break;
                     case 4128202344:
-                        if (mtt == StringLookup.gk(-737745084))
+                        if (className == StringLookup.gk(-737745084))
                         {
                             reportMenuItem.Enabled = true;
                         }
                         break;
                     case 2781020556:
-                        if (mtt == StringLookup.gk(-737745053))
+                        if (className == StringLookup.gk(-737745053))
                         {
                             logFilterMenuItem.Enabled = true;
                         }
                         break;
                     case 3404376995:
-                        if (mtt == StringLookup.gk(-737745010))
+                        if (className == StringLookup.gk(-737745010))
                         {
                             reportPrintMenuItem.Enabled = true;
                         }
                         break;
                     case 1253938767:
-                        if (mtt == StringLookup.gk(-737744980))
+                        if (className == StringLookup.gk(-737744980))
                         {
                             shortcutsMenuItem.Enabled = true;
                         }
                         break;
                     case 3563363402:
-                        if (mtt == StringLookup.gk(-737744964))
+                        if (className == StringLookup.gk(-737744964))
                         {
                             currencyMenuItem.Enabled = true;
                         }
                         break;
                     case 1513273757:
-                        if (mtt == StringLookup.gk(-737744936))
+                        if (className == StringLookup.gk(-737744936))
                         {
                             taxMenuItem.Enabled = true;
                         }
                         break;
                     case 3308167603:
-                        if (mtt == StringLookup.gk(-737744920))
+                        if (className == StringLookup.gk(-737744920))
                         {
                             contextHistoryMenuItem.Enabled = true;
                         }
                         break;
                     case 1543002868:
-                        if (mtt == StringLookup.gk(-737744907))
+                        if (className == StringLookup.gk(-737744907))
                         {
                             contextQuantityMenuItem.Enabled = true;
                         }
                         break;
                     case 1673168648:
-                        if (mtt == StringLookup.gk(-737745382))
+                        if (className == StringLookup.gk(-737745382))
                         {
                             deleteMenuItem.Enabled = true;
                         }
                         break;
                     case 634362275:
-                        if (mtt == StringLookup.gk(-737745375))
+                        if (className == StringLookup.gk(-737745375))
                         {
                             lookupCodeMenuItem.Enabled = true;
                         }
                         break;
                     case 1468566442:
-                        if (mtt == StringLookup.gk(-737745329))
+                        if (className == StringLookup.gk(-737745329))
                         {
                             lookupHistoryMenuItem.Enabled = true;
                         }
                         break;
                     case 3380928717:
-                        if (mtt == StringLookup.gk(-737745322))
+                        if (className == StringLookup.gk(-737745322))
                         {
                             lookupFilterMenuItem.Enabled = true;
                         }
                         break;
                     case 609924716:
-                        if (mtt == StringLookup.gk(-737745294))
+                        if (className == StringLookup.gk(-737745294))
                         {
                             lookupMenuItemRoot.Enabled = true;
                         }
                         break;
                     case 812051434:
-                        if (mtt == StringLookup.gk(-737745249))
+                        if (className == StringLookup.gk(-737745249))
                         {
                             logMenuItem.Enabled = true;
                         }
                         break;
                     case 485214608:
-                        if (mtt == StringLookup.gk(-737745243))
+                        if (className == StringLookup.gk(-737745243))
                         {
                             logViewMenuItem.Enabled = true;
                         }
                         break;
                     case 234942946:
-                        if (mtt == StringLookup.gk(-737745215))
+                        if (className == StringLookup.gk(-737745215))
                         {
                             logSortMenuItem.Enabled = true;
                         }
                         break;
                     // This right also shows the close-tab button, but only on an OF database.
                     case 239040363:
-                        if (mtt == StringLookup.gk(-737745171))
+                        if (className == StringLookup.gk(-737745171))
                         {
                             exitMenuItem.Enabled = true;
                             // is_OF_DB
@@ -697,40 +697,40 @@ public sealed partial class HomeForm : FormPlugin
                     // The tools menu is enabled together with any one of the settings, restore or
                     // backup rights.
                     case 167541129:
-                        if (mtt == StringLookup.gk(-737745155))
+                        if (className == StringLookup.gk(-737745155))
                         {
                             toolsMenuItem.Enabled = true;
                             settingsMenuItem.Enabled = true;
                         }
                         break;
                     case 1092999287:
-                        if (mtt == StringLookup.gk(-737746683))
+                        if (className == StringLookup.gk(-737746683))
                         {
                             toolsMenuItem.Enabled = true;
                             restoreMenuItem.Enabled = true;
                         }
                         break;
                     case 2379149693:
-                        if (mtt == StringLookup.gk(-737746644))
+                        if (className == StringLookup.gk(-737746644))
                         {
                             toolsMenuItem.Enabled = true;
                             backupMenuItem.Enabled = true;
                         }
                         break;
                     case 3110896447:
-                        if (mtt == StringLookup.gk(-737746633))
+                        if (className == StringLookup.gk(-737746633))
                         {
                             statusBarMenuItem.Enabled = true;
                         }
                         break;
                     case 3711803958:
-                        if (mtt == StringLookup.gk(-737746607))
+                        if (className == StringLookup.gk(-737746607))
                         {
                             fullScreenMenuItem.Enabled = true;
                         }
                         break;
                     case 3910466074:
-                        if (mtt == StringLookup.gk(-737746585))
+                        if (className == StringLookup.gk(-737746585))
                         {
                             toolbarMenuItem.Enabled = true;
                         }

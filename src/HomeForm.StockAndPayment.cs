@@ -377,21 +377,21 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 	{
 		// This query is used to get an open connection to the inner database. A failed connection
 		// with an empty message is silently ignored.
-		Common_Output common_Output = FormPlugin.ConnectToInnerDB("SELECT MAX(iID) iID FROM tProgramVersionNum WITH(NOLOCK)");
-		if (!common_Output.is_succeeded)
+		Common_Output connectResult = FormPlugin.ConnectToInnerDB("SELECT MAX(iID) iID FROM tProgramVersionNum WITH(NOLOCK)");
+		if (!connectResult.is_succeeded)
 		{
-			if (common_Output.msg != string.Empty)
+			if (connectResult.msg != string.Empty)
 			{
-				ShowHomeMessage(common_Output.msg, FormPlugin.HomeMessageType.VersionNum, System.Drawing.Color.Red);
+				ShowHomeMessage(connectResult.msg, FormPlugin.HomeMessageType.VersionNum, System.Drawing.Color.Red);
 			}
 			return;
 		}
-		if (common_Output.object_result == null)
+		if (connectResult.object_result == null)
 		{
 			ShowHomeMessage("Өгөгдлийг дахин татна уу, хэрэв дахин татаж чадахгүй бол Администратороос лавлана уу.", FormPlugin.HomeMessageType.VersionNum, System.Drawing.Color.Red);
 			return;
 		}
-		SqlConnection sqlConnection = (SqlConnection)common_Output.object_result;
+		SqlConnection sqlConnection = (SqlConnection)connectResult.object_result;
 		WriteLog(message, sqlConnection, false);
 		try
 		{
@@ -571,12 +571,12 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 				// The photo grid gets its own copies, so its edits and filters never touch the
 				// sale screen's tables. Old tables with the same names are removed first because a
 				// DataSet rejects duplicate table names.
-				System.Data.DataTable dataTable = new System.Data.DataTable(productPhotoGrid.tProductList);
-				dataTable = dataSet.Tables[ProductTableName].Copy();
-				dataTable.TableName = productPhotoGrid.tProductList;
-				System.Data.DataTable dataTable2 = new System.Data.DataTable(productPhotoGrid.tBarcodes);
-				dataTable2 = dataSet.Tables[barcodeTableName].Copy();
-				dataTable2.TableName = productPhotoGrid.tBarcodes;
+				System.Data.DataTable productsCopy = new System.Data.DataTable(productPhotoGrid.tProductList);
+				productsCopy = dataSet.Tables[ProductTableName].Copy();
+				productsCopy.TableName = productPhotoGrid.tProductList;
+				System.Data.DataTable barcodesCopy = new System.Data.DataTable(productPhotoGrid.tBarcodes);
+				barcodesCopy = dataSet.Tables[barcodeTableName].Copy();
+				barcodesCopy.TableName = productPhotoGrid.tBarcodes;
 				if (productPhotoGrid.ds.Tables.IndexOf(productPhotoGrid.tProductList) >= 0)
 				{
 					productPhotoGrid.ds.Tables.Remove(productPhotoGrid.tProductList);
@@ -585,8 +585,8 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 				{
 					productPhotoGrid.ds.Tables.Remove(productPhotoGrid.tBarcodes);
 				}
-				productPhotoGrid.ds.Tables.Add(dataTable);
-				productPhotoGrid.ds.Tables.Add(dataTable2);
+				productPhotoGrid.ds.Tables.Add(productsCopy);
+				productPhotoGrid.ds.Tables.Add(barcodesCopy);
 				productPhotoGrid.RefreshGrid();
 			}
 		}
@@ -601,17 +601,17 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 				// Only the row with iID=1 for each product has its balance reduced. Example:
 				// Uldegdel 10 and tooshoo 3 leave 7. The photo grid copy gets the same change, so
 				// both views stay in step without a full reload.
-				DataRow[] array = dataSet.Tables[ProductTableName].Select("fProduct_ID = " + row["fProduct_ID"].ToString() + " AND iID=1");
-				if (array.Length != 0)
+				DataRow[] productRows = dataSet.Tables[ProductTableName].Select("fProduct_ID = " + row["fProduct_ID"].ToString() + " AND iID=1");
+				if (productRows.Length != 0)
 				{
-					array[0]["Uldegdel"] = Convert.ToDecimal(array[0]["Uldegdel"]) - Convert.ToDecimal(row["tooshoo"]);
+					productRows[0]["Uldegdel"] = Convert.ToDecimal(productRows[0]["Uldegdel"]) - Convert.ToDecimal(row["tooshoo"]);
 				}
 				if (productPhotoGrid != null)
 				{
-					DataRow[] array2 = productPhotoGrid.ds.Tables[productPhotoGrid.tProductList].Select("fProduct_ID = " + row["fProduct_ID"].ToString() + " AND iID=1");
-					if (array2.Length != 0)
+					DataRow[] photoGridRows = productPhotoGrid.ds.Tables[productPhotoGrid.tProductList].Select("fProduct_ID = " + row["fProduct_ID"].ToString() + " AND iID=1");
+					if (photoGridRows.Length != 0)
 					{
-						array2[0]["Uldegdel"] = Convert.ToDecimal(array2[0]["Uldegdel"]) - Convert.ToDecimal(row["tooshoo"]);
+						photoGridRows[0]["Uldegdel"] = Convert.ToDecimal(photoGridRows[0]["Uldegdel"]) - Convert.ToDecimal(row["tooshoo"]);
 					}
 				}
 			}
@@ -622,10 +622,10 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 		}
 		// Rows with fProduct_ID 0 are not counted as products. When the count is zero, the info
 		// label is set to an empty string instead of being left with an old total.
-		int num = dataSet.Tables[ProductTableName].Select("fProduct_ID <> 0").Length;
-		if (num > 0)
+		int productCount = dataSet.Tables[ProductTableName].Select("fProduct_ID <> 0").Length;
+		if (productCount > 0)
 		{
-			ShowHomeMessage("Нийт мөр: " + num.ToString(), FormPlugin.HomeMessageType.Info);
+			ShowHomeMessage("Нийт мөр: " + productCount.ToString(), FormPlugin.HomeMessageType.Info);
 		}
 		else
 		{
@@ -659,10 +659,10 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 	{
 		barcodeEdit.Select();
 		barcodeEdit.SelectAll();
-		string text = ValidatePayment();
-		if (text != string.Empty)
+		string errors = ValidatePayment();
+		if (errors != string.Empty)
 		{
-			MessageBox.Show(this, text, "ЗАРЛАГА ӨГӨХ АЛДАА", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+			MessageBox.Show(this, errors, "ЗАРЛАГА ӨГӨХ АЛДАА", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			// After a failed check with an active e-prescription receipt, the document is
 			// reset so the basket does not stay half-loaded.
 			if (EMD_Staffs.Actions.emd_receipt != null)
@@ -713,10 +713,10 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 	/// </summary>
 	private string ValidatePayment()
 	{
-		string text = "";
+		string errors = "";
 		if (itemsTable.Rows.Count <= 0)
 		{
-			text += "Та бараагаа сонгоно уу!";
+			errors += "Та бараагаа сонгоно уу!";
 		}
 		else
 		{
@@ -724,57 +724,57 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			{
 				foreach (DataRow row in itemsTable.Rows)
 				{
-					decimal d = System.Convert.ToDecimal(row["fCount"]);
+					decimal quantity = System.Convert.ToDecimal(row["fCount"]);
 					// A conversion ratio of 0 is treated as 1, so the available quantity is never
 					// forced to zero by the multiplication.
-					decimal num = System.Convert.ToDecimal(row["iConvertRatio"]);
-					if (num == 0m)
+					decimal ratio = System.Convert.ToDecimal(row["iConvertRatio"]);
+					if (ratio == 0m)
 					{
-						num = 1m;
+						ratio = 1m;
 					}
-					decimal d2 = 0m;
+					decimal available = 0m;
 					if (!PriceEnabled)
 					{
 						// Without PriceEnabled, the available quantity is the product balance
 						// times the ratio. Example: a balance of 2 packs with a ratio of 10 allows
 						// 20 units. With PriceEnabled, the row's own fCountOld is used, and a null
 						// value leaves 0 available.
-						d2 = System.Convert.ToDecimal(dataSet.Tables[ProductTableName].Select("fProduct_ID=" + row["fProduct_ID"].ToString())[0]["Uldegdel"]) * num;
+						available = System.Convert.ToDecimal(dataSet.Tables[ProductTableName].Select("fProduct_ID=" + row["fProduct_ID"].ToString())[0]["Uldegdel"]) * ratio;
 					}
 					else if (!FormPlugin.NULL.Contains(row["fCountOld"]))
 					{
-						d2 = System.Convert.ToDecimal(row["fCountOld"]);
+						available = System.Convert.ToDecimal(row["fCountOld"]);
 					}
 					// Both sides are rounded to 4 decimals, so tiny fractional leftovers do not
 					// report a shortage.
-					if (Math.Round(d2, 4) - Math.Round(d, 4) < 0m)
+					if (Math.Round(available, 4) - Math.Round(quantity, 4) < 0m)
 					{
-						text = text + "Барааны нөөц хүрэлцээгүй байна: /" + row["eCommonName"].ToString() + "/.";
+						errors = errors + "Барааны нөөц хүрэлцээгүй байна: /" + row["eCommonName"].ToString() + "/.";
 					}
 					// The card balance is checked only when no e-prescription receipt is active
 					// and the row has a non-empty card number.
 					if ((EMD_Staffs.Actions.emd_receipt == null) && !FormPlugin.NULL.Contains(row["vCard"]) && row["vCard"].ToString() != string.Empty && Convert.ToDecimal(row["dBalance"]) < Convert.ToDecimal(row["fAmount"]))
 					{
-						text = text + "Гишүүн /" + row["eCommonName"].ToString() + "/ карт дээр үлдэгдэл хүрэлцээгүй байна!";
+						errors = errors + "Гишүүн /" + row["eCommonName"].ToString() + "/ карт дээр үлдэгдэл хүрэлцээгүй байна!";
 					}
 				}
 			}
 			// Every row must have the same fStore_ID as the first row. Each row that differs adds
 			// its own message.
-			string text2 = 0.ToString();
+			string firstStoreId = 0.ToString();
 			if (itemsTable.Rows.Count > 0)
 			{
-				text2 = itemsTable.Rows[0]["fStore_ID"].ToString();
+				firstStoreId = itemsTable.Rows[0]["fStore_ID"].ToString();
 			}
-			foreach (DataRow row2 in itemsTable.Rows)
+			foreach (DataRow row in itemsTable.Rows)
 			{
-				if (row2["fStore_ID"].ToString() != text2)
+				if (row["fStore_ID"].ToString() != firstStoreId)
 				{
-					text = text + "Барааны агуулах адилхан байх шаардлагатай: /" + row2["eCommonName"].ToString() + "/.";
+					errors = errors + "Барааны агуулах адилхан байх шаардлагатай: /" + row["eCommonName"].ToString() + "/.";
 				}
 			}
 		}
-		return text;
+		return errors;
 	}
 
 	/// <summary>
@@ -830,9 +830,9 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 				{
 					foreach (DataRow row in dataSet.Tables["tPos"].Rows)
 					{
-						string text = GetDefaultPrinterName();
+						string printerName = GetDefaultPrinterName();
 						// Without a default printer, no slip is printed for this or any later row.
-						if (text == string.Empty)
+						if (printerName == string.Empty)
 						{
 							break;
 						}
@@ -840,39 +840,39 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 						// layout, so any other width prints nothing.
 						if (PluginInterface.FormPlugin.DefaultSettings.PrinterPaperWidth == 76)
 						{
-							PluginForms.repBankTalon75 repBankTalon = new PluginForms.repBankTalon75();
-							((DevExpress.XtraReports.UI.XtraReport)(object)repBankTalon).Margins.Left = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginLeft;
-							((DevExpress.XtraReports.UI.XtraReport)(object)repBankTalon).Margins.Right = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginRight;
-							repBankTalon.epos_id = System.Convert.ToInt32(row["fPOS_ID"]);
-							ReceiptPrintDialog pIncomeExpenseMini = new ReceiptPrintDialog
+							PluginForms.repBankTalon75 slip = new PluginForms.repBankTalon75();
+							((DevExpress.XtraReports.UI.XtraReport)(object)slip).Margins.Left = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginLeft;
+							((DevExpress.XtraReports.UI.XtraReport)(object)slip).Margins.Right = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginRight;
+							slip.epos_id = System.Convert.ToInt32(row["fPOS_ID"]);
+							ReceiptPrintDialog printDialog = new ReceiptPrintDialog
 							{
-								_project = text,
-								_complex = repBankTalon
+								_project = printerName,
+								_complex = slip
 							};
-							pIncomeExpenseMini.ShowDialog();
-							if (repBankTalon != null && !((DevExpress.XtraReports.UI.XRControl)(object)repBankTalon).IsDisposed)
+							printDialog.ShowDialog();
+							if (slip != null && !((DevExpress.XtraReports.UI.XRControl)(object)slip).IsDisposed)
 							{
-								((Component)(object)repBankTalon).Dispose();
+								((Component)(object)slip).Dispose();
 							}
-							((Component)(object)pIncomeExpenseMini).Dispose();
+							((Component)(object)printDialog).Dispose();
 						}
 						if (PluginInterface.FormPlugin.DefaultSettings.PrinterPaperWidth == 56)
 						{
-							PluginForms.repBankTalon56 repBankTalon2 = new PluginForms.repBankTalon56();
-							((DevExpress.XtraReports.UI.XtraReport)(object)repBankTalon2).Margins.Left = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginLeft;
-							((DevExpress.XtraReports.UI.XtraReport)(object)repBankTalon2).Margins.Right = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginRight;
-							repBankTalon2.epos_id = System.Convert.ToInt32(row["fPOS_ID"]);
-							ReceiptPrintDialog pIncomeExpenseMini2 = new ReceiptPrintDialog
+							PluginForms.repBankTalon56 slip = new PluginForms.repBankTalon56();
+							((DevExpress.XtraReports.UI.XtraReport)(object)slip).Margins.Left = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginLeft;
+							((DevExpress.XtraReports.UI.XtraReport)(object)slip).Margins.Right = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginRight;
+							slip.epos_id = System.Convert.ToInt32(row["fPOS_ID"]);
+							ReceiptPrintDialog printDialog = new ReceiptPrintDialog
 							{
-								_project = text,
-								_complex = repBankTalon2
+								_project = printerName,
+								_complex = slip
 							};
-							pIncomeExpenseMini2.ShowDialog();
-							if (repBankTalon2 != null && !((DevExpress.XtraReports.UI.XRControl)(object)repBankTalon2).IsDisposed)
+							printDialog.ShowDialog();
+							if (slip != null && !((DevExpress.XtraReports.UI.XRControl)(object)slip).IsDisposed)
 							{
-								((Component)(object)repBankTalon2).Dispose();
+								((Component)(object)slip).Dispose();
 							}
-							((Component)(object)pIncomeExpenseMini2).Dispose();
+							((Component)(object)printDialog).Dispose();
 						}
 					}
 					return;
@@ -940,12 +940,12 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 		isDialogOpen = true;
 		ND_Jor.PMain pMain = new ND_Jor.PMain();
 		pMain.Conn = base.Conn;
-		System.Data.DataTable dataTable = dataSet.Tables[ProductTableName].Copy();
-		dataTable.TableName = ProductTableName;
-		pMain.ds.Tables.Add(dataTable);
-		System.Data.DataTable dataTable2 = dataSet.Tables[barcodeTableName].Copy();
-		dataTable2.TableName = barcodeTableName;
-		pMain.ds.Tables.Add(dataTable2);
+		System.Data.DataTable productsCopy = dataSet.Tables[ProductTableName].Copy();
+		productsCopy.TableName = ProductTableName;
+		pMain.ds.Tables.Add(productsCopy);
+		System.Data.DataTable barcodesCopy = dataSet.Tables[barcodeTableName].Copy();
+		barcodesCopy.TableName = barcodeTableName;
+		pMain.ds.Tables.Add(barcodesCopy);
 		if (pMain.ShowDialog() == DialogResult.OK)
 		{
 			// When the journal dialog changed barcodes, its copy replaces the home barcode table,
@@ -956,50 +956,50 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 				{
 					dataSet.Tables.Remove(barcodeTableName);
 				}
-				System.Data.DataTable value = pMain.ds.Tables[barcodeTableName].Copy();
-				value.TableName = barcodeTableName;
-				dataSet.Tables.Add(value);
+				System.Data.DataTable changedBarcodes = pMain.ds.Tables[barcodeTableName].Copy();
+				changedBarcodes.TableName = barcodeTableName;
+				dataSet.Tables.Add(changedBarcodes);
 			}
 			ResetDocument(false);
 			foreach (System.Data.DataRow dataRow in pMain.ds.Tables[pMain.tDetails].Rows)
 			{
 				if (!FormPlugin.NULL.Contains(dataRow["fProduct_ID"]))
 				{
-					decimal d = 0m;
-					decimal d2 = default(decimal);
-					decimal d3 = default(decimal);
-					decimal num = 1m;
+					decimal count = 0m;
+					decimal salePrice = default(decimal);
+					decimal vatPrice = default(decimal);
+					decimal ratio = 1m;
 					if (!FormPlugin.NULL.Contains(dataRow["Count"]))
 					{
-						d = System.Convert.ToDecimal(dataRow["Count"]);
+						count = System.Convert.ToDecimal(dataRow["Count"]);
 					}
 					// Lines with a zero or missing count are skipped. Missing prices stay 0, and a
 					// missing or zero ratio is treated as 1.
-					if (!(d == 0m))
+					if (!(count == 0m))
 					{
 						if (!FormPlugin.NULL.Contains(dataRow["realSalePrice"]))
 						{
-							d2 = System.Convert.ToDecimal(dataRow["realSalePrice"]);
+							salePrice = System.Convert.ToDecimal(dataRow["realSalePrice"]);
 						}
 						if (!FormPlugin.NULL.Contains(dataRow["realVatPrice"]))
 						{
-							d3 = System.Convert.ToDecimal(dataRow["realVatPrice"]);
+							vatPrice = System.Convert.ToDecimal(dataRow["realVatPrice"]);
 						}
 						if (!FormPlugin.NULL.Contains(dataRow["iConvertRatio"]))
 						{
-							num = System.Convert.ToDecimal(dataRow["iConvertRatio"]);
+							ratio = System.Convert.ToDecimal(dataRow["iConvertRatio"]);
 						}
-						if (num == 0m)
+						if (ratio == 0m)
 						{
-							num = 1m;
+							ratio = 1m;
 						}
 						barcodeEdit.EditValue = dataRow["vProduct_Code"].ToString();
-						priceEdit.Value = d2;
-						quantityEdit.Value = d * num;
+						priceEdit.Value = salePrice;
+						quantityEdit.Value = count * ratio;
 						// Example: a count of 2, a ratio of 10 and a sale price of 500 put 20
 						// units in the quantity box and pass 5000 as the line price. The VAT
 						// amount is divided by count over ratio.
-						AddProductByBarcode(dataRow["vProduct_Code"].ToString(), d, -1m, d2 * num, d3 / (d / num), false, System.DBNull.Value);
+						AddProductByBarcode(dataRow["vProduct_Code"].ToString(), count, -1m, salePrice * ratio, vatPrice / (count / ratio), false, System.DBNull.Value);
 					}
 				}
 			}

@@ -280,27 +280,27 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         eJor.PMain p = new eJor.PMain();
         p.Conn = this.Conn;
         p.Owner = this;
-        // The dialog works on copies of the product and order tables, so the live sale stays
+        // The dialog works on copies of the product and barcode tables, so the live sale stays
         // untouched unless OK is pressed.
-        DataTable tDetails = dataSet.Tables[ProductTableName].Copy();
-        tDetails.TableName = ProductTableName;
-        p.ds.Tables.Add(tDetails);
-        DataTable tOrderNew = dataSet.Tables[barcodeTableName].Copy();
-        tOrderNew.TableName = barcodeTableName;
-        p.ds.Tables.Add(tOrderNew);
+        DataTable productsCopy = dataSet.Tables[ProductTableName].Copy();
+        productsCopy.TableName = ProductTableName;
+        p.ds.Tables.Add(productsCopy);
+        DataTable barcodesCopy = dataSet.Tables[barcodeTableName].Copy();
+        barcodesCopy.TableName = barcodeTableName;
+        p.ds.Tables.Add(barcodesCopy);
         if (p.ShowDialog() == DialogResult.OK)
         {
             if (p.IsDBChanged)
             {
-                // The old order table is removed before the edited copy is added, because a
+                // The old barcode table is removed before the edited copy is added, because a
                 // DataSet rejects two tables with the same name.
                 if (dataSet.Tables.IndexOf(barcodeTableName) >= 0)
                 {
                     dataSet.Tables.Remove(barcodeTableName);
                 }
-                DataTable tableOrder = p.ds.Tables[barcodeTableName].Copy();
-                tableOrder.TableName = barcodeTableName;
-                dataSet.Tables.Add(tableOrder);
+                DataTable changedBarcodes = p.ds.Tables[barcodeTableName].Copy();
+                changedBarcodes.TableName = barcodeTableName;
+                dataSet.Tables.Add(changedBarcodes);
             }
             // The order lines are cleared after OK, keeping the receipt, even when the database was
             // not changed.

@@ -554,9 +554,9 @@ public sealed partial class HomeForm : FormPlugin
 		if (!OfferEnabled)
 		{
 			bool hasOrderLines = false;
-			foreach (DataRow row2 in itemsTable.Rows)
+			foreach (DataRow row in itemsTable.Rows)
 			{
-				if (!NULL.Contains(row2[StringLookup.gk(-737748775)]) && row2[StringLookup.gk(-737748775)].ToString().Trim().Length > 0)
+				if (!NULL.Contains(row[StringLookup.gk(-737748775)]) && row[StringLookup.gk(-737748775)].ToString().Trim().Length > 0)
 				{
 					hasOrderLines = true;
 					break;
