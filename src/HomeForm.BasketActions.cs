@@ -22,8 +22,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         // to work with.
         if (!isLocked)
         {
-            DataTable dt = dataSet.Tables[ProductTableName].Copy();
-            frm.ds.Tables.Add(dt);
+            frm.ds.Tables.Add(dataSet.Tables[ProductTableName].Copy());
         }
 
         frm.Conn = Conn;
@@ -102,14 +101,11 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 
         productPhotoGrid.warehouse_id = DefaultSettings.active_warehouse_id;
 
-        DataTable products = new DataTable(productPhotoGrid.tProductList);
-        // The named table made just above is replaced by the copy, so the copy is renamed to
-        // tProductList; the same holds for the barcode table below.
-        products = dataSet.Tables[ProductTableName].Copy();
+        // The copies are renamed to the photo grid's own table names.
+        DataTable products = dataSet.Tables[ProductTableName].Copy();
         products.TableName = productPhotoGrid.tProductList;
 
-        DataTable barcodes = new DataTable(productPhotoGrid.tBarcodes);
-        barcodes = dataSet.Tables[barcodeTableName].Copy();
+        DataTable barcodes = dataSet.Tables[barcodeTableName].Copy();
         barcodes.TableName = productPhotoGrid.tBarcodes;
 
         productPhotoGrid.ds.Tables.Add(products);

@@ -218,7 +218,7 @@ public sealed partial class HomeForm : FormPlugin
         // Keys.D0 to Keys.D9 have the values 48 to 57, the top-row digit keys. Their typed
         // character is replaced by the digit, so a keyboard layout that puts letters on those keys
         // still enters digits. This relies on OnBarcodeKeyDown having stored lastKeyCode first.
-        if (((int)lastKeyCode >= 48) && ((int)lastKeyCode <= 57))
+        if ((lastKeyCode >= Keys.D0) && (lastKeyCode <= Keys.D9))
         {
             switch (lastKeyCode)
             {

@@ -23,11 +23,11 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 		};
 		pMain.ShowDialog();
 		// Balances are reloaded only when the dialog changed data and IsCalcMinus is on.
-		if (((PluginInterface.FormPlugin)pMain).IsDBChanged && PluginInterface.FormPlugin.DefaultSettings.IsCalcMinus)
+		if (pMain.IsDBChanged && PluginInterface.FormPlugin.DefaultSettings.IsCalcMinus)
 		{
 			PluginInterface.FormPlugin.ShowLoading(new PluginInterface.FLoadingForm.TheProcess(AutoLoadStockData), StringLookup.Get(-737741330));
 		}
-		((Component)(object)pMain).Dispose();
+		pMain.Dispose();
 		isDialogOpen = false;
 	}
 
@@ -39,7 +39,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			Conn = base.Conn
 		};
 		pMain.ShowDialog();
-		((Component)(object)pMain).Dispose();
+		pMain.Dispose();
 		isDialogOpen = false;
 	}
 
@@ -51,11 +51,11 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			Conn = base.Conn
 		};
 		pMain.ShowDialog();
-		if (((PluginInterface.FormPlugin)pMain).IsDBChanged && PluginInterface.FormPlugin.DefaultSettings.IsCalcMinus)
+		if (pMain.IsDBChanged && PluginInterface.FormPlugin.DefaultSettings.IsCalcMinus)
 		{
 			PluginInterface.FormPlugin.ShowLoading(new PluginInterface.FLoadingForm.TheProcess(AutoLoadStockData), StringLookup.Get(-737741330));
 		}
-		((Component)(object)pMain).Dispose();
+		pMain.Dispose();
 		isDialogOpen = false;
 	}
 
@@ -67,7 +67,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			Conn = base.Conn
 		};
 		pMain.ShowDialog();
-		((Component)(object)pMain).Dispose();
+		pMain.Dispose();
 		isDialogOpen = false;
 	}
 
@@ -79,7 +79,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			Conn = base.Conn
 		};
 		pMain.ShowDialog();
-		((Component)(object)pMain).Dispose();
+		pMain.Dispose();
 		isDialogOpen = false;
 	}
 
@@ -91,7 +91,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			Conn = base.Conn
 		};
 		pMain.ShowDialog();
-		((Component)(object)pMain).Dispose();
+		pMain.Dispose();
 		isDialogOpen = false;
 	}
 
@@ -103,7 +103,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			Conn = base.Conn
 		};
 		pMain.ShowDialog();
-		((Component)(object)pMain).Dispose();
+		pMain.Dispose();
 		isDialogOpen = false;
 	}
 
@@ -115,7 +115,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			Conn = base.Conn
 		};
 		pMain.ShowDialog();
-		((Component)(object)pMain).Dispose();
+		pMain.Dispose();
 		isDialogOpen = false;
 	}
 
@@ -128,11 +128,11 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 		};
 		pMain.ShowDialog();
 		// Here the reload depends on is_refresh_home_auto instead of IsCalcMinus.
-		if (((PluginInterface.FormPlugin)pMain).IsDBChanged && PluginInterface.FormPlugin.DefaultSettings.is_refresh_home_auto)
+		if (pMain.IsDBChanged && PluginInterface.FormPlugin.DefaultSettings.is_refresh_home_auto)
 		{
 			PluginInterface.FormPlugin.ShowLoading(new PluginInterface.FLoadingForm.TheProcess(AutoLoadStockData), StringLookup.Get(-737741330));
 		}
-		((Component)(object)pMain).Dispose();
+		pMain.Dispose();
 		isDialogOpen = false;
 	}
 
@@ -144,11 +144,11 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			Conn = base.Conn
 		};
 		pMain.ShowDialog();
-		if (((PluginInterface.FormPlugin)pMain).IsDBChanged && PluginInterface.FormPlugin.DefaultSettings.is_refresh_home_auto)
+		if (pMain.IsDBChanged && PluginInterface.FormPlugin.DefaultSettings.is_refresh_home_auto)
 		{
 			PluginInterface.FormPlugin.ShowLoading(new PluginInterface.FLoadingForm.TheProcess(AutoLoadStockData), StringLookup.Get(-737741330));
 		}
-		((Component)(object)pMain).Dispose();
+		pMain.Dispose();
 		isDialogOpen = false;
 	}
 
@@ -160,7 +160,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			Conn = base.Conn
 		};
 		pMain.ShowDialog();
-		((Component)(object)pMain).Dispose();
+		pMain.Dispose();
 		isDialogOpen = false;
 	}
 
@@ -172,7 +172,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			Conn = base.Conn
 		};
 		pMain.ShowDialog();
-		((Component)(object)pMain).Dispose();
+		pMain.Dispose();
 		isDialogOpen = false;
 	}
 
@@ -185,9 +185,9 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 		{
 			buyMainForm = new Sto_Order_Buy.PMain();
 		}
-		((FormPlugin)(object)buyMainForm).Conn = base.Conn;
+		buyMainForm.Conn = base.Conn;
 		buyMainForm.ShowDialog();
-		((Component)(object)buyMainForm).Dispose();
+		buyMainForm.Dispose();
 		buyMainForm = null;
 		isDialogOpen = false;
 	}
@@ -200,7 +200,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			Conn = base.Conn
 		};
 		pMain.ShowDialog();
-		((Component)(object)pMain).Dispose();
+		pMain.Dispose();
 		isDialogOpen = false;
 	}
 
@@ -212,7 +212,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			Conn = base.Conn
 		};
 		pMain.ShowDialog();
-		((Component)(object)pMain).Dispose();
+		pMain.Dispose();
 		isDialogOpen = false;
 	}
 
@@ -223,9 +223,9 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 		{
 			offerDialog = new Sto_Order_Offer.PMain();
 		}
-		((FormPlugin)(object)offerDialog).Conn = base.Conn;
+		offerDialog.Conn = base.Conn;
 		offerDialog.ShowDialog();
-		((Component)(object)offerDialog).Dispose();
+		offerDialog.Dispose();
 		offerDialog = null;
 		isDialogOpen = false;
 	}
@@ -238,7 +238,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			Conn = base.Conn
 		};
 		pMain.ShowDialog();
-		((Component)(object)pMain).Dispose();
+		pMain.Dispose();
 		isDialogOpen = false;
 	}
 
@@ -275,25 +275,17 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 
 	private void ShowHomeMessageFull(string msg, FormPlugin.HomeMessageType homeMessageType, Color color, bool bold, TOnCustomMsgClick onCustomMsgClick, string customMsgKey, Font font)
 	{
-		Color color2 = color;
-		Font font2 = font;
-		bool bold2 = bold;
-		string msg2 = msg;
-		HomeForm formHome = this;
-		FormPlugin.HomeMessageType homeMessageType2 = homeMessageType;
-		string customMsgKey2 = customMsgKey;
-		TOnCustomMsgClick onCustomMsgClick2 = onCustomMsgClick;
 		// Nothing is shown once Program.IsInitialized is true.
 		if (Program.IsInitialized)
 		{
 			return;
 		}
 		LabelControl label = null;
-		foreach (Control control in formHome.messagePanel.Controls)
+		foreach (Control control in messagePanel.Controls)
 		{
 			// An existing label is matched by its tag, which is the message type plus the custom
 			// key. Each type and key pair therefore owns one label that is updated in place.
-			if (!FormPlugin.NULL.Contains(control.Tag) && control.Tag.ToString() == homeMessageType2.ToString() + customMsgKey2)
+			if (!FormPlugin.NULL.Contains(control.Tag) && control.Tag.ToString() == homeMessageType.ToString() + customMsgKey)
 			{
 				label = (LabelControl)control;
 				break;
@@ -303,33 +295,33 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 		{
 			// The style is redrawn only when color, font or boldness changed, which avoids
 			// repainting on every status update.
-			if (label.ForeColor != color2 || (label.Font != null && font2 != null && label.Font != font2) || (font2 == null && label.Font.Bold != bold2))
+			if (label.ForeColor != color || (label.Font != null && font != null && label.Font != font) || (font == null && label.Font.Bold != bold))
 			{
 				// BeginInvoke posts the change to the panel's UI thread, so this method can be
 				// called from the loading worker.
-				formHome.messagePanel.BeginInvoke((Action)delegate
+				messagePanel.BeginInvoke((Action)delegate
 				{
-					label.ForeColor = color2;
-					label.Cursor = ((onCustomMsgClick2 != null || homeMessageType2 == FormPlugin.HomeMessageType.Notification) ? Cursors.Hand : Cursors.Default);
-					if (font2 == null)
+					label.ForeColor = color;
+					label.Cursor = ((onCustomMsgClick != null || homeMessageType == FormPlugin.HomeMessageType.Notification) ? Cursors.Hand : Cursors.Default);
+					if (font == null)
 					{
-						label.Font = new Font(label.Font, bold2 ? (label.Font.Style | FontStyle.Bold) : (label.Font.Style & ~FontStyle.Bold));
+						label.Font = new Font(label.Font, bold ? (label.Font.Style | FontStyle.Bold) : (label.Font.Style & ~FontStyle.Bold));
 					}
 					else
 					{
-						label.Font = font2;
+						label.Font = font;
 					}
 				});
 			}
-			if (label.Text != msg2)
+			if (label.Text != msg)
 			{
 				// Posting can throw when the panel handle is gone, for example while the form is
 				// closing. The message is then dropped.
 				try
 				{
-					formHome.messagePanel.BeginInvoke((Action)delegate
+					messagePanel.BeginInvoke((Action)delegate
 					{
-						label.Text = msg2;
+						label.Text = msg;
 					});
 				}
 				catch
@@ -340,29 +332,29 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 		}
 		try
 		{
-			formHome.messagePanel.BeginInvoke((Action)delegate
+			messagePanel.BeginInvoke((Action)delegate
 			{
 				LabelControl newLabel = new LabelControl
 				{
 					Appearance = 
 					{
-						ForeColor = color2,
+						ForeColor = color,
 						BackColor = Color.Transparent
 					},
 					AutoSizeMode = LabelAutoSizeMode.None,
 					Width = 400,
-					Font = ((font2 == null) ? new Font(DefaultSettings.App_MsgLabel_Font1, FontStyle.Underline | (bold2 ? FontStyle.Bold : FontStyle.Regular)) : font2),
-					Cursor = ((onCustomMsgClick2 != null || homeMessageType2 == FormPlugin.HomeMessageType.Notification) ? Cursors.Hand : Cursors.Default),
+					Font = ((font == null) ? new Font(DefaultSettings.App_MsgLabel_Font1, FontStyle.Underline | (bold ? FontStyle.Bold : FontStyle.Regular)) : font),
+					Cursor = ((onCustomMsgClick != null || homeMessageType == FormPlugin.HomeMessageType.Notification) ? Cursors.Hand : Cursors.Default),
 					Anchor = AnchorStyles.Right,
 					AutoEllipsis = true,
 					AllowHtmlString = true,
-					Tag = (homeMessageType2.ToString() + customMsgKey2),
-					Name = (homeMessageType2.ToString() + customMsgKey2),
-					Text = msg2
+					Tag = (homeMessageType.ToString() + customMsgKey),
+					Name = (homeMessageType.ToString() + customMsgKey),
+					Text = msg
 				};
 				// The click kind passed on is 2 for notifications, 1 when a click handler is given
 				// and 0 otherwise.
-				CreateHomeMsgLabel(newLabel, (homeMessageType2 == FormPlugin.HomeMessageType.Notification) ? 2 : ((onCustomMsgClick2 != null) ? 1 : 0), customMsgKey2, onCustomMsgClick2);
+				CreateHomeMsgLabel(newLabel, (homeMessageType == FormPlugin.HomeMessageType.Notification) ? 2 : ((onCustomMsgClick != null) ? 1 : 0), customMsgKey, onCustomMsgClick);
 			});
 		}
 		catch
@@ -443,8 +435,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 		fInform.Is_In_Offline_Mode = GetOfflineMode();
 		// The inform dialog gets a copy, so its filters and edits do not change the sale screen's
 		// product table.
-		DataTable value = dataSet.Tables[ProductTableName].Copy();
-		fInform.ds.Tables.Add(value);
+		fInform.ds.Tables.Add(dataSet.Tables[ProductTableName].Copy());
 		fInform.gcGridByProduct.DataSource = fInform.ds.Tables[ProductTableName];
 		fInform.gvGridByProduct.ActiveFilterString = "iID <> -99";
 		fInform.gcGridZahialah.DataSource = fInform.ds.Tables[ProductTableName];
@@ -455,7 +446,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 		{
 			PluginInterface.FormPlugin.ShowLoading(new PluginInterface.FLoadingForm.TheProcess(AutoLoadStockData), StringLookup.Get(-737741330));
 		}
-		((Component)(object)fInform).Dispose();
+		fInform.Dispose();
 	}
 
 	private void AutoLoadStockData()
@@ -505,8 +496,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			// is created on the first offline load.
 			if (dataSet.Tables.IndexOf(barcodeTableName) < 0)
 			{
-				DataTable table = new DataTable(barcodeTableName);
-				dataSet.Tables.Add(table);
+				dataSet.Tables.Add(new DataTable(barcodeTableName));
 			}
 			try
 			{
@@ -549,8 +539,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			{
 				if (dataSet.Tables.IndexOf(ProductTableName) < 0)
 				{
-					DataTable table2 = new DataTable(ProductTableName);
-					dataSet.Tables.Add(table2);
+					dataSet.Tables.Add(new DataTable(ProductTableName));
 				}
 				try
 				{
@@ -571,11 +560,9 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 				// The photo grid gets its own copies, so its edits and filters never touch the
 				// sale screen's tables. Old tables with the same names are removed first because a
 				// DataSet rejects duplicate table names.
-				System.Data.DataTable productsCopy = new System.Data.DataTable(productPhotoGrid.tProductList);
-				productsCopy = dataSet.Tables[ProductTableName].Copy();
+				System.Data.DataTable productsCopy = dataSet.Tables[ProductTableName].Copy();
 				productsCopy.TableName = productPhotoGrid.tProductList;
-				System.Data.DataTable barcodesCopy = new System.Data.DataTable(productPhotoGrid.tBarcodes);
-				barcodesCopy = dataSet.Tables[barcodeTableName].Copy();
+				System.Data.DataTable barcodesCopy = dataSet.Tables[barcodeTableName].Copy();
 				barcodesCopy.TableName = productPhotoGrid.tBarcodes;
 				if (productPhotoGrid.ds.Tables.IndexOf(productPhotoGrid.tProductList) >= 0)
 				{
@@ -690,7 +677,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 				offlineSaleDate = base.ReviseDateTime(fTulbur_Offline.deDate.DateTime, fTulbur_Offline.systemdate, false);
 				paidEdit.Value = fTulbur_Offline.tbTulsunDun.Value;
 				changeEdit.Value = fTulbur_Offline.tbHariult.Value;
-				((Component)(object)fTulbur_Offline).Dispose();
+				fTulbur_Offline.Dispose();
 				isPaymentDone = true;
 				if (PluginInterface.FormPlugin.DefaultSettings.IsPrintBarimt)
 				{
@@ -700,7 +687,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			}
 			else
 			{
-				((Component)(object)fTulbur_Offline).Dispose();
+				fTulbur_Offline.Dispose();
 			}
 		}
 		isDialogOpen = false;
@@ -761,7 +748,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			}
 			// Every row must have the same fStore_ID as the first row. Each row that differs adds
 			// its own message.
-			string firstStoreId = 0.ToString();
+			string firstStoreId = "0";
 			if (itemsTable.Rows.Count > 0)
 			{
 				firstStoreId = itemsTable.Rows[0]["fStore_ID"].ToString();
@@ -804,7 +791,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			bool isForcePrint = fTulbur.IsForcePrint;
 			paidEdit.Value = fTulbur.tbTulsunDun.Value;
 			changeEdit.Value = fTulbur.tbHariult.Value;
-			((Component)(object)fTulbur).Dispose();
+			fTulbur.Dispose();
 			isPaymentDone = true;
 			if (EMD_Staffs.Actions.emd_receipt != null)
 			{
@@ -841,8 +828,8 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 						if (PluginInterface.FormPlugin.DefaultSettings.PrinterPaperWidth == 76)
 						{
 							PluginForms.repBankTalon75 slip = new PluginForms.repBankTalon75();
-							((DevExpress.XtraReports.UI.XtraReport)(object)slip).Margins.Left = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginLeft;
-							((DevExpress.XtraReports.UI.XtraReport)(object)slip).Margins.Right = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginRight;
+							slip.Margins.Left = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginLeft;
+							slip.Margins.Right = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginRight;
 							slip.epos_id = System.Convert.ToInt32(row["fPOS_ID"]);
 							ReceiptPrintDialog printDialog = new ReceiptPrintDialog
 							{
@@ -850,17 +837,17 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 								_complex = slip
 							};
 							printDialog.ShowDialog();
-							if (slip != null && !((DevExpress.XtraReports.UI.XRControl)(object)slip).IsDisposed)
+							if (slip != null && !slip.IsDisposed)
 							{
-								((Component)(object)slip).Dispose();
+								slip.Dispose();
 							}
-							((Component)(object)printDialog).Dispose();
+							printDialog.Dispose();
 						}
 						if (PluginInterface.FormPlugin.DefaultSettings.PrinterPaperWidth == 56)
 						{
 							PluginForms.repBankTalon56 slip = new PluginForms.repBankTalon56();
-							((DevExpress.XtraReports.UI.XtraReport)(object)slip).Margins.Left = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginLeft;
-							((DevExpress.XtraReports.UI.XtraReport)(object)slip).Margins.Right = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginRight;
+							slip.Margins.Left = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginLeft;
+							slip.Margins.Right = PluginInterface.FormPlugin.DefaultSettings.BarimtMarginRight;
 							slip.epos_id = System.Convert.ToInt32(row["fPOS_ID"]);
 							ReceiptPrintDialog printDialog = new ReceiptPrintDialog
 							{
@@ -868,11 +855,11 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 								_complex = slip
 							};
 							printDialog.ShowDialog();
-							if (slip != null && !((DevExpress.XtraReports.UI.XRControl)(object)slip).IsDisposed)
+							if (slip != null && !slip.IsDisposed)
 							{
-								((Component)(object)slip).Dispose();
+								slip.Dispose();
 							}
-							((Component)(object)printDialog).Dispose();
+							printDialog.Dispose();
 						}
 					}
 					return;
@@ -886,7 +873,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			{
 				ResetDocument();
 			}
-			((Component)(object)fTulbur).Dispose();
+			fTulbur.Dispose();
 			if (EMD_Staffs.Actions.emd_receipt != null)
 			{
 				if (EMD_Staffs.Actions.emd_receipt.receiptDetails != null)
@@ -975,7 +962,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 					}
 					// Lines with a zero or missing count are skipped. Missing prices stay 0, and a
 					// missing or zero ratio is treated as 1.
-					if (!(count == 0m))
+					if (count != 0m)
 					{
 						if (!FormPlugin.NULL.Contains(dataRow["realSalePrice"]))
 						{
@@ -1007,7 +994,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 			// receipt is dropped.
 			if (itemsTable.Rows.Count > 0)
 			{
-				((Component)(object)pMain).Dispose();
+				pMain.Dispose();
 				ConfirmPayment(null, null);
 			}
 			else if (EMD_Staffs.Actions.emd_receipt != null)
@@ -1030,7 +1017,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 		// The dialog may already be disposed before payment, so the check avoids a second dispose.
 		if (pMain != null && !pMain.IsDisposed)
 		{
-			((Component)(object)pMain).Dispose();
+			pMain.Dispose();
 		}
 		isDialogOpen = false;
 	}

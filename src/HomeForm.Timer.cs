@@ -111,9 +111,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         if (!isActionDispatched)
         {
             isActionDispatched = true;
-            string _GUID = autoOpenModule;
-
-            switch (_GUID)
+            switch (autoOpenModule)
             {
                 case "assets49533999":
                     OpenAccountClose(null, null);
@@ -322,7 +320,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
                     {
                         pos_order_qty = Convert.ToDecimal(dr["pos_order_qty"]);
                     }
-                    if (pos_order_qty != Convert.ToDecimal(0))
+                    if (pos_order_qty != decimal.Zero)
                     {
                         if (!FormPlugin.NULL.Contains(dr["pos_unit_price"]))
                         {

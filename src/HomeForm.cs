@@ -758,9 +758,8 @@ public sealed partial class HomeForm : FormPlugin
 		{
 			unitFactor = decimal.One;
 		}
-		decimal unitPrice = default(decimal);
 		// An explicit price override skips the quantity-based price calculation completely.
-		unitPrice = ((priceOverride != null) ? Convert.ToDecimal(priceOverride) : CalculateUnitPrice(quantity, orderRow));
+		decimal unitPrice = ((priceOverride != null) ? Convert.ToDecimal(priceOverride) : CalculateUnitPrice(quantity, orderRow));
 		if (existingRows.Length == 0)
 		{
 			DataRow newRow = itemsTable.NewRow();
@@ -796,8 +795,7 @@ public sealed partial class HomeForm : FormPlugin
 			{
 				if (!NULL.Contains(orderRow[StringLookup.gk(-737748068)]) && orderRow[StringLookup.gk(-737748068)].ToString().Trim().Length > 0)
 				{
-					DataRow line = newRow;
-					line[StringLookup.gk(-737748068)] = line[StringLookup.gk(-737748068)]?.ToString() + StringLookup.gk(-737749607) + orderRow[StringLookup.gk(-737749643)].ToString().Trim();
+					newRow[StringLookup.gk(-737748068)] = newRow[StringLookup.gk(-737748068)]?.ToString() + StringLookup.gk(-737749607) + orderRow[StringLookup.gk(-737749643)].ToString().Trim();
 				}
 				else
 				{
