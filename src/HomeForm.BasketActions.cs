@@ -18,9 +18,9 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
     private void OpenPriceViewer(object sender, EventArgs e)
     {
         AdsPanel.FSeePrice frm = new AdsPanel.FSeePrice();
-        // While the screen is locked the viewer gets no product table and has only the connection
-        // to work with.
-        if (!isLocked)
+        // With several warehouses the viewer gets no product table and has only the connection to
+        // work with.
+        if (!hasSeveralWarehouses)
         {
             frm.ds.Tables.Add(dataSet.Tables[ProductTableName].Copy());
         }
@@ -131,7 +131,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
             OnQtyKeyDown(quantityEdit, enterKey);
     }
 
-    private void BuildSummaryTable(object sender, EventArgs e)
+    private void PrintBasketPriceLabels(object sender, EventArgs e)
     {
         if (itemsTable.Rows.Count == 0)
         {
@@ -237,7 +237,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         isDialogOpen = false;
     }
 
-    private void RefreshList(object sender, EventArgs e)
+    private void OnCashRegistersClick(object sender, EventArgs e)
     {
         OpenKass(null, null);
     }
@@ -317,7 +317,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         f.Dispose();
     }
 
-    private void RefreshGrid(object sender, EventArgs e)
+    private void OnConfirmPaymentClick(object sender, EventArgs e)
     {
         ConfirmPayment(null, null);
     }
@@ -346,12 +346,12 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         productPhotoGrid.tbName.SelectAll();
     }
 
-    private void ReloadAll(object sender, EventArgs e)
+    private void OnReprintClick(object sender, EventArgs e)
     {
         PrintLastReceipt(null, null);
     }
 
-    private void ShowOrPrintList(object sender, EventArgs e)
+    private void PrintReceiptWithoutVat(object sender, EventArgs e)
     {
         if (!GetOfflineMode())
             PrintTalonsWithoutVat(-1);
@@ -359,7 +359,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
             PrintOfflineLines(-1);
     }
 
-    private void PrintLabelsIfWidthValid(object sender, EventArgs e)
+    private void PrintInvoiceIfA5(object sender, EventArgs e)
     {
         if (DocumentFullId == string.Empty)
             return;
@@ -373,7 +373,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         PrintNehemjleh();
     }
 
-    private void ShowSearchResults(object sender, EventArgs e)
+    private void PrintCashOrderIfSaved(object sender, EventArgs e)
     {
         if (DocumentFullId == string.Empty)
         {
@@ -443,7 +443,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         }
     }
 
-    private void RefreshSummary(object sender, EventArgs e)
+    private void OnNdJournalClick(object sender, EventArgs e)
     {
         OpenNdJournal(null, null);
     }
@@ -453,9 +453,9 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         OpenPriceViewer(null, null);
     }
 
-    private void OnBuildSummaryClick(object sender, EventArgs e)
+    private void OnPrintPriceLabelsClick(object sender, EventArgs e)
     {
-        BuildSummaryTable(null, null);
+        PrintBasketPriceLabels(null, null);
     }
 
     private void OnLoadGroupClick(object sender, EventArgs e)
@@ -490,7 +490,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         }
     }
 
-    private void ApplyMarkupPercent(object sender, EventArgs e)
+    private void ApplyFixedDiscount(object sender, EventArgs e)
     {
         if (gridView.RowCount == 0)
             return;
@@ -519,9 +519,9 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         f.Dispose();
     }
 
-    private void OnApplyMarkupClick(object sender, EventArgs e)
+    private void OnApplyDiscountClick(object sender, EventArgs e)
     {
-        ApplyMarkupPercent(null, null);
+        ApplyFixedDiscount(null, null);
     }
 
     private void OpenThirdPartyTool(object sender, EventArgs e)

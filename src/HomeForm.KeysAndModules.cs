@@ -514,7 +514,7 @@ public sealed partial class HomeForm : FormPlugin
         isDialogOpen = false;
     }
 
-    private void ExportToFolderWithTriggers(object sender, EventArgs e)
+    private void ImportMovesWithTriggers(object sender, EventArgs e)
     {
         if (FormPlugin.DefaultSettings.ExportImport_Folder.Trim() == String.Empty)
         {

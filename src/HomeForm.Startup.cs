@@ -385,8 +385,8 @@ public sealed partial class HomeForm : FormPlugin
         if (!GetOfflineMode())
         {
             // web update
-            webdata.bytesDownloaded -= new BytesDownloadedEventHandler(LogMessage);
-            webdata.bytesDownloaded += new BytesDownloadedEventHandler(LogMessage);
+            webdata.bytesDownloaded -= new BytesDownloadedEventHandler(CountDownloadedBytes);
+            webdata.bytesDownloaded += new BytesDownloadedEventHandler(CountDownloadedBytes);
             webdata.onWriteLog -= new TOnWriteLog(WriteLog);
             webdata.onWriteLog += new TOnWriteLog(WriteLog);
             //
@@ -761,10 +761,10 @@ public sealed partial class HomeForm : FormPlugin
             // multiple warehouse ehlj bga esehiig shalgana
             if (dataSet.Tables["tsal_sett_staffs"].Rows.Count > 1)
             {
-                isLocked = true;
+                hasSeveralWarehouses = true;
             }
 
-            if (!isLocked)
+            if (!hasSeveralWarehouses)
             {
                 logFilterMenuItem.Visible = false;
             }

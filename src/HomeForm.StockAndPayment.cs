@@ -625,7 +625,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 	/// columns, then resets the document. Nothing is done while the ads panel forbids this key
 	/// action.
 	/// </summary>
-	private void ProcessGridRows(object sender, EventArgs e)
+	private void LogAndClearAllRows(object sender, EventArgs e)
 	{
 		if (AdsPanel.AdsPanel.is_forbid_posmain_f8)
 		{
@@ -903,12 +903,12 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 		}
 	}
 
-	private void PrintOne(object sender, EventArgs e)
+	private void OnEditQtyClick(object sender, EventArgs e)
 	{
 		EditFocusedQty(null, null);
 	}
 
-	private void PrintTwo(object sender, EventArgs e)
+	private void OnDeleteRowClick(object sender, EventArgs e)
 	{
 		DeleteFocusedRow(null, null);
 	}

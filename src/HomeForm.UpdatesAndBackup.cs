@@ -68,7 +68,7 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
         }
     }
 
-    private void LogMessage(ByteArgs args)
+    private void CountDownloadedBytes(ByteArgs args)
     {
         bytesTotal = args.total;
         if (bytesDone + args.downloaded <= bytesTotal)

@@ -36,7 +36,7 @@ public sealed partial class HomeForm : FormPlugin
 
 	public bool CostEnabled;
 
-	private bool isLocked;
+	private bool hasSeveralWarehouses;
 
 	private bool StockEnabled;
 
