@@ -131,12 +131,11 @@ public sealed partial class HomeForm : FormPlugin
                             FAddBarcode CreateBarcode = new FAddBarcode();
                             CreateBarcode.Conn = this.Conn;
                             CreateBarcode.tbBarcode.Text = barcodeEdit.Text.Trim();
-                            DataTable gvs = new DataTable();
                             // The lookups get a copy of the product table, so anything the dialog
                             // does to its data source does not touch the table bound to this form.
-                            gvs = this.dataSet.Tables[ProductTableName].Copy();
-                            CreateBarcode.lueProductCode.Properties.DataSource = gvs;
-                            CreateBarcode.lueProductName.Properties.DataSource = gvs;
+                            DataTable productsCopy = this.dataSet.Tables[ProductTableName].Copy();
+                            CreateBarcode.lueProductCode.Properties.DataSource = productsCopy;
+                            CreateBarcode.lueProductName.Properties.DataSource = productsCopy;
                             if (CreateBarcode.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                             {
                                 // Stock is reloaded before the barcode box is refilled, so the new

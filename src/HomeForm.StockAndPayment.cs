@@ -953,8 +953,8 @@ public sealed partial class HomeForm : PluginInterface.FormPlugin
 				if (!FormPlugin.NULL.Contains(dataRow["fProduct_ID"]))
 				{
 					decimal count = 0m;
-					decimal salePrice = default(decimal);
-					decimal vatPrice = default(decimal);
+					decimal salePrice = 0m;
+					decimal vatPrice = 0m;
 					decimal ratio = 1m;
 					if (!FormPlugin.NULL.Contains(dataRow["Count"]))
 					{

@@ -521,8 +521,8 @@ public sealed partial class HomeForm : FormPlugin
 		// is still updated.
 		if (!isPaymentDone)
 		{
-			decimal priceTotal = default(decimal);
-			decimal costTotal = default(decimal);
+			decimal priceTotal = 0m;
+			decimal costTotal = 0m;
 			foreach (DataRow row in itemsTable.Rows)
 			{
 				priceTotal = Convert.ToDecimal(row[StringLookup.gk(-737748819)]) * Convert.ToDecimal(row[StringLookup.gk(-737748825)]) + priceTotal;
@@ -886,7 +886,7 @@ public sealed partial class HomeForm : FormPlugin
 			{
 				if (!NULL.Contains(productRow[StringLookup.gk(-737748775)]) && productRow[StringLookup.gk(-737748775)].ToString().Length > 0 && !NULL.Contains(productRow[StringLookup.gk(-737748792)]))
 				{
-					decimal minQuantity = default(decimal);
+					decimal minQuantity = 0m;
 					if (!NULL.Contains(productRow[StringLookup.gk(-737748038)]))
 					{
 						minQuantity = Convert.ToDecimal(productRow[StringLookup.gk(-737748038)]);
