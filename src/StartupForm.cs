@@ -39,29 +39,29 @@ public sealed partial class StartupForm : Form
 
     private IContainer components;
 
-    private TextEdit textEdit2;
+    private TextEdit passwordEdit;
 
-    private SimpleButton simpleButton1;
+    private SimpleButton exitButton;
 
-    private SimpleButton simpleButton2;
+    private SimpleButton loginButton;
 
-    private EmptySpaceItem emptySpaceItem1;
+    private EmptySpaceItem emptySpaceItem;
 
     public ComboBoxEdit nameCombo;
 
-    private LabelControl labelControl1;
+    private LabelControl userNameLabel;
 
-    private LabelControl labelControl2;
+    private LabelControl passwordLabel;
 
-    private LabelControl uioUserLbl;
+    private LabelControl siteLabel;
 
-    private LabelControl labelControl3;
+    private LabelControl titleLabel;
 
-    private Panel panel1;
+    private Panel bannerPanel;
 
-    private PictureEdit pictureEdit;
+    private PictureEdit remoteSupportPicture;
 
-    private Timer timer1;
+    private Timer bannerTimer;
 
     private LookUpEdit db_lookup_ctl;
     
@@ -100,9 +100,9 @@ public sealed partial class StartupForm : Form
         }
     }
 
-    private void LoginForm_Load(object sender, EventArgs e)
+    private void StartupForm_Load(object sender, EventArgs e)
     {
-        textEdit2.Properties.PasswordChar = '*';
+        passwordEdit.Properties.PasswordChar = '*';
         bool flag = false;
         try
         {
@@ -166,10 +166,10 @@ public sealed partial class StartupForm : Form
             // This fallback covers a missing folder, no usable banner and an unreadable image.
             BackgroundImage = (Image)PluginInterface._static.rm.GetObject("MainForm_BG_IMAGE");
         }
-        pictureEdit.Image = (Image)PluginInterface._static.rm.GetObject("LoginForm_LoginBox");
+        remoteSupportPicture.Image = (Image)PluginInterface._static.rm.GetObject("LoginForm_LoginBox");
     }
 
-    private void LoginForm_Shown(object sender, EventArgs e)
+    private void StartupForm_Shown(object sender, EventArgs e)
     {
         if (!FormPlugin.DefaultSettings.is_OF_DB && FormPlugin.is_db_online)
         {
@@ -188,29 +188,28 @@ public sealed partial class StartupForm : Form
                 db_lookup_ctl.Visible = true;
             }
         }
-        timer1.Start();
+        bannerTimer.Start();
     }
 
-    private void timer1_Tick(object sender, EventArgs e)
+    private void bannerTimer_Tick(object sender, EventArgs e)
     {
         // The timer polls until a banner was picked, a token exists and the banner id is positive.
         // Stopping first means the fetch starts only once.
         if (path != string.Empty && FormPlugin.orion_token != string.Empty && count1 > 0)
         {
-            timer1.Stop();
+            bannerTimer.Stop();
             if (worker == null)
             {
                 worker = new BackgroundWorker();
-                // Both handlers are LoginForm_Load overloads, chosen by their argument types.
                 // DoWork runs off the UI thread, and the completion handler runs back on it.
-                worker.DoWork += new DoWorkEventHandler(LoginForm_Load);
-                worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(LoginForm_Load);
+                worker.DoWork += new DoWorkEventHandler(bannerWorker_DoWork);
+                worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bannerWorker_RunWorkerCompleted);
             }
             worker.RunWorkerAsync();
         }
     }
 
-    private void LoginForm_Load(object sender, DoWorkEventArgs e)
+    private void bannerWorker_DoWork(object sender, DoWorkEventArgs e)
     {
         FormPlugin formPlugin = new FormPlugin();
         ds.Tables.Clear();
@@ -220,7 +219,7 @@ public sealed partial class StartupForm : Form
         formPlugin.Dispose();
     }
 
-    private void LoginForm_Load(object sender, RunWorkerCompletedEventArgs e)
+    private void bannerWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
         if (!output.is_succeeded)
         {
@@ -260,7 +259,7 @@ public sealed partial class StartupForm : Form
         }
     }
 
-    private void textEdit2_KeyDown(object sender, KeyEventArgs e)
+    private void passwordEdit_KeyDown(object sender, KeyEventArgs e)
     {
         if (e.KeyCode == Keys.Return)
         {
@@ -268,13 +267,13 @@ public sealed partial class StartupForm : Form
         }
     }
 
-    private void simpleButton2_Click(object sender, EventArgs e)
+    private void loginButton_Click(object sender, EventArgs e)
     {
         if (nameCombo.Text.Trim().Length == 0)
         {
             MessageBox.Show(this, "Хэрэглэгчийн нэрийг оруулна уу?");
         }
-        else if (textEdit2.Text.Length == 0)
+        else if (passwordEdit.Text.Length == 0)
         {
             MessageBox.Show(this, "Нууц үгээ оруулна уу?");
         }
@@ -312,12 +311,12 @@ public sealed partial class StartupForm : Form
         }
     }
 
-    private void simpleButton1_Click(object sender, EventArgs e)
+    private void siteLabel_Click(object sender, EventArgs e)
     {
         Process.Start("http://m.vendor.example");
     }
 
-    private void pictureBox1_Click(object sender, EventArgs e)
+    private void bannerPanel_Click(object sender, EventArgs e)
     {
         if (lastTime == string.Empty)
         {
@@ -329,7 +328,7 @@ public sealed partial class StartupForm : Form
         }
     }
 
-    private void pictureEdit_Click(object sender, EventArgs e)
+    private void remoteSupportPicture_Click(object sender, EventArgs e)
     {
         string text = string.Empty;
         string pathRoot = Path.GetPathRoot(Environment.SystemDirectory);
@@ -375,14 +374,14 @@ public sealed partial class StartupForm : Form
         }
     }
 
-    private void pictureEdit_MouseHover(object sender, EventArgs e)
+    private void remoteSupportPicture_MouseHover(object sender, EventArgs e)
     {
-        pictureEdit.BackColor = Color.Green;
+        remoteSupportPicture.BackColor = Color.Green;
     }
 
-    private void pictureEdit_MouseLeave(object sender, EventArgs e)
+    private void remoteSupportPicture_MouseLeave(object sender, EventArgs e)
     {
-        pictureEdit.BackColor = Color.Transparent;
+        remoteSupportPicture.BackColor = Color.Transparent;
     }
 
     private void db_lookup_ctl_EditValueChanged(object sender, EventArgs e)
@@ -487,54 +486,54 @@ public sealed partial class StartupForm : Form
     private void InitializeComponent()
     {
         components = new System.ComponentModel.Container();
-        simpleButton1 = new SimpleButton();
-        simpleButton2 = new SimpleButton();
-        textEdit2 = new TextEdit();
+        exitButton = new SimpleButton();
+        loginButton = new SimpleButton();
+        passwordEdit = new TextEdit();
         nameCombo = new ComboBoxEdit();
-        emptySpaceItem1 = new EmptySpaceItem();
-        labelControl1 = new LabelControl();
-        labelControl2 = new LabelControl();
-        uioUserLbl = new LabelControl();
-        labelControl3 = new LabelControl();
-        panel1 = new Panel();
-        pictureEdit = new PictureEdit();
-        timer1 = new Timer(components);
+        emptySpaceItem = new EmptySpaceItem();
+        userNameLabel = new LabelControl();
+        passwordLabel = new LabelControl();
+        siteLabel = new LabelControl();
+        titleLabel = new LabelControl();
+        bannerPanel = new Panel();
+        remoteSupportPicture = new PictureEdit();
+        bannerTimer = new Timer(components);
         db_lookup_ctl = new LookUpEdit();
-        ((ISupportInitialize)textEdit2.Properties).BeginInit();
+        ((ISupportInitialize)passwordEdit.Properties).BeginInit();
         ((ISupportInitialize)nameCombo.Properties).BeginInit();
-        ((ISupportInitialize)emptySpaceItem1).BeginInit();
-        ((ISupportInitialize)pictureEdit.Properties).BeginInit();
+        ((ISupportInitialize)emptySpaceItem).BeginInit();
+        ((ISupportInitialize)remoteSupportPicture.Properties).BeginInit();
         ((ISupportInitialize)db_lookup_ctl.Properties).BeginInit();
         SuspendLayout();
-        simpleButton1.Appearance.BackColor = Color.Transparent;
-        simpleButton1.Appearance.ForeColor = Color.White;
-        simpleButton1.Appearance.Options.UseBackColor = true;
-        simpleButton1.Appearance.Options.UseForeColor = true;
-        simpleButton1.ButtonStyle = BorderStyles.Simple;
-        simpleButton1.DialogResult = DialogResult.No;
-        simpleButton1.Location = new Point(440, 252);
-        simpleButton1.Name = StringTable.sj(137678767);
-        simpleButton1.Size = new Size(87, 25);
-        simpleButton1.TabIndex = 3;
-        simpleButton1.Text = StringTable.sj(137671066);
-        simpleButton2.Appearance.BackColor = Color.Transparent;
-        simpleButton2.Appearance.ForeColor = Color.White;
-        simpleButton2.Appearance.Options.UseBackColor = true;
-        simpleButton2.Appearance.Options.UseForeColor = true;
-        simpleButton2.ButtonStyle = BorderStyles.Simple;
-        simpleButton2.Location = new Point(350, 252);
-        simpleButton2.Name = StringTable.sj(137678737);
-        simpleButton2.Size = new Size(84, 25);
-        simpleButton2.TabIndex = 2;
-        simpleButton2.Text = StringTable.sj(137678722);
-        simpleButton2.Click += new EventHandler(simpleButton2_Click);
-        textEdit2.EditValue = string.Empty;
-        textEdit2.Location = new Point(350, 226);
-        textEdit2.Name = StringTable.sj(137678845);
-        textEdit2.Properties.BorderStyle = BorderStyles.NoBorder;
-        textEdit2.Size = new Size(177, 18);
-        textEdit2.TabIndex = 1;
-        textEdit2.KeyDown += new KeyEventHandler(textEdit2_KeyDown);
+        exitButton.Appearance.BackColor = Color.Transparent;
+        exitButton.Appearance.ForeColor = Color.White;
+        exitButton.Appearance.Options.UseBackColor = true;
+        exitButton.Appearance.Options.UseForeColor = true;
+        exitButton.ButtonStyle = BorderStyles.Simple;
+        exitButton.DialogResult = DialogResult.No;
+        exitButton.Location = new Point(440, 252);
+        exitButton.Name = StringTable.sj(137678767);
+        exitButton.Size = new Size(87, 25);
+        exitButton.TabIndex = 3;
+        exitButton.Text = StringTable.sj(137671066);
+        loginButton.Appearance.BackColor = Color.Transparent;
+        loginButton.Appearance.ForeColor = Color.White;
+        loginButton.Appearance.Options.UseBackColor = true;
+        loginButton.Appearance.Options.UseForeColor = true;
+        loginButton.ButtonStyle = BorderStyles.Simple;
+        loginButton.Location = new Point(350, 252);
+        loginButton.Name = StringTable.sj(137678737);
+        loginButton.Size = new Size(84, 25);
+        loginButton.TabIndex = 2;
+        loginButton.Text = StringTable.sj(137678722);
+        loginButton.Click += new EventHandler(loginButton_Click);
+        passwordEdit.EditValue = string.Empty;
+        passwordEdit.Location = new Point(350, 226);
+        passwordEdit.Name = StringTable.sj(137678845);
+        passwordEdit.Properties.BorderStyle = BorderStyles.NoBorder;
+        passwordEdit.Size = new Size(177, 18);
+        passwordEdit.TabIndex = 1;
+        passwordEdit.KeyDown += new KeyEventHandler(passwordEdit_KeyDown);
         nameCombo.EditValue = string.Empty;
         nameCombo.EnterMoveNextControl = true;
         nameCombo.Location = new Point(350, 185);
@@ -546,61 +545,61 @@ public sealed partial class StartupForm : Form
         });
         nameCombo.Size = new Size(177, 18);
         nameCombo.TabIndex = 0;
-        emptySpaceItem1.AllowHotTrack = false;
-        emptySpaceItem1.CustomizationFormText = StringTable.sj(137678812);
-        emptySpaceItem1.Location = new Point(244, 133);
-        emptySpaceItem1.Name = StringTable.sj(137678812);
-        emptySpaceItem1.Size = new Size(64, 33);
-        emptySpaceItem1.TextSize = new Size(0, 0);
-        labelControl1.Appearance.ForeColor = Color.White;
-        labelControl1.Location = new Point(350, 169);
-        labelControl1.Name = StringTable.sj(137662654);
-        labelControl1.Size = new Size(91, 13);
-        labelControl1.TabIndex = 0;
-        labelControl1.Text = StringTable.sj(137678646);
-        labelControl2.Appearance.ForeColor = Color.White;
-        labelControl2.Location = new Point(350, 210);
-        labelControl2.Name = StringTable.sj(137678621);
-        labelControl2.Size = new Size(42, 13);
-        labelControl2.TabIndex = 1;
-        labelControl2.Text = StringTable.sj(137678601);
-        uioUserLbl.Appearance.Font = new Font(StringTable.sj(137664987), 8f);
-        uioUserLbl.Appearance.ForeColor = Color.White;
-        uioUserLbl.Cursor = Cursors.Hand;
-        uioUserLbl.Location = new Point(402, 103);
-        uioUserLbl.Name = StringTable.sj(137663371);
-        uioUserLbl.Size = new Size(70, 13);
-        uioUserLbl.TabIndex = 4;
-        uioUserLbl.Text = "http://m.vendor.example";
-        uioUserLbl.Click += new EventHandler(simpleButton1_Click);
-        labelControl3.Appearance.Font = new Font(StringTable.sj(137664987), 15f);
-        labelControl3.Appearance.ForeColor = Color.White;
-        labelControl3.Location = new Point(372, 76);
-        labelControl3.Name = StringTable.sj(137670743);
-        labelControl3.Size = new Size(130, 24);
-        labelControl3.TabIndex = 6;
-        labelControl3.Text = StringTable.sj(137678690);
-        panel1.BackColor = Color.Transparent;
-        panel1.Cursor = Cursors.Hand;
-        panel1.Location = new Point(0, 0);
-        panel1.Name = StringTable.sj(137662488);
-        panel1.Size = new Size(278, 350);
-        panel1.TabIndex = 7;
-        panel1.Click += new EventHandler(pictureBox1_Click);
-        pictureEdit.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-        pictureEdit.Cursor = Cursors.Hand;
-        pictureEdit.Location = new Point(489, 319);
-        pictureEdit.Name = StringTable.sj(137671049);
-        pictureEdit.Properties.Appearance.BackColor = Color.Transparent;
-        pictureEdit.Properties.Appearance.Options.UseBackColor = true;
-        pictureEdit.Properties.BorderStyle = BorderStyles.NoBorder;
-        pictureEdit.Size = new Size(105, 25);
-        pictureEdit.TabIndex = 53;
-        pictureEdit.ToolTip = StringTable.sj(137671141);
-        pictureEdit.Click += new EventHandler(pictureEdit_Click);
-        pictureEdit.MouseLeave += new EventHandler(pictureEdit_MouseLeave);
-        pictureEdit.MouseHover += new EventHandler(pictureEdit_MouseHover);
-        timer1.Tick += new EventHandler(timer1_Tick);
+        emptySpaceItem.AllowHotTrack = false;
+        emptySpaceItem.CustomizationFormText = StringTable.sj(137678812);
+        emptySpaceItem.Location = new Point(244, 133);
+        emptySpaceItem.Name = StringTable.sj(137678812);
+        emptySpaceItem.Size = new Size(64, 33);
+        emptySpaceItem.TextSize = new Size(0, 0);
+        userNameLabel.Appearance.ForeColor = Color.White;
+        userNameLabel.Location = new Point(350, 169);
+        userNameLabel.Name = StringTable.sj(137662654);
+        userNameLabel.Size = new Size(91, 13);
+        userNameLabel.TabIndex = 0;
+        userNameLabel.Text = StringTable.sj(137678646);
+        passwordLabel.Appearance.ForeColor = Color.White;
+        passwordLabel.Location = new Point(350, 210);
+        passwordLabel.Name = StringTable.sj(137678621);
+        passwordLabel.Size = new Size(42, 13);
+        passwordLabel.TabIndex = 1;
+        passwordLabel.Text = StringTable.sj(137678601);
+        siteLabel.Appearance.Font = new Font(StringTable.sj(137664987), 8f);
+        siteLabel.Appearance.ForeColor = Color.White;
+        siteLabel.Cursor = Cursors.Hand;
+        siteLabel.Location = new Point(402, 103);
+        siteLabel.Name = StringTable.sj(137663371);
+        siteLabel.Size = new Size(70, 13);
+        siteLabel.TabIndex = 4;
+        siteLabel.Text = "http://m.vendor.example";
+        siteLabel.Click += new EventHandler(siteLabel_Click);
+        titleLabel.Appearance.Font = new Font(StringTable.sj(137664987), 15f);
+        titleLabel.Appearance.ForeColor = Color.White;
+        titleLabel.Location = new Point(372, 76);
+        titleLabel.Name = StringTable.sj(137670743);
+        titleLabel.Size = new Size(130, 24);
+        titleLabel.TabIndex = 6;
+        titleLabel.Text = StringTable.sj(137678690);
+        bannerPanel.BackColor = Color.Transparent;
+        bannerPanel.Cursor = Cursors.Hand;
+        bannerPanel.Location = new Point(0, 0);
+        bannerPanel.Name = StringTable.sj(137662488);
+        bannerPanel.Size = new Size(278, 350);
+        bannerPanel.TabIndex = 7;
+        bannerPanel.Click += new EventHandler(bannerPanel_Click);
+        remoteSupportPicture.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+        remoteSupportPicture.Cursor = Cursors.Hand;
+        remoteSupportPicture.Location = new Point(489, 319);
+        remoteSupportPicture.Name = StringTable.sj(137671049);
+        remoteSupportPicture.Properties.Appearance.BackColor = Color.Transparent;
+        remoteSupportPicture.Properties.Appearance.Options.UseBackColor = true;
+        remoteSupportPicture.Properties.BorderStyle = BorderStyles.NoBorder;
+        remoteSupportPicture.Size = new Size(105, 25);
+        remoteSupportPicture.TabIndex = 53;
+        remoteSupportPicture.ToolTip = StringTable.sj(137671141);
+        remoteSupportPicture.Click += new EventHandler(remoteSupportPicture_Click);
+        remoteSupportPicture.MouseLeave += new EventHandler(remoteSupportPicture_MouseLeave);
+        remoteSupportPicture.MouseHover += new EventHandler(remoteSupportPicture_MouseHover);
+        bannerTimer.Tick += new EventHandler(bannerTimer_Tick);
         db_lookup_ctl.EnterMoveNextControl = true;
         db_lookup_ctl.Location = new Point(350, 143);
         db_lookup_ctl.Margin = new Padding(2);
@@ -629,16 +628,16 @@ public sealed partial class StartupForm : Form
         BackColor = Color.FromArgb(255, 128, 128);
         ClientSize = new Size(600, 350);
         Controls.Add(db_lookup_ctl);
-        Controls.Add(pictureEdit);
-        Controls.Add(panel1);
-        Controls.Add(labelControl3);
-        Controls.Add(uioUserLbl);
-        Controls.Add(labelControl1);
+        Controls.Add(remoteSupportPicture);
+        Controls.Add(bannerPanel);
+        Controls.Add(titleLabel);
+        Controls.Add(siteLabel);
+        Controls.Add(userNameLabel);
         Controls.Add(nameCombo);
-        Controls.Add(labelControl2);
-        Controls.Add(simpleButton2);
-        Controls.Add(textEdit2);
-        Controls.Add(simpleButton1);
+        Controls.Add(passwordLabel);
+        Controls.Add(loginButton);
+        Controls.Add(passwordEdit);
+        Controls.Add(exitButton);
         FormBorderStyle = FormBorderStyle.None;
         MaximizeBox = false;
         Name = StringTable.sj(137676840);
@@ -647,12 +646,12 @@ public sealed partial class StartupForm : Form
         StartPosition = FormStartPosition.CenterParent;
         Text = StringTable.sj(137678722);
         TransparencyKey = Color.FromArgb(192, 255, 255);
-        Load += new EventHandler(LoginForm_Load);
-        Shown += new EventHandler(LoginForm_Shown);
-        ((ISupportInitialize)textEdit2.Properties).EndInit();
+        Load += new EventHandler(StartupForm_Load);
+        Shown += new EventHandler(StartupForm_Shown);
+        ((ISupportInitialize)passwordEdit.Properties).EndInit();
         ((ISupportInitialize)nameCombo.Properties).EndInit();
-        ((ISupportInitialize)emptySpaceItem1).EndInit();
-        ((ISupportInitialize)pictureEdit.Properties).EndInit();
+        ((ISupportInitialize)emptySpaceItem).EndInit();
+        ((ISupportInitialize)remoteSupportPicture.Properties).EndInit();
         ((ISupportInitialize)db_lookup_ctl.Properties).EndInit();
         ResumeLayout(false);
         PerformLayout();
@@ -669,7 +668,7 @@ public sealed partial class StartupForm : Form
         {
             SqlCommand command = new SqlCommand("select id, user_name, role_id from users where user_name = @user_name and password = @password", FormPlugin.DBRes.conn);
             command.Parameters.Add("@user_name", SqlDbType.NVarChar, 100).Value = Owner.nameCombo.Text.Trim();
-            command.Parameters.Add("@password", SqlDbType.NVarChar, 200).Value = Owner.textEdit2.Text;
+            command.Parameters.Add("@password", SqlDbType.NVarChar, 200).Value = Owner.passwordEdit.Text;
             new SqlDataAdapter(command).Fill(ResultTable);
         }
 

@@ -177,9 +177,9 @@ namespace Pos.Tests
             Harness.On(signIn, () =>
             {
                 Harness.Field<Control>(signIn, "nameCombo").Text = "ann";
-                Harness.Field<Control>(signIn, "textEdit2").Text = "pw";
+                Harness.Field<Control>(signIn, "passwordEdit").Text = "pw";
             });
-            Harness.Post(signIn, () => Harness.Field<Button>(signIn, "simpleButton2").PerformClick());
+            Harness.Post(signIn, () => Harness.Field<Button>(signIn, "loginButton").PerformClick());
             Until(() => Harness.Messages.Exists(m => m.Contains("137685269")));
         }
 

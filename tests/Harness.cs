@@ -175,9 +175,9 @@ namespace Pos.Tests
             On(signIn, () =>
             {
                 Field<Control>(signIn, "nameCombo").Text = user;
-                Field<Control>(signIn, "textEdit2").Text = password;
+                Field<Control>(signIn, "passwordEdit").Text = password;
             });
-            Post(signIn, () => Field<Button>(signIn, "simpleButton2").PerformClick());
+            Post(signIn, () => Field<Button>(signIn, "loginButton").PerformClick());
             Stopwatch watch = Stopwatch.StartNew();
             while (!started && watch.ElapsedMilliseconds < 60000 && ui.Error == null)
             {

@@ -100,9 +100,9 @@ namespace Pos.Tests
                 Harness.On(form, () =>
                 {
                     Harness.Field<Control>(form, "nameCombo").Text = entry[0];
-                    Harness.Field<Control>(form, "textEdit2").Text = entry[1];
+                    Harness.Field<Control>(form, "passwordEdit").Text = entry[1];
                 });
-                Do(form, () => Harness.Field<Control>(form, "simpleButton2").GetType().GetMethod("PerformClick").Invoke(Harness.Field<Control>(form, "simpleButton2"), null));
+                Do(form, () => Harness.Field<Control>(form, "loginButton").GetType().GetMethod("PerformClick").Invoke(Harness.Field<Control>(form, "loginButton"), null));
             }
             Assert.True(ui.Join(10000));
             FormPlugin.is_db_online = false;
