@@ -17,25 +17,25 @@ using PluginInterface;
 
 public sealed partial class StartupForm : Form
 {
-    private string orderText = string.Empty;
+    private string selectedDatabase = string.Empty;
 
-    private string path = string.Empty;
+    private string bannerPath = string.Empty;
 
     public string externalKey = string.Empty;
 
-    private DataSet ds = new DataSet();
+    private DataSet bannerDataSet = new DataSet();
 
-    private string lastTime = string.Empty;
+    private string bannerLink = string.Empty;
 
-    private DataTable dt;
+    private DataTable userNameTable;
 
-    private string path2;
+    private string userNameFilePath;
 
-    private int count1;
+    private int bannerId;
 
-    private BackgroundWorker worker;
+    private BackgroundWorker bannerWorker;
 
-    private FormPlugin.Common_Output output;
+    private FormPlugin.Common_Output bannerResult;
 
     private IContainer components;
 
@@ -72,23 +72,23 @@ public sealed partial class StartupForm : Form
         {
             // Remembered user names are kept as XML next to the executable. Any read error is
             // swallowed and leaves the list empty.
-            path2 = (Path.GetDirectoryName(Application.ExecutablePath) + "/qwerasdf.zxc");
-            dt = new DataTable("MyRecords");
+            userNameFilePath = (Path.GetDirectoryName(Application.ExecutablePath) + "/qwerasdf.zxc");
+            userNameTable = new DataTable("MyRecords");
             DataColumn[] primaryKey = new DataColumn[1]
             {
-                dt.Columns.Add("id", typeof(int))
+                userNameTable.Columns.Add("id", typeof(int))
             };
-            dt.PrimaryKey = primaryKey;
-            dt.Columns.Add("username", typeof(string));
-            dt.Columns.Add("date", typeof(DateTime));
-            if (File.Exists(path2))
+            userNameTable.PrimaryKey = primaryKey;
+            userNameTable.Columns.Add("username", typeof(string));
+            userNameTable.Columns.Add("date", typeof(DateTime));
+            if (File.Exists(userNameFilePath))
             {
-                dt.ReadXml(path2);
-                if (dt.Rows.Count > 0)
+                userNameTable.ReadXml(userNameFilePath);
+                if (userNameTable.Rows.Count > 0)
                 {
                     // The designer list is replaced only when the file held rows.
                     nameCombo.Properties.Items.Clear();
-                    foreach (DataRow row in dt.Rows)
+                    foreach (DataRow row in userNameTable.Rows)
                     {
                         nameCombo.Properties.Items.Add(row["username"]);
                     }
@@ -103,11 +103,11 @@ public sealed partial class StartupForm : Form
     private void StartupForm_Load(object sender, EventArgs e)
     {
         passwordEdit.Properties.PasswordChar = '*';
-        bool flag = false;
+        bool backgroundSet = false;
         try
         {
             DirectoryInfo directoryInfo = new DirectoryInfo(Application.StartupPath + "/startup");
-            string[] array;
+            string[] nameParts;
             FileInfo[] files = directoryInfo.GetFiles("*.jpg");
             DataTable dataTable = new DataTable();
             dataTable.Columns.Add("img", typeof(string));
@@ -115,31 +115,30 @@ public sealed partial class StartupForm : Form
             dataTable.Columns.Add("id", typeof(int));
             if (files.Length != 0)
             {
-                FileInfo[] array2 = files;
-                foreach (FileInfo fileInfo in array2)
+                foreach (FileInfo fileInfo in files)
                 {
-                    array = Path.GetFileNameWithoutExtension(fileInfo.Name).Split('_');
-                    if (array.Length > 5)
+                    nameParts = Path.GetFileNameWithoutExtension(fileInfo.Name).Split('_');
+                    if (nameParts.Length > 5)
                     {
                         // The file name is split on '_' and needs at least six parts. Part 3 is
                         // read as a yyMMdd end date, so "190315" gives 2019-03-15 at midnight. The
                         // banner drops out as soon as that day starts.
-                        double totalDays = new DateTime(2000 + Convert.ToInt32(array[3].Substring(0, 2)), Convert.ToInt32(array[3].Substring(2, 2)), Convert.ToInt32(array[3].Substring(4, 2))).Subtract(DateTime.Now).TotalDays;
+                        double totalDays = new DateTime(2000 + Convert.ToInt32(nameParts[3].Substring(0, 2)), Convert.ToInt32(nameParts[3].Substring(2, 2)), Convert.ToInt32(nameParts[3].Substring(4, 2))).Subtract(DateTime.Now).TotalDays;
                         if (totalDays >= 0.0)
                         {
                             // Given a name like "a_b_3_190315_x_42", this row stores the full
                             // path, count1 = 3 and id = 42.
-                            dataTable.Rows.Add(fileInfo.FullName, Convert.ToInt32(array[2]), Convert.ToInt32(array[5]));
+                            dataTable.Rows.Add(fileInfo.FullName, Convert.ToInt32(nameParts[2]), Convert.ToInt32(nameParts[5]));
                         }
                     }
                 }
                 // If no banner passed the date check, Next(0) returns 0 and Rows[0] throws. The
                 // outer catch then falls back to the built-in background.
-                int num2 = new Random().Next(dataTable.Rows.Count);
-                path = dataTable.Rows[num2]["img"].ToString();
+                int bannerIndex = new Random().Next(dataTable.Rows.Count);
+                bannerPath = dataTable.Rows[bannerIndex]["img"].ToString();
                 try
                 {
-                    using (Image image = Image.FromFile(path))
+                    using (Image image = Image.FromFile(bannerPath))
                     {
                         // A clone is kept because Image.FromFile keeps the file locked until the
                         // loaded image is disposed. Disposing the original frees the file while
@@ -148,20 +147,20 @@ public sealed partial class StartupForm : Form
                     }
                     // This id is matched later against the banner rows from the web API. Zero or
                     // less keeps the timer from ever fetching them.
-                    count1 = Convert.ToInt32(dataTable.Rows[num2]["id"]);
-                    flag = true;
+                    bannerId = Convert.ToInt32(dataTable.Rows[bannerIndex]["id"]);
+                    backgroundSet = true;
                 }
                 catch
                 {
-                    flag = false;
+                    backgroundSet = false;
                 }
             }
         }
         catch
         {
-            flag = false;
+            backgroundSet = false;
         }
-        if (!flag)
+        if (!backgroundSet)
         {
             // This fallback covers a missing folder, no usable banner and an unreadable image.
             BackgroundImage = (Image)PluginInterface._static.rm.GetObject("MainForm_BG_IMAGE");
@@ -174,16 +173,16 @@ public sealed partial class StartupForm : Form
         if (!FormPlugin.DefaultSettings.is_OF_DB && FormPlugin.is_db_online)
         {
             DataSet dataSet = new DataSet();
-            string text = "db_table";
-            FormPlugin.DBRes.Fill(dataSet, "select name from sysdatabases where name not in ('master','tempdb','model','msdb','mvdfoyH9gw23sjDus964vhuPAF8Twe') and name not like '%system%' order by name asc", text);
-            db_lookup_ctl.Properties.DataSource = dataSet.Tables[text];
+            string tableName = "db_table";
+            FormPlugin.DBRes.Fill(dataSet, "select name from sysdatabases where name not in ('master','tempdb','model','msdb','mvdfoyH9gw23sjDus964vhuPAF8Twe') and name not like '%system%' order by name asc", tableName);
+            db_lookup_ctl.Properties.DataSource = dataSet.Tables[tableName];
             // The current database is preselected only when it appears in the list.
-            if (dataSet.Tables[text].Select("name = '" + FormPlugin.DBRes.conn.Database + "'").Length != 0)
+            if (dataSet.Tables[tableName].Select("name = '" + FormPlugin.DBRes.conn.Database + "'").Length != 0)
             {
                 db_lookup_ctl.EditValue = FormPlugin.DBRes.conn.Database;
             }
             // The picker stays hidden when no databases are listed.
-            if (dataSet.Tables[text].Rows.Count > 0)
+            if (dataSet.Tables[tableName].Rows.Count > 0)
             {
                 db_lookup_ctl.Visible = true;
             }
@@ -195,52 +194,52 @@ public sealed partial class StartupForm : Form
     {
         // The timer polls until a banner was picked, a token exists and the banner id is positive.
         // Stopping first means the fetch starts only once.
-        if (path != string.Empty && FormPlugin.orion_token != string.Empty && count1 > 0)
+        if (bannerPath != string.Empty && FormPlugin.orion_token != string.Empty && bannerId > 0)
         {
             bannerTimer.Stop();
-            if (worker == null)
+            if (bannerWorker == null)
             {
-                worker = new BackgroundWorker();
+                bannerWorker = new BackgroundWorker();
                 // DoWork runs off the UI thread, and the completion handler runs back on it.
-                worker.DoWork += new DoWorkEventHandler(bannerWorker_DoWork);
-                worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bannerWorker_RunWorkerCompleted);
+                bannerWorker.DoWork += new DoWorkEventHandler(bannerWorker_DoWork);
+                bannerWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bannerWorker_RunWorkerCompleted);
             }
-            worker.RunWorkerAsync();
+            bannerWorker.RunWorkerAsync();
         }
     }
 
     private void bannerWorker_DoWork(object sender, DoWorkEventArgs e)
     {
         FormPlugin formPlugin = new FormPlugin();
-        ds.Tables.Clear();
-        // Only ds and output are written here. The completion handler reads them after this
+        bannerDataSet.Tables.Clear();
+        // Only bannerDataSet and bannerResult are written here. The completion handler reads them after this
         // returns.
-        output = formPlugin.webapi_dbres_fill_full(ds, "home_statuses/getBannerTop.php", false, "Authorization", "db_table", "db_table");
+        bannerResult = formPlugin.webapi_dbres_fill_full(bannerDataSet, "home_statuses/getBannerTop.php", false, "Authorization", "db_table", "db_table");
         formPlugin.Dispose();
     }
 
     private void bannerWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
-        if (!output.is_succeeded)
+        if (!bannerResult.is_succeeded)
         {
-            MessageBox.Show(this, output.msg);
+            MessageBox.Show(this, bannerResult.msg);
             return;
         }
-        foreach (DataRow row in ds.Tables["db_table"].Rows)
+        foreach (DataRow row in bannerDataSet.Tables["db_table"].Rows)
         {
-            int num = 0;
+            int id = 0;
             try
             {
                 // Rows whose id is not a number are skipped.
-                num = Convert.ToInt32(row["id"]);
+                id = Convert.ToInt32(row["id"]);
             }
             catch
             {
                 continue;
             }
-            if (num == count1)
+            if (id == bannerId)
             {
-                // A null or blank link ends the search and leaves lastTime empty, so clicking the
+                // A null or blank link ends the search and leaves bannerLink empty, so clicking the
                 // banner opens the default site.
                 if (FormPlugin.NULL.Contains(row["img_href"]) || !(row["img_href"].ToString().Trim() != string.Empty))
                 {
@@ -252,7 +251,7 @@ public sealed partial class StartupForm : Form
                 // another scheme from this row.
                 if (Uri.TryCreate(href, UriKind.Absolute, out uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps))
                 {
-                    lastTime = uri.AbsoluteUri;
+                    bannerLink = uri.AbsoluteUri;
                 }
                 break;
             }
@@ -297,13 +296,13 @@ public sealed partial class StartupForm : Form
         {
             // Quotes are doubled for the DataTable filter syntax. Only names not yet stored are
             // appended.
-            DataRow[] array = dt.Select("username = '" + nameCombo.Text.Replace("'", "''") + "'");
-            if (array == null || array.Length == 0)
+            DataRow[] sameNames = userNameTable.Select("username = '" + nameCombo.Text.Replace("'", "''") + "'");
+            if (sameNames == null || sameNames.Length == 0)
             {
                 // The new id is the row count plus one. If that id already exists, the primary key
                 // rejects the row and the swallowed exception leaves the file unchanged.
-                dt.Rows.Add(dt.Rows.Count + 1, nameCombo.Text, DateTime.Now);
-                dt.WriteXml(path2);
+                userNameTable.Rows.Add(userNameTable.Rows.Count + 1, nameCombo.Text, DateTime.Now);
+                userNameTable.WriteXml(userNameFilePath);
             }
         }
         catch (Exception)
@@ -318,53 +317,53 @@ public sealed partial class StartupForm : Form
 
     private void bannerPanel_Click(object sender, EventArgs e)
     {
-        if (lastTime == string.Empty)
+        if (bannerLink == string.Empty)
         {
             Process.Start("http://m.vendor.example");
         }
         else
         {
-            Process.Start(lastTime);
+            Process.Start(bannerLink);
         }
     }
 
     private void remoteSupportPicture_Click(object sender, EventArgs e)
     {
-        string text = string.Empty;
+        string exePath = string.Empty;
         string pathRoot = Path.GetPathRoot(Environment.SystemDirectory);
-        bool flag = false;
+        bool found = false;
         // The first AnyDesk.exe found is used. The order is Program Files, then Program Files
         // (x86), then the application folder.
-        text = pathRoot + "/Program Files/AnyDesk/AnyDesk.exe";
-        if (File.Exists(text))
+        exePath = pathRoot + "/Program Files/AnyDesk/AnyDesk.exe";
+        if (File.Exists(exePath))
         {
-            flag = true;
+            found = true;
         }
-        if (!flag)
+        if (!found)
         {
-            text = pathRoot + "/Program Files (x86)/AnyDesk/AnyDesk.exe";
-            if (File.Exists(text))
+            exePath = pathRoot + "/Program Files (x86)/AnyDesk/AnyDesk.exe";
+            if (File.Exists(exePath))
             {
-                flag = true;
+                found = true;
             }
         }
-        if (!flag)
+        if (!found)
         {
-            text = Application.StartupPath + "/AnyDesk/AnyDesk.exe";
-            if (File.Exists(text))
+            exePath = Application.StartupPath + "/AnyDesk/AnyDesk.exe";
+            if (File.Exists(exePath))
             {
-                flag = true;
+                found = true;
             }
         }
-        if (!flag)
+        if (!found)
         {
             MessageBox.Show(this, "Програм суулгагдаагүй байна!");
         }
         else
         {
             FOpenThirdExe fOpenThirdExe = new FOpenThirdExe();
-            fOpenThirdExe.ThirdExePath = text;
-            if (text.Contains("Program Files (x86)"))
+            fOpenThirdExe.ThirdExePath = exePath;
+            if (exePath.Contains("Program Files (x86)"))
             {
                 fOpenThirdExe.lookup_in_background = true;
             }
@@ -388,38 +387,38 @@ public sealed partial class StartupForm : Form
     {
         if (!FormPlugin.DefaultSettings.is_OF_DB && FormPlugin.is_db_online && db_lookup_ctl.EditValue != null && db_lookup_ctl.EditValue.ToString() != string.Empty)
         {
-            string text = string.Empty;
+            string openDatabase = string.Empty;
             if (FormPlugin.DBRes.conn != null && FormPlugin.DBRes.conn.State == ConnectionState.Open)
             {
-                text = FormPlugin.DBRes.conn.Database;
+                openDatabase = FormPlugin.DBRes.conn.Database;
             }
             // The comparison ignores case, so picking the already open database does nothing.
-            if (db_lookup_ctl.EditValue.ToString().ToLower() != text.ToLower())
+            if (db_lookup_ctl.EditValue.ToString().ToLower() != openDatabase.ToLower())
             {
-                orderText = db_lookup_ctl.EditValue.ToString();
-                string formText = db_lookup_ctl.GetColumnValue("name").ToString();
-                FormPlugin.ShowLoading(ChooseCompanyCode_ProcessContent, formText + " ажилтан сонгогдлоо");
+                selectedDatabase = db_lookup_ctl.EditValue.ToString();
+                string databaseName = db_lookup_ctl.GetColumnValue("name").ToString();
+                FormPlugin.ShowLoading(ChooseCompanyCode_ProcessContent, databaseName + " ажилтан сонгогдлоо");
             }
         }
     }
 
     private void ChooseCompanyCode_ProcessContent()
     {
-        int num = 0;
-        string text2 = "linux-mysql-0.photo.vendor.example";
+        int i = 0;
+        string userId = "linux-mysql-0.photo.vendor.example";
         // Every character of the database name that is not in а–я or А–Я is appended to the fixed
         // prefix. For example, "pharm_а1" adds "pharm_1". Letters such as ё or ө fall outside
         // these ranges and are kept.
-        for (num = 0; num < orderText.Length; num++)
+        for (i = 0; i < selectedDatabase.Length; i++)
         {
-            if ((orderText[num] < '\u0430' || orderText[num] > '\u044f') && (orderText[num] < 'А' || orderText[num] > 'Я'))
+            if ((selectedDatabase[i] < '\u0430' || selectedDatabase[i] > '\u044f') && (selectedDatabase[i] < 'А' || selectedDatabase[i] > 'Я'))
             {
-                text2 += orderText[num].ToString();
+                userId += selectedDatabase[i].ToString();
             }
         }
-        FormPlugin.Common_Output common_Output;
+        FormPlugin.Common_Output result;
         string pass = "ENCRYPTED_DB_PASSWORD_PLACEHOLDER";
-        string server = "datasource=" + FormPlugin.com_server.ToString().Trim() + ";Initial Catalog=" + orderText + ";UID=" + text2 + ";PASSWORD=" + Decrypt_func(pass);
+        string connectionString = "datasource=" + FormPlugin.com_server.ToString().Trim() + ";Initial Catalog=" + selectedDatabase + ";UID=" + userId + ";PASSWORD=" + Decrypt_func(pass);
         try
         {
             // A failed close, including a null connection, is ignored so the reconnect still runs.
@@ -428,16 +427,16 @@ public sealed partial class StartupForm : Form
         catch
         {
         }
-        common_Output = FormPlugin.ConnectToInnerDB(server, string.Empty);
-        if (common_Output.is_succeeded)
+        result = FormPlugin.ConnectToInnerDB(connectionString, string.Empty);
+        if (result.is_succeeded)
         {
-            FormPlugin.DBRes.conn = (common_Output.object_result as SqlConnection);
+            FormPlugin.DBRes.conn = (result.object_result as SqlConnection);
         }
         else
         {
             // A null connection is handled by the null check in db_lookup_ctl_EditValueChanged.
             FormPlugin.DBRes.conn = null;
-            MessageBox.Show(orderText + " холбориход алдаа гарлаа" + common_Output.msg);
+            MessageBox.Show(selectedDatabase + " холбориход алдаа гарлаа" + result.msg);
         }
     }
 

@@ -358,7 +358,7 @@ namespace Pos.Tests
 
             try
             {
-                Until(() => form != null && form.IsHandleCreated && Harness.On(form, () => Harness.Field<string>(form, "lastTime")) == "http://banner.example/a");
+                Until(() => form != null && form.IsHandleCreated && Harness.On(form, () => Harness.Field<string>(form, "bannerLink")) == "http://banner.example/a");
             }
             finally
             {
