@@ -65,7 +65,7 @@ public sealed partial class LauncherForm : FormPlugin
     private void LauncherForm_Load(object sender, EventArgs e)
     {
         this.passwordEdit.Properties.PasswordChar = '*';
-        bool flag = false;
+        bool backgroundSet = false;
         try
         {
             DirectoryInfo directoryInfo = new DirectoryInfo(Application.StartupPath + "/login");
@@ -76,69 +76,69 @@ public sealed partial class LauncherForm : FormPlugin
             if (files.Length > 0)
             {
                 int maxRund = 0;
-                string[] array;
+                string[] nameParts;
                 foreach (FileInfo fileInfo in files)
                 {
-                    array = System.IO.Path.GetFileNameWithoutExtension(fileInfo.Name).Split(new char[] { '_' });
+                    nameParts = System.IO.Path.GetFileNameWithoutExtension(fileInfo.Name).Split(new char[] { '_' });
                     // Names with five or fewer underscore-separated parts are skipped entirely and
                     // never affect the picture or the company id.
-                    if (array.Length > 5)
+                    if (nameParts.Length > 5)
                     {
                         // The fourth underscore-separated part of the file name is read as a
                         // yyMMdd expiry date, for example "260315" gives 2026-03-15; a picture
                         // counts only while that date is today or later. A part shorter than six
                         // digits or not numeric throws and sends the whole load to the embedded
                         // fallback picture.
-                        if ((new DateTime(2000 + Convert.ToInt32(array[3].Substring(0, 2)), Convert.ToInt32(array[3].Substring(2, 2)), Convert.ToInt32(array[3].Substring(4, 2))) - DateTime.Today).TotalDays >= 0.0)
+                        if ((new DateTime(2000 + Convert.ToInt32(nameParts[3].Substring(0, 2)), Convert.ToInt32(nameParts[3].Substring(2, 2)), Convert.ToInt32(nameParts[3].Substring(4, 2))) - DateTime.Today).TotalDays >= 0.0)
                         {
-                            if (maxRund < Convert.ToInt32(array[2]))
+                            if (maxRund < Convert.ToInt32(nameParts[2]))
                             {
-                                maxRund = Convert.ToInt32(array[2]);
+                                maxRund = Convert.ToInt32(nameParts[2]);
                             }
                             dataTable.Rows.Add(new object[]
                             {
                                 fileInfo.FullName,
-                                Convert.ToInt32(array[2])
+                                Convert.ToInt32(nameParts[2])
                             });
                         }
                         // The company id comes from the sixth part of every name with more than
                         // five parts, expired or not, so the last such file in enumeration order
                         // decides it.
-                        this.companyId = Convert.ToInt32(array[5]);
+                        this.companyId = Convert.ToInt32(nameParts[5]);
                     }
                 }
                 // Only pictures whose third name part equals the highest value seen among
                 // unexpired files are candidates for the background.
-                List<string> list = new List<string>();
+                List<string> candidates = new List<string>();
                 foreach (DataRow dataRow in dataTable.Rows)
                 {
                     if (Convert.ToInt32(dataRow["imagerund"]) == maxRund)
                     {
-                        list.Add(dataRow["ImageName"].ToString());
+                        candidates.Add(dataRow["ImageName"].ToString());
                     }
                 }
                 // The current second picks one candidate, so with three candidates at second 47
                 // the index is 47 % 3 = 2. If every file has expired the list is empty, the modulo
                 // throws, and the fallback picture is used.
-                this.backgroundImagePath = list[DateTime.Now.Second % list.Count];
+                this.backgroundImagePath = candidates[DateTime.Now.Second % candidates.Count];
                 try
                 {
                     this.BackgroundImage = Image.FromFile(this.backgroundImagePath);
-                    flag = true;
+                    backgroundSet = true;
                 }
                 catch
                 {
-                    flag = false;
+                    backgroundSet = false;
                 }
             }
         }
         catch
         {
-            flag = false;
+            backgroundSet = false;
         }
         // Any failure above, including a missing login folder, leaves this false so the form
         // always gets some background.
-        if (!flag)
+        if (!backgroundSet)
         {
             this.BackgroundImage = PluginInterface._static.rm.GetObject("Pic_iOJd4gY.png") as Image;
         }
@@ -150,7 +150,7 @@ public sealed partial class LauncherForm : FormPlugin
     {
         this.startTimer.Start();
     }
-    private void timer1_Tick(object sender, EventArgs e)
+    private void startTimer_Tick(object sender, EventArgs e)
     {
         // The company lookup waits until a background path was chosen, a token is present and a
         // company id above zero was parsed; until then the timer keeps ticking and retries.
@@ -176,31 +176,31 @@ public sealed partial class LauncherForm : FormPlugin
         PluginInterface.FormPlugin.exec_sql_input exec_sql_input = new PluginInterface.FormPlugin.exec_sql_input();
         exec_sql_input.db_name = "dravonix";
         exec_sql_input.query = "select *from dbo.tCompany;";
-        string text = PluginInterface.FormPlugin.GetResultFromWebapi("api/exec_sql", Newtonsoft.Json.JsonConvert.SerializeObject(exec_sql_input), "", true);
+        string response = PluginInterface.FormPlugin.GetResultFromWebapi("api/exec_sql", Newtonsoft.Json.JsonConvert.SerializeObject(exec_sql_input), "", true);
         if (exec_sql_input.sql_params != null)
         {
             exec_sql_input.sql_params.Clear();
         }
         exec_sql_input.query = string.Empty;
-        if (!(text == "[]") && !(text == string.Empty))
+        if (!(response == "[]") && !(response == string.Empty))
         {
-            foreach (System.Collections.Generic.List<object> current in Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.List<System.Collections.Generic.List<object>>>(text))
+            foreach (System.Collections.Generic.List<object> row in Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.List<System.Collections.Generic.List<object>>>(response))
             {
-                int num = 0;
+                int id = 0;
                 try
                 {
                     // Each row is a JSON array with the id at index 0 and the web address at index
                     // 20; a row shorter than 21 items throws into the catch below and ends the
                     // search.
-                    if (current[0].ToString() != "null")
+                    if (row[0].ToString() != "null")
                     {
-                        num = Convert.ToInt32(current[0]);
+                        id = Convert.ToInt32(row[0]);
                     }
                     // The first row whose id matches and whose address is not null wins; later
                     // rows are not examined.
-                    if (num == this.companyId && current[20].ToString() != "null")
+                    if (id == this.companyId && row[20].ToString() != "null")
                     {
-                        this.companyUrl = current[20].ToString().Trim();
+                        this.companyUrl = row[20].ToString().Trim();
                         return;
                     }
                 }
@@ -252,8 +252,8 @@ public sealed partial class LauncherForm : FormPlugin
     {
         try
         {
-            DataRow[] array = this.userNameTable.Select("UserName='" + this.NameCombo.Text.Replace("'", "''") + "'");
-            if (array == null || array.Length == 0)
+            DataRow[] sameNames = this.userNameTable.Select("UserName='" + this.NameCombo.Text.Replace("'", "''") + "'");
+            if (sameNames == null || sameNames.Length == 0)
             {
                 // The new id is the current row count plus one, so ids stay unique only while rows
                 // are never removed from the file.
@@ -270,14 +270,14 @@ public sealed partial class LauncherForm : FormPlugin
         {
         }
     }
-    private void labelControl4_Click(object sender, EventArgs e)
+    private void siteLabel_Click(object sender, EventArgs e)
     {
         System.Diagnostics.Process.Start("http://dravonix.mn");
     }
     /// <summary>
     /// Falls back to the fixed site until the background lookup has supplied the company address.
     /// </summary>
-    private void pictureEdit7_Click(object sender, EventArgs e)
+    private void bannerPanel_Click(object sender, EventArgs e)
     {
         if (this.companyUrl == string.Empty)
         {
@@ -286,10 +286,10 @@ public sealed partial class LauncherForm : FormPlugin
         }
         System.Diagnostics.Process.Start(this.companyUrl);
     }
-    private void pictureEdit8_Click(object sender, EventArgs e)
+    private void printPicture_Click(object sender, EventArgs e)
     {
-        string text = Application.StartupPath + "\\smartCashOfflineButt\\smartCashOfflineButtStart.exe";
-        if (!System.IO.File.Exists(text))
+        string exePath = Application.StartupPath + "\\smartCashOfflineButt\\smartCashOfflineButtStart.exe";
+        if (!System.IO.File.Exists(exePath))
         {
             MessageBox.Show(this, "Хэвлэх систем ажиллахгүй байна.");
             return;
@@ -297,16 +297,16 @@ public sealed partial class LauncherForm : FormPlugin
         // ShowDialog blocks until the helper dialog closes, and the dialog is disposed right after
         // it returns.
         FOpenThirdExe fOpenThirdExe = new FOpenThirdExe();
-        fOpenThirdExe.ThirdExePath = text;
+        fOpenThirdExe.ThirdExePath = exePath;
         fOpenThirdExe.ThirdExeProcessName = "smartCashOfflineButtStart";
         fOpenThirdExe.ShowDialog();
         fOpenThirdExe.Dispose();
     }
-    private void pictureEdit8_MouseHover(object sender, EventArgs e)
+    private void printPicture_MouseHover(object sender, EventArgs e)
     {
         this.printPicture.BackColor = Color.White;
     }
-    private void pictureEdit8_MouseLeave(object sender, EventArgs e)
+    private void printPicture_MouseLeave(object sender, EventArgs e)
     {
         this.printPicture.BackColor = Color.Transparent;
     }
@@ -314,44 +314,44 @@ public sealed partial class LauncherForm : FormPlugin
     /// Install locations are tried in this order and the first existing file is launched; only the
     /// first location gets background lookup.
     /// </summary>
-    private void pictureEdit5_Click(object sender, EventArgs e)
+    private void eBarimtPicture_Click(object sender, EventArgs e)
     {
-        string text = string.Empty;
+        string exePath = string.Empty;
         string pathRoot = System.IO.Path.GetPathRoot(Environment.SystemDirectory);
-        bool flag = false;
-        text = pathRoot + "\\smartcashentry\\ebarimtexe.exe\\ebarimtexe.exe";
-        if (File.Exists(text))
+        bool found = false;
+        exePath = pathRoot + "\\smartcashentry\\ebarimtexe.exe\\ebarimtexe.exe";
+        if (File.Exists(exePath))
         {
-            flag = true;
+            found = true;
         }
-        if (!flag)
+        if (!found)
         {
-            text = pathRoot + "\\SmartCash\\EBarimtExe\\EBarimtExe.exe";
-            if (File.Exists(text))
+            exePath = pathRoot + "\\SmartCash\\EBarimtExe\\EBarimtExe.exe";
+            if (File.Exists(exePath))
             {
-                flag = true;
+                found = true;
             }
         }
-        if (!flag)
+        if (!found)
         {
-            text = Application.StartupPath + "\\smartservicemvc\\Tax\\Tax.exe";
-            if (File.Exists(text))
+            exePath = Application.StartupPath + "\\smartservicemvc\\Tax\\Tax.exe";
+            if (File.Exists(exePath))
             {
-                flag = true;
+                found = true;
             }
         }
-        if (!flag)
+        if (!found)
         {
             MessageBox.Show(this, "И-Баримт хэвлэх систем ажиллахгүй байна");
             return;
         }
         FOpenThirdExe fOpenThirdExe = new FOpenThirdExe
         {
-            ThirdExePath = text
+            ThirdExePath = exePath
         };
         // The match is case-sensitive, so only the lowercase path from the first candidate turns
         // this on.
-        if (text.Contains("ebarimtexe.exe"))
+        if (exePath.Contains("ebarimtexe.exe"))
         {
             fOpenThirdExe.lookup_in_background = true;
         }
@@ -359,33 +359,33 @@ public sealed partial class LauncherForm : FormPlugin
         fOpenThirdExe.ShowDialog();
         fOpenThirdExe.Dispose();
     }
-    private void pictureEdit5_MouseHover(object sender, EventArgs e)
+    private void eBarimtPicture_MouseHover(object sender, EventArgs e)
     {
         this.eBarimtPicture.BackColor = Color.Green;
     }
-    private void pictureEdit5_MouseLeave(object sender, EventArgs e)
+    private void eBarimtPicture_MouseLeave(object sender, EventArgs e)
     {
         this.eBarimtPicture.BackColor = Color.Transparent;
     }
-    private void pictureEdit6_Click(object sender, EventArgs e)
+    private void taxPicture_Click(object sender, EventArgs e)
     {
-        string text = Application.StartupPath + "\\smartservicemvc\\Tax\\Tax.exe";
-        if (!System.IO.File.Exists(text))
+        string exePath = Application.StartupPath + "\\smartservicemvc\\Tax\\Tax.exe";
+        if (!System.IO.File.Exists(exePath))
         {
             MessageBox.Show(this, "И-Баримт хэвлэх систем ажиллахгүй байна");
             return;
         }
         FOpenThirdExe fOpenThirdExe = new FOpenThirdExe();
-        fOpenThirdExe.ThirdExePath = text;
+        fOpenThirdExe.ThirdExePath = exePath;
         fOpenThirdExe.ThirdExeProcessName = "Tax";
         fOpenThirdExe.ShowDialog();
         fOpenThirdExe.Dispose();
     }
-    private void pictureEdit6_MouseHover(object sender, EventArgs e)
+    private void taxPicture_MouseHover(object sender, EventArgs e)
     {
         this.taxPicture.BackColor = Color.Green;
     }
-    private void pictureEdit6_MouseLeave(object sender, EventArgs e)
+    private void taxPicture_MouseLeave(object sender, EventArgs e)
     {
         this.taxPicture.BackColor = Color.Transparent;
     }
@@ -489,7 +489,7 @@ public sealed partial class LauncherForm : FormPlugin
         this.siteLabel.Size = new System.Drawing.Size(102, 13);
         this.siteLabel.TabIndex = 4;
         this.siteLabel.Text = "http://dravonix-pharm.mn";
-        this.siteLabel.Click += new System.EventHandler(this.labelControl4_Click);
+        this.siteLabel.Click += new System.EventHandler(this.siteLabel_Click);
         this.printPicture.Cursor = System.Windows.Forms.Cursors.Hand;
         this.printPicture.Location = new System.Drawing.Point(341, 318);
         this.printPicture.Name = "pictureEdit1";
@@ -499,9 +499,9 @@ public sealed partial class LauncherForm : FormPlugin
         this.printPicture.Size = new System.Drawing.Size(109, 25);
         this.printPicture.TabIndex = 5;
         this.printPicture.ToolTip = "rm icon";
-        this.printPicture.Click += new System.EventHandler(this.pictureEdit8_Click);
-        this.printPicture.MouseLeave += new System.EventHandler(this.pictureEdit8_MouseLeave);
-        this.printPicture.MouseHover += new System.EventHandler(this.pictureEdit8_MouseHover);
+        this.printPicture.Click += new System.EventHandler(this.printPicture_Click);
+        this.printPicture.MouseLeave += new System.EventHandler(this.printPicture_MouseLeave);
+        this.printPicture.MouseHover += new System.EventHandler(this.printPicture_MouseHover);
         this.titleLabel.Appearance.Font = new System.Drawing.Font("Pristina", 15f);
         this.titleLabel.Appearance.ForeColor = System.Drawing.Color.White;
         this.titleLabel.Location = new System.Drawing.Point(372, 76);
@@ -515,7 +515,7 @@ public sealed partial class LauncherForm : FormPlugin
         this.bannerPanel.Name = "panel1";
         this.bannerPanel.Size = new System.Drawing.Size(278, 350);
         this.bannerPanel.TabIndex = 7;
-        this.bannerPanel.Click += new System.EventHandler(this.pictureEdit7_Click);
+        this.bannerPanel.Click += new System.EventHandler(this.bannerPanel_Click);
         this.eBarimtPicture.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
         this.eBarimtPicture.Cursor = System.Windows.Forms.Cursors.Hand;
         this.eBarimtPicture.Location = new System.Drawing.Point(460, 318);
@@ -526,9 +526,9 @@ public sealed partial class LauncherForm : FormPlugin
         this.eBarimtPicture.Size = new System.Drawing.Size(105, 25);
         this.eBarimtPicture.TabIndex = 53;
         this.eBarimtPicture.ToolTip = "И-Баримт хэвлэх ";
-        this.eBarimtPicture.Click += new System.EventHandler(this.pictureEdit5_Click);
-        this.eBarimtPicture.MouseLeave += new System.EventHandler(this.pictureEdit5_MouseLeave);
-        this.eBarimtPicture.MouseHover += new System.EventHandler(this.pictureEdit5_MouseHover);
+        this.eBarimtPicture.Click += new System.EventHandler(this.eBarimtPicture_Click);
+        this.eBarimtPicture.MouseLeave += new System.EventHandler(this.eBarimtPicture_MouseLeave);
+        this.eBarimtPicture.MouseHover += new System.EventHandler(this.eBarimtPicture_MouseHover);
         this.taxPicture.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
         this.taxPicture.Cursor = System.Windows.Forms.Cursors.Hand;
         this.taxPicture.Location = new System.Drawing.Point(571, 320);
@@ -539,10 +539,10 @@ public sealed partial class LauncherForm : FormPlugin
         this.taxPicture.Size = new System.Drawing.Size(25, 25);
         this.taxPicture.TabIndex = 54;
         this.taxPicture.ToolTip = "И-Баримт үйл ажиллагаа ";
-        this.taxPicture.Click += new System.EventHandler(this.pictureEdit6_Click);
-        this.taxPicture.MouseLeave += new System.EventHandler(this.pictureEdit6_MouseLeave);
-        this.taxPicture.MouseHover += new System.EventHandler(this.pictureEdit6_MouseHover);
-        this.startTimer.Tick += new System.EventHandler(this.timer1_Tick);
+        this.taxPicture.Click += new System.EventHandler(this.taxPicture_Click);
+        this.taxPicture.MouseLeave += new System.EventHandler(this.taxPicture_MouseLeave);
+        this.taxPicture.MouseHover += new System.EventHandler(this.taxPicture_MouseHover);
+        this.startTimer.Tick += new System.EventHandler(this.startTimer_Tick);
         this.Appearance.BackColor = System.Drawing.Color.FromArgb(244, 116, 87);
         this.Appearance.Options.UseBackColor = true;
         base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
