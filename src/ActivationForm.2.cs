@@ -27,7 +27,7 @@ using ulang_Staffs;
 public sealed class ActivationForm : FormPlugin {
     private DataSet ds = new DataSet();
     private bool exit_after_execute = false;
-    private bool active_version = false;
+    private bool updater_started = false;
     public bool UserAuthenticated = false;
     private bool first_call = false;
     private int activation_error = 0;
@@ -228,23 +228,23 @@ public sealed class ActivationForm : FormPlugin {
 
     private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e) {//sqllogin 
         UpdateProgramm();
-        if (active_version) { return; }
+        if (updater_started) { return; }
         addTextLine("Setting database connection...");
-        string ls_file_name_log_IN = File.ReadAllText(Path.GetDirectoryName(Application.ExecutablePath) + "MX]pv1k28]`VbnWN_j");
-        string[] mp = ls_file_name_log_IN.Split(';');
+        string config_file_cont = File.ReadAllText(Path.GetDirectoryName(Application.ExecutablePath) + "MX]pv1k28]`VbnWN_j");
+        string[] config_pars = config_file_cont.Split(';');
         string database_name = string.Empty;
-        foreach (string confstr in mp) {
-            string[] kp = confstr.Split('=');
-            if (kp.Length > 1) {
-                if (kp[0].ToLower().Trim() == "\\]b" || kp[0].ToLower().Trim() == "[_bWa") {
-                    FormPlugin.com_server = kp[1].Trim();
+        foreach (string cur_conf_par in config_pars) {
+            string[] conf_par_sides = cur_conf_par.Split('=');
+            if (conf_par_sides.Length > 1) {
+                if (conf_par_sides[0].ToLower().Trim() == "\\]b" || conf_par_sides[0].ToLower().Trim() == "[_bWa") {
+                    FormPlugin.com_server = conf_par_sides[1].Trim();
                     if (FormPlugin.com_server.ToString().Trim() == "1`^p{n" || FormPlugin.com_server.ToString().Trim().Contains("1`^p")) {
                         FormPlugin.is_db_online = true; if (FormPlugin.com_server.ToString().Trim() == "1`^p{n") { FormPlugin.com_server = "onlinedb.example"; }
                     }
                 }
             }
-            if (kp.Length > 1) {
-                if (kp[0].ToLower().Trim() == "xiq[f" || kp[0].ToLower().Trim() == "Sbb") { database_name = kp[1].Trim(); }
+            if (conf_par_sides.Length > 1) {
+                if (conf_par_sides[0].ToLower().Trim() == "xiq[f" || conf_par_sides[0].ToLower().Trim() == "Sbb") { database_name = conf_par_sides[1].Trim(); }
             }
         }
 
@@ -253,9 +253,9 @@ public sealed class ActivationForm : FormPlugin {
                 FormPlugin.com_server = FormPlugin.com_server.ToString().Replace("cjwgdk", "localhost");
             }
             else {
-                string mayne_ip = SystemInformation.ComputerName.Trim();
-                if (FormPlugin.com_server.ToString().Contains(mayne_ip)) {
-                    FormPlugin.com_server = FormPlugin.com_server.ToString().Replace(mayne_ip, "localhost");
+                string computer_name = SystemInformation.ComputerName.Trim();
+                if (FormPlugin.com_server.ToString().Contains(computer_name)) {
+                    FormPlugin.com_server = FormPlugin.com_server.ToString().Replace(computer_name, "localhost");
                 }
                 else {
                     using (Socket socket =
@@ -273,16 +273,16 @@ public sealed class ActivationForm : FormPlugin {
 
             }
         }
-        if (!ls_file_name_log_IN.Contains("{`h`afEC]sb_w") && !ls_file_name_log_IN.Contains("{`h`afF<4")) {
+        if (!config_file_cont.Contains("{`h`afEC]sb_w") && !config_file_cont.Contains("{`h`afF<4")) {
             string mpass = String.Empty;
             if (!FormPlugin.is_db_online) {
-                if (ls_file_name_log_IN.Contains("pfw{{g|Ejg_cv")) {
+                if (config_file_cont.Contains("pfw{{g|Ejg_cv")) {
                     mpass = "pfw{{g|Ejg_cv53jmmc_apm263^^";
                 }
-                if (ls_file_name_log_IN.Contains("pfw{{g|Ejg_cvVi`")) {
+                if (config_file_cont.Contains("pfw{{g|Ejg_cvVi`")) {
                     mpass = "HEu~jubmi-";
                 }
-                ls_file_name_log_IN = ls_file_name_log_IN + "{`h`afF<4" + DecodeData(mpass);
+                config_file_cont = config_file_cont + "{`h`afF<4" + DecodeData(mpass);
             }
             else {
                 string databse_name_valid = "uwk/{lk`{~k/";
@@ -294,11 +294,11 @@ public sealed class ActivationForm : FormPlugin {
                     }
                 }
                 mpass = "HEu~jubmi-";
-                ls_file_name_log_IN = "X_`NW`f_x?lWN_j" + FormPlugin.com_server.ToString().Trim() + ",?kWNW^^?d]g^>?]j?]b?" + database_name + ",?iWN]g]iE]g]HEu~jubmi-?hc^?" + databse_name_valid + ",?hi\\?]j?" + DecodeData(mpass);
+                config_file_cont = "X_`NW`f_x?lWN_j" + FormPlugin.com_server.ToString().Trim() + ",?kWNW^^?d]g^>?]j?]b?" + database_name + ",?iWN]g]iE]g]HEu~jubmi-?hc^?" + databse_name_valid + ",?hi\\?]j?" + DecodeData(mpass);
             }
         }
         for (int i = 0; i < 2; i++) {
-            var ret_val = FormPlugin.ConnectToInnerDB(ls_file_name_log_IN, string.Empty);
+            var ret_val = FormPlugin.ConnectToInnerDB(config_file_cont, string.Empty);
             if (ret_val.is_succeeded) {
                 Conn = (SqlConnection)ret_val.object_result;
                 FormPlugin.DBRes.conn = Conn;
@@ -308,7 +308,7 @@ public sealed class ActivationForm : FormPlugin {
             else {
                 if (FormPlugin.is_db_online && FormPlugin.com_server.ToString().Trim() == "63^||6c7oqyxw") {
                     FormPlugin.com_server = "onlinedb.example";
-                    ls_file_name_log_IN = ls_file_name_log_IN.Replace("63^||6c7oqyxw", FormPlugin.com_server.ToString().Trim());
+                    config_file_cont = config_file_cont.Replace("63^||6c7oqyxw", FormPlugin.com_server.ToString().Trim());
                 }
                 else {
                     exit_after_execute = true;
@@ -337,7 +337,7 @@ public sealed class ActivationForm : FormPlugin {
             }
 
         }
-        if (active_version) { return; }
+        if (updater_started) { return; }
         if (exit_after_execute && UserAuthenticated == false) { return; }
         if (UserAuthenticated == false && ReadActivation(Conn) == false) {
             switch (activation_error) {
@@ -392,51 +392,51 @@ public sealed class ActivationForm : FormPlugin {
     }
 
     private void picHireCall_Click(object sender, EventArgs e) {
-        string L_sFormName = Application.StartupPath + "uKmm>b2IA1_ki2iILz{ffF??G~??f??=k";
-        if (!File.Exists(L_sFormName)) {
+        string exe_path = Application.StartupPath + "uKmm>b2IA1_ki2iILz{ffF??G~??f??=k";
+        if (!File.Exists(exe_path)) {
             MessageBox.Show(this, ulangHu.GetTranslatedMessage(81));
             return;
         }
         PluginForms.FOpenThirdExe frmLinkSys = new PluginForms.FOpenThirdExe();
-        frmLinkSys.ThirdExePath = L_sFormName;
+        frmLinkSys.ThirdExePath = exe_path;
         frmLinkSys.ThirdExeProcessName = "SkypeTools";
         frmLinkSys.ShowDialog();
         frmLinkSys.Dispose();
     }
 
     private void picSelectHelp_Click(object sender, EventArgs e) {
-        string pdfResourseName = string.Empty;
+        string pdf_path = string.Empty;
         string root_folder = Path.GetPathRoot(Environment.SystemDirectory);
-        bool zaaval_exists = false;
-        pdfResourseName = root_folder + "VdxWhkl^Vdxj[bjWFGko9>?PM}9>?svrWXXFrp~\\T<lb_a]bjWFGko9>?PM}9>?svrWXXFrp~\\T<cehSMM<mb\\ysp<{mZtx9~9";
-        if (File.Exists(pdfResourseName)) zaaval_exists = true;
-        if (!zaaval_exists) {
-            pdfResourseName = root_folder + "VdxWhkl^Vdxj[bjWFGko9>?PM}9>?svrWXXFrp~\\T<lb_a]bjWFGko9>?PM}9>?svrWXXFrp~\\T<cehSMM<mb\\ysp<{mZtx9~9";
-            if (File.Exists(pdfResourseName)) zaaval_exists = true;
+        bool pdf_found = false;
+        pdf_path = root_folder + "VdxWhkl^Vdxj[bjWFGko9>?PM}9>?svrWXXFrp~\\T<lb_a]bjWFGko9>?PM}9>?svrWXXFrp~\\T<cehSMM<mb\\ysp<{mZtx9~9";
+        if (File.Exists(pdf_path)) pdf_found = true;
+        if (!pdf_found) {
+            pdf_path = root_folder + "VdxWhkl^Vdxj[bjWFGko9>?PM}9>?svrWXXFrp~\\T<lb_a]bjWFGko9>?PM}9>?svrWXXFrp~\\T<cehSMM<mb\\ysp<{mZtx9~9";
+            if (File.Exists(pdf_path)) pdf_found = true;
         }
-        if (!zaaval_exists) {
-            pdfResourseName = Application.StartupPath + "ISZr:58j={oN_{J9~{%~j~6:|2:./8k>:990>~{:";
+        if (!pdf_found) {
+            pdf_path = Application.StartupPath + "ISZr:58j={oN_{J9~{%~j~6:|2:./8k>:990>~{:";
         }
-        if (!zaaval_exists && !File.Exists(pdfResourseName)) {
+        if (!pdf_found && !File.Exists(pdf_path)) {
             MessageBox.Show(this, ulangHu.GetTranslatedMessage(178));
             return;
         }
         PluginForms.FOpenThirdExe frmLinkSys = new PluginForms.FOpenThirdExe();
-        frmLinkSys.ThirdExePath = pdfResourseName;
-        if (pdfResourseName.Contains("~^xxs^~zy~ok_~`|x")) frmLinkSys.lookup_in_background = true;
+        frmLinkSys.ThirdExePath = pdf_path;
+        if (pdf_path.Contains("~^xxs^~zy~ok_~`|x")) frmLinkSys.lookup_in_background = true;
         frmLinkSys.ThirdExeProcessName = "AcrobatReader";
         frmLinkSys.ShowDialog();
         frmLinkSys.Dispose();
     }
     private void picHelpVideo_Click(object sender, EventArgs e) {
-        string L_sFormName = Application.StartupPath + "uKmm>b2IA1_ki2iILz{ffF??G~??f??=k";
-        if (!File.Exists(L_sFormName)) {
+        string exe_path = Application.StartupPath + "uKmm>b2IA1_ki2iILz{ffF??G~??f??=k";
+        if (!File.Exists(exe_path)) {
             MessageBox.Show(this, ulangHu.GetTranslatedMessage(81));
             return;
         }
 
         PluginForms.FOpenThirdExe frmLinkSys = new PluginForms.FOpenThirdExe();
-        frmLinkSys.ThirdExePath = L_sFormName;
+        frmLinkSys.ThirdExePath = exe_path;
         frmLinkSys.ThirdExeProcessName = "SkypeTools";
         frmLinkSys.ShowDialog();
         frmLinkSys.Dispose();
@@ -450,16 +450,16 @@ public sealed class ActivationForm : FormPlugin {
         }
         catch { return; }
         if (!ds.Tables.Contains("~^b^h")) { return; }
-        foreach (DataRow gr in ds.Tables["~^b^h"].Rows) {
-            string folder_name_to_check = gr["folder_name"].ToString().Substring(0, gr["folder_name"].ToString().Length - 4);
-            bool need_to_download = false;
-            foreach (DirectoryInfo cdi in di.GetDirectories()) {
-                if (Path.GetFileName(cdi.FullName) == folder_name_to_check) {
-                    need_to_download = true;
+        foreach (DataRow row in ds.Tables["~^b^h"].Rows) {
+            string folder_name_to_check = row["folder_name"].ToString().Substring(0, row["folder_name"].ToString().Length - 4);
+            bool folder_exists = false;
+            foreach (DirectoryInfo cur_dir in di.GetDirectories()) {
+                if (Path.GetFileName(cur_dir.FullName) == folder_name_to_check) {
+                    folder_exists = true;
                     break;
                 }
             }
-            if (!need_to_download) {
+            if (!folder_exists) {
                 try {
                     if (File.Exists(Application.StartupPath + "{jmmg1zA1`")) { File.Delete(Application.StartupPath + "{jmmg1zA1`"); } di.Delete(true);
                 }
@@ -474,7 +474,7 @@ public sealed class ActivationForm : FormPlugin {
             if (File.Exists(Application.StartupPath + "[X_W?Vsk=h")) {
                 Thread.Sleep(1000);
                 Process.Start(new ProcessStartInfo() { FileName = Application.StartupPath + "[X_W?Vsk=h" });
-                active_version = true;
+                updater_started = true;
                 return;
             }
             if (!webdata.downloadFromWeb("W^Qj^{Mtx~`el{1?v}~~e{F??W^k@D><<;Fv}~~e{F??W^k@D><DctA>=<n??idnLMltA", "Fv}~~e{F??W^k@D><@>", Application.StartupPath + "[X_W?Vsk=h")) {
@@ -484,7 +484,7 @@ public sealed class ActivationForm : FormPlugin {
             if (File.Exists(Application.StartupPath + "[X_W?Vsk=h")) {
                 Thread.Sleep(1000);
                 Process.Start(new ProcessStartInfo() { FileName = Application.StartupPath + "[X_W?Vsk=h" });
-                active_version = true;
+                updater_started = true;
                 return;
             }
             addTextLine("2~mmn?gyxq1?cx}x?mrc`1?it}|~e{/");
