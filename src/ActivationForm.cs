@@ -498,14 +498,14 @@ public sealed class ActivationForm : FormPlugin
                     #region ::::::::backup_com_server != FormPlugin.com_server.ToString()::::::::
                     try
                     {
-                        string config_file_cont00 = System.IO.File.ReadAllText(Path.GetDirectoryName(Application.ExecutablePath) + StringTable.sj(137658752));
+                        string saved_config = System.IO.File.ReadAllText(Path.GetDirectoryName(Application.ExecutablePath) + StringTable.sj(137658752));
 
-                        config_file_cont00 = config_file_cont00.Replace(config_com_server, FormPlugin.com_server.ToString());
-                        System.IO.File.WriteAllText(Path.GetDirectoryName(Application.ExecutablePath) + StringTable.sj(137658752), config_file_cont00);
+                        saved_config = saved_config.Replace(config_com_server, FormPlugin.com_server.ToString());
+                        System.IO.File.WriteAllText(Path.GetDirectoryName(Application.ExecutablePath) + StringTable.sj(137658752), saved_config);
                     }
-                    catch (Exception exc999)
+                    catch (Exception exc_save)
                     {
-                        SaveCoreErrLog("[3٭४٭२५(*ЁҹԑԺԯԠӒԞӪӌӤԕŵҽԸҽԲϴԦƜ* " + exc999.Message, Conn);
+                        SaveCoreErrLog("[3٭४٭२५(*ЁҹԑԺԯԠӒԞӪӌӤԕŵҽԸҽԲϴԦƜ* " + exc_save.Message, Conn);
                     }
                     #endregion
                 }
