@@ -262,7 +262,7 @@ public sealed partial class StartupForm : Form
     {
         if (e.KeyCode == Keys.Return)
         {
-            LoginFunc();
+            Login();
         }
     }
 
@@ -278,19 +278,19 @@ public sealed partial class StartupForm : Form
         }
         else
         {
-            LoginFunc();
+            Login();
         }
     }
 
-    private void LoginFunc()
+    private void Login()
     {
         LoadingContext context = new LoadingContext();
         context.Owner = this;
         context.ResultTable = new DataTable("login_user_t");
-        FormPlugin.ShowLoading(new FLoadingForm.TheProcess(context.um), new FLoadingForm.TheActionIfSucceed(context.un), "Нэвтэрч байна түр хүлээнэ үү");
+        FormPlugin.ShowLoading(new FLoadingForm.TheProcess(context.LoadUser), new FLoadingForm.TheActionIfSucceed(context.OnLoaded), "Нэвтэрч байна түр хүлээнэ үү");
     }
 
-    private void SaveOrCreateFile()
+    private void SaveUserName()
     {
         try
         {
@@ -663,7 +663,7 @@ public sealed partial class StartupForm : Form
         public DataTable ResultTable;
 
         // Runs behind the loading window: the user whose name and password were typed.
-        public void um()
+        public void LoadUser()
         {
             SqlCommand command = new SqlCommand("select id, user_name, role_id from users where user_name = @user_name and password = @password", FormPlugin.DBRes.conn);
             command.Parameters.Add("@user_name", SqlDbType.NVarChar, 100).Value = Owner.nameCombo.Text.Trim();
@@ -672,7 +672,7 @@ public sealed partial class StartupForm : Form
         }
 
         // Back on the form: a found user is signed in and remembered, and the form closes with OK.
-        public void un()
+        public void OnLoaded()
         {
             if (ResultTable.Rows.Count == 0)
             {
@@ -682,7 +682,7 @@ public sealed partial class StartupForm : Form
             FormPlugin.UserID = Convert.ToInt32(ResultTable.Rows[0]["id"]);
             FormPlugin.UserLoginName = ResultTable.Rows[0]["user_name"].ToString();
             FormPlugin.UserRole = ResultTable.Rows[0]["role_id"].ToString();
-            Owner.SaveOrCreateFile();
+            Owner.SaveUserName();
             Owner.DialogResult = DialogResult.OK;
         }
     }
