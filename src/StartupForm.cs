@@ -17,51 +17,51 @@ using PluginInterface;
 
 public sealed partial class StartupForm : Form
 {
-    private string orderText = string.Empty;
+    private string selectedDatabase = string.Empty;
 
-    private string path = string.Empty;
+    private string bannerPath = string.Empty;
 
     public string externalKey = string.Empty;
 
-    private DataSet ds = new DataSet();
+    private DataSet bannerDataSet = new DataSet();
 
-    private string lastTime = string.Empty;
+    private string bannerLink = string.Empty;
 
-    private DataTable dt;
+    private DataTable userNameTable;
 
-    private string path2;
+    private string userNameFilePath;
 
-    private int count1;
+    private int bannerId;
 
-    private BackgroundWorker worker;
+    private BackgroundWorker bannerWorker;
 
-    private FormPlugin.Common_Output output;
+    private FormPlugin.Common_Output bannerResult;
 
     private IContainer components;
 
-    private TextEdit textEdit2;
+    private TextEdit passwordEdit;
 
-    private SimpleButton simpleButton1;
+    private SimpleButton exitButton;
 
-    private SimpleButton simpleButton2;
+    private SimpleButton loginButton;
 
-    private EmptySpaceItem emptySpaceItem1;
+    private EmptySpaceItem emptySpaceItem;
 
     public ComboBoxEdit nameCombo;
 
-    private LabelControl labelControl1;
+    private LabelControl userNameLabel;
 
-    private LabelControl labelControl2;
+    private LabelControl passwordLabel;
 
-    private LabelControl uioUserLbl;
+    private LabelControl siteLabel;
 
-    private LabelControl labelControl3;
+    private LabelControl titleLabel;
 
-    private Panel panel1;
+    private Panel bannerPanel;
 
-    private PictureEdit pictureEdit;
+    private PictureEdit remoteSupportPicture;
 
-    private Timer timer1;
+    private Timer bannerTimer;
 
     private LookUpEdit db_lookup_ctl;
     
@@ -72,23 +72,23 @@ public sealed partial class StartupForm : Form
         {
             // Remembered user names are kept as XML next to the executable. Any read error is
             // swallowed and leaves the list empty.
-            path2 = (Path.GetDirectoryName(Application.ExecutablePath) + "/qwerasdf.zxc");
-            dt = new DataTable("MyRecords");
+            userNameFilePath = (Path.GetDirectoryName(Application.ExecutablePath) + "/qwerasdf.zxc");
+            userNameTable = new DataTable("MyRecords");
             DataColumn[] primaryKey = new DataColumn[1]
             {
-                dt.Columns.Add("id", typeof(int))
+                userNameTable.Columns.Add("id", typeof(int))
             };
-            dt.PrimaryKey = primaryKey;
-            dt.Columns.Add("username", typeof(string));
-            dt.Columns.Add("date", typeof(DateTime));
-            if (File.Exists(path2))
+            userNameTable.PrimaryKey = primaryKey;
+            userNameTable.Columns.Add("username", typeof(string));
+            userNameTable.Columns.Add("date", typeof(DateTime));
+            if (File.Exists(userNameFilePath))
             {
-                dt.ReadXml(path2);
-                if (dt.Rows.Count > 0)
+                userNameTable.ReadXml(userNameFilePath);
+                if (userNameTable.Rows.Count > 0)
                 {
                     // The designer list is replaced only when the file held rows.
                     nameCombo.Properties.Items.Clear();
-                    foreach (DataRow row in dt.Rows)
+                    foreach (DataRow row in userNameTable.Rows)
                     {
                         nameCombo.Properties.Items.Add(row["username"]);
                     }
@@ -100,14 +100,14 @@ public sealed partial class StartupForm : Form
         }
     }
 
-    private void LoginForm_Load(object sender, EventArgs e)
+    private void StartupForm_Load(object sender, EventArgs e)
     {
-        textEdit2.Properties.PasswordChar = '*';
-        bool flag = false;
+        passwordEdit.Properties.PasswordChar = '*';
+        bool backgroundSet = false;
         try
         {
             DirectoryInfo directoryInfo = new DirectoryInfo(Application.StartupPath + "/startup");
-            string[] array;
+            string[] nameParts;
             FileInfo[] files = directoryInfo.GetFiles("*.jpg");
             DataTable dataTable = new DataTable();
             dataTable.Columns.Add("img", typeof(string));
@@ -115,31 +115,30 @@ public sealed partial class StartupForm : Form
             dataTable.Columns.Add("id", typeof(int));
             if (files.Length != 0)
             {
-                FileInfo[] array2 = files;
-                foreach (FileInfo fileInfo in array2)
+                foreach (FileInfo fileInfo in files)
                 {
-                    array = Path.GetFileNameWithoutExtension(fileInfo.Name).Split('_');
-                    if (array.Length > 5)
+                    nameParts = Path.GetFileNameWithoutExtension(fileInfo.Name).Split('_');
+                    if (nameParts.Length > 5)
                     {
                         // The file name is split on '_' and needs at least six parts. Part 3 is
                         // read as a yyMMdd end date, so "190315" gives 2019-03-15 at midnight. The
                         // banner drops out as soon as that day starts.
-                        double totalDays = new DateTime(2000 + Convert.ToInt32(array[3].Substring(0, 2)), Convert.ToInt32(array[3].Substring(2, 2)), Convert.ToInt32(array[3].Substring(4, 2))).Subtract(DateTime.Now).TotalDays;
+                        double totalDays = new DateTime(2000 + Convert.ToInt32(nameParts[3].Substring(0, 2)), Convert.ToInt32(nameParts[3].Substring(2, 2)), Convert.ToInt32(nameParts[3].Substring(4, 2))).Subtract(DateTime.Now).TotalDays;
                         if (totalDays >= 0.0)
                         {
                             // Given a name like "a_b_3_190315_x_42", this row stores the full
                             // path, count1 = 3 and id = 42.
-                            dataTable.Rows.Add(fileInfo.FullName, Convert.ToInt32(array[2]), Convert.ToInt32(array[5]));
+                            dataTable.Rows.Add(fileInfo.FullName, Convert.ToInt32(nameParts[2]), Convert.ToInt32(nameParts[5]));
                         }
                     }
                 }
                 // If no banner passed the date check, Next(0) returns 0 and Rows[0] throws. The
                 // outer catch then falls back to the built-in background.
-                int num2 = new Random().Next(dataTable.Rows.Count);
-                path = dataTable.Rows[num2]["img"].ToString();
+                int bannerIndex = new Random().Next(dataTable.Rows.Count);
+                bannerPath = dataTable.Rows[bannerIndex]["img"].ToString();
                 try
                 {
-                    using (Image image = Image.FromFile(path))
+                    using (Image image = Image.FromFile(bannerPath))
                     {
                         // A clone is kept because Image.FromFile keeps the file locked until the
                         // loaded image is disposed. Disposing the original frees the file while
@@ -148,100 +147,99 @@ public sealed partial class StartupForm : Form
                     }
                     // This id is matched later against the banner rows from the web API. Zero or
                     // less keeps the timer from ever fetching them.
-                    count1 = Convert.ToInt32(dataTable.Rows[num2]["id"]);
-                    flag = true;
+                    bannerId = Convert.ToInt32(dataTable.Rows[bannerIndex]["id"]);
+                    backgroundSet = true;
                 }
                 catch
                 {
-                    flag = false;
+                    backgroundSet = false;
                 }
             }
         }
         catch
         {
-            flag = false;
+            backgroundSet = false;
         }
-        if (!flag)
+        if (!backgroundSet)
         {
             // This fallback covers a missing folder, no usable banner and an unreadable image.
             BackgroundImage = (Image)PluginInterface._static.rm.GetObject("MainForm_BG_IMAGE");
         }
-        pictureEdit.Image = (Image)PluginInterface._static.rm.GetObject("LoginForm_LoginBox");
+        remoteSupportPicture.Image = (Image)PluginInterface._static.rm.GetObject("LoginForm_LoginBox");
     }
 
-    private void LoginForm_Shown(object sender, EventArgs e)
+    private void StartupForm_Shown(object sender, EventArgs e)
     {
         if (!FormPlugin.DefaultSettings.is_OF_DB && FormPlugin.is_db_online)
         {
             DataSet dataSet = new DataSet();
-            string text = "db_table";
-            FormPlugin.DBRes.Fill(dataSet, "select name from sysdatabases where name not in ('master','tempdb','model','msdb','mvdfoyH9gw23sjDus964vhuPAF8Twe') and name not like '%system%' order by name asc", text);
-            db_lookup_ctl.Properties.DataSource = dataSet.Tables[text];
+            string tableName = "db_table";
+            FormPlugin.DBRes.Fill(dataSet, "select name from sysdatabases where name not in ('master','tempdb','model','msdb','mvdfoyH9gw23sjDus964vhuPAF8Twe') and name not like '%system%' order by name asc", tableName);
+            db_lookup_ctl.Properties.DataSource = dataSet.Tables[tableName];
             // The current database is preselected only when it appears in the list.
-            if (dataSet.Tables[text].Select("name = '" + FormPlugin.DBRes.conn.Database + "'").Length != 0)
+            if (dataSet.Tables[tableName].Select("name = '" + FormPlugin.DBRes.conn.Database + "'").Length != 0)
             {
                 db_lookup_ctl.EditValue = FormPlugin.DBRes.conn.Database;
             }
             // The picker stays hidden when no databases are listed.
-            if (dataSet.Tables[text].Rows.Count > 0)
+            if (dataSet.Tables[tableName].Rows.Count > 0)
             {
                 db_lookup_ctl.Visible = true;
             }
         }
-        timer1.Start();
+        bannerTimer.Start();
     }
 
-    private void timer1_Tick(object sender, EventArgs e)
+    private void bannerTimer_Tick(object sender, EventArgs e)
     {
         // The timer polls until a banner was picked, a token exists and the banner id is positive.
         // Stopping first means the fetch starts only once.
-        if (path != string.Empty && FormPlugin.orion_token != string.Empty && count1 > 0)
+        if (bannerPath != string.Empty && FormPlugin.orion_token != string.Empty && bannerId > 0)
         {
-            timer1.Stop();
-            if (worker == null)
+            bannerTimer.Stop();
+            if (bannerWorker == null)
             {
-                worker = new BackgroundWorker();
-                // Both handlers are LoginForm_Load overloads, chosen by their argument types.
+                bannerWorker = new BackgroundWorker();
                 // DoWork runs off the UI thread, and the completion handler runs back on it.
-                worker.DoWork += new DoWorkEventHandler(LoginForm_Load);
-                worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(LoginForm_Load);
+                bannerWorker.DoWork += new DoWorkEventHandler(bannerWorker_DoWork);
+                bannerWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bannerWorker_RunWorkerCompleted);
             }
-            worker.RunWorkerAsync();
+            bannerWorker.RunWorkerAsync();
         }
     }
 
-    private void LoginForm_Load(object sender, DoWorkEventArgs e)
+    private void bannerWorker_DoWork(object sender, DoWorkEventArgs e)
     {
         FormPlugin formPlugin = new FormPlugin();
-        ds.Tables.Clear();
-        // Only ds and output are written here. The completion handler reads them after this
+        bannerDataSet.Tables.Clear();
+        // Only bannerDataSet and bannerResult are written here. The completion handler reads them after this
         // returns.
-        output = formPlugin.webapi_dbres_fill_full(ds, "home_statuses/getBannerTop.php", false, "Authorization", "db_table", "db_table");
+        bannerResult = formPlugin.webapi_dbres_fill_full(bannerDataSet, "home_statuses/getBannerTop.php", false, "Authorization", "db_table", "db_table");
         formPlugin.Dispose();
     }
 
-    private void LoginForm_Load(object sender, RunWorkerCompletedEventArgs e)
+    private void bannerWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
-        if (!output.is_succeeded)
+        if (!bannerResult.is_succeeded)
         {
-            MessageBox.Show(this, output.msg);
+            MessageBox.Show(this, bannerResult.msg);
             return;
         }
-        foreach (DataRow row in ds.Tables["db_table"].Rows)
+        foreach (DataRow row in bannerDataSet.Tables["db_table"].Rows)
         {
-            int num = 0;
+            int id = 0;
             try
             {
                 // Rows whose id is not a number are skipped.
-                num = Convert.ToInt32(row["id"]);
+                id = Convert.ToInt32(row["id"]);
             }
             catch
             {
                 continue;
             }
-            if (num == count1)
+            if (id == bannerId)
             {
-                // A null or blank link ends the search and leaves lastTime empty, so clicking the
+                // A null or blank link ends the search and leaves bannerLink empty, so clicking the
                 // banner opens the default site.
                 if (FormPlugin.NULL.Contains(row["img_href"]) || !(row["img_href"].ToString().Trim() != string.Empty))
                 {
@@ -253,58 +251,58 @@ public sealed partial class StartupForm : Form
                 // another scheme from this row.
                 if (Uri.TryCreate(href, UriKind.Absolute, out uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps))
                 {
-                    lastTime = uri.AbsoluteUri;
+                    bannerLink = uri.AbsoluteUri;
                 }
                 break;
             }
         }
     }
 
-    private void textEdit2_KeyDown(object sender, KeyEventArgs e)
+    private void passwordEdit_KeyDown(object sender, KeyEventArgs e)
     {
         if (e.KeyCode == Keys.Return)
         {
-            LoginFunc();
+            Login();
         }
     }
 
-    private void simpleButton2_Click(object sender, EventArgs e)
+    private void loginButton_Click(object sender, EventArgs e)
     {
         if (nameCombo.Text.Trim().Length == 0)
         {
             MessageBox.Show(this, "Хэрэглэгчийн нэрийг оруулна уу?");
         }
-        else if (textEdit2.Text.Length == 0)
+        else if (passwordEdit.Text.Length == 0)
         {
             MessageBox.Show(this, "Нууц үгээ оруулна уу?");
         }
         else
         {
-            LoginFunc();
+            Login();
         }
     }
 
-    private void LoginFunc()
+    private void Login()
     {
         LoadingContext context = new LoadingContext();
         context.Owner = this;
         context.ResultTable = new DataTable("login_user_t");
-        FormPlugin.ShowLoading(new FLoadingForm.TheProcess(context.um), new FLoadingForm.TheActionIfSucceed(context.un), "Нэвтэрч байна түр хүлээнэ үү");
+        FormPlugin.ShowLoading(new FLoadingForm.TheProcess(context.LoadUser), new FLoadingForm.TheActionIfSucceed(context.OnLoaded), "Нэвтэрч байна түр хүлээнэ үү");
     }
 
-    private void SaveOrCreateFile()
+    private void SaveUserName()
     {
         try
         {
             // Quotes are doubled for the DataTable filter syntax. Only names not yet stored are
             // appended.
-            DataRow[] array = dt.Select("username = '" + nameCombo.Text.Replace("'", "''") + "'");
-            if (array == null || array.Length == 0)
+            DataRow[] sameNames = userNameTable.Select("username = '" + nameCombo.Text.Replace("'", "''") + "'");
+            if (sameNames == null || sameNames.Length == 0)
             {
                 // The new id is the row count plus one. If that id already exists, the primary key
                 // rejects the row and the swallowed exception leaves the file unchanged.
-                dt.Rows.Add(dt.Rows.Count + 1, nameCombo.Text, DateTime.Now);
-                dt.WriteXml(path2);
+                userNameTable.Rows.Add(userNameTable.Rows.Count + 1, nameCombo.Text, DateTime.Now);
+                userNameTable.WriteXml(userNameFilePath);
             }
         }
         catch (Exception)
@@ -312,60 +310,60 @@ public sealed partial class StartupForm : Form
         }
     }
 
-    private void simpleButton1_Click(object sender, EventArgs e)
+    private void siteLabel_Click(object sender, EventArgs e)
     {
         Process.Start("http://m.vendor.example");
     }
 
-    private void pictureBox1_Click(object sender, EventArgs e)
+    private void bannerPanel_Click(object sender, EventArgs e)
     {
-        if (lastTime == string.Empty)
+        if (bannerLink == string.Empty)
         {
             Process.Start("http://m.vendor.example");
         }
         else
         {
-            Process.Start(lastTime);
+            Process.Start(bannerLink);
         }
     }
 
-    private void pictureEdit_Click(object sender, EventArgs e)
+    private void remoteSupportPicture_Click(object sender, EventArgs e)
     {
-        string text = string.Empty;
+        string exePath = string.Empty;
         string pathRoot = Path.GetPathRoot(Environment.SystemDirectory);
-        bool flag = false;
+        bool found = false;
         // The first AnyDesk.exe found is used. The order is Program Files, then Program Files
         // (x86), then the application folder.
-        text = pathRoot + "/Program Files/AnyDesk/AnyDesk.exe";
-        if (File.Exists(text))
+        exePath = pathRoot + "/Program Files/AnyDesk/AnyDesk.exe";
+        if (File.Exists(exePath))
         {
-            flag = true;
+            found = true;
         }
-        if (!flag)
+        if (!found)
         {
-            text = pathRoot + "/Program Files (x86)/AnyDesk/AnyDesk.exe";
-            if (File.Exists(text))
+            exePath = pathRoot + "/Program Files (x86)/AnyDesk/AnyDesk.exe";
+            if (File.Exists(exePath))
             {
-                flag = true;
+                found = true;
             }
         }
-        if (!flag)
+        if (!found)
         {
-            text = Application.StartupPath + "/AnyDesk/AnyDesk.exe";
-            if (File.Exists(text))
+            exePath = Application.StartupPath + "/AnyDesk/AnyDesk.exe";
+            if (File.Exists(exePath))
             {
-                flag = true;
+                found = true;
             }
         }
-        if (!flag)
+        if (!found)
         {
             MessageBox.Show(this, "Програм суулгагдаагүй байна!");
         }
         else
         {
             FOpenThirdExe fOpenThirdExe = new FOpenThirdExe();
-            fOpenThirdExe.ThirdExePath = text;
-            if (text.Contains("Program Files (x86)"))
+            fOpenThirdExe.ThirdExePath = exePath;
+            if (exePath.Contains("Program Files (x86)"))
             {
                 fOpenThirdExe.lookup_in_background = true;
             }
@@ -375,52 +373,52 @@ public sealed partial class StartupForm : Form
         }
     }
 
-    private void pictureEdit_MouseHover(object sender, EventArgs e)
+    private void remoteSupportPicture_MouseHover(object sender, EventArgs e)
     {
-        pictureEdit.BackColor = Color.Green;
+        remoteSupportPicture.BackColor = Color.Green;
     }
 
-    private void pictureEdit_MouseLeave(object sender, EventArgs e)
+    private void remoteSupportPicture_MouseLeave(object sender, EventArgs e)
     {
-        pictureEdit.BackColor = Color.Transparent;
+        remoteSupportPicture.BackColor = Color.Transparent;
     }
 
     private void db_lookup_ctl_EditValueChanged(object sender, EventArgs e)
     {
         if (!FormPlugin.DefaultSettings.is_OF_DB && FormPlugin.is_db_online && db_lookup_ctl.EditValue != null && db_lookup_ctl.EditValue.ToString() != string.Empty)
         {
-            string text = string.Empty;
+            string openDatabase = string.Empty;
             if (FormPlugin.DBRes.conn != null && FormPlugin.DBRes.conn.State == ConnectionState.Open)
             {
-                text = FormPlugin.DBRes.conn.Database;
+                openDatabase = FormPlugin.DBRes.conn.Database;
             }
             // The comparison ignores case, so picking the already open database does nothing.
-            if (db_lookup_ctl.EditValue.ToString().ToLower() != text.ToLower())
+            if (db_lookup_ctl.EditValue.ToString().ToLower() != openDatabase.ToLower())
             {
-                orderText = db_lookup_ctl.EditValue.ToString();
-                string formText = db_lookup_ctl.GetColumnValue("name").ToString();
-                FormPlugin.ShowLoading(ChooseCompanyCode_ProcessContent, formText + " ажилтан сонгогдлоо");
+                selectedDatabase = db_lookup_ctl.EditValue.ToString();
+                string databaseName = db_lookup_ctl.GetColumnValue("name").ToString();
+                FormPlugin.ShowLoading(ChooseCompanyCode_ProcessContent, databaseName + " ажилтан сонгогдлоо");
             }
         }
     }
 
     private void ChooseCompanyCode_ProcessContent()
     {
-        int num = 0;
-        string text2 = "linux-mysql-0.photo.vendor.example";
+        int i = 0;
+        string userId = "linux-mysql-0.photo.vendor.example";
         // Every character of the database name that is not in а–я or А–Я is appended to the fixed
         // prefix. For example, "pharm_а1" adds "pharm_1". Letters such as ё or ө fall outside
         // these ranges and are kept.
-        for (num = 0; num < orderText.Length; num++)
+        for (i = 0; i < selectedDatabase.Length; i++)
         {
-            if ((orderText[num] < '\u0430' || orderText[num] > '\u044f') && (orderText[num] < 'А' || orderText[num] > 'Я'))
+            if ((selectedDatabase[i] < '\u0430' || selectedDatabase[i] > '\u044f') && (selectedDatabase[i] < 'А' || selectedDatabase[i] > 'Я'))
             {
-                text2 += orderText[num].ToString();
+                userId += selectedDatabase[i].ToString();
             }
         }
-        FormPlugin.Common_Output common_Output;
+        FormPlugin.Common_Output result;
         string pass = "ENCRYPTED_DB_PASSWORD_PLACEHOLDER";
-        string server = "datasource=" + FormPlugin.com_server.ToString().Trim() + ";Initial Catalog=" + orderText + ";UID=" + text2 + ";PASSWORD=" + Decrypt_func(pass);
+        string connectionString = "datasource=" + FormPlugin.com_server.ToString().Trim() + ";Initial Catalog=" + selectedDatabase + ";UID=" + userId + ";PASSWORD=" + Decrypt_func(pass);
         try
         {
             // A failed close, including a null connection, is ignored so the reconnect still runs.
@@ -429,16 +427,16 @@ public sealed partial class StartupForm : Form
         catch
         {
         }
-        common_Output = FormPlugin.ConnectToInnerDB(server, string.Empty);
-        if (common_Output.is_succeeded)
+        result = FormPlugin.ConnectToInnerDB(connectionString, string.Empty);
+        if (result.is_succeeded)
         {
-            FormPlugin.DBRes.conn = (common_Output.object_result as SqlConnection);
+            FormPlugin.DBRes.conn = (result.object_result as SqlConnection);
         }
         else
         {
             // A null connection is handled by the null check in db_lookup_ctl_EditValueChanged.
             FormPlugin.DBRes.conn = null;
-            MessageBox.Show(orderText + " холбориход алдаа гарлаа" + common_Output.msg);
+            MessageBox.Show(selectedDatabase + " холбориход алдаа гарлаа" + result.msg);
         }
     }
 
@@ -487,54 +485,54 @@ public sealed partial class StartupForm : Form
     private void InitializeComponent()
     {
         components = new System.ComponentModel.Container();
-        simpleButton1 = new SimpleButton();
-        simpleButton2 = new SimpleButton();
-        textEdit2 = new TextEdit();
+        exitButton = new SimpleButton();
+        loginButton = new SimpleButton();
+        passwordEdit = new TextEdit();
         nameCombo = new ComboBoxEdit();
-        emptySpaceItem1 = new EmptySpaceItem();
-        labelControl1 = new LabelControl();
-        labelControl2 = new LabelControl();
-        uioUserLbl = new LabelControl();
-        labelControl3 = new LabelControl();
-        panel1 = new Panel();
-        pictureEdit = new PictureEdit();
-        timer1 = new Timer(components);
+        emptySpaceItem = new EmptySpaceItem();
+        userNameLabel = new LabelControl();
+        passwordLabel = new LabelControl();
+        siteLabel = new LabelControl();
+        titleLabel = new LabelControl();
+        bannerPanel = new Panel();
+        remoteSupportPicture = new PictureEdit();
+        bannerTimer = new Timer(components);
         db_lookup_ctl = new LookUpEdit();
-        ((ISupportInitialize)textEdit2.Properties).BeginInit();
+        ((ISupportInitialize)passwordEdit.Properties).BeginInit();
         ((ISupportInitialize)nameCombo.Properties).BeginInit();
-        ((ISupportInitialize)emptySpaceItem1).BeginInit();
-        ((ISupportInitialize)pictureEdit.Properties).BeginInit();
+        ((ISupportInitialize)emptySpaceItem).BeginInit();
+        ((ISupportInitialize)remoteSupportPicture.Properties).BeginInit();
         ((ISupportInitialize)db_lookup_ctl.Properties).BeginInit();
         SuspendLayout();
-        simpleButton1.Appearance.BackColor = Color.Transparent;
-        simpleButton1.Appearance.ForeColor = Color.White;
-        simpleButton1.Appearance.Options.UseBackColor = true;
-        simpleButton1.Appearance.Options.UseForeColor = true;
-        simpleButton1.ButtonStyle = BorderStyles.Simple;
-        simpleButton1.DialogResult = DialogResult.No;
-        simpleButton1.Location = new Point(440, 252);
-        simpleButton1.Name = StringTable.sj(137678767);
-        simpleButton1.Size = new Size(87, 25);
-        simpleButton1.TabIndex = 3;
-        simpleButton1.Text = StringTable.sj(137671066);
-        simpleButton2.Appearance.BackColor = Color.Transparent;
-        simpleButton2.Appearance.ForeColor = Color.White;
-        simpleButton2.Appearance.Options.UseBackColor = true;
-        simpleButton2.Appearance.Options.UseForeColor = true;
-        simpleButton2.ButtonStyle = BorderStyles.Simple;
-        simpleButton2.Location = new Point(350, 252);
-        simpleButton2.Name = StringTable.sj(137678737);
-        simpleButton2.Size = new Size(84, 25);
-        simpleButton2.TabIndex = 2;
-        simpleButton2.Text = StringTable.sj(137678722);
-        simpleButton2.Click += new EventHandler(simpleButton2_Click);
-        textEdit2.EditValue = string.Empty;
-        textEdit2.Location = new Point(350, 226);
-        textEdit2.Name = StringTable.sj(137678845);
-        textEdit2.Properties.BorderStyle = BorderStyles.NoBorder;
-        textEdit2.Size = new Size(177, 18);
-        textEdit2.TabIndex = 1;
-        textEdit2.KeyDown += new KeyEventHandler(textEdit2_KeyDown);
+        exitButton.Appearance.BackColor = Color.Transparent;
+        exitButton.Appearance.ForeColor = Color.White;
+        exitButton.Appearance.Options.UseBackColor = true;
+        exitButton.Appearance.Options.UseForeColor = true;
+        exitButton.ButtonStyle = BorderStyles.Simple;
+        exitButton.DialogResult = DialogResult.No;
+        exitButton.Location = new Point(440, 252);
+        exitButton.Name = StringTable.sj(137678767);
+        exitButton.Size = new Size(87, 25);
+        exitButton.TabIndex = 3;
+        exitButton.Text = StringTable.sj(137671066);
+        loginButton.Appearance.BackColor = Color.Transparent;
+        loginButton.Appearance.ForeColor = Color.White;
+        loginButton.Appearance.Options.UseBackColor = true;
+        loginButton.Appearance.Options.UseForeColor = true;
+        loginButton.ButtonStyle = BorderStyles.Simple;
+        loginButton.Location = new Point(350, 252);
+        loginButton.Name = StringTable.sj(137678737);
+        loginButton.Size = new Size(84, 25);
+        loginButton.TabIndex = 2;
+        loginButton.Text = StringTable.sj(137678722);
+        loginButton.Click += new EventHandler(loginButton_Click);
+        passwordEdit.EditValue = string.Empty;
+        passwordEdit.Location = new Point(350, 226);
+        passwordEdit.Name = StringTable.sj(137678845);
+        passwordEdit.Properties.BorderStyle = BorderStyles.NoBorder;
+        passwordEdit.Size = new Size(177, 18);
+        passwordEdit.TabIndex = 1;
+        passwordEdit.KeyDown += new KeyEventHandler(passwordEdit_KeyDown);
         nameCombo.EditValue = string.Empty;
         nameCombo.EnterMoveNextControl = true;
         nameCombo.Location = new Point(350, 185);
@@ -546,61 +544,61 @@ public sealed partial class StartupForm : Form
         });
         nameCombo.Size = new Size(177, 18);
         nameCombo.TabIndex = 0;
-        emptySpaceItem1.AllowHotTrack = false;
-        emptySpaceItem1.CustomizationFormText = StringTable.sj(137678812);
-        emptySpaceItem1.Location = new Point(244, 133);
-        emptySpaceItem1.Name = StringTable.sj(137678812);
-        emptySpaceItem1.Size = new Size(64, 33);
-        emptySpaceItem1.TextSize = new Size(0, 0);
-        labelControl1.Appearance.ForeColor = Color.White;
-        labelControl1.Location = new Point(350, 169);
-        labelControl1.Name = StringTable.sj(137662654);
-        labelControl1.Size = new Size(91, 13);
-        labelControl1.TabIndex = 0;
-        labelControl1.Text = StringTable.sj(137678646);
-        labelControl2.Appearance.ForeColor = Color.White;
-        labelControl2.Location = new Point(350, 210);
-        labelControl2.Name = StringTable.sj(137678621);
-        labelControl2.Size = new Size(42, 13);
-        labelControl2.TabIndex = 1;
-        labelControl2.Text = StringTable.sj(137678601);
-        uioUserLbl.Appearance.Font = new Font(StringTable.sj(137664987), 8f);
-        uioUserLbl.Appearance.ForeColor = Color.White;
-        uioUserLbl.Cursor = Cursors.Hand;
-        uioUserLbl.Location = new Point(402, 103);
-        uioUserLbl.Name = StringTable.sj(137663371);
-        uioUserLbl.Size = new Size(70, 13);
-        uioUserLbl.TabIndex = 4;
-        uioUserLbl.Text = "http://m.vendor.example";
-        uioUserLbl.Click += new EventHandler(simpleButton1_Click);
-        labelControl3.Appearance.Font = new Font(StringTable.sj(137664987), 15f);
-        labelControl3.Appearance.ForeColor = Color.White;
-        labelControl3.Location = new Point(372, 76);
-        labelControl3.Name = StringTable.sj(137670743);
-        labelControl3.Size = new Size(130, 24);
-        labelControl3.TabIndex = 6;
-        labelControl3.Text = StringTable.sj(137678690);
-        panel1.BackColor = Color.Transparent;
-        panel1.Cursor = Cursors.Hand;
-        panel1.Location = new Point(0, 0);
-        panel1.Name = StringTable.sj(137662488);
-        panel1.Size = new Size(278, 350);
-        panel1.TabIndex = 7;
-        panel1.Click += new EventHandler(pictureBox1_Click);
-        pictureEdit.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-        pictureEdit.Cursor = Cursors.Hand;
-        pictureEdit.Location = new Point(489, 319);
-        pictureEdit.Name = StringTable.sj(137671049);
-        pictureEdit.Properties.Appearance.BackColor = Color.Transparent;
-        pictureEdit.Properties.Appearance.Options.UseBackColor = true;
-        pictureEdit.Properties.BorderStyle = BorderStyles.NoBorder;
-        pictureEdit.Size = new Size(105, 25);
-        pictureEdit.TabIndex = 53;
-        pictureEdit.ToolTip = StringTable.sj(137671141);
-        pictureEdit.Click += new EventHandler(pictureEdit_Click);
-        pictureEdit.MouseLeave += new EventHandler(pictureEdit_MouseLeave);
-        pictureEdit.MouseHover += new EventHandler(pictureEdit_MouseHover);
-        timer1.Tick += new EventHandler(timer1_Tick);
+        emptySpaceItem.AllowHotTrack = false;
+        emptySpaceItem.CustomizationFormText = StringTable.sj(137678812);
+        emptySpaceItem.Location = new Point(244, 133);
+        emptySpaceItem.Name = StringTable.sj(137678812);
+        emptySpaceItem.Size = new Size(64, 33);
+        emptySpaceItem.TextSize = new Size(0, 0);
+        userNameLabel.Appearance.ForeColor = Color.White;
+        userNameLabel.Location = new Point(350, 169);
+        userNameLabel.Name = StringTable.sj(137662654);
+        userNameLabel.Size = new Size(91, 13);
+        userNameLabel.TabIndex = 0;
+        userNameLabel.Text = StringTable.sj(137678646);
+        passwordLabel.Appearance.ForeColor = Color.White;
+        passwordLabel.Location = new Point(350, 210);
+        passwordLabel.Name = StringTable.sj(137678621);
+        passwordLabel.Size = new Size(42, 13);
+        passwordLabel.TabIndex = 1;
+        passwordLabel.Text = StringTable.sj(137678601);
+        siteLabel.Appearance.Font = new Font(StringTable.sj(137664987), 8f);
+        siteLabel.Appearance.ForeColor = Color.White;
+        siteLabel.Cursor = Cursors.Hand;
+        siteLabel.Location = new Point(402, 103);
+        siteLabel.Name = StringTable.sj(137663371);
+        siteLabel.Size = new Size(70, 13);
+        siteLabel.TabIndex = 4;
+        siteLabel.Text = "http://m.vendor.example";
+        siteLabel.Click += new EventHandler(siteLabel_Click);
+        titleLabel.Appearance.Font = new Font(StringTable.sj(137664987), 15f);
+        titleLabel.Appearance.ForeColor = Color.White;
+        titleLabel.Location = new Point(372, 76);
+        titleLabel.Name = StringTable.sj(137670743);
+        titleLabel.Size = new Size(130, 24);
+        titleLabel.TabIndex = 6;
+        titleLabel.Text = StringTable.sj(137678690);
+        bannerPanel.BackColor = Color.Transparent;
+        bannerPanel.Cursor = Cursors.Hand;
+        bannerPanel.Location = new Point(0, 0);
+        bannerPanel.Name = StringTable.sj(137662488);
+        bannerPanel.Size = new Size(278, 350);
+        bannerPanel.TabIndex = 7;
+        bannerPanel.Click += new EventHandler(bannerPanel_Click);
+        remoteSupportPicture.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+        remoteSupportPicture.Cursor = Cursors.Hand;
+        remoteSupportPicture.Location = new Point(489, 319);
+        remoteSupportPicture.Name = StringTable.sj(137671049);
+        remoteSupportPicture.Properties.Appearance.BackColor = Color.Transparent;
+        remoteSupportPicture.Properties.Appearance.Options.UseBackColor = true;
+        remoteSupportPicture.Properties.BorderStyle = BorderStyles.NoBorder;
+        remoteSupportPicture.Size = new Size(105, 25);
+        remoteSupportPicture.TabIndex = 53;
+        remoteSupportPicture.ToolTip = StringTable.sj(137671141);
+        remoteSupportPicture.Click += new EventHandler(remoteSupportPicture_Click);
+        remoteSupportPicture.MouseLeave += new EventHandler(remoteSupportPicture_MouseLeave);
+        remoteSupportPicture.MouseHover += new EventHandler(remoteSupportPicture_MouseHover);
+        bannerTimer.Tick += new EventHandler(bannerTimer_Tick);
         db_lookup_ctl.EnterMoveNextControl = true;
         db_lookup_ctl.Location = new Point(350, 143);
         db_lookup_ctl.Margin = new Padding(2);
@@ -629,16 +627,16 @@ public sealed partial class StartupForm : Form
         BackColor = Color.FromArgb(255, 128, 128);
         ClientSize = new Size(600, 350);
         Controls.Add(db_lookup_ctl);
-        Controls.Add(pictureEdit);
-        Controls.Add(panel1);
-        Controls.Add(labelControl3);
-        Controls.Add(uioUserLbl);
-        Controls.Add(labelControl1);
+        Controls.Add(remoteSupportPicture);
+        Controls.Add(bannerPanel);
+        Controls.Add(titleLabel);
+        Controls.Add(siteLabel);
+        Controls.Add(userNameLabel);
         Controls.Add(nameCombo);
-        Controls.Add(labelControl2);
-        Controls.Add(simpleButton2);
-        Controls.Add(textEdit2);
-        Controls.Add(simpleButton1);
+        Controls.Add(passwordLabel);
+        Controls.Add(loginButton);
+        Controls.Add(passwordEdit);
+        Controls.Add(exitButton);
         FormBorderStyle = FormBorderStyle.None;
         MaximizeBox = false;
         Name = StringTable.sj(137676840);
@@ -647,12 +645,12 @@ public sealed partial class StartupForm : Form
         StartPosition = FormStartPosition.CenterParent;
         Text = StringTable.sj(137678722);
         TransparencyKey = Color.FromArgb(192, 255, 255);
-        Load += new EventHandler(LoginForm_Load);
-        Shown += new EventHandler(LoginForm_Shown);
-        ((ISupportInitialize)textEdit2.Properties).EndInit();
+        Load += new EventHandler(StartupForm_Load);
+        Shown += new EventHandler(StartupForm_Shown);
+        ((ISupportInitialize)passwordEdit.Properties).EndInit();
         ((ISupportInitialize)nameCombo.Properties).EndInit();
-        ((ISupportInitialize)emptySpaceItem1).EndInit();
-        ((ISupportInitialize)pictureEdit.Properties).EndInit();
+        ((ISupportInitialize)emptySpaceItem).EndInit();
+        ((ISupportInitialize)remoteSupportPicture.Properties).EndInit();
         ((ISupportInitialize)db_lookup_ctl.Properties).EndInit();
         ResumeLayout(false);
         PerformLayout();
@@ -665,16 +663,16 @@ public sealed partial class StartupForm : Form
         public DataTable ResultTable;
 
         // Runs behind the loading window: the user whose name and password were typed.
-        public void um()
+        public void LoadUser()
         {
             SqlCommand command = new SqlCommand("select id, user_name, role_id from users where user_name = @user_name and password = @password", FormPlugin.DBRes.conn);
             command.Parameters.Add("@user_name", SqlDbType.NVarChar, 100).Value = Owner.nameCombo.Text.Trim();
-            command.Parameters.Add("@password", SqlDbType.NVarChar, 200).Value = Owner.textEdit2.Text;
+            command.Parameters.Add("@password", SqlDbType.NVarChar, 200).Value = Owner.passwordEdit.Text;
             new SqlDataAdapter(command).Fill(ResultTable);
         }
 
         // Back on the form: a found user is signed in and remembered, and the form closes with OK.
-        public void un()
+        public void OnLoaded()
         {
             if (ResultTable.Rows.Count == 0)
             {
@@ -684,7 +682,7 @@ public sealed partial class StartupForm : Form
             FormPlugin.UserID = Convert.ToInt32(ResultTable.Rows[0]["id"]);
             FormPlugin.UserLoginName = ResultTable.Rows[0]["user_name"].ToString();
             FormPlugin.UserRole = ResultTable.Rows[0]["role_id"].ToString();
-            Owner.SaveOrCreateFile();
+            Owner.SaveUserName();
             Owner.DialogResult = DialogResult.OK;
         }
     }
