@@ -37,7 +37,7 @@ CREATE TABLE modulePermissions (
     perm bit NOT NULL DEFAULT 0
 );
 GO
--- warehouses and their series settings (MainForm_events_form LoadSettings)
+-- warehouses and their series settings (MainForm.LinesAndLauncher.cs LoadSettings)
 CREATE TABLE tWarehouse (
     warehouse_id int IDENTITY(1,1) PRIMARY KEY,
     name nvarchar(100) NULL,
@@ -354,7 +354,7 @@ BEGIN
 END
 GO
 -- prescription lines (ND_Jor.PMain) and e-prescription lines with their journal key (eJor.PMain),
--- which the main window adds to the basket (MainForm.4.cs OpenDocumentEditor, MainForm.5.cs
+-- which the main window adds to the basket (MainForm.LoadAndPayment.cs OpenDocumentEditor, MainForm.UpdatesAndBaskets.cs
 -- ProcessOrderDialog); its other ND columns are read under hidden names
 CREATE TABLE nd_jor (
     id int IDENTITY(1,1) PRIMARY KEY,

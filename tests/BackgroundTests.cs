@@ -169,7 +169,7 @@ namespace Pos.Tests
 
         /// <summary>
         /// Signs in as ann and waits until the start-up has ended: it ends at the hidden permission query
-        /// (MainForm.2.cs), whose error message is answered.
+        /// (MainForm.Startup.cs), whose error message is answered.
         /// </summary>
         static void SignIn(RENVERA.MainForm main)
         {

@@ -202,7 +202,7 @@ namespace Pos.Tests
 
         /// <summary>
         /// Signs in as ann, then runs the two steps of the start-up's tail that the basket needs: the start-up itself
-        /// ends at its hidden permission query (MainForm.2.cs), before BuildColumns and ClearOrder. Then the cashier
+        /// ends at its hidden permission query (MainForm.Startup.cs), before BuildColumns and ClearOrder. Then the cashier
         /// presses refresh, which loads the stock and the barcodes.
         /// </summary>
         public static RENVERA.MainForm OpenSaleWindow(SqlConnection conn, out UiThread ui)

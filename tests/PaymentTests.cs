@@ -84,7 +84,7 @@ namespace Pos.Tests
 
         // Puts two lines in the basket (1001 x2 at 1500, 1002 x1 at 2500: 5500) the way the quantity
         // box's Enter does. BuildValidationErrors reads every line's group under a hidden name
-        // (MainForm.4.cs:784) that BuildColumns does not create, so F2 with lines stops there; the
+        // (MainForm.LoadAndPayment.cs) that BuildColumns does not create, so F2 with lines stops there; the
         // basket is given that column so that F2 goes on to the payment.
         static void Sell(RENVERA.MainForm main)
         {
@@ -271,10 +271,10 @@ namespace Pos.Tests
             FormPlugin.DefaultSettings.nd_password = "pw";
             Harness.UiThread ui;
             RENVERA.MainForm main = Open(conn, out ui);
-            // F10's prescription lines are read under hidden column names (MainForm.4.cs:950).
+            // F10's prescription lines are read under hidden column names (MainForm.LoadAndPayment.cs).
             Assert.Contains("137675087", Journal(main, "OpenDocumentEditor", "ND_Jor.PMain"));
             // The e-order's line goes through the barcode box, whose name look-up reads the item's prices
-            // under hidden column names (RENVERA/MainForm.cs ApplyProductPrices).
+            // under hidden column names (RENVERA/MainForm.Printing.cs ApplyProductPrices).
             Assert.Contains("137674963", Journal(main, "ProcessOrderDialog", "eJor.PMain"));
         }
     }

@@ -1,4 +1,4 @@
-// Sto_Order_Buy.FOneReclam: the program only creates it ahead of time (MainForm.5.cs
+// Sto_Order_Buy.FOneReclam: the program only creates it ahead of time (MainForm.UpdatesAndBaskets.cs
 // EnsureOrderPanels) and never shows it, so it is a bare module form.
 using PluginInterface;
 
