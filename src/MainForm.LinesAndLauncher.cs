@@ -45,36 +45,36 @@ public sealed partial class MainForm : FormPlugin
 			return;
 		}
 		// Rows tied to an order detail are excluded, so only free stock is matched.
-		DataRow[] array = dataSet.Tables[BarcodeTableName].Select("barcode= " + FormPlugin.EscapeEqualOperator(barcode) + " and isnull(order_detail_id,0)<=0");
-		if (array.Length == 0)
+		DataRow[] barcodeRows = dataSet.Tables[BarcodeTableName].Select("barcode= " + FormPlugin.EscapeEqualOperator(barcode) + " and isnull(order_detail_id,0)<=0");
+		if (barcodeRows.Length == 0)
 		{
 			MessageBox.Show(this, barcode + " ийм илэрц/баркод байхгүй байна");
 			return;
 		}
-		DataRow[] array2 = dataSet.Tables[ItemTableName].Select("product_id= " + FormPlugin.EscapeEqualOperator(array[0]["product_id"].ToString()) + " and isnull(order_detail_id,0)<=0");
-		if (array2.Length == 0)
+		DataRow[] itemRows = dataSet.Tables[ItemTableName].Select("product_id= " + FormPlugin.EscapeEqualOperator(barcodeRows[0]["product_id"].ToString()) + " and isnull(order_detail_id,0)<=0");
+		if (itemRows.Length == 0)
 		{
 			return;
 		}
-		DataRow dataRow = array2[0];
+		DataRow item = itemRows[0];
 		// Items with no positive price are refused before any batch selection.
-		if (((List<object>)FormPlugin.NULL).Contains(dataRow["price"]) || Convert.ToDecimal(dataRow["price"]) <= 0m)
+		if (FormPlugin.NULL.Contains(item["price"]) || Convert.ToDecimal(item["price"]) <= 0m)
 		{
 			FormPlugin.SetOrShowErrMsg("Барааны үлдэгдэл + маркеттинг байхгүй байна...");
 			return;
 		}
-		string text = dataRow["product_id"].ToString();
-		int num = Convert.ToInt32(dataRow["seq"]);
-		DataTable dataTable = new DataTable();
-		dataTable.Columns.Add("group_num", typeof(string));
-		dataTable.Columns.Add("price", typeof(decimal));
-		dataTable.Columns.Add("exp_date", typeof(DateTime));
-		dataTable.Columns.Add("in_qty", typeof(decimal));
-		dataTable.Columns.Add("qty", typeof(decimal));
+		string productId = item["product_id"].ToString();
+		int seq = Convert.ToInt32(item["seq"]);
+		DataTable batchLines = new DataTable();
+		batchLines.Columns.Add("group_num", typeof(string));
+		batchLines.Columns.Add("price", typeof(decimal));
+		batchLines.Columns.Add("exp_date", typeof(DateTime));
+		batchLines.Columns.Add("in_qty", typeof(decimal));
+		batchLines.Columns.Add("qty", typeof(decimal));
 		// One row holding only qty, so the non-batch path still adds a single line with no batch,
 		// price or expiry.
-		dataTable.Rows.Add(dataTable.NewRow());
-		dataTable.Rows[0]["qty"] = quantity;
+		batchLines.Rows.Add(batchLines.NewRow());
+		batchLines.Rows[0]["qty"] = quantity;
 		if (!ReadOfflineMode())
 		{
 			// Batch selection runs only when online and the warehouse uses series or auto-FIFO.
@@ -83,7 +83,7 @@ public sealed partial class MainForm : FormPlugin
 				FChooseSeriesNo fChooseSeriesNo = new FChooseSeriesNo
 				{
 					Conn = base.Conn,
-					group_num = text,
+					group_num = productId,
 					warehouse_id = DefaultSettings.active_warehouse_id,
 					tbQtyZarlaga = {
 						Value = quantity
@@ -91,60 +91,59 @@ public sealed partial class MainForm : FormPlugin
 					is_choose_only_one_row = false,
 					is_use_InQty = true
 				};
-				bool flag = false;
+				bool usesLocalBatches = false;
 				if (dataSet.Tables.IndexOf(salesTableName) >= 0)
 				{
-					DataRow[] array3 = dataSet.Tables[salesTableName].Select("product_id= " + FormPlugin.EscapeEqualOperator(text) + " and isnull(order_detail_id,0)<=0", "exp_date");
-					if (array3.Length != 0)
+					DataRow[] batchRows = dataSet.Tables[salesTableName].Select("product_id= " + FormPlugin.EscapeEqualOperator(productId) + " and isnull(order_detail_id,0)<=0", "exp_date");
+					if (batchRows.Length != 0)
 					{
 						// When the earliest expiry batch reports a false status, the dialog is
 						// refilled from the local sales table. In that case the sync below is
 						// skipped.
-						if (!((List<object>)FormPlugin.NULL).Contains(array3[0]["exp_date"]))
+						if (!FormPlugin.NULL.Contains(batchRows[0]["exp_date"]))
 						{
-							DateTime sm_start_date = Convert.ToDateTime(array3[0]["exp_date"]);
-							Common_Output common_Output = QueryWarehouseStatus(text, sm_start_date);
-							if (!common_Output.is_succeeded)
+							DateTime earliestExpiry = Convert.ToDateTime(batchRows[0]["exp_date"]);
+							Common_Output statusResult = QueryWarehouseStatus(productId, earliestExpiry);
+							if (!statusResult.is_succeeded)
 							{
 								fChooseSeriesNo.Dispose();
-								FormPlugin.SetOrShowErrMsg(common_Output.msg);
+								FormPlugin.SetOrShowErrMsg(statusResult.msg);
 								return;
 							}
-							if (!common_Output.bool_result)
+							if (!statusResult.bool_result)
 							{
 								fChooseSeriesNo.ds.Tables[fChooseSeriesNo.tSeries].Rows.Clear();
-								DataRow[] array4 = dataSet.Tables[salesTableName].Select("product_id= " + FormPlugin.EscapeEqualOperator(text) + " and isnull(order_detail_id,0)<=0");
-								DataRow[] array5 = array4;
-								foreach (DataRow dataRow2 in array5)
+								DataRow[] localBatches = dataSet.Tables[salesTableName].Select("product_id= " + FormPlugin.EscapeEqualOperator(productId) + " and isnull(order_detail_id,0)<=0");
+								foreach (DataRow batchRow in localBatches)
 								{
-									DataRow dataRow3 = fChooseSeriesNo.ds.Tables[fChooseSeriesNo.tSeries].NewRow();
-									dataRow3["seq"] = dataRow2["seq"];
-									dataRow3["product_id"] = dataRow2["product_id"];
-									dataRow3["group_num"] = dataRow2["group_num"];
-									dataRow3["price"] = dataRow2["price"];
-									dataRow3["exp_date"] = dataRow2["exp_date"];
-									dataRow3["qty"] = dataRow2["qty"];
-									dataRow3["used"] = false;
-									fChooseSeriesNo.ds.Tables[fChooseSeriesNo.tSeries].Rows.Add(dataRow3);
+									DataRow seriesRow = fChooseSeriesNo.ds.Tables[fChooseSeriesNo.tSeries].NewRow();
+									seriesRow["seq"] = batchRow["seq"];
+									seriesRow["product_id"] = batchRow["product_id"];
+									seriesRow["group_num"] = batchRow["group_num"];
+									seriesRow["price"] = batchRow["price"];
+									seriesRow["exp_date"] = batchRow["exp_date"];
+									seriesRow["qty"] = batchRow["qty"];
+									seriesRow["used"] = false;
+									fChooseSeriesNo.ds.Tables[fChooseSeriesNo.tSeries].Rows.Add(seriesRow);
 								}
-								flag = true;
+								usesLocalBatches = true;
 							}
 						}
 					}
 				}
 				// Lines already on the receipt for this product are passed in so the dialog does
 				// not offer the same stock twice.
-				foreach (DataRow dataRow4 in itemsTable.Rows)
+				foreach (DataRow line in itemsTable.Rows)
 				{
-					if (!(dataRow4["product_id"].ToString() != text))
+					if (line["product_id"].ToString() == productId)
 					{
-						DataRow dataRow5 = fChooseSeriesNo.dtTemp_Used_Series.NewRow();
-						dataRow5["group_num"] = dataRow4["group_num"];
-						dataRow5["price"] = dataRow4["et_order_num"];
-						dataRow5["exp_date"] = dataRow4["exp_date"];
-						dataRow5["exp_qty"] = dataRow4["in_qty"];
-						dataRow5["source_table_type"] = "C";
-						fChooseSeriesNo.dtTemp_Used_Series.Rows.Add(dataRow5);
+						DataRow usedRow = fChooseSeriesNo.dtTemp_Used_Series.NewRow();
+						usedRow["group_num"] = line["group_num"];
+						usedRow["price"] = line["et_order_num"];
+						usedRow["exp_date"] = line["exp_date"];
+						usedRow["exp_qty"] = line["in_qty"];
+						usedRow["source_table_type"] = "C";
+						fChooseSeriesNo.dtTemp_Used_Series.Rows.Add(usedRow);
 					}
 				}
 				DialogResult dialogResult = DialogResult.None;
@@ -156,17 +155,17 @@ public sealed partial class MainForm : FormPlugin
 				}
 				else
 				{
-					if (!flag)
+					if (!usesLocalBatches)
 					{
-						bool isConfirmed = false;
+						bool loadFailed = false;
 						fChooseSeriesNo.is_use_series = isAutoSync;
 						fChooseSeriesNo.is_series_auto_fifo = isGroupMode;
 						fChooseSeriesNo.is_show_series = isLoaded;
 						ShowLoading(delegate
 						{
-							isConfirmed = !fChooseSeriesNo.LoadSeries();
+							loadFailed = !fChooseSeriesNo.LoadSeries();
 						}, "Гарала шүүж байна...");
-						if (isConfirmed)
+						if (loadFailed)
 						{
 							fChooseSeriesNo.Dispose();
 							return;
@@ -175,51 +174,51 @@ public sealed partial class MainForm : FormPlugin
 					fChooseSeriesNo.SelectProperRow(false);
 					dialogResult = DialogResult.OK;
 				}
-				if (!flag)
+				if (!usesLocalBatches)
 				{
 					if (!fChooseSeriesNo.ds.Tables[fChooseSeriesNo.tSeries].Columns.Contains("exp_date"))
 					{
 						fChooseSeriesNo.ds.Tables[fChooseSeriesNo.tSeries].Columns.Add("exp_date", typeof(DateTime));
 					}
-					foreach (DataRow dataRow6 in fChooseSeriesNo.ds.Tables[fChooseSeriesNo.tSeries].Rows)
+					foreach (DataRow seriesRow in fChooseSeriesNo.ds.Tables[fChooseSeriesNo.tSeries].Rows)
 					{
 						// Every batch row gets the dialog's end date as its expiry before syncing.
-						dataRow6["exp_date"] = fChooseSeriesNo.date_end;
+						seriesRow["exp_date"] = fChooseSeriesNo.date_end;
 					}
-					Common_Output common_Output2 = SyncTableRows(text, fChooseSeriesNo.ds.Tables[fChooseSeriesNo.tSeries].Select("product_id= " + FormPlugin.EscapeEqualOperator(text) + " and isnull(order_detail_id,0)<=0"), true);
-					if (!common_Output2.is_succeeded)
+					Common_Output syncResult = SyncTableRows(productId, fChooseSeriesNo.ds.Tables[fChooseSeriesNo.tSeries].Select("product_id= " + FormPlugin.EscapeEqualOperator(productId) + " and isnull(order_detail_id,0)<=0"), true);
+					if (!syncResult.is_succeeded)
 					{
 						fChooseSeriesNo.Dispose();
-						FormPlugin.SetOrShowErrMsg(common_Output2.msg);
+						FormPlugin.SetOrShowErrMsg(syncResult.msg);
 						return;
 					}
 				}
 				if (dialogResult == DialogResult.OK)
 				{
-					dataTable.Rows.Clear();
-					decimal num2 = default(decimal);
-					foreach (DataRow dataRow7 in fChooseSeriesNo.ds.Tables[fChooseSeriesNo.tSeries].Rows)
+					batchLines.Rows.Clear();
+					decimal chosenTotal = 0m;
+					foreach (DataRow chosenRow in fChooseSeriesNo.ds.Tables[fChooseSeriesNo.tSeries].Rows)
 					{
-						if (!((List<object>)FormPlugin.NULL).Contains(dataRow7["used"]) && Convert.ToBoolean(dataRow7["used"]))
+						if (!FormPlugin.NULL.Contains(chosenRow["used"]) && Convert.ToBoolean(chosenRow["used"]))
 						{
-							DataRow dataRow8 = dataTable.NewRow();
-							dataRow8["group_num"] = dataRow7["group_num"];
-							dataRow8["price"] = dataRow7["price"];
-							dataRow8["exp_date"] = dataRow7["exp_date"];
+							DataRow batchLine = batchLines.NewRow();
+							batchLine["group_num"] = chosenRow["group_num"];
+							batchLine["price"] = chosenRow["price"];
+							batchLine["exp_date"] = chosenRow["exp_date"];
 							// The amount taken from each batch comes from exp_qty. The batch's
 							// stock qty goes to in_qty here.
-							dataRow8["in_qty"] = dataRow7["qty"];
-							dataRow8["qty"] = dataRow7["exp_qty"];
-							if (!((List<object>)FormPlugin.NULL).Contains(dataRow7["exp_qty"]))
+							batchLine["in_qty"] = chosenRow["qty"];
+							batchLine["qty"] = chosenRow["exp_qty"];
+							if (!FormPlugin.NULL.Contains(chosenRow["exp_qty"]))
 							{
-								num2 += Convert.ToDecimal(dataRow7["exp_qty"]);
+								chosenTotal += Convert.ToDecimal(chosenRow["exp_qty"]);
 							}
-							dataTable.Rows.Add(dataRow8);
+							batchLines.Rows.Add(batchLine);
 						}
 					}
 					// The chosen batch amounts must add up to the requested quantity to 4 decimal
 					// places, or nothing is added.
-					if (Math.Round(num2, 4) != Math.Round(quantity, 4))
+					if (Math.Round(chosenTotal, 4) != Math.Round(quantity, 4))
 					{
 						fChooseSeriesNo.Dispose();
 						FormPlugin.SetOrShowErrMsg("Гарала зөрлөө.\nШүүгдсэн гаралын тоо=" + string.Format("{0:n4}", quantity) + " тэнцэхгүй байна.");
@@ -234,108 +233,108 @@ public sealed partial class MainForm : FormPlugin
 				fChooseSeriesNo.Dispose();
 			}
 		}
-		foreach (DataRow dataRow9 in dataTable.Rows)
+		foreach (DataRow batchLine in batchLines.Rows)
 		{
-			decimal d = Convert.ToDecimal(dataRow9["qty"]);
-			List<DataRow> list = new List<DataRow>();
-			foreach (DataRow dataRow10 in itemsTable.Rows)
+			decimal lineQuantity = Convert.ToDecimal(batchLine["qty"]);
+			List<DataRow> matchingLines = new List<DataRow>();
+			foreach (DataRow line in itemsTable.Rows)
 			{
-				string a = dataRow9["group_num"].ToString();
-				decimal d2 = 0m;
-				if (!((List<object>)FormPlugin.NULL).Contains(dataRow9["price"]))
+				string batchGroup = batchLine["group_num"].ToString();
+				decimal batchPrice = 0m;
+				if (!FormPlugin.NULL.Contains(batchLine["price"]))
 				{
-					d2 = Convert.ToDecimal(dataRow9["price"]);
+					batchPrice = Convert.ToDecimal(batchLine["price"]);
 				}
-				decimal d3 = 0m;
-				if (!((List<object>)FormPlugin.NULL).Contains(dataRow10["et_order_num"]))
+				decimal linePrice = 0m;
+				if (!FormPlugin.NULL.Contains(line["et_order_num"]))
 				{
-					d3 = Convert.ToDecimal(dataRow10["et_order_num"]);
+					linePrice = Convert.ToDecimal(line["et_order_num"]);
 				}
 				// Lines merge only when seq, batch group_num and batch price all match. Otherwise
 				// a new line is added.
-				if (Convert.ToInt32(dataRow10["seq"]) == num && dataRow10["group_num"].ToString() == a && d3 == d2)
+				if (Convert.ToInt32(line["seq"]) == seq && line["group_num"].ToString() == batchGroup && linePrice == batchPrice)
 				{
-					list.Add(dataRow10);
+					matchingLines.Add(line);
 				}
 			}
-			if (list.Count > 0)
+			if (matchingLines.Count > 0)
 			{
 				// Merging adds the existing line's quantity, so the line is recalculated on the
 				// combined total.
-				d = Convert.ToDecimal(list[0]["in_qty"]) + d;
+				lineQuantity = Convert.ToDecimal(matchingLines[0]["in_qty"]) + lineQuantity;
 			}
-			decimal num3 = 1m;
-			if (!((List<object>)FormPlugin.NULL).Contains(array2[0]["mul_qty"]) && Convert.ToDecimal(array2[0]["mul_qty"]) > 0m)
+			decimal packSize = 1m;
+			if (!FormPlugin.NULL.Contains(itemRows[0]["mul_qty"]) && Convert.ToDecimal(itemRows[0]["mul_qty"]) > 0m)
 			{
-				num3 = Convert.ToDecimal(array2[0]["mul_qty"]);
+				packSize = Convert.ToDecimal(itemRows[0]["mul_qty"]);
 			}
 			// A fractional mul_qty below 1 is treated as 1.
-			if (num3 < 1m)
+			if (packSize < 1m)
 			{
-				num3 = 1m;
+				packSize = 1m;
 			}
 			decimal price = 0m;
 			// A caller-supplied unitPrice overrides the tiered calculation.
 			if (unitPrice == null)
 			{
-				price = CalculateUnitPrice(d, array2[0]);
+				price = CalculateUnitPrice(lineQuantity, itemRows[0]);
 			}
 			else
 			{
 				price = Convert.ToDecimal(unitPrice);
 			}
-			if (list.Count == 0)
+			if (matchingLines.Count == 0)
 			{
-				DataRow dataRow11 = itemsTable.NewRow();
-				dataRow11["seq"] = num;
-				dataRow11["barcode"] = barcode;
-				dataRow11["alt_barcode"] = array2[0]["alt_barcode"];
-				dataRow11["serias_no"] = "PACK";
-				if (!((List<object>)FormPlugin.NULL).Contains(array2[0]["user_prefix"]) && array2[0]["user_prefix"].ToString().Length > 0)
+				DataRow newLine = itemsTable.NewRow();
+				newLine["seq"] = seq;
+				newLine["barcode"] = barcode;
+				newLine["alt_barcode"] = itemRows[0]["alt_barcode"];
+				newLine["serias_no"] = "PACK";
+				if (!FormPlugin.NULL.Contains(itemRows[0]["user_prefix"]) && itemRows[0]["user_prefix"].ToString().Length > 0)
 				{
-					dataRow11["serias_no"] = array2[0]["user_prefix"];
+					newLine["serias_no"] = itemRows[0]["user_prefix"];
 				}
-				dataRow11["mx_qty"] = array2[0]["mx_qty"];
-				FillReceiptRow(dataRow11, d, price, array2[0], marketDiscount, discount);
-				dataRow11["group_num_src"] = array2[0]["group_num_src"].ToString();
-				dataRow11["mul_qty"] = num3;
-				dataRow11["product_id"] = text;
-				dataRow11["group_num"] = dataRow9["group_num"];
-				if (!((List<object>)FormPlugin.NULL).Contains(dataRow9["price"]))
+				newLine["mx_qty"] = itemRows[0]["mx_qty"];
+				FillReceiptRow(newLine, lineQuantity, price, itemRows[0], marketDiscount, discount);
+				newLine["group_num_src"] = itemRows[0]["group_num_src"].ToString();
+				newLine["mul_qty"] = packSize;
+				newLine["product_id"] = productId;
+				newLine["group_num"] = batchLine["group_num"];
+				if (!FormPlugin.NULL.Contains(batchLine["price"]))
 				{
-					dataRow11["et_order_num"] = dataRow9["price"];
+					newLine["et_order_num"] = batchLine["price"];
 				}
-				dataRow11["exp_date"] = dataRow9["exp_date"];
-				if (!((List<object>)FormPlugin.NULL).Contains(dataRow9["in_qty"]))
+				newLine["exp_date"] = batchLine["exp_date"];
+				if (!FormPlugin.NULL.Contains(batchLine["in_qty"]))
 				{
-					dataRow11["fund_id"] = Convert.ToDecimal(dataRow9["in_qty"]);
+					newLine["fund_id"] = Convert.ToDecimal(batchLine["in_qty"]);
 				}
-				dataRow11["tulbur"] = array2[0]["amt"];
-				if (array2[0]["user_suffix"].ToString().Trim().Length > 0)
+				newLine["tulbur"] = itemRows[0]["amt"];
+				if (itemRows[0]["user_suffix"].ToString().Trim().Length > 0)
 				{
-					if (!((List<object>)FormPlugin.NULL).Contains(array2[0]["amt"]) && array2[0]["amt"].ToString().Trim().Length > 0)
+					if (!FormPlugin.NULL.Contains(itemRows[0]["amt"]) && itemRows[0]["amt"].ToString().Trim().Length > 0)
 					{
-						dataRow11["tulbur"] = dataRow11["tulbur"]?.ToString() + "/" + array2[0]["user_suffix"].ToString().Trim();
+						newLine["tulbur"] = newLine["tulbur"]?.ToString() + "/" + itemRows[0]["user_suffix"].ToString().Trim();
 					}
 					else
 					{
-						dataRow11["tulbur"] = array2[0]["user_suffix"].ToString().Trim();
+						newLine["tulbur"] = itemRows[0]["user_suffix"].ToString().Trim();
 					}
 				}
-				dataRow11["vat_rate"] = array2[0]["vat_rate"];
-				dataRow11["reg_no"] = array2[0]["reg_no"];
+				newLine["vat_rate"] = itemRows[0]["vat_rate"];
+				newLine["reg_no"] = itemRows[0]["reg_no"];
 				if (marketDiscount == null)
 				{
-					dataRow11["warehouse_id"] = array2[0]["warehouse_id"];
+					newLine["warehouse_id"] = itemRows[0]["warehouse_id"];
 				}
 				else
 				{
 					// Market-discount lines are tagged with a fixed warehouse id instead of the
 					// item's.
-					dataRow11["warehouse_id"] = "MARKET";
+					newLine["warehouse_id"] = "MARKET";
 				}
-				dataRow11["loading"] = loading;
-				itemsTable.Rows.Add(dataRow11);
+				newLine["loading"] = loading;
+				itemsTable.Rows.Add(newLine);
 				gridView.FocusedRowHandle = gridView.RowCount - 1;
 				isDirty = false;
 			}
@@ -343,8 +342,8 @@ public sealed partial class MainForm : FormPlugin
 			{
 				// -1 makes an existing line re-derive its discount for the new total, and ignores
 				// the discount argument.
-				FillReceiptRow(list[0], d, price, array2[0], marketDiscount, -1m);
-				gridView.FocusedRowHandle = gridView.GetRowHandle(itemsTable.Rows.IndexOf(list[0]));
+				FillReceiptRow(matchingLines[0], lineQuantity, price, itemRows[0], marketDiscount, -1m);
+				gridView.FocusedRowHandle = gridView.GetRowHandle(itemsTable.Rows.IndexOf(matchingLines[0]));
 			}
 		}
 		RefreshTotals();
@@ -356,41 +355,41 @@ public sealed partial class MainForm : FormPlugin
 
 	private decimal CalculateUnitPrice(decimal quantity, DataRow row)
 	{
-		decimal num = 1m;
-		if (!((List<object>)FormPlugin.NULL).Contains(row["mul_qty"]) && Convert.ToDecimal(row["mul_qty"]) > 0m)
+		decimal packSize = 1m;
+		if (!FormPlugin.NULL.Contains(row["mul_qty"]) && Convert.ToDecimal(row["mul_qty"]) > 0m)
 		{
-			num = Convert.ToDecimal(row["mul_qty"]);
+			packSize = Convert.ToDecimal(row["mul_qty"]);
 		}
-		if (num == 0m)
+		if (packSize == 0m)
 		{
-			num = 1m;
+			packSize = 1m;
 		}
 		decimal result = Convert.ToDecimal(row["price"]);
-		if (num != 1m && quantity != 0m && FormPlugin.DefaultSettings.is_use_sale_price_unit && !((List<object>)FormPlugin.NULL).Contains(row["sale_price"]) && Convert.ToDecimal(row["sale_price"]) > 0m)
+		if (packSize != 1m && quantity != 0m && FormPlugin.DefaultSettings.is_use_sale_price_unit && !FormPlugin.NULL.Contains(row["sale_price"]) && Convert.ToDecimal(row["sale_price"]) > 0m)
 		{
 			// Mixes the pack price for whole packs with the per-unit sale price for the loose
 			// rest, then scales back to a pack price. With mul_qty 10, price 100, sale_price 12
 			// and quantity 15: (1*100 + 5*12) / 15 * 10 = 106.67. A quantity of zero keeps the pack
 			// price, since there is nothing to mix.
-			result = (Math.Floor(quantity / num) * Convert.ToDecimal(row["price"]) + quantity % num * Convert.ToDecimal(row["sale_price"])) / quantity * num;
+			result = (Math.Floor(quantity / packSize) * Convert.ToDecimal(row["price"]) + quantity % packSize * Convert.ToDecimal(row["sale_price"])) / quantity * packSize;
 		}
 		return result;
 	}
 
 	private void FillReceiptRow(DataRow dr, decimal quantity, decimal price, DataRow drMETA, object marketDiscount, decimal discount)
 	{
-		decimal num = 1m;
-		if (!((List<object>)FormPlugin.NULL).Contains(drMETA["mul_qty"]) && Convert.ToDecimal(drMETA["mul_qty"]) > 0m)
+		decimal packSize = 1m;
+		if (!FormPlugin.NULL.Contains(drMETA["mul_qty"]) && Convert.ToDecimal(drMETA["mul_qty"]) > 0m)
 		{
-			num = Convert.ToDecimal(drMETA["mul_qty"]);
+			packSize = Convert.ToDecimal(drMETA["mul_qty"]);
 		}
-		if (num == 0m)
+		if (packSize == 0m)
 		{
-			num = 1m;
+			packSize = 1m;
 		}
 		dr["in_qty"] = quantity;
 		// Prices are stored per unit. A pack price of 1000 with mul_qty 10 gives 100.
-		dr["price"] = price / num;
+		dr["price"] = price / packSize;
 		dr["exp_qty"] = 0;
 		// A discount of -1 means "derive it": from the item's warehouse data, or from
 		// marketDiscount on market lines. Any other value is a discount per pack.
@@ -398,33 +397,33 @@ public sealed partial class MainForm : FormPlugin
 		{
 			if (marketDiscount == null)
 			{
-				if (!((List<object>)FormPlugin.NULL).Contains(drMETA["warehouse_id"]) && drMETA["warehouse_id"].ToString().Length > 0 && !((List<object>)FormPlugin.NULL).Contains(drMETA["exp_qty"]))
+				if (!FormPlugin.NULL.Contains(drMETA["warehouse_id"]) && drMETA["warehouse_id"].ToString().Length > 0 && !FormPlugin.NULL.Contains(drMETA["exp_qty"]))
 				{
-					decimal num2 = 0m;
-					if (!((List<object>)FormPlugin.NULL).Contains(drMETA["mx_qty"]))
+					decimal minPacks = 0m;
+					if (!FormPlugin.NULL.Contains(drMETA["mx_qty"]))
 					{
-						num2 = Convert.ToDecimal(drMETA["mx_qty"]);
+						minPacks = Convert.ToDecimal(drMETA["mx_qty"]);
 					}
 					// The warehouse discount applies only when mx_qty is 0 or the quantity in
 					// packs reaches mx_qty.
-					if (num2 <= quantity / num || num2 == 0m)
+					if (minPacks <= quantity / packSize || minPacks == 0m)
 					{
-						dr["exp_qty"] = Convert.ToDecimal(drMETA["exp_qty"]) / num;
+						dr["exp_qty"] = Convert.ToDecimal(drMETA["exp_qty"]) / packSize;
 					}
 				}
 			}
 			else
 			{
-				dr["exp_qty"] = Convert.ToDecimal(marketDiscount) / num;
+				dr["exp_qty"] = Convert.ToDecimal(marketDiscount) / packSize;
 			}
 		}
 		else
 		{
-			dr["exp_qty"] = discount / num;
+			dr["exp_qty"] = discount / packSize;
 		}
 		// intQty keeps the first non-zero discount and is not overwritten when the line is
 		// recalculated.
-		if (((List<object>)FormPlugin.NULL).Contains(dr["intQty"]) || Convert.ToDecimal(dr["intQty"]) == 0m)
+		if (FormPlugin.NULL.Contains(dr["intQty"]) || Convert.ToDecimal(dr["intQty"]) == 0m)
 		{
 			dr["intQty"] = dr["exp_qty"];
 		}
@@ -472,43 +471,43 @@ public sealed partial class MainForm : FormPlugin
 		// success.
 		if (dataSet.Tables["tWarehouse"].Rows.Count > 0)
 		{
-			DataRow dataRow = dataSet.Tables["tWarehouse"].Rows[0];
+			DataRow warehouseRow = dataSet.Tables["tWarehouse"].Rows[0];
 			// Each flag is reset first, so a NULL column reads as false.
 			isLocked = false;
-			if (!((List<object>)FormPlugin.NULL).Contains(dataRow["is_mandatory_series_no"]))
+			if (!FormPlugin.NULL.Contains(warehouseRow["is_mandatory_series_no"]))
 			{
-				isLocked = Convert.ToBoolean(dataRow["is_mandatory_series_no"]);
+				isLocked = Convert.ToBoolean(warehouseRow["is_mandatory_series_no"]);
 			}
 			isAutoSync = false;
-			if (!((List<object>)FormPlugin.NULL).Contains(dataRow["is_use_series_no"]))
+			if (!FormPlugin.NULL.Contains(warehouseRow["is_use_series_no"]))
 			{
-				isAutoSync = Convert.ToBoolean(dataRow["is_use_series_no"]);
+				isAutoSync = Convert.ToBoolean(warehouseRow["is_use_series_no"]);
 			}
 			isLoaded = false;
-			if (!((List<object>)FormPlugin.NULL).Contains(dataRow["is_show_series_dialog"]))
+			if (!FormPlugin.NULL.Contains(warehouseRow["is_show_series_dialog"]))
 			{
-				isLoaded = Convert.ToBoolean(dataRow["is_show_series_dialog"]);
+				isLoaded = Convert.ToBoolean(warehouseRow["is_show_series_dialog"]);
 			}
 			isGroupMode = false;
-			if (!((List<object>)FormPlugin.NULL).Contains(dataRow["is_series_auto_fifo"]))
+			if (!FormPlugin.NULL.Contains(warehouseRow["is_series_auto_fifo"]))
 			{
-				isGroupMode = Convert.ToBoolean(dataRow["is_series_auto_fifo"]);
+				isGroupMode = Convert.ToBoolean(warehouseRow["is_series_auto_fifo"]);
 			}
 			canEditColumns = false;
-			if (!((List<object>)FormPlugin.NULL).Contains(dataRow["is_show_used_series_cbox"]))
+			if (!FormPlugin.NULL.Contains(warehouseRow["is_show_used_series_cbox"]))
 			{
-				canEditColumns = Convert.ToBoolean(dataRow["is_show_used_series_cbox"]);
+				canEditColumns = Convert.ToBoolean(warehouseRow["is_show_used_series_cbox"]);
 			}
 			IsPartnerOne = false;
-			if (!((List<object>)FormPlugin.NULL).Contains(dataRow["is_only_1_series"]))
+			if (!FormPlugin.NULL.Contains(warehouseRow["is_only_1_series"]))
 			{
-				IsPartnerOne = Convert.ToBoolean(dataRow["is_only_1_series"]);
+				IsPartnerOne = Convert.ToBoolean(warehouseRow["is_only_1_series"]);
 			}
 			isAutoSeries = false;
 			// This column is checked for existence before use, so its absence reads as false.
-			if (dataSet.Tables["tWarehouse"].Columns.Contains("is_show_data_used_many_times") && !((List<object>)FormPlugin.NULL).Contains(dataRow["is_show_data_used_many_times"]))
+			if (dataSet.Tables["tWarehouse"].Columns.Contains("is_show_data_used_many_times") && !FormPlugin.NULL.Contains(warehouseRow["is_show_data_used_many_times"]))
 			{
-				isAutoSeries = Convert.ToBoolean(dataRow["is_show_data_used_many_times"]);
+				isAutoSeries = Convert.ToBoolean(warehouseRow["is_show_data_used_many_times"]);
 			}
 		}
 		return true;
@@ -516,28 +515,28 @@ public sealed partial class MainForm : FormPlugin
 	private ModuleResult RunModuleIfAllowed(string moduleName, object[] args)
 	{
 		ModuleResult moduleResult = new ModuleResult(ModuleResultType.None);
-		string[] array = moduleName.Split(new char[]{
+		string[] nameParts = moduleName.Split(new char[]{
 			'.'
 		});
 		
-		if (array.Length == 0)
+		if (nameParts.Length == 0)
 		{
 			return moduleResult;
 		}
-		string text = array[0].ToLower().Trim();
+		string formName = nameParts[0].ToLower().Trim();
 		// On an offline database the permission check looks up "offlinejournal". The launch itself
 		// still uses the name as given.
-		if (FormPlugin.DefaultSettings.is_OF_DB && text == "journal")
+		if (FormPlugin.DefaultSettings.is_OF_DB && formName == "journal")
 		{
-			text = "offlinejournal";
+			formName = "offlinejournal";
 		}
-		DataSet dataSet = new DataSet();
+		DataSet permissionSet = new DataSet();
 		SqlDataAdapter sqlDataAdapter = new SqlDataAdapter("select * from com_proc_dispatcher_input (nolock) where user_id = @user_id and form_name= @form_name", FormPlugin.DBRes.conn);
 		sqlDataAdapter.SelectCommand.Parameters.Add("@user_id", SqlDbType.Int).Value = FormPlugin.UserID;
-		sqlDataAdapter.SelectCommand.Parameters.Add("@form_name", SqlDbType.NVarChar, 50).Value = text;
+		sqlDataAdapter.SelectCommand.Parameters.Add("@form_name", SqlDbType.NVarChar, 50).Value = formName;
 		try
 		{
-			sqlDataAdapter.Fill(dataSet, "com_proc_dispatcher_input");
+			sqlDataAdapter.Fill(permissionSet, "com_proc_dispatcher_input");
 		}
 		catch (Exception ex)
 		{
@@ -547,7 +546,7 @@ public sealed partial class MainForm : FormPlugin
 		}
 		sqlDataAdapter.Dispose();
 		// The user has no permission row for this form, so None is returned without any message.
-		if (dataSet.Tables["com_proc_dispatcher_input"].Rows.Count == 0)
+		if (permissionSet.Tables["com_proc_dispatcher_input"].Rows.Count == 0)
 		{
 			return moduleResult;
 		}
@@ -555,16 +554,16 @@ public sealed partial class MainForm : FormPlugin
 		{
 			moduleResult = LaunchModule(moduleName, args);
 		}
-		catch (Exception ex2)
+		catch (Exception launchError)
 		{
 			// This code is matched inside the wrapped launch message and ends quietly with None.
-			if (ex2.Message.Contains("ERR-HO-0000"))
+			if (launchError.Message.Contains("ERR-HO-0000"))
 			{
 				moduleResult = new ModuleResult(ModuleResultType.None);
 			}
 			else
 			{
-				ShowHomeMessage(ex2.Message, FormPlugin.HomeMessageType.Error);
+				ShowHomeMessage(launchError.Message, FormPlugin.HomeMessageType.Error);
 			}
 		}
 		return moduleResult;
@@ -587,22 +586,22 @@ public sealed partial class MainForm : FormPlugin
 
 	private ModuleResult LaunchModuleInForm(string moduleName, XtraForm parentForm, object[] args)
 	{
-		string[] array = moduleName.Split(new char[] { '.' });
-		string name = array[0];
+		string[] nameParts = moduleName.Split(new char[] { '.' });
+		string assemblyName = nameParts[0];
 		// Names take the form "Assembly.Form", with Form1 used when the form part is absent.
-		string text = array.Length > 1 ? array[1] : "Form1";
+		string formName = nameParts.Length > 1 ? nameParts[1] : "Form1";
 		try
 		{
-			Type type = FindFormType(name, text);
+			Type type = FindFormType(assemblyName, formName);
 			if (type == null)
 			{
-				throw new InvalidOperationException("Module not found: " + name + "." + text);
+				throw new InvalidOperationException("Module not found: " + assemblyName + "." + formName);
 			}
 			// The instance is disposed in the finally block once its modal dialog returns.
-			object obj = Activator.CreateInstance(type);
+			object instance = Activator.CreateInstance(type);
 			try
 			{
-				FormPlugin formPlugin = obj as FormPlugin;
+				FormPlugin formPlugin = instance as FormPlugin;
 				if (formPlugin != null)
 				{
 					formPlugin.Conn = base.Conn;
@@ -612,31 +611,31 @@ public sealed partial class MainForm : FormPlugin
 				// Forms not derived from FormPlugin are wired up by reflection. A public Conn
 				// property and ShowDialog(object, object[]) are required, plus _parent_form when a
 				// parent is given.
-				PropertyInfo property = type.GetProperty("Conn");
-				if (property == null)
+				PropertyInfo connProperty = type.GetProperty("Conn");
+				if (connProperty == null)
 				{
 					throw new InvalidOperationException(type.FullName + " has no public Conn property.");
 				}
-				property.SetValue(obj, base.Conn, null);
+				connProperty.SetValue(instance, base.Conn, null);
 				if (parentForm != null)
 				{
-					PropertyInfo property2 = type.GetProperty("_parent_form");
-					if (property2 == null)
+					PropertyInfo parentProperty = type.GetProperty("_parent_form");
+					if (parentProperty == null)
 					{
 						throw new InvalidOperationException(type.FullName + " has no public _parent_form property.");
 					}
-					property2.SetValue(obj, parentForm, null);
+					parentProperty.SetValue(instance, parentForm, null);
 				}
-				MethodInfo method = type.GetMethod("ShowDialog", new Type[]
+				MethodInfo showDialog = type.GetMethod("ShowDialog", new Type[]
 				{
 					typeof(object),
 					typeof(object[])
 				});
-				if (method == null)
+				if (showDialog == null)
 				{
 					throw new InvalidOperationException(type.FullName + " has no compatible ShowDialog method.");
 				}
-				return (ModuleResult)method.Invoke(obj, new object[]
+				return (ModuleResult)showDialog.Invoke(instance, new object[]
 				{
 					parentForm,
 					args
@@ -644,9 +643,9 @@ public sealed partial class MainForm : FormPlugin
 			}
 			finally
 			{
-				if (obj != null)
+				if (instance != null)
 				{
-					((IDisposable)obj).Dispose();
+					((IDisposable)instance).Dispose();
 				}
 			}
 		}
@@ -654,14 +653,14 @@ public sealed partial class MainForm : FormPlugin
 		{
 			// Every failure is rethrown as InvalidOperationException carrying only the message
 			// text.
-			throw new InvalidOperationException(name + " module launch failed: " + ex.Message);
+			throw new InvalidOperationException(assemblyName + " module launch failed: " + ex.Message);
 		}
 	}
 
-	private static Type FindFormType(string left, string name)
+	private static Type FindFormType(string assemblyName, string formName)
 	{
 		Type type;
-		string key = left + "." + name;
+		string key = assemblyName + "." + formName;
 		// The cache key is the text as given, so names that differ only in case are cached
 		// separately. Lookups that fail are not cached and are retried on every call.
 		if (typeCache.TryGetValue(key, out type))
@@ -671,20 +670,20 @@ public sealed partial class MainForm : FormPlugin
 		Assembly assembly;
 		try
 		{
-			assembly = Assembly.Load(left);
+			assembly = Assembly.Load(assemblyName);
 		}
 		catch (FileNotFoundException)
 		{
 			return null;
 		}
-		type = assembly.GetType(left + "." + name, false, true);
+		type = assembly.GetType(assemblyName + "." + formName, false, true);
 		if (type == null)
 		{
 			// Falls back to the first Form type whose simple name matches, ignoring case, in any
 			// namespace.
 			foreach (Type candidate in assembly.GetTypes())
 			{
-				if (typeof(Form).IsAssignableFrom(candidate) && string.Equals(candidate.Name, name, StringComparison.OrdinalIgnoreCase))
+				if (typeof(Form).IsAssignableFrom(candidate) && string.Equals(candidate.Name, formName, StringComparison.OrdinalIgnoreCase))
 				{
 					type = candidate;
 					break;
@@ -709,7 +708,7 @@ public sealed partial class MainForm : FormPlugin
 		logoPicture.Image = global::PluginInterface._static.rm.GetObject("logo") as Image;
 		gridControl.BackgroundImage = (global::PluginInterface._static.rm.GetObject("BgLogo") as Image);
 		gridControl.BackgroundImageLayout = ImageLayout.Center;
-		((Form)this).MinimizeBox = true;
+		MinimizeBox = true;
 		autoSaveTimer.Start();
 		try
 		{

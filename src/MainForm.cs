@@ -609,15 +609,15 @@ public sealed partial class MainForm : FormPlugin
 		// Column visibility and the ad panel are still updated below.
 		if (!isDirty)
 		{
-			decimal d = default(decimal);
-			decimal d2 = default(decimal);
-			foreach (DataRow dataRow in itemsTable.Rows)
+			decimal grossTotal = 0m;
+			decimal discountTotal = 0m;
+			foreach (DataRow line in itemsTable.Rows)
 			{
 				// Convert.ToDecimal throws on DBNull, so every row needs in_qty, price and exp_qty
 				// filled before totals run. For example, quantity 2 with
-				// 150 and 180 adds 300 to d and 360 to d2.
-				d += Convert.ToDecimal(dataRow["in_qty"]) * Convert.ToDecimal(dataRow["price"]);
-				d2 += Convert.ToDecimal(dataRow["in_qty"]) * Convert.ToDecimal(dataRow["exp_qty"]);
+				// 150 and 180 adds 300 to grossTotal and 360 to discountTotal.
+				grossTotal += Convert.ToDecimal(line["in_qty"]) * Convert.ToDecimal(line["price"]);
+				discountTotal += Convert.ToDecimal(line["in_qty"]) * Convert.ToDecimal(line["exp_qty"]);
 			}
 			// changeEdit and marginEdit are only zeroed here. The other editors get computed
 			// values just below.
@@ -626,19 +626,20 @@ public sealed partial class MainForm : FormPlugin
 			profitEdit.EditValue = 0;
 			marginEdit.EditValue = 0;
 			changeEdit.EditValue = 0;
-			costEdit.Value = d;
-			salesEdit.Value = d2;
-			// Guards the division. A zero or negative d shows 0%, and an empty table leaves both
-			// sums at zero. With d = 300 and d2 = 360 the percent is 360 / 300 * 100 = 120.
-			if (d > 0m)
+			costEdit.Value = grossTotal;
+			salesEdit.Value = discountTotal;
+			// Guards the division. A zero or negative grossTotal shows 0%, and an empty table leaves
+			// both sums at zero. With grossTotal = 300 and discountTotal = 360 the percent is
+			// 360 / 300 * 100 = 120.
+			if (grossTotal > 0m)
 			{
-				marginPercentEdit.Value = d2 / d * 100m;
+				marginPercentEdit.Value = discountTotal / grossTotal * 100m;
 			}
 			else
 			{
 				marginPercentEdit.Value = 0m;
 			}
-			profitEdit.Value = d - d2;
+			profitEdit.Value = grossTotal - discountTotal;
 			recordCountLabel.Text = itemsTable.Rows.Count.ToString();
 		}
 		// Price columns show as soon as one row has a warehouse_id that is not blank after trimming. An
@@ -646,16 +647,16 @@ public sealed partial class MainForm : FormPlugin
 		// and the current layout stays.
 		if (!canEditColumns)
 		{
-			bool flag = false;
-			foreach (DataRow dataRow in itemsTable.Rows)
+			bool hasWarehouseId = false;
+			foreach (DataRow line in itemsTable.Rows)
 			{
-				if (!NULL.Contains(dataRow["warehouse_id"]) && dataRow["warehouse_id"].ToString().Trim().Length > 0)
+				if (!NULL.Contains(line["warehouse_id"]) && line["warehouse_id"].ToString().Trim().Length > 0)
 				{
-					flag = true;
+					hasWarehouseId = true;
 					break;
 				}
 			}
-			SetTotalsVisible(flag);
+			SetTotalsVisible(hasWarehouseId);
 		}
 		// Runs on every call, so the ad panel follows the current row count even when totals were
 		// skipped.
