@@ -183,7 +183,7 @@ public sealed partial class MainForm : FormPlugin
 		this.saveFileDialog = new global::System.Windows.Forms.SaveFileDialog();
 		// The three workers are created without the components container, unlike the timers,
 		// context menu and tooltip, so that container does not reach them.
-		this.exportWorker = new global::System.ComponentModel.BackgroundWorker();
+		this.updateWorker = new global::System.ComponentModel.BackgroundWorker();
 		this.refreshTimer = new global::System.Windows.Forms.Timer(this.components);
 		this.contextMenu = new global::System.Windows.Forms.ContextMenuStrip(this.components);
 		this.contextCopyItem = new global::System.Windows.Forms.ToolStripMenuItem();
@@ -203,8 +203,8 @@ public sealed partial class MainForm : FormPlugin
 		this.logMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
 		this.zoomInMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
 		this.historyMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.printWorker = new global::System.ComponentModel.BackgroundWorker();
-		this.loadWorker = new global::System.ComponentModel.BackgroundWorker();
+		this.backupWorker = new global::System.ComponentModel.BackgroundWorker();
+		this.vatSendWorker = new global::System.ComponentModel.BackgroundWorker();
 		this.autoSaveTimer = new global::System.Windows.Forms.Timer(this.components);
 		this.tooltip = new global::System.Windows.Forms.ToolTip(this.components);
 		// Each DevExpress control and repository item is put into initialization mode, and each
@@ -2359,13 +2359,13 @@ public sealed partial class MainForm : FormPlugin
 		this.saveFileDialog.FileName = global::StringTable.sj(137648436);
 		this.saveFileDialog.Tag = global::StringTable.sj(137648413);
 		this.saveFileDialog.Title = global::StringTable.sj(137648436);
-		// exportWorker leaves WorkerSupportsCancellation false, so calling CancelAsync on it
+		// updateWorker leaves WorkerSupportsCancellation false, so calling CancelAsync on it
 		// throws InvalidOperationException. RunUpdateWork runs on a thread-pool thread and must
 		// not touch controls. ShowUpdateResult is raised through the synchronization context
 		// captured at RunWorkerAsync, which is the UI thread when the worker is started from a
 		// handler of this form.
-		this.exportWorker.DoWork += new global::System.ComponentModel.DoWorkEventHandler(this.RunUpdateWork);
-		this.exportWorker.RunWorkerCompleted += new global::System.ComponentModel.RunWorkerCompletedEventHandler(this.ShowUpdateResult);
+		this.updateWorker.DoWork += new global::System.ComponentModel.DoWorkEventHandler(this.RunUpdateWork);
+		this.updateWorker.RunWorkerCompleted += new global::System.ComponentModel.RunWorkerCompletedEventHandler(this.ShowUpdateResult);
 		// 1000 ms, so one tick per second. Enabled is not set, so the timer starts stopped and
 		// OnTick runs only after code starts it. This is the Windows Forms timer: ticks arrive on
 		// the UI thread, and a slow handler holds up input.
@@ -2479,14 +2479,14 @@ public sealed partial class MainForm : FormPlugin
 		this.historyMenuItem.Size = new global::System.Drawing.Size(367, 22);
 		this.historyMenuItem.Text = global::StringTable.sj(137649636);
 		this.historyMenuItem.Click += new global::System.EventHandler(this.LoadByWarehouseClick);
-		// printWorker and loadWorker accept CancelAsync, but that only sets CancellationPending.
+		// backupWorker and vatSendWorker accept CancelAsync, but that only sets CancellationPending.
 		// BackupDatabaseAndPrune and SendDataInBackground stop only if they check it.
 		// WorkerReportsProgress is false on all three workers, so calling ReportProgress throws
 		// InvalidOperationException.
-		this.printWorker.WorkerSupportsCancellation = true;
-		this.printWorker.DoWork += new global::System.ComponentModel.DoWorkEventHandler(this.BackupDatabaseAndPrune);
-		this.loadWorker.WorkerSupportsCancellation = true;
-		this.loadWorker.DoWork += new global::System.ComponentModel.DoWorkEventHandler(this.SendDataInBackground);
+		this.backupWorker.WorkerSupportsCancellation = true;
+		this.backupWorker.DoWork += new global::System.ComponentModel.DoWorkEventHandler(this.BackupDatabaseAndPrune);
+		this.vatSendWorker.WorkerSupportsCancellation = true;
+		this.vatSendWorker.DoWork += new global::System.ComponentModel.DoWorkEventHandler(this.SendDataInBackground);
 		// No Interval is set, so the Windows Forms default of 100 ms applies. That is ten
 		// DispatchJobs calls per second once the timer is started. Like refreshTimer, it starts
 		// stopped and ticks on the UI thread.

@@ -78,7 +78,7 @@ public sealed partial class MainForm : FormPlugin
 		if (!ReadOfflineMode())
 		{
 			// Batch selection runs only when online and the warehouse uses series or auto-FIFO.
-			if (isAutoSync || isGroupMode)
+			if (useSeries || seriesAutoFifo)
 			{
 				FChooseSeriesNo fChooseSeriesNo = new FChooseSeriesNo
 				{
@@ -92,9 +92,9 @@ public sealed partial class MainForm : FormPlugin
 					is_use_InQty = true
 				};
 				bool usesLocalBatches = false;
-				if (dataSet.Tables.IndexOf(salesTableName) >= 0)
+				if (dataSet.Tables.IndexOf(batchTableName) >= 0)
 				{
-					DataRow[] batchRows = dataSet.Tables[salesTableName].Select("product_id= " + FormPlugin.EscapeEqualOperator(productId) + " and isnull(order_detail_id,0)<=0", "exp_date");
+					DataRow[] batchRows = dataSet.Tables[batchTableName].Select("product_id= " + FormPlugin.EscapeEqualOperator(productId) + " and isnull(order_detail_id,0)<=0", "exp_date");
 					if (batchRows.Length != 0)
 					{
 						// When the earliest expiry batch reports a false status, the dialog is
@@ -113,7 +113,7 @@ public sealed partial class MainForm : FormPlugin
 							if (!statusResult.bool_result)
 							{
 								fChooseSeriesNo.ds.Tables[fChooseSeriesNo.tSeries].Rows.Clear();
-								DataRow[] localBatches = dataSet.Tables[salesTableName].Select("product_id= " + FormPlugin.EscapeEqualOperator(productId) + " and isnull(order_detail_id,0)<=0");
+								DataRow[] localBatches = dataSet.Tables[batchTableName].Select("product_id= " + FormPlugin.EscapeEqualOperator(productId) + " and isnull(order_detail_id,0)<=0");
 								foreach (DataRow batchRow in localBatches)
 								{
 									DataRow seriesRow = fChooseSeriesNo.ds.Tables[fChooseSeriesNo.tSeries].NewRow();
@@ -149,7 +149,7 @@ public sealed partial class MainForm : FormPlugin
 				DialogResult dialogResult = DialogResult.None;
 				// The dialog is shown only when the warehouse asks for it and the line is not a
 				// market line. Otherwise a row is picked automatically.
-				if (isLoaded && marketDiscount == null)
+				if (showSeriesDialog && marketDiscount == null)
 				{
 					dialogResult = fChooseSeriesNo.ShowDialog();
 				}
@@ -158,9 +158,9 @@ public sealed partial class MainForm : FormPlugin
 					if (!usesLocalBatches)
 					{
 						bool loadFailed = false;
-						fChooseSeriesNo.is_use_series = isAutoSync;
-						fChooseSeriesNo.is_series_auto_fifo = isGroupMode;
-						fChooseSeriesNo.is_show_series = isLoaded;
+						fChooseSeriesNo.is_use_series = useSeries;
+						fChooseSeriesNo.is_series_auto_fifo = seriesAutoFifo;
+						fChooseSeriesNo.is_show_series = showSeriesDialog;
 						ShowLoading(delegate
 						{
 							loadFailed = !fChooseSeriesNo.LoadSeries();
@@ -336,7 +336,7 @@ public sealed partial class MainForm : FormPlugin
 				newLine["loading"] = loading;
 				itemsTable.Rows.Add(newLine);
 				gridView.FocusedRowHandle = gridView.RowCount - 1;
-				isDirty = false;
+				showsPaidSale = false;
 			}
 			else
 			{
@@ -478,20 +478,20 @@ public sealed partial class MainForm : FormPlugin
 			{
 				isLocked = Convert.ToBoolean(warehouseRow["is_mandatory_series_no"]);
 			}
-			isAutoSync = false;
+			useSeries = false;
 			if (!FormPlugin.NULL.Contains(warehouseRow["is_use_series_no"]))
 			{
-				isAutoSync = Convert.ToBoolean(warehouseRow["is_use_series_no"]);
+				useSeries = Convert.ToBoolean(warehouseRow["is_use_series_no"]);
 			}
-			isLoaded = false;
+			showSeriesDialog = false;
 			if (!FormPlugin.NULL.Contains(warehouseRow["is_show_series_dialog"]))
 			{
-				isLoaded = Convert.ToBoolean(warehouseRow["is_show_series_dialog"]);
+				showSeriesDialog = Convert.ToBoolean(warehouseRow["is_show_series_dialog"]);
 			}
-			isGroupMode = false;
+			seriesAutoFifo = false;
 			if (!FormPlugin.NULL.Contains(warehouseRow["is_series_auto_fifo"]))
 			{
-				isGroupMode = Convert.ToBoolean(warehouseRow["is_series_auto_fifo"]);
+				seriesAutoFifo = Convert.ToBoolean(warehouseRow["is_series_auto_fifo"]);
 			}
 			canEditColumns = false;
 			if (!FormPlugin.NULL.Contains(warehouseRow["is_show_used_series_cbox"]))

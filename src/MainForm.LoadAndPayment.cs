@@ -229,7 +229,7 @@ public sealed partial class MainForm : FormPlugin
 		HomeMessageItem item = new HomeMessageItem();
 		item.HintColor = color;
 		item.HintFont = font;
-		item.IsVisible = isBold;
+		item.IsBold = isBold;
 		item.Caption = text;
 		item.Owner = this;
 		item.MessageType = messageType;
@@ -264,8 +264,8 @@ public sealed partial class MainForm : FormPlugin
 		{
 			// && binds tighter than ||. The style is reapplied when the colour differs, when both
 			// fonts are set and differ, or when no font is given and the label's boldness differs
-			// from IsVisible.
-			if (item.HintLabel.ForeColor != item.HintColor || (item.HintLabel.Font != null && item.HintFont !=null && item.HintLabel.Font != item.HintFont || (item.HintFont==null && item.HintLabel.Font.Bold != item.IsVisible))) 
+			// from IsBold.
+			if (item.HintLabel.ForeColor != item.HintColor || (item.HintLabel.Font != null && item.HintFont !=null && item.HintLabel.Font != item.HintFont || (item.HintFont==null && item.HintLabel.Font.Bold != item.IsBold))) 
 			{
 				// BeginInvoke queues the change on the panel's UI thread and returns at once. If
 				// queuing fails, for example before the panel's handle exists, the update is
@@ -412,10 +412,10 @@ public sealed partial class MainForm : FormPlugin
 	/// </summary>
 	private void ReloadGridData(string pname, bool is_all, bool is_load_products)
 	{
-		FormState state = new FormState();
+		LoadRequest state = new LoadRequest();
 		state.Owner = this;
 		state.Key = pname;
-		state.IsActive = is_all;
+		state.LoadAll = is_all;
 
 		if (!is_load_products)
 		{
@@ -428,7 +428,7 @@ public sealed partial class MainForm : FormPlugin
 		}
 		else
 		{
-			this.LoadDataTables(state.Key, state.IsActive);
+			this.LoadDataTables(state.Key, state.LoadAll);
 		}				
 					
 		if (state.Key == String.Empty)
@@ -466,20 +466,20 @@ public sealed partial class MainForm : FormPlugin
 				this.photoGrid.RefreshGrid();
 			}
 
-			if (this.isAutoSync || this.isGroupMode)
+			if (this.useSeries || this.seriesAutoFifo)
 			{
 				// A single worker is created and its handlers attached once. HasWorker keeps
 				// repeated reloads from queuing the same job twice.
-				if (this.refreshWorker == null)
+				if (this.batchLoadWorker == null)
 				{
-					this.refreshWorker = new BackgroundWorker();
-					this.refreshWorker.DoWork += new DoWorkEventHandler(LoadWarehouseWorker);
-					this.refreshWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnUpdateCompleted);
+					this.batchLoadWorker = new BackgroundWorker();
+					this.batchLoadWorker.DoWork += new DoWorkEventHandler(LoadWarehouseWorker);
+					this.batchLoadWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnUpdateCompleted);
 				}
 
-				if (!this.HasWorker(this.refreshWorker))
+				if (!this.HasWorker(this.batchLoadWorker))
 				{
-					this.pendingJobs.Add(new WorkerState(this.refreshWorker, "RefreshBagtaaxMedeelel"));
+					this.pendingJobs.Add(new WorkerState(this.batchLoadWorker, "RefreshBagtaaxMedeelel"));
 				}
 			}
 			
@@ -491,7 +491,7 @@ public sealed partial class MainForm : FormPlugin
 				this.photoGrid.RefreshOnlyUldegdel();
 			}
 
-			if (this.isAutoSync || this.isGroupMode)
+			if (this.useSeries || this.seriesAutoFifo)
 			{
 				// On a sync failure the error is logged and the differing-data message below is
 				// skipped.
@@ -535,7 +535,7 @@ public sealed partial class MainForm : FormPlugin
 				{
 					try
 					{
-						this.dataSet.Tables[this.BarcodeTableName].WriteXml(this.exePathData, XmlWriteMode.WriteSchema);
+						this.dataSet.Tables[this.BarcodeTableName].WriteXml(this.barcodeCachePath, XmlWriteMode.WriteSchema);
 					}
 					catch { }
 				}
@@ -543,7 +543,7 @@ public sealed partial class MainForm : FormPlugin
 		}
 		else
 		{
-			if (IO.File.Exists(this.exePathData))
+			if (IO.File.Exists(this.barcodeCachePath))
 			{
 				if (dataSet.Tables.IndexOf(this.BarcodeTableName) < 0)
 				{
@@ -553,7 +553,7 @@ public sealed partial class MainForm : FormPlugin
 
 				try
 				{
-					dataSet.Tables[this.BarcodeTableName].ReadXml(this.exePathData);
+					dataSet.Tables[this.BarcodeTableName].ReadXml(this.barcodeCachePath);
 				}
 				catch (Exception e)
 				{
@@ -573,7 +573,7 @@ public sealed partial class MainForm : FormPlugin
 
 			if (this.ReadOfflineMode())
 			{
-				if (IO.File.Exists(this.exePathRoot))
+				if (IO.File.Exists(this.itemCachePath))
 				{
 					if (dataSet.Tables.IndexOf(this.ItemTableName) < 0)
 					{
@@ -583,7 +583,7 @@ public sealed partial class MainForm : FormPlugin
 
 					try
 					{
-						this.dataSet.Tables[this.ItemTableName].ReadXml(this.exePathRoot);
+						this.dataSet.Tables[this.ItemTableName].ReadXml(this.itemCachePath);
 					}
 					catch (Exception e)
 					{
@@ -602,7 +602,7 @@ public sealed partial class MainForm : FormPlugin
 				{
 					try
 					{
-						this.dataSet.Tables[this.ItemTableName].WriteXml(this.exePathRoot, XmlWriteMode.WriteSchema);
+						this.dataSet.Tables[this.ItemTableName].WriteXml(this.itemCachePath, XmlWriteMode.WriteSchema);
 					}
 					catch { }
 				}					
@@ -704,15 +704,15 @@ public sealed partial class MainForm : FormPlugin
 			if (f.ShowDialog() == DialogResult.OK)
 			{
 				// Results are read from the dialog before it is disposed.
-				archiveTable = f.dt_moves.Copy();
-				moveLinesCopy = f.dt_move_lines.Copy();
-				lastSaved = base.ReviseDateTime(f.deDate.DateTime, f.systemdate, false);
+				lastOfflineMoves = f.dt_moves.Copy();
+				lastOfflineMoveLines = f.dt_move_lines.Copy();
+				lastOfflineSaleDate = base.ReviseDateTime(f.deDate.DateTime, f.systemdate, false);
 
 				this.marginEdit.Value = f.tbTulsunDun.Value;
 				this.changeEdit.Value = f.tbHariult.Value;
 				f.Dispose();
 
-				this.isDirty = true;
+				this.showsPaidSale = true;
 
 				if (FormPlugin.DefaultSettings.IsPrintBarimt)
 				{
@@ -755,7 +755,7 @@ public sealed partial class MainForm : FormPlugin
 					ratio = 1;
 				}
 
-				if (!this.isAutoSync)
+				if (!this.useSeries)
 				{
 					DataRow product = this.dataSet.Tables[this.ItemTableName].Select(StringTable.sj(137633465) + row[StringTable.sj(137675087)].ToString())[0];
 					available = System.Convert.ToDecimal(product["uldegdel"]) * ratio;
@@ -833,7 +833,7 @@ public sealed partial class MainForm : FormPlugin
 			this.changeEdit.Value = f.tbHariult.Value;
 
 			f.Dispose();
-			this.isDirty = true;
+			this.showsPaidSale = true;
 
 			if (EMD_Staffs.Actions.emd_receipt != null)
 			{
@@ -1044,8 +1044,8 @@ public sealed partial class MainForm : FormPlugin
 	private void ShowPriceView(object sender, EventArgs e)
 	{
 		AdsPanel.FSeePrice f = new AdsPanel.FSeePrice();
-		// While the form is closing, the price view gets no product table.
-		if (!this.isClosing)
+		// With several warehouses, the price view gets no product table.
+		if (!this.hasSeveralWarehouses)
 		{
 			DataTable products = this.dataSet.Tables[this.ItemTableName].Copy();
 			f.ds.Tables.Add(products);

@@ -157,7 +157,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
                 }
 
             }
-            isFirstRun = true;
+            enteredByBarcode = true;
             // With IsStopQty the cashier confirms the quantity first. Otherwise the row is added
             // at once and the field is cleared for the next scan. A quantity of zero or less shows
             // an error and keeps the barcode.
@@ -309,7 +309,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
                 // The quantity defaults to the product's "orlogo" value.
                 quantityEdit.EditValue = product["orlogo"];
                 ApplyProductPrices(product);
-                isFirstRun = false;
+                enteredByBarcode = false;
                 if (DefaultSettings.IsStopQty)
                 {
                     quantityEdit.Focus();
@@ -518,8 +518,8 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
     }
     void SyncWithVat(object o, EventArgs e)
     {
-        // While loadWorker is busy, this menu item does nothing and shows no message.
-        if (!loadWorker.IsBusy)
+        // While vatSendWorker is busy, this menu item does nothing and shows no message.
+        if (!vatSendWorker.IsBusy)
         {
             EBarimt_Staffs.FSyncWithVAT x = new EBarimt_Staffs.FSyncWithVAT();
             x.ShowDialog();
@@ -812,11 +812,11 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
     }
     void ShowSyncStatus(object o, EventArgs e)
     {
-        if(exportWorker.IsBusy)
+        if(updateWorker.IsBusy)
         {
             // The counters are divided by 1024 and rounded to two places; for example, 1536 shows
             // as 1.5.
-            MessageBox.Show(string.Format("Нийт {0} файлын {1}-ш хэсэг хуулагдаж дуусчихсан байна.\r\nӨгөгдлийн хэмжээ(KB): {2}/{3}", fileCount, ActivationItems.Items.Count, Math.Round(downloadedSoFar / 1024d, 2), Math.Round(lineCount / 1024d, 2)));
+            MessageBox.Show(string.Format("Нийт {0} файлын {1}-ш хэсэг хуулагдаж дуусчихсан байна.\r\nӨгөгдлийн хэмжээ(KB): {2}/{3}", fileCount, ActivationItems.Items.Count, Math.Round(downloadedSoFar / 1024d, 2), Math.Round(arrivingFileSize / 1024d, 2)));
             return;
         }
         bool showSyncForm = true;

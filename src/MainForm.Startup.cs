@@ -24,13 +24,13 @@ public sealed partial class MainForm : FormPlugin
         // Called before the flag reads below, which take the AdsPanel statics as they stand after
         // this call.
         AdsPanel.AdsPanel.LoadTohirgoo();
-        isAutoSync = AdsPanel.AdsPanel.__is_use_series;
+        useSeries = AdsPanel.AdsPanel.__is_use_series;
         isLocked = AdsPanel.AdsPanel.__CanSellMinus;
         canEditColumns = AdsPanel.AdsPanel.__IsManualDiscount;
         IsPartnerOne = AdsPanel.AdsPanel.__IsPartner1;
-        isLoaded = AdsPanel.AdsPanel.__is_show_series;
+        showSeriesDialog = AdsPanel.AdsPanel.__is_show_series;
         isAutoSeries = AdsPanel.AdsPanel.__is_use_Jin_on_active_wh;
-        isGroupMode = AdsPanel.AdsPanel.__is_series_auto_fifo;
+        seriesAutoFifo = AdsPanel.AdsPanel.__is_series_auto_fifo;
         if (PluginInterface.FormPlugin.DefaultSettings.nd_username.Length > 0)
         {
             okButton.Visible = true;
@@ -452,10 +452,10 @@ public sealed partial class MainForm : FormPlugin
             FOnlineFileStaffs.webdata.onWriteLog -= new TOnWriteLog(LogUserAction);
             FOnlineFileStaffs.webdata.onWriteLog += new TOnWriteLog(LogUserAction);
             ActivationItems.Items.Clear();
-            // exportWorker is queued only if it is not queued already.
-            if (!HasWorker(exportWorker))
+            // updateWorker is queued only if it is not queued already.
+            if (!HasWorker(updateWorker))
             {
-                pendingJobs.Add(new WorkerState(exportWorker, StringTable.sj(137685441)));
+                pendingJobs.Add(new WorkerState(updateWorker, StringTable.sj(137685441)));
             }
             TopMost = false;
             StartupForm startupForm = new StartupForm();
@@ -732,13 +732,13 @@ public sealed partial class MainForm : FormPlugin
                 catch
                 {
                 }
-                // More than one warehouse row sets isClosing. With exactly one, the duplicate menu
-                // item is hidden.
+                // More than one warehouse row sets hasSeveralWarehouses. With exactly one, the
+                // duplicate menu item is hidden.
                 if (dataSet.Tables[StringTable.sj(137660828)].Rows.Count > 1)
                 {
-                    isClosing = true;
+                    hasSeveralWarehouses = true;
                 }
-                if (!isClosing)
+                if (!hasSeveralWarehouses)
                 {
                     duplicateMenuItem.Visible = false;
                 }

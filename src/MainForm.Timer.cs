@@ -42,7 +42,7 @@ public sealed partial class MainForm : FormPlugin
 
 
         // With no local sales table there is nothing to merge into, so no database call is made.
-        if (this.dataSet.Tables.IndexOf(this.salesTableName) < 0)
+        if (this.dataSet.Tables.IndexOf(this.batchTableName) < 0)
         {
             return result;
         }
@@ -113,7 +113,7 @@ public sealed partial class MainForm : FormPlugin
         foreach (string key in keys)
         {
             DataRow[] remoteRows = resultSet.Tables[StringTable.Get(137660828)].Select(StringTable.Get(137676044) + EscapeEqualOperator(key) + StringTable.Get(137678247));
-            localRows = this.dataSet.Tables[this.salesTableName].Select(StringTable.Get(137676044) + EscapeEqualOperator(key) + StringTable.Get(137678247));
+            localRows = this.dataSet.Tables[this.batchTableName].Select(StringTable.Get(137676044) + EscapeEqualOperator(key) + StringTable.Get(137678247));
             // remoteRows always has at least one row, because every key came from the result. Its
             // group value is copied onto both the matched and the new local rows of that key.
             groupValue = remoteRows[0][StringTable.Get(137676114)];
@@ -167,7 +167,7 @@ public sealed partial class MainForm : FormPlugin
 
                 if (!found)
                 {
-                    DataRow newRow = this.dataSet.Tables[this.salesTableName].NewRow();
+                    DataRow newRow = this.dataSet.Tables[this.batchTableName].NewRow();
 
                     newRow[StringTable.Get(137661738)] = remoteRow[StringTable.Get(137640073)];
                     newRow[StringTable.Get(137674950)] = remoteRow[StringTable.Get(137674950)];
@@ -179,7 +179,7 @@ public sealed partial class MainForm : FormPlugin
                     newRow[StringTable.Get(137676096)] = -1 * changeQty;
                     newRow[StringTable.Get(137676114)] = groupValue;
 
-                    this.dataSet.Tables[this.salesTableName].Rows.Add(newRow);
+                    this.dataSet.Tables[this.batchTableName].Rows.Add(newRow);
                 }
             }
 
@@ -198,9 +198,9 @@ public sealed partial class MainForm : FormPlugin
     /// </summary>
     private void OnTick(object sender, EventArgs e)
     {
-        this.refreshTicks++;
+        this.backupTicks++;
         this.pollTicks++;
-        this.decimalPlaces++;
+        this.updateTicks++;
         this.heartbeatTicks++;
 
         //========================================================================
@@ -224,14 +224,14 @@ public sealed partial class MainForm : FormPlugin
         {
 
             // Fires every 10800 ticks (3 * 3600). The job is queued only when HasWorker reports
-            // false for printWorker.
-            if(this.refreshTicks % (3600 * 3) == 0)
+            // false for backupWorker.
+            if(this.backupTicks % (3600 * 3) == 0)
             {
-                this.refreshTicks = 0;
+                this.backupTicks = 0;
 
-                if (!this.HasWorker(this.printWorker))
+                if (!this.HasWorker(this.backupWorker))
                 {
-                    this.pendingJobs.Add(new WorkerState(this.printWorker, StringTable.Get(137640164)));
+                    this.pendingJobs.Add(new WorkerState(this.backupWorker, StringTable.Get(137640164)));
                 }
             }
         }
@@ -255,7 +255,7 @@ public sealed partial class MainForm : FormPlugin
                 if (NULL.Contains(this.lastVatRun) || !(NULL.Contains(this.lastVatRun) || (
                     Convert.ToDateTime(this.lastVatRun).Date == DateTime.Today && Convert.ToDateTime(this.lastVatRun).Hour == hour && Convert.ToDateTime(this.lastVatRun).Minute == minute)))
                 {
-                    if (!this.loadWorker.IsBusy && !this.HasWorker(this.loadWorker))
+                    if (!this.vatSendWorker.IsBusy && !this.HasWorker(this.vatSendWorker))
                     {
                         // When the base check reports VAT disabled, the setting is turned off and
                         // saved, so later ticks skip this block altogether.
@@ -271,7 +271,7 @@ public sealed partial class MainForm : FormPlugin
                         {
                             // lastVatRun is set only when the job is actually queued.
                             this.lastVatRun = DateTime.Now;
-                            pendingJobs.Add(new WorkerState(this.loadWorker, StringTable.Get(137640932)));
+                            pendingJobs.Add(new WorkerState(this.vatSendWorker, StringTable.Get(137640932)));
                         }
                     }
                 }
@@ -288,13 +288,13 @@ public sealed partial class MainForm : FormPlugin
 
             // update_interval must not be 0. A zero makes this modulo throw DivideByZeroException
             // on every online tick.
-            if (this.decimalPlaces % (FormPlugin.DefaultSettings.update_interval * 60) == 0)
+            if (this.updateTicks % (FormPlugin.DefaultSettings.update_interval * 60) == 0)
             {
-                this.decimalPlaces = 0;
+                this.updateTicks = 0;
 
-                if (!this.HasWorker(this.exportWorker))
+                if (!this.HasWorker(this.updateWorker))
                 {
-                    this.pendingJobs.Add(new WorkerState(this.exportWorker, StringTable.Get(137640761)));
+                    this.pendingJobs.Add(new WorkerState(this.updateWorker, StringTable.Get(137640761)));
                 }
             }
         }
@@ -449,7 +449,7 @@ public sealed partial class MainForm : FormPlugin
     }
 
     /// <summary>
-    /// Runs only the head of pendingJobs, so jobs execute one at a time in queue order. IsCancelled
+    /// Runs only the head of pendingJobs, so jobs execute one at a time in queue order. IsStarted
     /// marks a job whose worker has already been started.
     /// </summary>
     private void DispatchJobs(object sender, EventArgs e)
@@ -459,12 +459,12 @@ public sealed partial class MainForm : FormPlugin
             return;
         }
 
-        if (! this.pendingJobs[0].IsCancelled)
+        if (! this.pendingJobs[0].IsStarted)
         {
             // If the worker is busy from another caller, the head waits for a later call.
             if (!this.pendingJobs[0].Worker.IsBusy)
             {
-                this.pendingJobs[0].IsCancelled = true;
+                this.pendingJobs[0].IsStarted = true;
                 this.pendingJobs[0].Worker.RunWorkerAsync();
             }
         }
@@ -472,21 +472,21 @@ public sealed partial class MainForm : FormPlugin
         {
             if (!this.pendingJobs[0].Worker.IsBusy)
             {
-                // Finished jobs are removed, except exportWorker. It is started again until
-                // isDirty2 is true.
-                if (this.pendingJobs[0].Worker != this.exportWorker)
+                // Finished jobs are removed, except updateWorker. It is started again until
+                // updateWorkRan is true.
+                if (this.pendingJobs[0].Worker != this.updateWorker)
                 {
                     this.pendingJobs.Remove(this.pendingJobs[0]);
                 }
                 else
                 {
-                    if (this.isDirty2)
+                    if (this.updateWorkRan)
                     {
                         this.pendingJobs.Remove(this.pendingJobs[0]);
                     }
                     else
                     {
-                        this.pendingJobs[0].IsCancelled = true;
+                        this.pendingJobs[0].IsStarted = true;
                         this.pendingJobs[0].Worker.RunWorkerAsync();
                     }
                 }

@@ -351,12 +351,12 @@ public sealed partial class MainForm : FormPlugin
 				}
 			}
 		}
-		this.isDirty2 = true;
+		this.updateWorkRan = true;
 		this.isDialogOpen = true;
 		// Results are cleared first so ShowUpdateResult never reports an earlier run.
-		this.buyOutput = null;
-		this.buyOutput = this.DownloadUpdateList();
-		if(!this.buyOutput.is_succeeded)
+		this.updateListResult = null;
+		this.updateListResult = this.DownloadUpdateList();
+		if(!this.updateListResult.is_succeeded)
 		{
 			this.isDialogOpen = false;
 			return;
@@ -401,12 +401,12 @@ public sealed partial class MainForm : FormPlugin
 	/// </summary>
 	private void ShowUpdateResult(object sender, RunWorkerCompletedEventArgs e)
 	{
-		if(this.buyOutput != null)
+		if(this.updateListResult != null)
 		{
-			if(!this.buyOutput.is_succeeded)
+			if(!this.updateListResult.is_succeeded)
 			{
-				this.ShowHomeMessage(this.buyOutput.msg, FormPlugin.HomeMessageType.LongMessage, Color.Red);
-				LogWithInnerConnection(this.buyOutput.msg);
+				this.ShowHomeMessage(this.updateListResult.msg, FormPlugin.HomeMessageType.LongMessage, Color.Red);
+				LogWithInnerConnection(this.updateListResult.msg);
 				return;
 			}
 		}
@@ -427,7 +427,7 @@ public sealed partial class MainForm : FormPlugin
 			}
 		}
 		this.downloadedTotal = 0;
-		this.lineCount = 0;
+		this.arrivingFileSize = 0;
 		this.fileCount = 0;
 		this.downloadedSoFar = 0;
 	}
@@ -493,11 +493,11 @@ public sealed partial class MainForm : FormPlugin
 	}
 	public bool ReadOfflineMode()
 	{
-		return this.isOfferMode;
+		return this.isOfflineMode;
 	}
 	public void WriteOfflineMode(bool value)
 	{
-		this.isOfferMode = value;
+		this.isOfflineMode = value;
 	}
 	/// <summary>
 	/// Opens only when edcPC.exe sits beside the executable. The form gets a copy of the item
@@ -548,7 +548,7 @@ public sealed partial class MainForm : FormPlugin
 		this.cacheDataSet.Tables.Add(snapshot);
 		// A button is added only when snapshots outnumber buttons, keeping one button per
 		// snapshot.
-		if(this.cacheDataSet.Tables.Count <= this.actionButtons.Count)
+		if(this.cacheDataSet.Tables.Count <= this.snapshotButtons.Count)
 		{
 			return;
 		}
@@ -573,11 +573,11 @@ public sealed partial class MainForm : FormPlugin
 		snapshotButton.ToolTip = "Энэ сагаар " + string.Format("{0:###,###,###,###.##} тоо ширхэг бүтээгдэхүүн ачаална.", totalQuantity);
 		snapshotButton.Parent = this.buttonPanel;
 		snapshotButton.Top = 5;
-		snapshotButton.Tag = this.actionButtons.Count;
+		snapshotButton.Tag = this.snapshotButtons.Count;
 		// Buttons run leftward from anchorButton in 26 px steps (23 plus a 3 px gap). For example,
 		// the third button (count 2) sits 78 px left of the anchor.
-		snapshotButton.Left = this.anchorButton.Left - ((this.actionButtons.Count + 1) * 23 + (this.actionButtons.Count + 1) * 3);
-		this.actionButtons.Add(snapshotButton);
+		snapshotButton.Left = this.anchorButton.Left - ((this.snapshotButtons.Count + 1) * 23 + (this.snapshotButtons.Count + 1) * 3);
+		this.snapshotButtons.Add(snapshotButton);
 	}
 	private void RestoreSnapshot(object sender, EventArgs e)
 	{
@@ -603,7 +603,7 @@ public sealed partial class MainForm : FormPlugin
 			this.itemsTable.Rows.Add(newRow);
 		}
 		this.RefreshTotals();
-		this.actionButtons.Remove(button);
+		this.snapshotButtons.Remove(button);
 		button.Dispose();
 		button = null;
 		this.cacheDataSet.Tables.Remove(snapshot);
@@ -611,10 +611,10 @@ public sealed partial class MainForm : FormPlugin
 		snapshot = null;
 		// Tags and positions are renumbered so each Tag still equals its snapshot's table index
 		// after the removal.
-		for(index = 0; index < this.actionButtons.Count; index++)
+		for(index = 0; index < this.snapshotButtons.Count; index++)
 		{
-			this.actionButtons[index].Tag = index;
-			this.actionButtons[index].Left = this.anchorButton.Left - ((index + 1) * 23 + (index + 1) * 3);
+			this.snapshotButtons[index].Tag = index;
+			this.snapshotButtons[index].Left = this.anchorButton.Left - ((index + 1) * 23 + (index + 1) * 3);
 		}
 	}
 	private void EnsureShowButtonVisible()
@@ -729,7 +729,7 @@ public sealed partial class MainForm : FormPlugin
 	}
 
 	/// <summary>
-	/// Replaces the salesTableName table with the procedure result; if the query fails, the old
+	/// Replaces the batchTableName table with the procedure result; if the query fails, the old
 	/// table is kept. The connection is opened once and cached in sqlConnection.
 	/// </summary>
 	private FormPlugin.Common_Output LoadWarehouseTable(string caller)
@@ -771,10 +771,10 @@ public sealed partial class MainForm : FormPlugin
 		adapter.SelectCommand.Parameters.Clear();
 		adapter.Dispose();
 		DataTable table = result.Tables["result"].Copy();
-		table.TableName = this.salesTableName;
-		if(this.dataSet.Tables.IndexOf(this.salesTableName) >= 0)
+		table.TableName = this.batchTableName;
+		if(this.dataSet.Tables.IndexOf(this.batchTableName) >= 0)
 		{
-			this.dataSet.Tables.Remove(this.salesTableName);
+			this.dataSet.Tables.Remove(this.batchTableName);
 		}
 		this.dataSet.Tables.Add(table);
 		return output;
@@ -851,7 +851,7 @@ public sealed partial class MainForm : FormPlugin
 		FormPlugin.Common_Output output = new FormPlugin.Common_Output();
 		output.is_succeeded = true;
 		output.msg = string.Empty;
-		if(this.dataSet.Tables.IndexOf(this.salesTableName) < 0)
+		if(this.dataSet.Tables.IndexOf(this.batchTableName) < 0)
 		{
 			return output;
 		}
@@ -859,15 +859,15 @@ public sealed partial class MainForm : FormPlugin
 		{
 			// Only rows without a validation error are replaced for this date. Flagged rows are
 			// kept. AcceptChanges removes the deleted rows for good before the new ones are added.
-			DataRow[] oldRows = this.dataSet.Tables[this.salesTableName].Select("bar_date = " + PluginInterface.FormPlugin.EscapeEqualOperator(barDate) + " AND ISNULL(is_validate_error,0) = 0");
+			DataRow[] oldRows = this.dataSet.Tables[this.batchTableName].Select("bar_date = " + PluginInterface.FormPlugin.EscapeEqualOperator(barDate) + " AND ISNULL(is_validate_error,0) = 0");
 			foreach(DataRow oldRow in oldRows)
 			{
 				oldRow.Delete();
 			}
-			this.dataSet.Tables[this.salesTableName].AcceptChanges();
+			this.dataSet.Tables[this.batchTableName].AcceptChanges();
 			foreach(DataRow row in rows)
 			{
-				DataRow newRow = this.dataSet.Tables[this.salesTableName].NewRow();
+				DataRow newRow = this.dataSet.Tables[this.batchTableName].NewRow();
 				newRow["bar_code"] = row["bar_code"];
 				newRow["bar_date"] = row["bar_date"];
 				newRow["message"] = row["message"];
@@ -875,7 +875,7 @@ public sealed partial class MainForm : FormPlugin
 				newRow["is_validate_error"] = row["is_validate_error"];
 				newRow["suggest_false_bar"] = row["suggest_false_bar"];
 				newRow["suggested_bar_date"] = row["suggested_bar_date"];
-				this.dataSet.Tables[this.salesTableName].Rows.Add(newRow);
+				this.dataSet.Tables[this.batchTableName].Rows.Add(newRow);
 			}
 		}
 		catch(Exception ex)

@@ -64,7 +64,7 @@ public sealed partial class MainForm : FormPlugin
 {
 	private bool isDialogOpen = false;
 
-	private bool isDirty = false;
+	private bool showsPaidSale = false;
 
 	private _ProductPhotoGrid photoGrid = null;
 
@@ -72,17 +72,17 @@ public sealed partial class MainForm : FormPlugin
 
 	private Chat_Pin chatPinPanel = null;
 
-	private bool isLoaded = false;
+	private bool showSeriesDialog = false;
 
-	private bool isAutoSync = false;
+	private bool useSeries = false;
 
 	private bool isAutoSeries = false;
 
-	private bool isGroupMode = false;
+	private bool seriesAutoFifo = false;
 
 	public bool IsPartnerOne = false;
 
-	private bool isClosing = false;
+	private bool hasSeveralWarehouses = false;
 
 	private bool isLocked = false;
 
@@ -108,9 +108,9 @@ public sealed partial class MainForm : FormPlugin
 
 	private Keys lastKey;
 
-	private bool isFirstRun = true;
+	private bool enteredByBarcode = true;
 
-	private bool isKeyHandled = false;
+	private bool printBankSlips = false;
 
 	private bool isCompactLayout = true;
 
@@ -118,31 +118,31 @@ public sealed partial class MainForm : FormPlugin
 
 	private int downloadedTotal = 0;
 
-	private int lineCount = 0;
+	private int arrivingFileSize = 0;
 
 	private int downloadedSoFar = 0;
 
 	private int fileCount = 0;
 
-	private bool isDirty2 = false;
+	private bool updateWorkRan = false;
 
-	private Common_Output buyOutput;
+	private Common_Output updateListResult;
 
 	private Common_Output applyResult;
 
 	private List<LookupItem> appliedUpdates = new List<LookupItem>();
 
-	private bool isOfferMode = false;
+	private bool isOfflineMode = false;
 
-	private string exePathRoot = Path.GetDirectoryName(Application.ExecutablePath) + "/update_posen";
+	private string itemCachePath = Path.GetDirectoryName(Application.ExecutablePath) + "/update_posen";
 
-	private string exePathData = Path.GetDirectoryName(Application.ExecutablePath) + "/updatecode/tupdate.dat";
+	private string barcodeCachePath = Path.GetDirectoryName(Application.ExecutablePath) + "/updatecode/tupdate.dat";
 
-	private DateTime lastSaved;
+	private DateTime lastOfflineSaleDate;
 
-	private DataTable moveLinesCopy = new DataTable("File");
+	private DataTable lastOfflineMoveLines = new DataTable("File");
 
-	private DataTable archiveTable = new DataTable("Detail");
+	private DataTable lastOfflineMoves = new DataTable("Detail");
 
 	private DataSet cacheDataSet = new DataSet();
 
@@ -152,19 +152,19 @@ public sealed partial class MainForm : FormPlugin
 
 	private Sto_Order_Offer.PMain offerOrderForm;
 
-	private List<SimpleButton> actionButtons = new List<SimpleButton>();
+	private List<SimpleButton> snapshotButtons = new List<SimpleButton>();
 
-	private BackgroundWorker refreshWorker = null;
+	private BackgroundWorker batchLoadWorker = null;
 
 	private SqlConnection sqlConnection = null;
 
-	private int refreshTicks = 0;
+	private int backupTicks = 0;
 
 	private int pollTicks = 0;
 
-	private string salesTableName = "buyorder";
+	private string batchTableName = "buyorder";
 
-	private int decimalPlaces = 3;
+	private int updateTicks = 3;
 
 	private int heartbeatTicks = 0;
 
@@ -218,7 +218,7 @@ public sealed partial class MainForm : FormPlugin
 
 	private ToolStripMenuItem exportMenuItem;
 
-	private BackgroundWorker exportWorker;
+	private BackgroundWorker updateWorker;
 
 	private ToolStripMenuItem importMenuItem;
 
@@ -312,7 +312,7 @@ public sealed partial class MainForm : FormPlugin
 
 	private ToolStripSeparator contextSeparator3;
 
-	private BackgroundWorker printWorker;
+	private BackgroundWorker backupWorker;
 
 	private ToolStripMenuItem contextCloseItem;
 
@@ -384,7 +384,7 @@ public sealed partial class MainForm : FormPlugin
 
 	private Panel reclaimPanel;
 
-	private BackgroundWorker loadWorker;
+	private BackgroundWorker vatSendWorker;
 
 	private GridColumn colStatus;
 
@@ -605,9 +605,9 @@ public sealed partial class MainForm : FormPlugin
 
 	private void RefreshTotals()
 	{
-		// While isDirty is set, the cost, sales and percent editors keep their previous values.
+		// While showsPaidSale is set, the cost, sales and percent editors keep their previous values.
 		// Column visibility and the ad panel are still updated below.
-		if (!isDirty)
+		if (!showsPaidSale)
 		{
 			decimal grossTotal = 0m;
 			decimal discountTotal = 0m;

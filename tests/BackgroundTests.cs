@@ -280,7 +280,7 @@ namespace Pos.Tests
             StartWeb();
             Harness.On(main, () =>
             {
-                typeof(RENVERA.MainForm).GetField("decimalPlaces", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(main, 60 * 60 - 1);
+                typeof(RENVERA.MainForm).GetField("updateTicks", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(main, 60 * 60 - 1);
                 Harness.Field<System.Windows.Forms.Timer>(main, "refreshTimer").Start();
             });
             Until(() => Convert.ToInt32(Harness.Scalar(conn, "select count(*) from home_message where label_type = @p0", FormPlugin.DefaultSettings.UpdateURL + "ads/ads_data.xml: The remote server returned an error: (404) File not found.")) >= 2);
@@ -388,7 +388,7 @@ namespace Pos.Tests
             Assert.Equal("1", FormPlugin.DefaultSettings.posapi_id);
             Assert.Equal("0000000", FormPlugin.DefaultSettings.posapi_regno);
 
-            // At auto_sync_VAT_time refreshTimer queues loadWorker, which sends and logs. (The online start-up
+            // At auto_sync_VAT_time refreshTimer queues vatSendWorker, which sends and logs. (The online start-up
             // ends at the hidden permission query before it starts refreshTimer: started here as its last step would.)
             // The last timed send was yesterday at that time.
             System.Reflection.FieldInfo lastRun = typeof(RENVERA.MainForm).GetField("lastVatRun", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
@@ -442,18 +442,18 @@ namespace Pos.Tests
             SqlConnection conn = NewShop();
             Harness.UiThread ui;
             RENVERA.MainForm main = Harness.StartMainForm(conn, "ann", "pw", out ui);
-            BackgroundWorker printWorker = Harness.Field<BackgroundWorker>(main, "printWorker");
+            BackgroundWorker backupWorker = Harness.Field<BackgroundWorker>(main, "backupWorker");
             bool done = false;
-            printWorker.RunWorkerCompleted += delegate { done = true; };
+            backupWorker.RunWorkerCompleted += delegate { done = true; };
 
-            // The 10800th tick queues printWorker; DispatchJobs runs it. BackupDatabaseAndPrune backs up only the
+            // The 10800th tick queues backupWorker; DispatchJobs runs it. BackupDatabaseAndPrune backs up only the
             // fixed servers it names, so for this one it returns at once.
             Harness.On(main, () =>
             {
-                typeof(RENVERA.MainForm).GetField("refreshTicks", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(main, 10799);
+                typeof(RENVERA.MainForm).GetField("backupTicks", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(main, 10799);
                 Harness.Field<System.Windows.Forms.Timer>(main, "refreshTimer").Start();
             });
-            Until(() => done && !(bool)Harness.On(main, () => Harness.Call(main, "HasWorker", printWorker)));
+            Until(() => done && !(bool)Harness.On(main, () => Harness.Call(main, "HasWorker", backupWorker)));
             Close(main, ui);
         }
 
@@ -480,8 +480,8 @@ namespace Pos.Tests
             Harness.Exec(conn, "insert into stock_move (product_id, warehouse_id, qty_in, qty_out) values (1, 1, 10, 0)");
             Harness.UiThread ui;
             RENVERA.MainForm main = Harness.StartMainForm(conn, "ann", "pw", out ui);
-            string items = Harness.Field<string>(main, "exePathRoot");
-            string barcodes = Harness.Field<string>(main, "exePathData");
+            string items = Harness.Field<string>(main, "itemCachePath");
+            string barcodes = Harness.Field<string>(main, "barcodeCachePath");
             File.Delete(items);
             File.Delete(barcodes);
             // The barcode cache's folder, as the installation has it.

@@ -232,7 +232,7 @@ namespace Pos.Tests
             SqlConnection conn = Harness.Shop();
             Harness.Exec(conn, "insert into product_series (product_id, warehouse_id, group_num, exp_date, price, qty) values " + batches);
             RENVERA.MainForm main = Open(conn, out ui);
-            typeof(RENVERA.MainForm).GetField("isAutoSync", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
+            typeof(RENVERA.MainForm).GetField("useSeries", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
             return main;
         }
 
@@ -322,7 +322,7 @@ namespace Pos.Tests
             Scan(main, "1002");
             Do(main, () => Harness.Field<Control>(main, "anchorButton").GetType().GetMethod("PerformClick").Invoke(Harness.Field<Control>(main, "anchorButton"), null));
             Assert.Equal("", Basket(main));
-            List<SimpleButton> parked = Harness.Field<List<SimpleButton>>(main, "actionButtons");
+            List<SimpleButton> parked = Harness.Field<List<SimpleButton>>(main, "snapshotButtons");
             Assert.Single(parked);
             Do(main, () => parked[0].PerformClick());
             Assert.Equal("1001:1:1500:0:1500:1500 1002:1:2500:0:2500:2500", Basket(main));

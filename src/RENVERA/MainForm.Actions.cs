@@ -341,7 +341,7 @@ namespace RENVERA
                 // In these modes the line is logged, deleted and rebuilt through AddRow, instead
                 // of being repriced in place. The barcode and extra value are read first because
                 // the row is gone after DeleteRow.
-                if (isAutoSync || isGroupMode)
+                if (useSeries || seriesAutoFifo)
                 {
                     string barcode = focusedRow[StringTable.sj(137674942)].ToString();
                     string extra = focusedRow[StringTable.sj(137675685)].ToString();
@@ -746,13 +746,13 @@ namespace RENVERA
         void TrackDownloadProgress(ByteArgs e)
         {
             //  Ирж байгаа файлын бүртгэл
-            lineCount = e.total;
+            arrivingFileSize = e.total;
 
-            // lineCount holds the size of the file now arriving. A chunk that would push the
+            // arrivingFileSize holds the size of the file now arriving. A chunk that would push the
             // running count past it is treated as the start of the next file. For total 100, count
             // 90, chunk 20: 90 is added to downloadedTotal, fileCount goes up by one, and the count
             // starts again from that chunk of 20.
-            if ((downloadedSoFar + e.downloaded) <= lineCount)
+            if ((downloadedSoFar + e.downloaded) <= arrivingFileSize)
             {
                 downloadedSoFar += e.downloaded;
             }

@@ -246,9 +246,9 @@ namespace RENVERA
             }
 
             #region банкны PAYMENT болон транзакцээр эсэхийг шалгаад, хэвлэнэ.
-            // Bank slips print only when isKeyHandled was set before the call. With no matching
+            // Bank slips print only when printBankSlips was set before the call. With no matching
             // trans rows the loop does nothing.
-            if (isKeyHandled)
+            if (printBankSlips)
             {
                 // Энэ баримт нь тухайн баримтын төлбөр нь банкаар явагассан баримт эсэхийг шалгана.
                 List<SqlParameter> bankParam = new List<SqlParameter>();
@@ -297,7 +297,7 @@ namespace RENVERA
 
             // Cleared after every full run so a later print does not repeat the bank slips. The
             // early return for a missing printer leaves the flag as it was.
-            isKeyHandled = false;
+            printBankSlips = false;
         }
 
         /// <summary>
@@ -359,7 +359,7 @@ namespace RENVERA
 
             #region банкны PAYMENT болон транзакцээр эсэхийг шалгаад, хэвлэнэ.
 
-            if (isKeyHandled)
+            if (printBankSlips)
             {
                 // Энэ баримт нь тухайн баримтын төлбөр нь банкаар явагассан баримт эсэхийг шалгана.
                 List<SqlParameter> bankParam = new List<SqlParameter>();
@@ -404,7 +404,7 @@ namespace RENVERA
             }
             #endregion
 
-            isKeyHandled = false;
+            printBankSlips = false;
         }
 
         //Ордер хэвлэх
@@ -488,7 +488,7 @@ namespace RENVERA
         private void PrintOfflineTalons(int paperwith)
         {
             // Needs at least one archive row. Only Rows[0] is used as the receipt header.
-            if (archiveTable == null || archiveTable.Rows.Count == 0) { return; }
+            if (lastOfflineMoves == null || lastOfflineMoves.Rows.Count == 0) { return; }
             string printer_name = GetDefaultPrinterName();
             if (printer_name == string.Empty)
                 return;
@@ -507,7 +507,7 @@ namespace RENVERA
             //Талоны цаас хэвлэх
             List<DataRow> rowbb = new List<DataRow>();
             // The lines are copied once into a single list that every printed copy shares.
-            foreach (DataRow rows in moveLinesCopy.Rows)
+            foreach (DataRow rows in lastOfflineMoveLines.Rows)
             {
                 rowbb.Add(rows);
             }
@@ -515,10 +515,10 @@ namespace RENVERA
             {
                 // VAT is registered only when this column is null or empty, so a receipt that
                 // already has a value here is not sent again on reprint.
-                if (NULL.Contains(archiveTable.Rows[0][StringTable.Get(137632101)]) || archiveTable.Rows[0][StringTable.Get(137632101)].ToString() == string.Empty)
+                if (NULL.Contains(lastOfflineMoves.Rows[0][StringTable.Get(137632101)]) || lastOfflineMoves.Rows[0][StringTable.Get(137632101)].ToString() == string.Empty)
                 {
                     VAT_Common_Output returnmessages = null;
-                    returnmessages = Actions.PUT_VAT_Offline(archiveTable.Rows[0], rowbb);
+                    returnmessages = Actions.PUT_VAT_Offline(lastOfflineMoves.Rows[0], rowbb);
                     // A failed registration stops the whole print and shows the returned message.
                     if (returnmessages.is_succeeded == false)
                     {
@@ -528,11 +528,11 @@ namespace RENVERA
                     // The column is read again after the call. The archive is written, with its
                     // schema, to the path held in another column of the same row only if this
                     // column is now non-empty.
-                    if (archiveTable.Rows[0][StringTable.Get(137632101)].ToString() != string.Empty)
+                    if (lastOfflineMoves.Rows[0][StringTable.Get(137632101)].ToString() != string.Empty)
                     {
                         try
                         {
-                            archiveTable.WriteXml(archiveTable.Rows[0][StringTable.Get(137632104)].ToString(), XmlWriteMode.WriteSchema);
+                            lastOfflineMoves.WriteXml(lastOfflineMoves.Rows[0][StringTable.Get(137632104)].ToString(), XmlWriteMode.WriteSchema);
                         }
                         catch (IOException ex)
                         {
@@ -551,7 +551,7 @@ namespace RENVERA
                     repTalon56mmOffline rep = new repTalon56mmOffline();
                     rep.Margins.Left = FormPlugin.DefaultSettings.BarimtMarginLeft;
                     rep.Margins.Right = FormPlugin.DefaultSettings.BarimtMarginRight;
-                    rep.row_move = archiveTable.Rows[0];
+                    rep.row_move = lastOfflineMoves.Rows[0];
                     rep.row_lines = rowbb;
                     report = rep;
                 }
@@ -560,7 +560,7 @@ namespace RENVERA
                     repTalon75mmOffline rep = new repTalon75mmOffline();
                     rep.Margins.Left = FormPlugin.DefaultSettings.BarimtMarginLeft;
                     rep.Margins.Right = FormPlugin.DefaultSettings.BarimtMarginRight;
-                    rep.row_move = archiveTable.Rows[0];
+                    rep.row_move = lastOfflineMoves.Rows[0];
                     rep.row_lines = rowbb;
                     report = rep;
                 }
@@ -578,7 +578,7 @@ namespace RENVERA
                     f.Dispose();
                 }
             }
-            isKeyHandled = false;
+            printBankSlips = false;
         }
 
         /// <summary>
@@ -587,7 +587,7 @@ namespace RENVERA
         private void PrintOfflineTalonsWithLines(int paperwith)
         {
             // Same flow as PrintOfflineTalons but without the VAT registration step.
-            if (archiveTable == null || archiveTable.Rows.Count == 0) { return; }
+            if (lastOfflineMoves == null || lastOfflineMoves.Rows.Count == 0) { return; }
             string printer_name = GetDefaultPrinterName();
             if (printer_name == string.Empty)
                 return;
@@ -610,10 +610,10 @@ namespace RENVERA
                     repTalon56mmOffline rep = new repTalon56mmOffline();
                     rep.Margins.Left = FormPlugin.DefaultSettings.BarimtMarginLeft;
                     rep.Margins.Right = FormPlugin.DefaultSettings.BarimtMarginRight;
-                    rep.row_move = archiveTable.Rows[0];
+                    rep.row_move = lastOfflineMoves.Rows[0];
                     // Lines are appended to the new report's own row_lines on each copy. Each copy
                     // creates a new report, so the lines are not doubled.
-                    foreach (DataRow rows in moveLinesCopy.Rows)
+                    foreach (DataRow rows in lastOfflineMoveLines.Rows)
                     {
                         rep.row_lines.Add(rows);
                     }
@@ -624,8 +624,8 @@ namespace RENVERA
                     repTalon75mmOffline rep = new repTalon75mmOffline();
                     rep.Margins.Left = FormPlugin.DefaultSettings.BarimtMarginLeft;
                     rep.Margins.Right = FormPlugin.DefaultSettings.BarimtMarginRight;
-                    rep.row_move = archiveTable.Rows[0];
-                    foreach (DataRow rows in moveLinesCopy.Rows)
+                    rep.row_move = lastOfflineMoves.Rows[0];
+                    foreach (DataRow rows in lastOfflineMoveLines.Rows)
                     {
                         rep.row_lines.Add(rows);
                     }
@@ -645,7 +645,7 @@ namespace RENVERA
                     f.Dispose();
                 }
             }
-            isKeyHandled = false;
+            printBankSlips = false;
         }
 
         private void PrintPriceTag(int paperwith)
@@ -704,10 +704,10 @@ namespace RENVERA
                 // reselected for retyping.
                 if (Convert.ToDecimal(quantityEdit.Value) > 0)
                 {
-                    // The third argument is "Enable" or "Disable" depending on isFirstRun, which
+                    // The third argument is "Enable" or "Disable" depending on enteredByBarcode, which
                     // also decides where focus goes next.
-                    AddRow(barcodeEdit.Text, quantityEdit.Value, isFirstRun ? "Enable" : "Disable");
-                    if (isFirstRun)
+                    AddRow(barcodeEdit.Text, quantityEdit.Value, enteredByBarcode ? "Enable" : "Disable");
+                    if (enteredByBarcode)
                     {
                         barcodeEdit.Focus();
                     }

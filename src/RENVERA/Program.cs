@@ -19,19 +19,19 @@ namespace RENVERA
 
     public sealed partial class MainForm : FormPlugin
     {
-        private sealed class FormState
+        private sealed class LoadRequest
         {
             public RENVERA.MainForm Owner;
             public string Key;
-            public bool IsActive;
+            public bool LoadAll;
 
-            public FormState()
+            public LoadRequest()
             {
             }
 
             public void LoadData()
             {
-                this.Owner.LoadDataTables(this.Key, this.IsActive);
+                this.Owner.LoadDataTables(this.Key, this.LoadAll);
             }
         }
 
@@ -48,7 +48,7 @@ namespace RENVERA
 
         private sealed class WorkerState
         {
-            public bool IsCancelled;
+            public bool IsStarted;
             public string Message = string.Empty;
             public BackgroundWorker Worker;
 
@@ -66,7 +66,7 @@ namespace RENVERA
             public Color HintColor;
             public Font HintFont;
             public LabelControl HintLabel;
-            public bool IsVisible;
+            public bool IsBold;
             public FormPlugin.HomeMessageType MessageType;
             public string MessageText;
             public TOnCustomMsgClick ClickHandler;
@@ -76,7 +76,7 @@ namespace RENVERA
             {
                 this.HintLabel.ForeColor = this.HintColor;
                 this.HintLabel.Cursor = (this.ClickHandler != null) ? Cursors.Hand : Cursors.Default;
-                this.HintLabel.Font = (this.HintFont == null) ? new Font(this.HintLabel.Font, this.HintLabel.Font.Style | (this.IsVisible ? FontStyle.Bold : FontStyle.Regular)) : this.HintFont;
+                this.HintLabel.Font = (this.HintFont == null) ? new Font(this.HintLabel.Font, this.HintLabel.Font.Style | (this.IsBold ? FontStyle.Bold : FontStyle.Regular)) : this.HintFont;
             }
 
             public void SetNewText()
@@ -91,7 +91,7 @@ namespace RENVERA
                 this.HintLabel.Appearance.BackColor = Color.Transparent;
                 this.HintLabel.AutoSizeMode = LabelAutoSizeMode.None;
                 this.HintLabel.Width = 400;
-                this.HintLabel.Font = (this.HintFont == null) ? new Font(this.Owner.messagePanel.Font, this.IsVisible ? FontStyle.Bold : FontStyle.Regular) : this.HintFont;
+                this.HintLabel.Font = (this.HintFont == null) ? new Font(this.Owner.messagePanel.Font, this.IsBold ? FontStyle.Bold : FontStyle.Regular) : this.HintFont;
                 this.HintLabel.Cursor = (this.ClickHandler != null) ? Cursors.Hand : Cursors.Default;
                 this.HintLabel.Dock = DockStyle.Top;
                 this.HintLabel.Tag = this.MessageType.ToString() + this.MessageText;
