@@ -566,7 +566,7 @@ public sealed partial class MainForm : FormPlugin
 		this.colLineCost.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
 		this.colLineCost.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
 		this.colLineCost.Caption = global::StringTable.sj(137640473);
-		// AllowEdit is false on this column, so the in-place editor never opens here. OnNetEdited
+		// AllowEdit is false on this column, so the in-place editor never opens here. OnPriceEdited
 		// on qtyEdit runs from this column only while its AllowEdit is true. The column and
 		// qtyEdit use the same display format string, so cells read the same either way.
 		this.colLineCost.ColumnEdit = this.qtyEdit;
@@ -598,7 +598,7 @@ public sealed partial class MainForm : FormPlugin
 		// EditValueChanging fires before a typed value is accepted, and a handler can set e.Cancel
 		// to keep the old value. The handler sits on the repository item, so it runs for every
 		// cell that uses qtyEdit; here that is only colLineCost.
-		this.qtyEdit.EditValueChanging += new global::DevExpress.XtraEditors.Controls.ChangingEventHandler(this.OnNetEdited);
+		this.qtyEdit.EditValueChanging += new global::DevExpress.XtraEditors.Controls.ChangingEventHandler(this.OnPriceEdited);
 		this.colLineSale.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Point, 0);
 		this.colLineSale.AppearanceCell.Options.UseFont = true;
 		this.colLineSale.AppearanceHeader.BackColor = global::System.Drawing.Color.White;
@@ -614,7 +614,7 @@ public sealed partial class MainForm : FormPlugin
 		this.colLineSale.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
 		this.colLineSale.Caption = global::StringTable.sj(137675670);
 		// As with colLineCost, AllowEdit false keeps unitPriceEdit from opening in this column.
-		// OnRatioEdited runs from here only while AllowEdit is true.
+		// OnDiscountEdited runs from here only while AllowEdit is true.
 		this.colLineSale.ColumnEdit = this.unitPriceEdit;
 		this.colLineSale.DisplayFormat.FormatString = global::StringTable.sj(137640560);
 		this.colLineSale.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Custom;
@@ -634,7 +634,7 @@ public sealed partial class MainForm : FormPlugin
 		this.unitPriceEdit.Mask.EditMask = global::StringTable.sj(137640528);
 		this.unitPriceEdit.Name = global::StringTable.sj(137641364);
 		this.unitPriceEdit.ShowDropDown = global::DevExpress.XtraEditors.Controls.ShowDropDown.Never;
-		this.unitPriceEdit.EditValueChanging += new global::DevExpress.XtraEditors.Controls.ChangingEventHandler(this.OnRatioEdited);
+		this.unitPriceEdit.EditValueChanging += new global::DevExpress.XtraEditors.Controls.ChangingEventHandler(this.OnDiscountEdited);
 		this.colMargin.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Point, 0);
 		this.colMargin.AppearanceCell.Options.UseFont = true;
 		this.colMargin.AppearanceHeader.BackColor = global::System.Drawing.Color.White;
@@ -696,7 +696,7 @@ public sealed partial class MainForm : FormPlugin
 		this.colUnitPrice.AppearanceHeader.TextOptions.VAlignment = global::DevExpress.Utils.VertAlignment.Center;
 		this.colUnitPrice.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
 		this.colUnitPrice.Caption = global::StringTable.sj(137641423);
-		// weightEdit is attached, but with AllowEdit false OnPriceEdited is reached from this
+		// weightEdit is attached, but with AllowEdit false OnNetPriceEdited is reached from this
 		// column only once the column is made editable.
 		this.colUnitPrice.ColumnEdit = this.weightEdit;
 		this.colUnitPrice.DisplayFormat.FormatString = global::StringTable.sj(137640560);
@@ -728,7 +728,7 @@ public sealed partial class MainForm : FormPlugin
 		this.weightEdit.Mask.EditMask = global::StringTable.sj(137640528);
 		this.weightEdit.Name = global::StringTable.sj(137641252);
 		this.weightEdit.ShowDropDown = global::DevExpress.XtraEditors.Controls.ShowDropDown.Never;
-		this.weightEdit.EditValueChanging += new global::DevExpress.XtraEditors.Controls.ChangingEventHandler(this.OnPriceEdited);
+		this.weightEdit.EditValueChanging += new global::DevExpress.XtraEditors.Controls.ChangingEventHandler(this.OnNetPriceEdited);
 		this.colAmount.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Point, 0);
 		this.colAmount.AppearanceCell.Options.UseFont = true;
 		this.colAmount.AppearanceHeader.BackColor = global::System.Drawing.Color.White;
@@ -1149,9 +1149,9 @@ public sealed partial class MainForm : FormPlugin
 		this.quantityEdit.Size = new global::System.Drawing.Size(98, 22);
 		this.quantityEdit.TabIndex = 2;
 		// These handlers are attached after EditValue is set to 1 above, so that start value does
-		// not raise HandleProductChanged. Every later change raises it, including changes made by
+		// not raise HandleQuantityChanged. Every later change raises it, including changes made by
 		// code.
-		this.quantityEdit.EditValueChanged += new global::System.EventHandler(this.HandleProductChanged);
+		this.quantityEdit.EditValueChanged += new global::System.EventHandler(this.HandleQuantityChanged);
 		this.quantityEdit.Enter += new global::System.EventHandler(this.SelectQuantityOnEnter);
 		this.quantityEdit.KeyDown += new global::System.Windows.Forms.KeyEventHandler(this.HandleQuantityKeyDown);
 		this.productNameLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137664987), 9f);
@@ -1547,18 +1547,18 @@ public sealed partial class MainForm : FormPlugin
 		this.contextExportItem.Name = global::StringTable.sj(137639220);
 		this.contextExportItem.Size = new global::System.Drawing.Size(242, 22);
 		this.contextExportItem.Text = global::StringTable.sj(137639204);
-		this.contextExportItem.Click += new global::System.EventHandler(this.OpenProfileDialog);
+		this.contextExportItem.Click += new global::System.EventHandler(this.OpenPromotionSettings);
 		this.contextSeparator2.Name = global::StringTable.sj(137639171);
 		this.contextSeparator2.Size = new global::System.Drawing.Size(239, 6);
 		// Most module entries in this drop-down start disabled, and a ToolStripMenuItem raises
-		// Click only while Enabled is true. ShowStatusMessage and the handlers on the other
+		// Click only while Enabled is true. OpenManagement and the handlers on the other
 		// disabled items below cannot run from the menu until code enables their item. None of
 		// these items has ShortcutKeys, so enabling them is the only way in.
 		this.contextUndoItem.Enabled = false;
 		this.contextUndoItem.Name = global::StringTable.sj(137639289);
 		this.contextUndoItem.Size = new global::System.Drawing.Size(242, 22);
 		this.contextUndoItem.Text = global::StringTable.sj(137639255);
-		this.contextUndoItem.Click += new global::System.EventHandler(this.ShowStatusMessage);
+		this.contextUndoItem.Click += new global::System.EventHandler(this.OpenManagement);
 		this.contextRedoItem.Enabled = false;
 		// ImageScaling None keeps this item's image at its own size rather than the menu's scaling
 		// size.
@@ -1609,7 +1609,7 @@ public sealed partial class MainForm : FormPlugin
 		this.groupMenuItem.Name = global::StringTable.sj(137639590);
 		this.groupMenuItem.Size = new global::System.Drawing.Size(242, 22);
 		this.groupMenuItem.Text = global::StringTable.sj(137639572);
-		this.groupMenuItem.Click += new global::System.EventHandler(this.OpenTransferHistory);
+		this.groupMenuItem.Click += new global::System.EventHandler(this.OpenHyamdral);
 		this.columnsMenuItem.Enabled = false;
 		this.columnsMenuItem.Name = global::StringTable.sj(137639675);
 		this.columnsMenuItem.Size = new global::System.Drawing.Size(242, 22);
@@ -1678,11 +1678,11 @@ public sealed partial class MainForm : FormPlugin
 		this.deleteMenuItem.Name = global::StringTable.sj(137636755);
 		this.deleteMenuItem.Size = new global::System.Drawing.Size(219, 22);
 		this.deleteMenuItem.Text = global::StringTable.sj(137636745);
-		this.deleteMenuItem.Click += new global::System.EventHandler(this.RunDatabaseImport);
+		this.deleteMenuItem.Click += new global::System.EventHandler(this.ImportBarcodes);
 		this.undoMenuItem.Name = global::StringTable.sj(137636804);
 		this.undoMenuItem.Size = new global::System.Drawing.Size(219, 22);
 		this.undoMenuItem.Text = global::StringTable.sj(137636668);
-		this.undoMenuItem.Click += new global::System.EventHandler(this.RunFileImport);
+		this.undoMenuItem.Click += new global::System.EventHandler(this.ImportProductsFromFile);
 		this.importMenuItem2.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
 		{
 			this.redoMenuItem,
@@ -1696,19 +1696,19 @@ public sealed partial class MainForm : FormPlugin
 		this.redoMenuItem.Name = global::StringTable.sj(137636694);
 		this.redoMenuItem.Size = new global::System.Drawing.Size(305, 22);
 		this.redoMenuItem.Text = global::StringTable.sj(137636686);
-		this.redoMenuItem.Click += new global::System.EventHandler(this.OpenExportTool);
+		this.redoMenuItem.Click += new global::System.EventHandler(this.ExportBarcodes);
 		this.selectAllMenuItem.Name = global::StringTable.sj(137636485);
 		this.selectAllMenuItem.Size = new global::System.Drawing.Size(305, 22);
 		this.selectAllMenuItem.Text = global::StringTable.sj(137636607);
-		this.selectAllMenuItem.Click += new global::System.EventHandler(this.OpenImportTool);
+		this.selectAllMenuItem.Click += new global::System.EventHandler(this.ExportPosData);
 		this.languageMenuItem.Name = global::StringTable.sj(137636558);
 		this.languageMenuItem.Size = new global::System.Drawing.Size(305, 22);
 		this.languageMenuItem.Text = global::StringTable.sj(137636410);
-		this.languageMenuItem.Click += new global::System.EventHandler(this.OpenStockTransferTool);
+		this.languageMenuItem.Click += new global::System.EventHandler(this.ExportWarehouseData);
 		this.diagnosticsMenuItem.Name = global::StringTable.sj(137636473);
 		this.diagnosticsMenuItem.Size = new global::System.Drawing.Size(305, 22);
 		this.diagnosticsMenuItem.Text = global::StringTable.sj(137636433);
-		this.diagnosticsMenuItem.Click += new global::System.EventHandler(this.OpenReportTool);
+		this.diagnosticsMenuItem.Click += new global::System.EventHandler(this.ExportProducts);
 		this.filterMenuItem.Name = global::StringTable.sj(137637262);
 		this.filterMenuItem.Size = new global::System.Drawing.Size(232, 22);
 		this.filterMenuItem.Text = global::StringTable.sj(137640932);
@@ -1743,7 +1743,7 @@ public sealed partial class MainForm : FormPlugin
 		this.currencyMenuItem.Name = global::StringTable.sj(137637033);
 		this.currencyMenuItem.Size = new global::System.Drawing.Size(223, 22);
 		this.currencyMenuItem.Text = global::StringTable.sj(137637006);
-		this.currencyMenuItem.Click += new global::System.EventHandler(this.OpenSupplierReturns);
+		this.currencyMenuItem.Click += new global::System.EventHandler(this.OpenZarlagaSummary);
 		this.exportMenuItem.Enabled = false;
 		this.exportMenuItem.Name = global::StringTable.sj(137637081);
 		this.exportMenuItem.Size = new global::System.Drawing.Size(232, 22);
@@ -1758,7 +1758,7 @@ public sealed partial class MainForm : FormPlugin
 		this.printMenuItem.Name = global::StringTable.sj(137636958);
 		this.printMenuItem.Size = new global::System.Drawing.Size(232, 22);
 		this.printMenuItem.Text = global::StringTable.sj(137636939);
-		this.printMenuItem.Click += new global::System.EventHandler(this.ApplyModuleEditPermissions);
+		this.printMenuItem.Click += new global::System.EventHandler(this.OpenPurchaseOrderSettings);
 		this.fileMenuSeparator.Name = global::StringTable.sj(137637782);
 		this.fileMenuSeparator.Size = new global::System.Drawing.Size(229, 6);
 		this.editMenuItem.BackColor = global::System.Drawing.SystemColors.Control;
@@ -2172,7 +2172,7 @@ public sealed partial class MainForm : FormPlugin
 		this.historyButton.TabIndex = 54;
 		this.historyButton.Text = global::StringTable.sj(137635233);
 		this.historyButton.ToolTip = global::StringTable.sj(137635241);
-		this.historyButton.Click += new global::System.EventHandler(this.LoadFromDatabase);
+		this.historyButton.Click += new global::System.EventHandler(this.RepeatLastSale);
 		this.scanButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
 		this.scanButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
 		this.scanButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
@@ -2187,10 +2187,10 @@ public sealed partial class MainForm : FormPlugin
 		this.scanButton.Size = new global::System.Drawing.Size(24, 23);
 		this.scanButton.TabIndex = 52;
 		this.scanButton.ToolTip = global::StringTable.sj(137635129);
-		// scanButton starts hidden, so ReloadItems can be reached from it only after code shows
-		// the button.
+		// scanButton starts hidden, so OpenCashRegistersClick can be reached from it only after code
+		// shows the button.
 		this.scanButton.Visible = false;
-		this.scanButton.Click += new global::System.EventHandler(this.ReloadItems);
+		this.scanButton.Click += new global::System.EventHandler(this.OpenCashRegistersClick);
 		this.logoPicture.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
 		this.logoPicture.Cursor = global::System.Windows.Forms.Cursors.Hand;
 		this.logoPicture.Location = new global::System.Drawing.Point(805, 7);
@@ -2236,7 +2236,7 @@ public sealed partial class MainForm : FormPlugin
 		this.zoomButton.TabIndex = 49;
 		this.zoomButton.Text = global::StringTable.sj(137635002);
 		this.zoomButton.ToolTip = global::StringTable.sj(137634977);
-		this.zoomButton.Click += new global::System.EventHandler(this.BuildSummaryTable);
+		this.zoomButton.Click += new global::System.EventHandler(this.PrintPriceTags);
 		this.prevPageButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
 		this.prevPageButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
 		this.prevPageButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
@@ -2280,7 +2280,7 @@ public sealed partial class MainForm : FormPlugin
 		this.applyButton.TabIndex = 39;
 		this.applyButton.Text = global::StringTable.sj(137635768);
 		this.applyButton.ToolTip = global::StringTable.sj(137635759);
-		this.applyButton.Click += new global::System.EventHandler(this.ApplyTaxRate);
+		this.applyButton.Click += new global::System.EventHandler(this.ApplyFixedDiscount);
 		this.exportButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
 		this.exportButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
 		this.exportButton.Appearance.ForeColor = global::System.Drawing.Color.White;
@@ -2294,7 +2294,7 @@ public sealed partial class MainForm : FormPlugin
 		this.exportButton.TabIndex = 32;
 		this.exportButton.Text = global::StringTable.sj(137635589);
 		this.exportButton.ToolTip = global::StringTable.sj(137635596);
-		this.exportButton.Click += new global::System.EventHandler(this.OpenSecondPanel);
+		this.exportButton.Click += new global::System.EventHandler(this.DeleteFocusedRowClick);
 		this.closeButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
 		this.closeButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
 		this.closeButton.Appearance.ForeColor = global::System.Drawing.Color.White;
@@ -2308,7 +2308,7 @@ public sealed partial class MainForm : FormPlugin
 		this.closeButton.TabIndex = 31;
 		this.closeButton.Text = global::StringTable.sj(137635513);
 		this.closeButton.ToolTip = global::StringTable.sj(137635480);
-		this.closeButton.Click += new global::System.EventHandler(this.OpenFirstPanel);
+		this.closeButton.Click += new global::System.EventHandler(this.EditFocusedRowQtyClick);
 		this.removeButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
 		this.removeButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
 		this.removeButton.Appearance.ForeColor = global::System.Drawing.Color.White;
@@ -2351,7 +2351,7 @@ public sealed partial class MainForm : FormPlugin
 		this.addButton.Size = new global::System.Drawing.Size(49, 23);
 		this.addButton.TabIndex = 27;
 		this.addButton.Text = global::StringTable.sj(137648628);
-		this.addButton.Click += new global::System.EventHandler(this.SubmitAllRows);
+		this.addButton.Click += new global::System.EventHandler(this.DeleteAllRows);
 		this.importFileDialog.DefaultExt = global::StringTable.sj(137648613);
 		// DefaultExt is added to a typed file name that has no extension, because AddExtension
 		// keeps its default of true. Neither dialog is created with the components container.
@@ -2410,12 +2410,12 @@ public sealed partial class MainForm : FormPlugin
 		this.contextDeleteItem.ShortcutKeys = global::System.Windows.Forms.Keys.F12;
 		this.contextDeleteItem.Size = new global::System.Drawing.Size(367, 22);
 		this.contextDeleteItem.Text = global::StringTable.sj(137635356);
-		this.contextDeleteItem.Click += new global::System.EventHandler(this.PrintCurrent);
+		this.contextDeleteItem.Click += new global::System.EventHandler(this.PrintLastReceiptClick);
 		this.contextEditItem.Name = global::StringTable.sj(137648347);
 		this.contextEditItem.ShortcutKeys = global::System.Windows.Forms.Keys.F2;
 		this.contextEditItem.Size = new global::System.Drawing.Size(367, 22);
 		this.contextEditItem.Text = global::StringTable.sj(137648331);
-		this.contextEditItem.Click += new global::System.EventHandler(this.ReloadSummary);
+		this.contextEditItem.Click += new global::System.EventHandler(this.ConfirmReceiptClick);
 		this.contextSeparator1.Name = global::StringTable.sj(137648170);
 		this.contextSeparator1.Size = new global::System.Drawing.Size(364, 6);
 		this.contextSelectItem.Name = global::StringTable.sj(137648128);
@@ -2434,51 +2434,51 @@ public sealed partial class MainForm : FormPlugin
 		this.totalsMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F6;
 		this.totalsMenuItem.Size = new global::System.Drawing.Size(367, 22);
 		this.totalsMenuItem.Text = global::StringTable.sj(137649050);
-		this.totalsMenuItem.Click += new global::System.EventHandler(this.ApplyTaxRateClick);
+		this.totalsMenuItem.Click += new global::System.EventHandler(this.ApplyFixedDiscountClick);
 		this.sortDescMenuItem.Name = global::StringTable.sj(137648953);
 		this.sortDescMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F11;
 		this.sortDescMenuItem.Size = new global::System.Drawing.Size(367, 22);
 		this.sortDescMenuItem.Text = global::StringTable.sj(137635356);
-		this.sortDescMenuItem.Click += new global::System.EventHandler(this.RunDefaultAction);
+		this.sortDescMenuItem.Click += new global::System.EventHandler(this.PrintReceiptWithoutVat);
 		this.resetLayoutMenuItem.Name = global::StringTable.sj(137648915);
 		this.resetLayoutMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F10;
 		this.resetLayoutMenuItem.Size = new global::System.Drawing.Size(367, 22);
 		this.resetLayoutMenuItem.Text = global::StringTable.sj(137648908);
-		this.resetLayoutMenuItem.Click += new global::System.EventHandler(this.ExecuteStepF);
+		this.resetLayoutMenuItem.Click += new global::System.EventHandler(this.OpenDocumentEditorClick);
 		this.helpMenuItem.Name = global::StringTable.sj(137648977);
 		this.helpMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F9;
 		this.helpMenuItem.Size = new global::System.Drawing.Size(367, 22);
 		this.helpMenuItem.Text = global::StringTable.sj(137648975);
-		this.helpMenuItem.Click += new global::System.EventHandler(this.ExecuteStepG);
+		this.helpMenuItem.Click += new global::System.EventHandler(this.ShowPriceViewClick);
 		this.vatMenuItem.Name = global::StringTable.sj(137648806);
 		// Keys.D2 is the 2 on the main key row. Ctrl with keypad 2 sends Keys.NumPad2 and does not
 		// match. The same holds for D3, D4 and D5 below.
 		this.vatMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.Control | global::System.Windows.Forms.Keys.D2);
 		this.vatMenuItem.Size = new global::System.Drawing.Size(367, 22);
 		this.vatMenuItem.Text = global::StringTable.sj(137648784);
-		this.vatMenuItem.Click += new global::System.EventHandler(this.PrintReceiptPaper);
+		this.vatMenuItem.Click += new global::System.EventHandler(this.PrintInvoiceClick);
 		this.themeMenuItem.Name = global::StringTable.sj(137648889);
 		this.themeMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.Control | global::System.Windows.Forms.Keys.D3);
 		this.themeMenuItem.Size = new global::System.Drawing.Size(367, 22);
 		this.themeMenuItem.Text = global::StringTable.sj(137648848);
-		this.themeMenuItem.Click += new global::System.EventHandler(this.AddSelectedItem);
+		this.themeMenuItem.Click += new global::System.EventHandler(this.PrintCashReceiptClick);
 		this.logMenuItem.Name = global::StringTable.sj(137648657);
 		this.logMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.Control | global::System.Windows.Forms.Keys.D4);
 		this.logMenuItem.Size = new global::System.Drawing.Size(367, 22);
 		this.logMenuItem.Text = global::StringTable.sj(137648654);
-		this.logMenuItem.Click += new global::System.EventHandler(this.HandleQuantityButtonClick);
+		this.logMenuItem.Click += new global::System.EventHandler(this.ShowQuantityDialogClick);
 		this.zoomInMenuItem.Name = global::StringTable.sj(137648723);
 		this.zoomInMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.Control | global::System.Windows.Forms.Keys.D5);
 		this.zoomInMenuItem.Size = new global::System.Drawing.Size(367, 22);
 		this.zoomInMenuItem.Text = global::StringTable.sj(137648719);
-		this.zoomInMenuItem.Click += new global::System.EventHandler(this.BuildSummaryClick);
+		this.zoomInMenuItem.Click += new global::System.EventHandler(this.PrintPriceTagsClick);
 		this.historyMenuItem.Name = global::StringTable.sj(137649536);
 		// Key flags combine by bitwise OR, so their order does not matter: L | Control is the same
 		// value as Control | L, which is Ctrl+L.
 		this.historyMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.L | global::System.Windows.Forms.Keys.Control);
 		this.historyMenuItem.Size = new global::System.Drawing.Size(367, 22);
 		this.historyMenuItem.Text = global::StringTable.sj(137649636);
-		this.historyMenuItem.Click += new global::System.EventHandler(this.LoadByWarehouseClick);
+		this.historyMenuItem.Click += new global::System.EventHandler(this.RepeatLastSaleClick);
 		// backupWorker and vatSendWorker accept CancelAsync, but that only sets CancellationPending.
 		// BackupDatabaseAndPrune and SendDataInBackground stop only if they check it.
 		// WorkerReportsProgress is false on all three workers, so calling ReportProgress throws
@@ -2522,10 +2522,9 @@ public sealed partial class MainForm : FormPlugin
 		// Load runs before the form is first displayed. Shown fires once per instance, the first
 		// time it is displayed.
 		base.Load += new global::System.EventHandler(this.OnFormLoad);
-		base.Shown += new global::System.EventHandler(this.FormPlugin_Load);
-		// Resize fires on every size change, including minimizing, restoring and maximizing, so
-		// HandleFormActivated runs far more often than the form is activated.
-		base.Resize += new global::System.EventHandler(this.HandleFormActivated);
+		base.Shown += new global::System.EventHandler(this.OnFormShown);
+		// Resize fires on every size change, including minimizing, restoring and maximizing.
+		base.Resize += new global::System.EventHandler(this.HandleResize);
 		// Initialization ends in the same order it began. A property set after a control's EndInit
 		// takes effect at once and may raise that control's events.
 		this.headerPanel.ResumeLayout(false);

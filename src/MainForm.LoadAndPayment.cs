@@ -473,8 +473,8 @@ public sealed partial class MainForm : FormPlugin
 				if (this.batchLoadWorker == null)
 				{
 					this.batchLoadWorker = new BackgroundWorker();
-					this.batchLoadWorker.DoWork += new DoWorkEventHandler(LoadWarehouseWorker);
-					this.batchLoadWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnUpdateCompleted);
+					this.batchLoadWorker.DoWork += new DoWorkEventHandler(LoadBatchTableWork);
+					this.batchLoadWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnBatchLoadCompleted);
 				}
 
 				if (!this.HasWorker(this.batchLoadWorker))
@@ -495,7 +495,7 @@ public sealed partial class MainForm : FormPlugin
 			{
 				// On a sync failure the error is logged and the differing-data message below is
 				// skipped.
-				Common_Output result = this.SyncVatTable(state.Key);
+				Common_Output result = this.SyncBatchTable(state.Key);
 				if (!result.is_succeeded)
 				{
 					this.LogWithInnerConnection(result.msg);
@@ -650,7 +650,7 @@ public sealed partial class MainForm : FormPlugin
 		}
 	}
 			
-	private void SubmitAllRows(object sender, EventArgs e)
+	private void DeleteAllRows(object sender, EventArgs e)
 	{
 		if (AdsPanel.AdsPanel.is_forbid_posmain_f8)
 		{
@@ -901,12 +901,12 @@ public sealed partial class MainForm : FormPlugin
 		this.PrintOfflineTalons(-1);			
 	}
 	
-	private void OpenFirstPanel(object sender, EventArgs e)
+	private void EditFocusedRowQtyClick(object sender, EventArgs e)
 	{
 		EditFocusedRowQty(null, null);
 	}
 
-	private void OpenSecondPanel(object sender, EventArgs e)
+	private void DeleteFocusedRowClick(object sender, EventArgs e)
 	{
 		DeleteFocusedRow(null, null);
 	}

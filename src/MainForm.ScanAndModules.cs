@@ -384,7 +384,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         itemLookUp.SelectAll();
         activeLookupField = "code";
     }
-    void ShowStatusMessage(object o, EventArgs e)
+    void OpenManagement(object o, EventArgs e)
     {
         RunModule("УДИРДЛАГА");
     }
@@ -409,7 +409,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         x.ShowDialog();
         x.Dispose();
     }
-    void OpenExportTool(object o, EventArgs e)
+    void ExportBarcodes(object o, EventArgs e)
     {
         // Export and database import do not open until ExportImport_Folder is set; the other modes
         // of this tool do not check it.
@@ -428,7 +428,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         x.Dispose();
         isDialogOpen = false;        
     }
-    void OpenImportTool(object o, EventArgs e)
+    void ExportPosData(object o, EventArgs e)
     {
         isDialogOpen = true;
         Sto_ExportImport.PMain x = new Sto_ExportImport.PMain();
@@ -439,7 +439,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         x.Dispose();
         isDialogOpen = false;    
     }
-    void OpenStockTransferTool(object o, EventArgs e)
+    void ExportWarehouseData(object o, EventArgs e)
     {
         isDialogOpen = true;
         Sto_ExportImport.PMain x = new Sto_ExportImport.PMain();
@@ -450,7 +450,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         x.Dispose();
         isDialogOpen = false;    
     }
-    void OpenReportTool(object o, EventArgs e)
+    void ExportProducts(object o, EventArgs e)
     {
         isDialogOpen = true;
         Sto_ExportImport.PMain x = new Sto_ExportImport.PMain();
@@ -461,7 +461,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         x.Dispose();
         isDialogOpen = false;    
     }
-    void RunDatabaseImport(object o, EventArgs e)
+    void ImportBarcodes(object o, EventArgs e)
     {
         if (DefaultSettings.ExportImport_Folder.Trim() == string.Empty)
         {
@@ -488,7 +488,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         }
         isDialogOpen = false;
     }
-    void RunFileImport(object o, EventArgs e)
+    void ImportProductsFromFile(object o, EventArgs e)
     {
         // Cancelling the file picker returns before any state changes.
         if (importFileDialog.ShowDialog() != DialogResult.OK)
@@ -576,7 +576,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         }
         x.Dispose();
     }
-    void OpenSupplierReturns(object o, EventArgs e)
+    void OpenZarlagaSummary(object o, EventArgs e)
     {
         Sto_Zarlaga_Tovchoo.PMain x = new Sto_Zarlaga_Tovchoo.PMain();
         x.Conn = base.Conn;
@@ -697,7 +697,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         x.Dispose();
         isDialogOpen = false;
     }
-    void ApplyModuleEditPermissions(object o, EventArgs e)
+    void OpenPurchaseOrderSettings(object o, EventArgs e)
     {
         isDialogOpen = true;
         PluginInterface.ModuleResult result = PluginInterface.FormPlugin.ShowModule("com_settings_purchaseorder");
@@ -723,7 +723,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
                 RefreshTotals();
             }
             // Editability of these columns follows canEditColumns as loaded by LoadSettings: the
-            // same three columns FormPlugin_Load makes editable, read by the designer's field names.
+            // same three columns OnFormShown makes editable, read by the designer's field names.
             gridView.Columns[StringTable.sj(137675108)].OptionsColumn.AllowEdit = canEditColumns;
             gridView.Columns[StringTable.sj(137674896)].OptionsColumn.AllowEdit = canEditColumns;
             gridView.Columns[StringTable.sj(137674889)].OptionsColumn.AllowEdit = canEditColumns;
@@ -847,7 +847,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
     {
         base.OpenUserManuals();
     }
-    void OpenProfileDialog(object o, EventArgs e)
+    void OpenPromotionSettings(object o, EventArgs e)
     {
         isDialogOpen = true;
         ActivationForm2 Q = new ActivationForm2();
@@ -884,7 +884,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         x.Dispose();
         isDialogOpen = false;
     }
-    void OpenTransferHistory(object o, EventArgs e)
+    void OpenHyamdral(object o, EventArgs e)
     {
         isDialogOpen = true;
         Sto_Hyamdral.PMain x = new Sto_Hyamdral.PMain();

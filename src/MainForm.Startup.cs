@@ -19,7 +19,7 @@ public sealed partial class MainForm : FormPlugin
     /// return skips everything after it, including ReloadWithAutoLoad, setting is_start_finished
     /// and starting refreshTimer.
     /// </summary>
-    private void FormPlugin_Load(object sender, System.EventArgs e)
+    private void OnFormShown(object sender, System.EventArgs e)
     {
         // Called before the flag reads below, which take the AdsPanel statics as they stand after
         // this call.

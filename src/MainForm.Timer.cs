@@ -34,7 +34,7 @@ public sealed partial class MainForm : FormPlugin
     /// Common_Output carries success and a message; a missing sales table counts as success with
     /// nothing done.
     /// </summary>
-    private Common_Output SyncVatTable(string tableName)
+    private Common_Output SyncBatchTable(string tableName)
     {
         Common_Output result = new Common_Output();
         result.is_succeeded = true;
@@ -311,7 +311,7 @@ public sealed partial class MainForm : FormPlugin
 
             if (command == StringTable.Get(137685567))
             {
-                this.ShowStatusMessage(null, null);
+                this.OpenManagement(null, null);
             }
             else if (command == StringTable.Get(137685547))
             {
@@ -319,7 +319,7 @@ public sealed partial class MainForm : FormPlugin
             }
             else if (command == StringTable.Get(137686461))
             {
-                this.ApplyModuleEditPermissions(null, null);
+                this.OpenPurchaseOrderSettings(null, null);
             }
             else if (command == StringTable.Get(137686501) || command == StringTable.Get(137686475))
             {
@@ -343,7 +343,7 @@ public sealed partial class MainForm : FormPlugin
             }
             else if (command == StringTable.Get(137686350))
             {
-                this.OpenTransferHistory(null, null);
+                this.OpenHyamdral(null, null);
             }
             else if (command == StringTable.Get(137686392))
             {
@@ -403,7 +403,7 @@ public sealed partial class MainForm : FormPlugin
             }
             else if (command == StringTable.Get(137686690))
             {
-                this.OpenSupplierReturns(null, null);
+                this.OpenZarlagaSummary(null, null);
             }
             else if (command == StringTable.Get(137686211))
             {

@@ -732,7 +732,7 @@ public sealed partial class MainForm : FormPlugin
 	/// Replaces the batchTableName table with the procedure result; if the query fails, the old
 	/// table is kept. The connection is opened once and cached in sqlConnection.
 	/// </summary>
-	private FormPlugin.Common_Output LoadWarehouseTable(string caller)
+	private FormPlugin.Common_Output LoadBatchTable(string caller)
 	{
 		FormPlugin.Common_Output output = new FormPlugin.Common_Output();
 		output.is_succeeded = true;
@@ -779,16 +779,16 @@ public sealed partial class MainForm : FormPlugin
 		this.dataSet.Tables.Add(table);
 		return output;
 	}
-	private void LoadWarehouseWorker(object sender, DoWorkEventArgs e)
+	private void LoadBatchTableWork(object sender, DoWorkEventArgs e)
 	{
-		FormPlugin.Common_Output output = this.LoadWarehouseTable("Sp_GetCombos");
+		FormPlugin.Common_Output output = this.LoadBatchTable("Sp_GetCombos");
 		if(!output.is_succeeded)
 		{
 			LogWithInnerConnection(output.msg);
 			return;
 		}
 	}
-	private void OnUpdateCompleted(object sender, RunWorkerCompletedEventArgs e)
+	private void OnBatchLoadCompleted(object sender, RunWorkerCompletedEventArgs e)
 	{
 	}
 	/// <summary>

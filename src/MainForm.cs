@@ -698,7 +698,7 @@ public sealed partial class MainForm : FormPlugin
 
 	private void SetTotalsVisible(bool visible)
 	{
-		// The same three grid columns that FormPlugin_Load hides, read by the same keys (the
+		// The same three grid columns that OnFormShown hides, read by the same keys (the
 		// designer's field names).
 		gridView.Columns[StringTable.sj(137675108)].Visible = visible;
 		gridView.Columns[StringTable.sj(137674896)].Visible = visible;

@@ -164,7 +164,7 @@ namespace Pos.Tests
             ui = new UiThread(() =>
             {
                 main = new RENVERA.MainForm();
-                // Runs after the program's own Shown handler (FormPlugin_Load) has returned, however it ended.
+                // Runs after the program's own Shown handler (OnFormShown) has returned, however it ended.
                 main.Shown += delegate { started = true; };
                 main.Conn = conn;
                 PluginInterface.FormPlugin.DBRes.conn = conn;

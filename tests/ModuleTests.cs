@@ -197,8 +197,8 @@ namespace Pos.Tests
                 { "OpenPosMoveTransfer", "Pos_Move_Butsaalt.PMain" }, { "OpenStockMoveTransfer", "Sto_Move_Butsaalt.PMain" },
                 { "OpenOpeningBalance", "Sto_EhniiUldegdel.PMain" }, { "OpenStockCounting", "Sto_Counting.PMain" },
                 { "OpenProductReport", "Sto_Product_Report.PMain" }, { "OpenAllProductReport", "Sto_Product_RepALL.PMain" },
-                { "OpenMinusProductReport", "Sto_Product_RepMinus.PMain" }, { "OpenSupplierReturns", "Sto_Zarlaga_Tovchoo.PMain" },
-                { "OpenStockMoveHistory", "Sto_Move_History.PMain" }, { "OpenTransferHistory", "Sto_Hyamdral.PMain" },
+                { "OpenMinusProductReport", "Sto_Product_RepMinus.PMain" }, { "OpenZarlagaSummary", "Sto_Zarlaga_Tovchoo.PMain" },
+                { "OpenStockMoveHistory", "Sto_Move_History.PMain" }, { "OpenHyamdral", "Sto_Hyamdral.PMain" },
                 { "OpenProductBags", "Sto_Product_Bagts.PMain" }, { "OpenCostRefresh", "Sto_Refresh_Cost.PMain" },
                 { "OpenBuyOrders", "Sto_Order_Buy.PMain" }, { "OpenSentOrders", "Sto_Order_Sent.PMain" },
                 { "OpenSellOrders", "Sto_Order_Sell.PMain" }, { "OpenOfferOrders", "Sto_Order_Offer.PMain" },
@@ -302,7 +302,7 @@ namespace Pos.Tests
         [Fact]
         public void PurchaseOrderSettingsReReadTheWarehouse()
         {
-            ManualResetEvent done = Click("ApplyModuleEditPermissions");
+            ManualResetEvent done = Click("OpenPurchaseOrderSettings");
             Form settings = Module("com_settings_purchaseorder.Form1");
             Rows(settings);
             Harness.On(settings, () => Harness.Field<DataTable>(settings, "Table").Rows[0]["is_show_used_series_cbox"] = true);
@@ -349,11 +349,11 @@ namespace Pos.Tests
         [Fact]
         public void ImportNeedsTheExportFolderThenOpensTheToolAndReEnablesTriggers()
         {
-            Returned(Click("RunDatabaseImport"));
+            Returned(Click("ImportBarcodes"));
             Assert.Contains("Импорт хийдэг файлын хадгалах байршлыг тохируулна уу?", HomeMessages());
 
             FormPlugin.DefaultSettings.ExportImport_Folder = "/tmp";
-            ManualResetEvent done = Click("RunDatabaseImport");
+            ManualResetEvent done = Click("ImportBarcodes");
             Form tool = Module("Sto_ExportImport.PMain");
             Assert.Equal("Barcode import", tool.Text);
             Rows(tool);

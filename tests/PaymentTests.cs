@@ -122,7 +122,7 @@ namespace Pos.Tests
             Assert.Equal(500m, Harness.On(main, () => Harness.Field<DevExpress.XtraEditors.CalcEdit>(main, "changeEdit").Value));
             // F11 prints the sale (F12's receipt stops at hidden SQL, see below): preview, then printer.
             DateTime since = DateTime.Now;
-            Harness.Post(main, () => Harness.Call(main, "RunDefaultAction", null, EventArgs.Empty));
+            Harness.Post(main, () => Harness.Call(main, "PrintReceiptWithoutVat", null, EventArgs.Empty));
             PrintPreview();
             string text = Printed(since);
             Assert.Contains("Сүү", text);

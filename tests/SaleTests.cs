@@ -344,8 +344,8 @@ namespace Pos.Tests
         {
             Harness.UiThread ui;
             RENVERA.MainForm main = Open(Harness.Shop(), out ui);
-            // F9 (the context menu's helpMenuItem shortcut) runs ExecuteStepG.
-            Harness.Post(main, () => Harness.Call(main, "ExecuteStepG", null, null));
+            // F9 (the context menu's helpMenuItem shortcut) runs ShowPriceViewClick.
+            Harness.Post(main, () => Harness.Call(main, "ShowPriceViewClick", null, null));
             Form price = Harness.WaitForForm(f => f.GetType().Name == "FSeePrice");
             Assert.Equal(2, Harness.Field<DataSet>(price, "ds").Tables[main.ItemTableName].Rows.Count);
             Harness.Answer(price, DialogResult.Cancel);

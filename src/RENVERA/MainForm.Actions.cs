@@ -32,7 +32,7 @@ namespace RENVERA
             }
         }
 
-        void BuildSummaryTable(object sender, EventArgs e)
+        void PrintPriceTags(object sender, EventArgs e)
         {
             if (itemsTable.Rows.Count == 0)
             {
@@ -157,12 +157,12 @@ namespace RENVERA
             isDialogOpen = false;
         }
 
-        void ReloadItems(object sender, EventArgs e)
+        void OpenCashRegistersClick(object sender, EventArgs e)
         {
             OpenCashRegisters(null, null);
         }
 
-        void LoadFromDatabase(object sender, EventArgs e)
+        void RepeatLastSale(object sender, EventArgs e)
         {
             if (FullId == string.Empty)
             {
@@ -233,7 +233,7 @@ namespace RENVERA
             paperForm.Dispose();
         }
 
-        void ReloadSummary(object sender, EventArgs e)
+        void ConfirmReceiptClick(object sender, EventArgs e)
         {
             ConfirmReceipt(null, null);
         }
@@ -270,12 +270,12 @@ namespace RENVERA
             }
         }
 
-        void PrintCurrent(object sender, EventArgs e)
+        void PrintLastReceiptClick(object sender, EventArgs e)
         {
             PrintLastReceipt(null, null);
         }
 
-        void RunDefaultAction(object sender, EventArgs e)
+        void PrintReceiptWithoutVat(object sender, EventArgs e)
         {
             if (!ReadOfflineMode())
                 PrintTalonsWithoutVat(-1);
@@ -283,7 +283,7 @@ namespace RENVERA
                 PrintOfflineTalonsWithLines(-1);
         }
 
-        void PrintReceiptPaper(object sender, EventArgs e)
+        void PrintInvoiceClick(object sender, EventArgs e)
         {
             if (FullId == string.Empty)
                 return;
@@ -298,7 +298,7 @@ namespace RENVERA
             PrintInvoiceA5();
         }
 
-        void AddSelectedItem(object sender, EventArgs e)
+        void PrintCashReceiptClick(object sender, EventArgs e)
         {
             if (FullId == string.Empty)
             {
@@ -394,24 +394,24 @@ namespace RENVERA
             }
         }
 
-        void ExecuteStepF(object sender, EventArgs e)
+        void OpenDocumentEditorClick(object sender, EventArgs e)
         {
             OpenDocumentEditor(null, null);
         }
 
-        void ExecuteStepG(object sender, EventArgs e)
+        void ShowPriceViewClick(object sender, EventArgs e)
         {
             ShowPriceView(null, null);
         }
 
-        void BuildSummaryClick(object sender, EventArgs e)
+        void PrintPriceTagsClick(object sender, EventArgs e)
         {
-            BuildSummaryTable(null, null);
+            PrintPriceTags(null, null);
         }
 
-        void LoadByWarehouseClick(object sender, EventArgs e)
+        void RepeatLastSaleClick(object sender, EventArgs e)
         {
-            LoadFromDatabase(null, null);
+            RepeatLastSale(null, null);
         }
 
         void WriteLogEntry(string itemId, string barcode, string itemName, object price)
@@ -442,7 +442,7 @@ namespace RENVERA
             }
         }
 
-        void ApplyTaxRate(object sender, EventArgs e)
+        void ApplyFixedDiscount(object sender, EventArgs e)
         {
             if (gridView.RowCount == 0)
                 return;
@@ -468,9 +468,9 @@ namespace RENVERA
             rateDialog.Dispose();
         }
 
-        void ApplyTaxRateClick(object sender, EventArgs e)
+        void ApplyFixedDiscountClick(object sender, EventArgs e)
         {
-            ApplyTaxRate(null, null);
+            ApplyFixedDiscount(null, null);
         }
 
         void OpenThirdPartyApp(object sender, EventArgs e)
@@ -544,10 +544,10 @@ namespace RENVERA
             e.Cache.DrawRectangle(e.Cache.GetPen(e.Appearance.BorderColor), r);
         }
 
-        void OnRatioEdited(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
+        void OnDiscountEdited(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
         {
-            decimal newPrice = 0,
-                discountPersent = 0,
+            decimal discount = 0,
+                price = 0,
                 qty = 0;
 
             // In all four cell handlers, a null or non-numeric input is taken as 0 rather than
@@ -555,14 +555,13 @@ namespace RENVERA
             if (!NULL.Contains(e.NewValue))
             {
                 if (MiniFunc.isFloat(e.NewValue.ToString()))
-                    newPrice = Convert.ToDecimal(e.NewValue);
+                    discount = Convert.ToDecimal(e.NewValue);
             }
 
-            // discountPersent is read from the same column that OnPercentEdited and OnPriceEdited
-            // read as price.
+            // The price is read from the same column that OnPercentEdited and OnNetPriceEdited read.
             if (!NULL.Contains(gridView.GetFocusedDataRow()[StringTable.sj(137675127)]))
             {
-                discountPersent = Convert.ToDecimal(gridView.GetFocusedDataRow()[StringTable.sj(137675127)]);
+                price = Convert.ToDecimal(gridView.GetFocusedDataRow()[StringTable.sj(137675127)]);
             }
 
             if (!NULL.Contains(gridView.GetFocusedDataRow()[StringTable.sj(137675009)]))
@@ -570,31 +569,31 @@ namespace RENVERA
                 qty = Convert.ToDecimal(gridView.GetFocusedDataRow()[StringTable.sj(137675009)]);
             }
 
-            gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137675108), newPrice);
+            gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137675108), discount);
 
             // The edited value is stored as the discount amount, and the percent is amount over
             // price. For 30 against 200: 15%, net 170.
-            if (discountPersent > 0)
-                gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137674896), ((newPrice / discountPersent) * 100));
+            if (price > 0)
+                gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137674896), ((discount / price) * 100));
             else
                 gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137674896), 0);
 
-            gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137674889), (discountPersent - newPrice));
-            gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137675005), ((discountPersent - newPrice) * qty));
+            gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137674889), (price - discount));
+            gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137675005), ((price - discount) * qty));
             RefreshTotals();
         }
 
         void OnPercentEdited(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
         {
-            decimal discountPersent = 0,
-                newprice = 0,
+            decimal percent = 0,
+                discount = 0,
                 price = 0,
                 qty = 0
                 ;
 
             if (!NULL.Contains(e.NewValue) && MiniFunc.isFloat(e.NewValue.ToString()))
             {
-                discountPersent = Convert.ToDecimal(e.NewValue);
+                percent = Convert.ToDecimal(e.NewValue);
             }
 
             if (!NULL.Contains(gridView.GetFocusedDataRow()[StringTable.sj(137675127)]))
@@ -612,25 +611,25 @@ namespace RENVERA
                 // The discount is the given percent of the price column. For price 200 and 15:
                 // discount 30, net 170, line total 170 * qty. At a price of zero or below, the
                 // discount stays 0.
-                newprice = ((price * discountPersent) / Convert.ToDecimal(100));
+                discount = ((price * percent) / 100m);
             }
 
-            gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137675108), newprice);
-            gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137674889), (price - newprice));
-            gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137675005), ((price - newprice) * qty));
+            gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137675108), discount);
+            gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137674889), (price - discount));
+            gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137675005), ((price - discount) * qty));
             RefreshTotals();
         }
 
-        void OnPriceEdited(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
+        void OnNetPriceEdited(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
         {
-            decimal newPrice = 0,
+            decimal netPrice = 0,
                 price = 0,
                 qty = 0,
                 discount = 0;
 
             if (!NULL.Contains(e.NewValue) && MiniFunc.isFloat(e.NewValue.ToString()))
             {
-                newPrice = Convert.ToDecimal(e.NewValue);
+                netPrice = Convert.ToDecimal(e.NewValue);
             }
 
             if (!NULL.Contains(gridView.GetFocusedDataRow()[StringTable.sj(137675127)]))
@@ -645,9 +644,9 @@ namespace RENVERA
 
             // The edited value is the net price, and the discount is what is left of the price.
             // For price 200 and new value 170: discount 30, percent 30 / 200 * 100 = 15.
-            discount = price - newPrice;
+            discount = price - netPrice;
 
-            gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137674889), newPrice);
+            gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137674889), netPrice);
             gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137675108), discount);
 
             if (price > 0)
@@ -655,11 +654,11 @@ namespace RENVERA
             else
                 gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137674896), 0);
 
-            gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137675005), (newPrice * qty));
+            gridView.SetRowCellValue(gridView.FocusedRowHandle, StringTable.sj(137675005), (netPrice * qty));
             RefreshTotals();
         }
 
-        void OnNetEdited(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
+        void OnPriceEdited(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
         {
             decimal discount = 0,
                 price = 0,

@@ -21,7 +21,7 @@ namespace RENVERA
             global::AdsPanel.AdsPanel.OnProgramClosedActions(Conn);
         }
 
-        private void HandleFormActivated(object sender, EventArgs e)
+        private void HandleResize(object sender, EventArgs e)
         {
             // Activation during loading must not refresh the panel.
             if (isLoading)
@@ -729,7 +729,7 @@ namespace RENVERA
             quantityEdit.SelectAll();
         }
 
-        private void HandleProductChanged(object sender, EventArgs e)
+        private void HandleQuantityChanged(object sender, EventArgs e)
         {
             // A price is looked up only while the price is still zero and an item is chosen, so a
             // price typed by hand is kept.
@@ -820,7 +820,7 @@ namespace RENVERA
             f.Dispose();
         }
 
-        private void HandleQuantityButtonClick(object sender, EventArgs e)
+        private void ShowQuantityDialogClick(object sender, EventArgs e)
         {
             // ShowQuantityDialog never reads its arguments, so nulls are passed.
             ShowQuantityDialog(null, null);
