@@ -47,7 +47,7 @@ public sealed partial class MainForm : FormPlugin
 		this.messagePanel = new global::System.Windows.Forms.Panel();
 		this.hintLabel = new global::DevExpress.XtraEditors.LabelControl();
 		this.bottomSidePanel = new global::System.Windows.Forms.Panel();
-		this.okButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.documentEditorButton = new global::DevExpress.XtraEditors.SimpleButton();
 		this.infoLabel = new global::DevExpress.XtraEditors.LabelControl();
 		this.itemLookUp = new global::DevExpress.XtraEditors.GridLookUpEdit();
 		this.customerView = new global::DevExpress.XtraGrid.Views.Grid.GridView();
@@ -63,14 +63,14 @@ public sealed partial class MainForm : FormPlugin
 		this.productNameLabel = new global::DevExpress.XtraEditors.LabelControl();
 		this.summaryTitleLabel = new global::DevExpress.XtraEditors.LabelControl();
 		this.buttonPanel = new global::System.Windows.Forms.Panel();
-		this.anchorButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.takeSnapshotButton = new global::DevExpress.XtraEditors.SimpleButton();
 		this.refreshButton = new global::System.Windows.Forms.Button();
-		this.nextPageButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.productPhotoButton = new global::DevExpress.XtraEditors.SimpleButton();
 		this.summaryValueLabel = new global::DevExpress.XtraEditors.LabelControl();
-		this.firstPageButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.quantityDialogButton = new global::DevExpress.XtraEditors.SimpleButton();
 		this.totalCountLabel = new global::DevExpress.XtraEditors.LabelControl();
 		this.priceEdit = new global::DevExpress.XtraEditors.CalcEdit();
-		this.totalCostEdit = new global::DevExpress.XtraEditors.CalcEdit();
+		this.entryTotalEdit = new global::DevExpress.XtraEditors.CalcEdit();
 		this.totalsTitleLabel = new global::DevExpress.XtraEditors.LabelControl();
 		this.rightPanel = new global::System.Windows.Forms.Panel();
 		this.barcodeEdit = new global::DevExpress.XtraEditors.TextEdit();
@@ -84,73 +84,73 @@ public sealed partial class MainForm : FormPlugin
 		this.recordCountLabel = new global::DevExpress.XtraEditors.LabelControl();
 		this.statusStrip = new global::System.Windows.Forms.StatusStrip();
 		this.moreButton = new global::System.Windows.Forms.ToolStripDropDownButton();
-		this.reportMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.refreshMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.reportSeparator = new global::System.Windows.Forms.ToolStripSeparator();
-		this.contextPrintItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.contextExportItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.contextSeparator2 = new global::System.Windows.Forms.ToolStripSeparator();
-		this.contextUndoItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.contextRedoItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.emailMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.faxMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.logoutMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.contextSaveItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.lockMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.unlockMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.contextSeparator3 = new global::System.Windows.Forms.ToolStripSeparator();
-		this.contextCloseItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.groupMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.columnsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.zoomOutMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.contextSeparator4 = new global::System.Windows.Forms.ToolStripSeparator();
-		this.contextHelpItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.layoutMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.languageSeparator = new global::System.Windows.Forms.ToolStripSeparator();
-		this.aboutMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.quickMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.sendMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.barcodeMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.profileMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.saveSeparator = new global::System.Windows.Forms.ToolStripSeparator();
-		this.copyMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.deleteMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.undoMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.importMenuItem2 = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.redoMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.selectAllMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.languageMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.diagnosticsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.filterMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.fileSeparator = new global::System.Windows.Forms.ToolStripSeparator();
-		this.fileMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.toolsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.sortAscMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.duplicateMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.currencyMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.exportMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.importMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.printMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.fileMenuSeparator = new global::System.Windows.Forms.ToolStripSeparator();
-		this.editMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.viewMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.shortcutMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.macroMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.scriptMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.pluginMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.passwordMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.saveMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.priceMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.viewGridMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.viewListMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.viewDetailMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.archiveMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.restoreMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.mergeMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.refreshSeparator = new global::System.Windows.Forms.ToolStripSeparator();
-		this.closeMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.accountMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.loginMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.manualsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.updatesMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.moreSeparator1 = new global::System.Windows.Forms.ToolStripSeparator();
+		this.administrationMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.promotionSettingsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.administrationSeparator1 = new global::System.Windows.Forms.ToolStripSeparator();
+		this.managementMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.settingsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.printerSettingsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.settlementMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.phoneAppSettingsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.userManagementMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.rolesMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.modulePermissionsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.administrationSeparator2 = new global::System.Windows.Forms.ToolStripSeparator();
+		this.partnersMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.hyamdralMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.cartMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.productBagsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.administrationSeparator3 = new global::System.Windows.Forms.ToolStripSeparator();
+		this.costRefreshMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.minusProductReportMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.administrationSeparator4 = new global::System.Windows.Forms.ToolStripSeparator();
+		this.userActionLogMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.stockMoveHistoryMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.posMachinesMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.cashRegistersMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.dataSendMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.moreSeparator2 = new global::System.Windows.Forms.ToolStripSeparator();
+		this.importToolsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.importBarcodesMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.importProductsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.exportToolsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.exportBarcodesMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.exportPosDataMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.exportWarehouseDataMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.exportProductsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.syncVatMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.moreSeparator3 = new global::System.Windows.Forms.ToolStripSeparator();
+		this.stockCountingMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.productReportsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.productReportMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.allProductReportMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.zarlagaSummaryMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.productEditorMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.productCategoriesMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.purchaseOrderSettingsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.moreSeparator4 = new global::System.Windows.Forms.ToolStripSeparator();
+		this.posMoveMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.stockMoveMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.ordersMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.buyOrdersMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.sentOrdersMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.sellOrdersMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.offerOrdersMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.dotoodMoveMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.zarlagaMoveMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.solioMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.solioMoveMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.solioReportMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.butsaaltMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.posMoveButsaaltMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.stockMoveButsaaltMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.moreSeparator5 = new global::System.Windows.Forms.ToolStripSeparator();
+		this.openingBalanceMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.journalsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.journalMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
 		this.marginEdit = new global::DevExpress.XtraEditors.CalcEdit();
 		this.marginLabel = new global::DevExpress.XtraEditors.LabelControl();
 		this.discountLabel = new global::DevExpress.XtraEditors.LabelControl();
@@ -164,21 +164,21 @@ public sealed partial class MainForm : FormPlugin
 		this.costLabel = new global::DevExpress.XtraEditors.LabelControl();
 		this.costEdit = new global::DevExpress.XtraEditors.CalcEdit();
 		this.summaryPanel = new global::DevExpress.XtraEditors.PanelControl();
-		this.exportAllButton = new global::DevExpress.XtraEditors.SimpleButton();
-		this.importButton = new global::DevExpress.XtraEditors.SimpleButton();
-		this.historyButton = new global::DevExpress.XtraEditors.SimpleButton();
-		this.scanButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.eJorButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.printPaperSizeButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.repeatLastSaleButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.cashRegistersButton = new global::DevExpress.XtraEditors.SimpleButton();
 		this.logoPicture = new global::DevExpress.XtraEditors.PictureEdit();
-		this.undoButton = new global::DevExpress.XtraEditors.SimpleButton();
-		this.zoomButton = new global::DevExpress.XtraEditors.SimpleButton();
-		this.prevPageButton = new global::DevExpress.XtraEditors.SimpleButton();
-		this.cancelButton = new global::DevExpress.XtraEditors.SimpleButton();
-		this.applyButton = new global::DevExpress.XtraEditors.SimpleButton();
-		this.exportButton = new global::DevExpress.XtraEditors.SimpleButton();
-		this.closeButton = new global::DevExpress.XtraEditors.SimpleButton();
-		this.removeButton = new global::DevExpress.XtraEditors.SimpleButton();
-		this.printButton = new global::DevExpress.XtraEditors.SimpleButton();
-		this.addButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.importFromWarehouseButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.priceTagsButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.photoPanelButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.priceViewButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.fixedDiscountButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.deleteRowButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.editQtyButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.printLastReceiptButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.payButton = new global::DevExpress.XtraEditors.SimpleButton();
+		this.deleteAllButton = new global::DevExpress.XtraEditors.SimpleButton();
 		this.importFileDialog = new global::System.Windows.Forms.OpenFileDialog();
 		this.saveFileDialog = new global::System.Windows.Forms.SaveFileDialog();
 		// The three workers are created without the components container, unlike the timers,
@@ -186,26 +186,26 @@ public sealed partial class MainForm : FormPlugin
 		this.updateWorker = new global::System.ComponentModel.BackgroundWorker();
 		this.refreshTimer = new global::System.Windows.Forms.Timer(this.components);
 		this.contextMenu = new global::System.Windows.Forms.ContextMenuStrip(this.components);
-		this.contextCopyItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.contextPasteItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.contextDeleteItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.contextEditItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.focusBarcodeMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.focusNameMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.printLastReceiptMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.confirmReceiptMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
 		this.contextSeparator1 = new global::System.Windows.Forms.ToolStripSeparator();
-		this.contextSelectItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.contextRefreshItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.totalsSeparator = new global::System.Windows.Forms.ToolStripSeparator();
-		this.totalsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.sortDescMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.resetLayoutMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.helpMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.vatMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.themeMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.logMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.zoomInMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-		this.historyMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.editQtyMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.deleteRowMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.contextSeparator2 = new global::System.Windows.Forms.ToolStripSeparator();
+		this.fixedDiscountMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.printWithoutVatMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.documentEditorMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.priceViewMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.printInvoiceMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.printCashReceiptMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.quantityDialogMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.printPriceTagsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.repeatLastSaleMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
 		this.backupWorker = new global::System.ComponentModel.BackgroundWorker();
 		this.vatSendWorker = new global::System.ComponentModel.BackgroundWorker();
-		this.autoSaveTimer = new global::System.Windows.Forms.Timer(this.components);
+		this.jobTimer = new global::System.Windows.Forms.Timer(this.components);
 		this.tooltip = new global::System.Windows.Forms.ToolTip(this.components);
 		// Each DevExpress control and repository item is put into initialization mode, and each
 		// container has its layout suspended, before any property is set. Masks, formats, views
@@ -230,7 +230,7 @@ public sealed partial class MainForm : FormPlugin
 		((global::System.ComponentModel.ISupportInitialize)this.quantityEdit.Properties).BeginInit();
 		this.buttonPanel.SuspendLayout();
 		((global::System.ComponentModel.ISupportInitialize)this.priceEdit.Properties).BeginInit();
-		((global::System.ComponentModel.ISupportInitialize)this.totalCostEdit.Properties).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.entryTotalEdit.Properties).BeginInit();
 		((global::System.ComponentModel.ISupportInitialize)this.barcodeEdit.Properties).BeginInit();
 		((global::System.ComponentModel.ISupportInitialize)this.footerPanel).BeginInit();
 		this.footerPanel.SuspendLayout();
@@ -896,7 +896,7 @@ public sealed partial class MainForm : FormPlugin
 		this.hintLabel.TabIndex = 49;
 		this.hintLabel.Text = global::StringTable.sj(137640971);
 		this.hintLabel.Click += new global::System.EventHandler(this.OpenInformForm);
-		this.bottomSidePanel.Controls.Add(this.okButton);
+		this.bottomSidePanel.Controls.Add(this.documentEditorButton);
 		this.bottomSidePanel.Controls.Add(this.infoLabel);
 		this.bottomSidePanel.Controls.Add(this.itemLookUp);
 		this.bottomSidePanel.Controls.Add(this.quantityEdit);
@@ -904,12 +904,12 @@ public sealed partial class MainForm : FormPlugin
 		this.bottomSidePanel.Controls.Add(this.summaryTitleLabel);
 		this.bottomSidePanel.Controls.Add(this.buttonPanel);
 		this.bottomSidePanel.Controls.Add(this.refreshButton);
-		this.bottomSidePanel.Controls.Add(this.nextPageButton);
+		this.bottomSidePanel.Controls.Add(this.productPhotoButton);
 		this.bottomSidePanel.Controls.Add(this.summaryValueLabel);
-		this.bottomSidePanel.Controls.Add(this.firstPageButton);
+		this.bottomSidePanel.Controls.Add(this.quantityDialogButton);
 		this.bottomSidePanel.Controls.Add(this.totalCountLabel);
 		this.bottomSidePanel.Controls.Add(this.priceEdit);
-		this.bottomSidePanel.Controls.Add(this.totalCostEdit);
+		this.bottomSidePanel.Controls.Add(this.entryTotalEdit);
 		this.bottomSidePanel.Controls.Add(this.totalsTitleLabel);
 		this.bottomSidePanel.Controls.Add(this.rightPanel);
 		this.bottomSidePanel.Controls.Add(this.barcodeEdit);
@@ -920,22 +920,22 @@ public sealed partial class MainForm : FormPlugin
 		this.bottomSidePanel.Name = global::StringTable.sj(137663323);
 		this.bottomSidePanel.Size = new global::System.Drawing.Size(228, 278);
 		this.bottomSidePanel.TabIndex = 57;
-		this.okButton.Appearance.BackColor = global::System.Drawing.Color.White;
-		this.okButton.Appearance.BorderColor = global::System.Drawing.Color.Gainsboro;
-		this.okButton.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f, global::System.Drawing.FontStyle.Bold);
-		this.okButton.Appearance.ForeColor = global::System.Drawing.Color.Black;
-		this.okButton.Appearance.Options.UseBackColor = true;
-		this.okButton.Appearance.Options.UseBorderColor = true;
-		this.okButton.Appearance.Options.UseFont = true;
-		this.okButton.Appearance.Options.UseForeColor = true;
-		this.okButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Simple;
-		this.okButton.Location = new global::System.Drawing.Point(12, 6);
-		this.okButton.Name = global::StringTable.sj(137641042);
-		this.okButton.Size = new global::System.Drawing.Size(205, 23);
-		this.okButton.TabIndex = 43;
-		this.okButton.Text = global::StringTable.sj(137641036);
-		this.okButton.ToolTip = global::StringTable.sj(137641863);
-		this.okButton.Click += new global::System.EventHandler(this.OpenDocumentEditor);
+		this.documentEditorButton.Appearance.BackColor = global::System.Drawing.Color.White;
+		this.documentEditorButton.Appearance.BorderColor = global::System.Drawing.Color.Gainsboro;
+		this.documentEditorButton.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f, global::System.Drawing.FontStyle.Bold);
+		this.documentEditorButton.Appearance.ForeColor = global::System.Drawing.Color.Black;
+		this.documentEditorButton.Appearance.Options.UseBackColor = true;
+		this.documentEditorButton.Appearance.Options.UseBorderColor = true;
+		this.documentEditorButton.Appearance.Options.UseFont = true;
+		this.documentEditorButton.Appearance.Options.UseForeColor = true;
+		this.documentEditorButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Simple;
+		this.documentEditorButton.Location = new global::System.Drawing.Point(12, 6);
+		this.documentEditorButton.Name = global::StringTable.sj(137641042);
+		this.documentEditorButton.Size = new global::System.Drawing.Size(205, 23);
+		this.documentEditorButton.TabIndex = 43;
+		this.documentEditorButton.Text = global::StringTable.sj(137641036);
+		this.documentEditorButton.ToolTip = global::StringTable.sj(137641863);
+		this.documentEditorButton.Click += new global::System.EventHandler(this.OpenDocumentEditor);
 		this.infoLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
 		this.infoLabel.Appearance.ForeColor = global::System.Drawing.Color.Black;
 		this.infoLabel.Appearance.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Far;
@@ -1174,28 +1174,28 @@ public sealed partial class MainForm : FormPlugin
 		this.summaryTitleLabel.TabIndex = 26;
 		this.summaryTitleLabel.Text = global::StringTable.sj(137638376);
 		this.buttonPanel.BackColor = global::System.Drawing.Color.Transparent;
-		this.buttonPanel.Controls.Add(this.anchorButton);
+		this.buttonPanel.Controls.Add(this.takeSnapshotButton);
 		this.buttonPanel.Location = new global::System.Drawing.Point(27, 208);
 		this.buttonPanel.Name = global::StringTable.sj(137638367);
 		this.buttonPanel.Size = new global::System.Drawing.Size(160, 31);
 		this.buttonPanel.TabIndex = 36;
-		// anchorButton ends at 131 + 28 = 159 inside the 160 px buttonPanel. Being anchored right,
+		// takeSnapshotButton ends at 131 + 28 = 159 inside the 160 px buttonPanel. Being anchored right,
 		// it keeps that 1 px gap if the panel is widened.
-		this.anchorButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
-		this.anchorButton.Appearance.BackColor = global::System.Drawing.Color.Transparent;
-		this.anchorButton.Appearance.BorderColor = global::System.Drawing.Color.Transparent;
-		this.anchorButton.Appearance.ForeColor = global::System.Drawing.Color.White;
-		this.anchorButton.Appearance.Options.UseBackColor = true;
-		this.anchorButton.Appearance.Options.UseBorderColor = true;
-		this.anchorButton.Appearance.Options.UseForeColor = true;
-		this.anchorButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-		this.anchorButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleLeft;
-		this.anchorButton.Location = new global::System.Drawing.Point(131, 5);
-		this.anchorButton.Name = global::StringTable.sj(137638197);
-		this.anchorButton.Size = new global::System.Drawing.Size(28, 23);
-		this.anchorButton.TabIndex = 57;
-		this.anchorButton.ToolTip = global::StringTable.sj(137638191);
-		this.anchorButton.Click += new global::System.EventHandler(this.AddSnapshotButton);
+		this.takeSnapshotButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.takeSnapshotButton.Appearance.BackColor = global::System.Drawing.Color.Transparent;
+		this.takeSnapshotButton.Appearance.BorderColor = global::System.Drawing.Color.Transparent;
+		this.takeSnapshotButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.takeSnapshotButton.Appearance.Options.UseBackColor = true;
+		this.takeSnapshotButton.Appearance.Options.UseBorderColor = true;
+		this.takeSnapshotButton.Appearance.Options.UseForeColor = true;
+		this.takeSnapshotButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.takeSnapshotButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleLeft;
+		this.takeSnapshotButton.Location = new global::System.Drawing.Point(131, 5);
+		this.takeSnapshotButton.Name = global::StringTable.sj(137638197);
+		this.takeSnapshotButton.Size = new global::System.Drawing.Size(28, 23);
+		this.takeSnapshotButton.TabIndex = 57;
+		this.takeSnapshotButton.ToolTip = global::StringTable.sj(137638191);
+		this.takeSnapshotButton.Click += new global::System.EventHandler(this.AddSnapshotButton);
 		this.refreshButton.BackColor = global::System.Drawing.Color.Green;
 		this.refreshButton.FlatAppearance.BorderColor = global::System.Drawing.Color.Gray;
 		this.refreshButton.FlatStyle = global::System.Windows.Forms.FlatStyle.Flat;
@@ -1213,21 +1213,21 @@ public sealed partial class MainForm : FormPlugin
 		// false is what lets the green background show.
 		this.refreshButton.UseVisualStyleBackColor = false;
 		this.refreshButton.Click += new global::System.EventHandler(this.ReloadGrid);
-		this.nextPageButton.Appearance.BackColor = global::System.Drawing.Color.Transparent;
-		this.nextPageButton.Appearance.BorderColor = global::System.Drawing.Color.Transparent;
-		this.nextPageButton.Appearance.ForeColor = global::System.Drawing.Color.White;
-		this.nextPageButton.Appearance.Options.UseBackColor = true;
-		this.nextPageButton.Appearance.Options.UseBorderColor = true;
-		this.nextPageButton.Appearance.Options.UseForeColor = true;
-		this.nextPageButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-		this.nextPageButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleLeft;
-		this.nextPageButton.Location = new global::System.Drawing.Point(189, 213);
-		this.nextPageButton.Name = global::StringTable.sj(137638081);
-		this.nextPageButton.Size = new global::System.Drawing.Size(28, 23);
-		this.nextPageButton.TabIndex = 55;
-		this.nextPageButton.Text = global::StringTable.sj(137637945);
-		this.nextPageButton.ToolTip = global::StringTable.sj(137637920);
-		this.nextPageButton.Click += new global::System.EventHandler(this.ShowProductPhoto);
+		this.productPhotoButton.Appearance.BackColor = global::System.Drawing.Color.Transparent;
+		this.productPhotoButton.Appearance.BorderColor = global::System.Drawing.Color.Transparent;
+		this.productPhotoButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.productPhotoButton.Appearance.Options.UseBackColor = true;
+		this.productPhotoButton.Appearance.Options.UseBorderColor = true;
+		this.productPhotoButton.Appearance.Options.UseForeColor = true;
+		this.productPhotoButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.productPhotoButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleLeft;
+		this.productPhotoButton.Location = new global::System.Drawing.Point(189, 213);
+		this.productPhotoButton.Name = global::StringTable.sj(137638081);
+		this.productPhotoButton.Size = new global::System.Drawing.Size(28, 23);
+		this.productPhotoButton.TabIndex = 55;
+		this.productPhotoButton.Text = global::StringTable.sj(137637945);
+		this.productPhotoButton.ToolTip = global::StringTable.sj(137637920);
+		this.productPhotoButton.Click += new global::System.EventHandler(this.ShowProductPhoto);
 		this.summaryValueLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
 		this.summaryValueLabel.Appearance.ForeColor = global::System.Drawing.Color.Black;
 		this.summaryValueLabel.Appearance.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Far;
@@ -1238,21 +1238,21 @@ public sealed partial class MainForm : FormPlugin
 		this.summaryValueLabel.Size = new global::System.Drawing.Size(17, 16);
 		this.summaryValueLabel.TabIndex = 25;
 		this.summaryValueLabel.Text = global::StringTable.sj(137637959);
-		this.firstPageButton.Appearance.BackColor = global::System.Drawing.Color.Transparent;
-		this.firstPageButton.Appearance.BorderColor = global::System.Drawing.Color.Transparent;
-		this.firstPageButton.Appearance.ForeColor = global::System.Drawing.Color.Black;
-		this.firstPageButton.Appearance.Options.UseBackColor = true;
-		this.firstPageButton.Appearance.Options.UseBorderColor = true;
-		this.firstPageButton.Appearance.Options.UseForeColor = true;
-		this.firstPageButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-		this.firstPageButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleLeft;
-		this.firstPageButton.Location = new global::System.Drawing.Point(8, 135);
-		this.firstPageButton.Name = global::StringTable.sj(137637966);
-		this.firstPageButton.Size = new global::System.Drawing.Size(15, 23);
-		this.firstPageButton.TabIndex = 56;
-		this.firstPageButton.Text = global::StringTable.sj(137671352);
-		this.firstPageButton.ToolTip = global::StringTable.sj(137638844);
-		this.firstPageButton.Click += new global::System.EventHandler(this.ShowQuantityDialog);
+		this.quantityDialogButton.Appearance.BackColor = global::System.Drawing.Color.Transparent;
+		this.quantityDialogButton.Appearance.BorderColor = global::System.Drawing.Color.Transparent;
+		this.quantityDialogButton.Appearance.ForeColor = global::System.Drawing.Color.Black;
+		this.quantityDialogButton.Appearance.Options.UseBackColor = true;
+		this.quantityDialogButton.Appearance.Options.UseBorderColor = true;
+		this.quantityDialogButton.Appearance.Options.UseForeColor = true;
+		this.quantityDialogButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.quantityDialogButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleLeft;
+		this.quantityDialogButton.Location = new global::System.Drawing.Point(8, 135);
+		this.quantityDialogButton.Name = global::StringTable.sj(137637966);
+		this.quantityDialogButton.Size = new global::System.Drawing.Size(15, 23);
+		this.quantityDialogButton.TabIndex = 56;
+		this.quantityDialogButton.Text = global::StringTable.sj(137671352);
+		this.quantityDialogButton.ToolTip = global::StringTable.sj(137638844);
+		this.quantityDialogButton.Click += new global::System.EventHandler(this.ShowQuantityDialog);
 		this.totalCountLabel.Appearance.BackColor = global::System.Drawing.Color.Transparent;
 		this.totalCountLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
 		this.totalCountLabel.Appearance.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Far;
@@ -1303,41 +1303,41 @@ public sealed partial class MainForm : FormPlugin
 		this.priceEdit.EditValueChanged += new global::System.EventHandler(this.RecalculateTotal);
 		this.priceEdit.Enter += new global::System.EventHandler(this.SelectUnitPriceOnEnter);
 		this.priceEdit.KeyDown += new global::System.Windows.Forms.KeyEventHandler(this.FocusQuantityOnReturn);
-		this.totalCostEdit.EditValue = new decimal(new int[]
+		this.entryTotalEdit.EditValue = new decimal(new int[]
 		{
 			0,
 			0,
 			0,
 			0
 		});
-		this.totalCostEdit.Location = new global::System.Drawing.Point(104, 170);
-		this.totalCostEdit.Name = global::StringTable.sj(137638674);
-		this.totalCostEdit.Properties.Appearance.BackColor = global::System.Drawing.Color.FromArgb(245, 245, 247);
-		this.totalCostEdit.Properties.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 14f, global::System.Drawing.FontStyle.Bold);
-		this.totalCostEdit.Properties.Appearance.ForeColor = global::System.Drawing.Color.White;
-		this.totalCostEdit.Properties.Appearance.Options.UseBackColor = true;
-		this.totalCostEdit.Properties.Appearance.Options.UseFont = true;
-		this.totalCostEdit.Properties.Appearance.Options.UseForeColor = true;
-		this.totalCostEdit.Properties.AppearanceReadOnly.BackColor = global::System.Drawing.Color.FromArgb(254, 121, 81);
-		this.totalCostEdit.Properties.AppearanceReadOnly.Options.UseBackColor = true;
-		this.totalCostEdit.Properties.AutoHeight = false;
-		this.totalCostEdit.Properties.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
-		this.totalCostEdit.Properties.DisplayFormat.FormatString = global::StringTable.sj(137638695);
-		this.totalCostEdit.Properties.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
-		this.totalCostEdit.Properties.EditFormat.FormatString = global::StringTable.sj(137638695);
-		this.totalCostEdit.Properties.EditFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
-		this.totalCostEdit.Properties.Mask.AutoComplete = global::DevExpress.XtraEditors.Mask.AutoCompleteType.Strong;
-		this.totalCostEdit.Properties.Mask.EditMask = global::StringTable.sj(137638695);
-		this.totalCostEdit.Properties.Mask.UseMaskAsDisplayFormat = true;
-		this.totalCostEdit.Properties.NullText = global::StringTable.sj(137638656);
+		this.entryTotalEdit.Location = new global::System.Drawing.Point(104, 170);
+		this.entryTotalEdit.Name = global::StringTable.sj(137638674);
+		this.entryTotalEdit.Properties.Appearance.BackColor = global::System.Drawing.Color.FromArgb(245, 245, 247);
+		this.entryTotalEdit.Properties.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 14f, global::System.Drawing.FontStyle.Bold);
+		this.entryTotalEdit.Properties.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.entryTotalEdit.Properties.Appearance.Options.UseBackColor = true;
+		this.entryTotalEdit.Properties.Appearance.Options.UseFont = true;
+		this.entryTotalEdit.Properties.Appearance.Options.UseForeColor = true;
+		this.entryTotalEdit.Properties.AppearanceReadOnly.BackColor = global::System.Drawing.Color.FromArgb(254, 121, 81);
+		this.entryTotalEdit.Properties.AppearanceReadOnly.Options.UseBackColor = true;
+		this.entryTotalEdit.Properties.AutoHeight = false;
+		this.entryTotalEdit.Properties.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+		this.entryTotalEdit.Properties.DisplayFormat.FormatString = global::StringTable.sj(137638695);
+		this.entryTotalEdit.Properties.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.entryTotalEdit.Properties.EditFormat.FormatString = global::StringTable.sj(137638695);
+		this.entryTotalEdit.Properties.EditFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.entryTotalEdit.Properties.Mask.AutoComplete = global::DevExpress.XtraEditors.Mask.AutoCompleteType.Strong;
+		this.entryTotalEdit.Properties.Mask.EditMask = global::StringTable.sj(137638695);
+		this.entryTotalEdit.Properties.Mask.UseMaskAsDisplayFormat = true;
+		this.entryTotalEdit.Properties.NullText = global::StringTable.sj(137638656);
 		// Because the editor is read-only, AppearanceReadOnly.BackColor (254, 121, 81) is the
 		// background actually shown under the white bold text set above. If ReadOnly is turned
 		// off, the background falls back to Appearance.BackColor (245, 245, 247), and white text
 		// on it is barely visible. Change the two together.
-		this.totalCostEdit.Properties.ReadOnly = true;
-		this.totalCostEdit.RightToLeft = global::System.Windows.Forms.RightToLeft.No;
-		this.totalCostEdit.Size = new global::System.Drawing.Size(113, 30);
-		this.totalCostEdit.TabIndex = 28;
+		this.entryTotalEdit.Properties.ReadOnly = true;
+		this.entryTotalEdit.RightToLeft = global::System.Windows.Forms.RightToLeft.No;
+		this.entryTotalEdit.Size = new global::System.Drawing.Size(113, 30);
+		this.entryTotalEdit.TabIndex = 28;
 		this.totalsTitleLabel.Appearance.BackColor = global::System.Drawing.Color.Transparent;
 		this.totalsTitleLabel.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 10f);
 		this.totalsTitleLabel.Appearance.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Far;
@@ -1357,7 +1357,7 @@ public sealed partial class MainForm : FormPlugin
 		this.rightPanel.TabIndex = 45;
 		// The side-panel controls share a right edge at x = 217. barcodeEdit ends at 27 + 156 =
 		// 183 and refreshButton fills 187 to 217. itemLookUp (27 + 190), quantityEdit (119 + 98),
-		// priceEdit and totalCostEdit (104 + 113), okButton (12 + 205) and productNameLabel (8 +
+		// priceEdit and entryTotalEdit (104 + 113), documentEditorButton (12 + 205) and productNameLabel (8 +
 		// 209) all end there too. That leaves 11 px to the edge of the 228 px panel.
 		this.barcodeEdit.Location = new global::System.Drawing.Point(27, 35);
 		this.barcodeEdit.Name = global::StringTable.sj(137638746);
@@ -1464,31 +1464,31 @@ public sealed partial class MainForm : FormPlugin
 		// Separators split it into groups.
 		this.moreButton.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
 		{
-			this.reportMenuItem,
-			this.refreshMenuItem,
-			this.reportSeparator,
-			this.contextPrintItem,
-			this.saveSeparator,
-			this.copyMenuItem,
-			this.importMenuItem2,
-			this.filterMenuItem,
-			this.fileSeparator,
-			this.fileMenuItem,
-			this.toolsMenuItem,
-			this.exportMenuItem,
-			this.importMenuItem,
-			this.printMenuItem,
-			this.fileMenuSeparator,
-			this.editMenuItem,
-			this.viewMenuItem,
-			this.shortcutMenuItem,
-			this.saveMenuItem,
-			this.priceMenuItem,
-			this.viewGridMenuItem,
-			this.archiveMenuItem,
-			this.refreshSeparator,
-			this.closeMenuItem,
-			this.accountMenuItem
+			this.manualsMenuItem,
+			this.updatesMenuItem,
+			this.moreSeparator1,
+			this.administrationMenuItem,
+			this.moreSeparator2,
+			this.importToolsMenuItem,
+			this.exportToolsMenuItem,
+			this.syncVatMenuItem,
+			this.moreSeparator3,
+			this.stockCountingMenuItem,
+			this.productReportsMenuItem,
+			this.productEditorMenuItem,
+			this.productCategoriesMenuItem,
+			this.purchaseOrderSettingsMenuItem,
+			this.moreSeparator4,
+			this.posMoveMenuItem,
+			this.stockMoveMenuItem,
+			this.ordersMenuItem,
+			this.dotoodMoveMenuItem,
+			this.zarlagaMoveMenuItem,
+			this.solioMenuItem,
+			this.butsaaltMenuItem,
+			this.moreSeparator5,
+			this.openingBalanceMenuItem,
+			this.journalsMenuItem
 		});
 		this.moreButton.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
 		this.moreButton.ForeColor = global::System.Drawing.Color.Black;
@@ -1499,382 +1499,382 @@ public sealed partial class MainForm : FormPlugin
 		this.moreButton.Name = global::StringTable.sj(137638454);
 		this.moreButton.Size = new global::System.Drawing.Size(65, 39);
 		this.moreButton.Text = global::StringTable.sj(137638436);
-		this.reportMenuItem.BackColor = global::System.Drawing.Color.FromArgb(192, 255, 192);
-		this.reportMenuItem.Name = global::StringTable.sj(137638427);
-		this.reportMenuItem.Size = new global::System.Drawing.Size(232, 22);
-		this.reportMenuItem.Text = global::StringTable.sj(137638519);
-		this.reportMenuItem.Click += new global::System.EventHandler(this.OpenUserManuals);
-		this.refreshMenuItem.Name = global::StringTable.sj(137638470);
-		this.refreshMenuItem.Size = new global::System.Drawing.Size(232, 22);
-		this.refreshMenuItem.Text = global::StringTable.sj(137639345);
-		this.refreshMenuItem.Click += new global::System.EventHandler(this.ShowSyncStatus);
-		this.reportSeparator.Name = global::StringTable.sj(137639314);
-		this.reportSeparator.Size = new global::System.Drawing.Size(229, 6);
+		this.manualsMenuItem.BackColor = global::System.Drawing.Color.FromArgb(192, 255, 192);
+		this.manualsMenuItem.Name = global::StringTable.sj(137638427);
+		this.manualsMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.manualsMenuItem.Text = global::StringTable.sj(137638519);
+		this.manualsMenuItem.Click += new global::System.EventHandler(this.OpenUserManuals);
+		this.updatesMenuItem.Name = global::StringTable.sj(137638470);
+		this.updatesMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.updatesMenuItem.Text = global::StringTable.sj(137639345);
+		this.updatesMenuItem.Click += new global::System.EventHandler(this.ShowSyncStatus);
+		this.moreSeparator1.Name = global::StringTable.sj(137639314);
+		this.moreSeparator1.Size = new global::System.Drawing.Size(229, 6);
 		// Items that carry a drop-down have no Click handler of their own. This applies to
-		// contextPrintItem, copyMenuItem, importMenuItem2, toolsMenuItem, viewGridMenuItem,
-		// archiveMenuItem and accountMenuItem; they only open their submenu.
-		this.contextPrintItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		// administrationMenuItem, importToolsMenuItem, exportToolsMenuItem, productReportsMenuItem, solioMenuItem,
+		// butsaaltMenuItem and journalsMenuItem; they only open their submenu.
+		this.administrationMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
 		{
-			this.contextExportItem,
-			this.contextSeparator2,
-			this.contextUndoItem,
-			this.contextRedoItem,
-			this.emailMenuItem,
-			this.faxMenuItem,
-			this.logoutMenuItem,
-			this.contextSaveItem,
-			this.lockMenuItem,
-			this.unlockMenuItem,
-			this.contextSeparator3,
-			this.contextCloseItem,
-			this.groupMenuItem,
-			this.columnsMenuItem,
-			this.zoomOutMenuItem,
-			this.contextSeparator4,
-			this.contextHelpItem,
-			this.layoutMenuItem,
-			this.languageSeparator,
-			this.aboutMenuItem,
-			this.quickMenuItem,
-			this.sendMenuItem,
-			this.barcodeMenuItem,
-			this.profileMenuItem
+			this.promotionSettingsMenuItem,
+			this.administrationSeparator1,
+			this.managementMenuItem,
+			this.settingsMenuItem,
+			this.printerSettingsMenuItem,
+			this.settlementMenuItem,
+			this.phoneAppSettingsMenuItem,
+			this.userManagementMenuItem,
+			this.rolesMenuItem,
+			this.modulePermissionsMenuItem,
+			this.administrationSeparator2,
+			this.partnersMenuItem,
+			this.hyamdralMenuItem,
+			this.cartMenuItem,
+			this.productBagsMenuItem,
+			this.administrationSeparator3,
+			this.costRefreshMenuItem,
+			this.minusProductReportMenuItem,
+			this.administrationSeparator4,
+			this.userActionLogMenuItem,
+			this.stockMoveHistoryMenuItem,
+			this.posMachinesMenuItem,
+			this.cashRegistersMenuItem,
+			this.dataSendMenuItem
 		});
-		this.contextPrintItem.Name = global::StringTable.sj(137639304);
-		this.contextPrintItem.Size = new global::System.Drawing.Size(232, 22);
-		this.contextPrintItem.Text = global::StringTable.sj(137639365);
-		this.contextExportItem.BackColor = global::System.Drawing.Color.FromArgb(192, 255, 192);
-		this.contextExportItem.Name = global::StringTable.sj(137639220);
-		this.contextExportItem.Size = new global::System.Drawing.Size(242, 22);
-		this.contextExportItem.Text = global::StringTable.sj(137639204);
-		this.contextExportItem.Click += new global::System.EventHandler(this.OpenPromotionSettings);
-		this.contextSeparator2.Name = global::StringTable.sj(137639171);
-		this.contextSeparator2.Size = new global::System.Drawing.Size(239, 6);
+		this.administrationMenuItem.Name = global::StringTable.sj(137639304);
+		this.administrationMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.administrationMenuItem.Text = global::StringTable.sj(137639365);
+		this.promotionSettingsMenuItem.BackColor = global::System.Drawing.Color.FromArgb(192, 255, 192);
+		this.promotionSettingsMenuItem.Name = global::StringTable.sj(137639220);
+		this.promotionSettingsMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.promotionSettingsMenuItem.Text = global::StringTable.sj(137639204);
+		this.promotionSettingsMenuItem.Click += new global::System.EventHandler(this.OpenPromotionSettings);
+		this.administrationSeparator1.Name = global::StringTable.sj(137639171);
+		this.administrationSeparator1.Size = new global::System.Drawing.Size(239, 6);
 		// Most module entries in this drop-down start disabled, and a ToolStripMenuItem raises
 		// Click only while Enabled is true. OpenManagement and the handlers on the other
 		// disabled items below cannot run from the menu until code enables their item. None of
 		// these items has ShortcutKeys, so enabling them is the only way in.
-		this.contextUndoItem.Enabled = false;
-		this.contextUndoItem.Name = global::StringTable.sj(137639289);
-		this.contextUndoItem.Size = new global::System.Drawing.Size(242, 22);
-		this.contextUndoItem.Text = global::StringTable.sj(137639255);
-		this.contextUndoItem.Click += new global::System.EventHandler(this.OpenManagement);
-		this.contextRedoItem.Enabled = false;
+		this.managementMenuItem.Enabled = false;
+		this.managementMenuItem.Name = global::StringTable.sj(137639289);
+		this.managementMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.managementMenuItem.Text = global::StringTable.sj(137639255);
+		this.managementMenuItem.Click += new global::System.EventHandler(this.OpenManagement);
+		this.settingsMenuItem.Enabled = false;
 		// ImageScaling None keeps this item's image at its own size rather than the menu's scaling
 		// size.
-		this.contextRedoItem.ImageScaling = global::System.Windows.Forms.ToolStripItemImageScaling.None;
-		this.contextRedoItem.Name = global::StringTable.sj(137639244);
-		this.contextRedoItem.Size = new global::System.Drawing.Size(242, 22);
-		this.contextRedoItem.Text = global::StringTable.sj(137639076);
-		this.contextRedoItem.Click += new global::System.EventHandler(this.OpenWarehouseSetup);
-		this.emailMenuItem.Name = global::StringTable.sj(137639049);
-		this.emailMenuItem.Size = new global::System.Drawing.Size(242, 22);
-		this.emailMenuItem.Text = global::StringTable.sj(137639136);
-		this.emailMenuItem.Click += new global::System.EventHandler(this.OpenPrinterSettings);
-		this.faxMenuItem.Name = global::StringTable.sj(137638973);
-		this.faxMenuItem.Size = new global::System.Drawing.Size(242, 22);
-		this.faxMenuItem.Text = global::StringTable.sj(137638933);
-		// faxMenuItem is enabled but hidden and has no shortcut. OpenSettlement runs only if code
+		this.settingsMenuItem.ImageScaling = global::System.Windows.Forms.ToolStripItemImageScaling.None;
+		this.settingsMenuItem.Name = global::StringTable.sj(137639244);
+		this.settingsMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.settingsMenuItem.Text = global::StringTable.sj(137639076);
+		this.settingsMenuItem.Click += new global::System.EventHandler(this.OpenWarehouseSetup);
+		this.printerSettingsMenuItem.Name = global::StringTable.sj(137639049);
+		this.printerSettingsMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.printerSettingsMenuItem.Text = global::StringTable.sj(137639136);
+		this.printerSettingsMenuItem.Click += new global::System.EventHandler(this.OpenPrinterSettings);
+		this.settlementMenuItem.Name = global::StringTable.sj(137638973);
+		this.settlementMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.settlementMenuItem.Text = global::StringTable.sj(137638933);
+		// settlementMenuItem is enabled but hidden and has no shortcut. OpenSettlement runs only if code
 		// makes the item visible or calls the handler directly.
-		this.faxMenuItem.Visible = false;
-		this.faxMenuItem.Click += new global::System.EventHandler(this.OpenSettlement);
-		this.logoutMenuItem.Enabled = false;
-		this.logoutMenuItem.Name = global::StringTable.sj(137639034);
-		this.logoutMenuItem.Size = new global::System.Drawing.Size(242, 22);
-		this.logoutMenuItem.Text = global::StringTable.sj(137638992);
-		this.logoutMenuItem.Click += new global::System.EventHandler(this.OpenPhoneAppSettings);
-		this.contextSaveItem.Enabled = false;
-		this.contextSaveItem.Name = global::StringTable.sj(137639843);
-		this.contextSaveItem.Size = new global::System.Drawing.Size(242, 22);
-		this.contextSaveItem.Text = global::StringTable.sj(137632787);
-		this.contextSaveItem.Click += new global::System.EventHandler(this.OpenUserManagement);
-		this.lockMenuItem.Enabled = false;
-		this.lockMenuItem.Name = global::StringTable.sj(137639837);
-		this.lockMenuItem.Size = new global::System.Drawing.Size(242, 22);
-		this.lockMenuItem.Text = global::StringTable.sj(137639927);
-		this.lockMenuItem.Click += new global::System.EventHandler(this.OpenRoleManagement);
-		this.unlockMenuItem.Enabled = false;
-		this.unlockMenuItem.Name = global::StringTable.sj(137639900);
-		this.unlockMenuItem.Size = new global::System.Drawing.Size(242, 22);
-		this.unlockMenuItem.Text = global::StringTable.sj(137639730);
-		this.unlockMenuItem.Click += new global::System.EventHandler(this.OpenModulePermissions);
-		this.contextSeparator3.Name = global::StringTable.sj(137639683);
-		this.contextSeparator3.Size = new global::System.Drawing.Size(239, 6);
-		this.contextCloseItem.Enabled = false;
-		this.contextCloseItem.Name = global::StringTable.sj(137639801);
-		this.contextCloseItem.Size = new global::System.Drawing.Size(242, 22);
-		this.contextCloseItem.Text = global::StringTable.sj(137639765);
-		this.contextCloseItem.Click += new global::System.EventHandler(this.OpenPartners);
-		this.groupMenuItem.Enabled = false;
-		this.groupMenuItem.Name = global::StringTable.sj(137639590);
-		this.groupMenuItem.Size = new global::System.Drawing.Size(242, 22);
-		this.groupMenuItem.Text = global::StringTable.sj(137639572);
-		this.groupMenuItem.Click += new global::System.EventHandler(this.OpenHyamdral);
-		this.columnsMenuItem.Enabled = false;
-		this.columnsMenuItem.Name = global::StringTable.sj(137639675);
-		this.columnsMenuItem.Size = new global::System.Drawing.Size(242, 22);
-		this.columnsMenuItem.Text = global::StringTable.sj(137639660);
-		this.columnsMenuItem.Click += new global::System.EventHandler(this.OpenCart);
-		this.zoomOutMenuItem.Enabled = false;
-		this.zoomOutMenuItem.Name = global::StringTable.sj(137639485);
-		this.zoomOutMenuItem.Size = new global::System.Drawing.Size(242, 22);
-		this.zoomOutMenuItem.Text = global::StringTable.sj(137639442);
-		this.zoomOutMenuItem.Click += new global::System.EventHandler(this.OpenProductBags);
-		this.contextSeparator4.Name = global::StringTable.sj(137639539);
-		this.contextSeparator4.Size = new global::System.Drawing.Size(239, 6);
-		this.contextHelpItem.Enabled = false;
-		this.contextHelpItem.Name = global::StringTable.sj(137639529);
-		this.contextHelpItem.Size = new global::System.Drawing.Size(242, 22);
-		this.contextHelpItem.Text = global::StringTable.sj(137639493);
-		this.contextHelpItem.Click += new global::System.EventHandler(this.OpenCostRefresh);
-		this.layoutMenuItem.Enabled = false;
-		this.layoutMenuItem.Name = global::StringTable.sj(137636258);
-		this.layoutMenuItem.Size = new global::System.Drawing.Size(242, 22);
-		this.layoutMenuItem.Text = global::StringTable.sj(137636227);
-		this.layoutMenuItem.Click += new global::System.EventHandler(this.OpenMinusProductReport);
-		this.languageSeparator.Name = global::StringTable.sj(137636290);
-		this.languageSeparator.Size = new global::System.Drawing.Size(239, 6);
-		this.aboutMenuItem.Enabled = false;
-		this.aboutMenuItem.Name = global::StringTable.sj(137636135);
-		this.aboutMenuItem.Size = new global::System.Drawing.Size(242, 22);
-		this.aboutMenuItem.Text = global::StringTable.sj(137636112);
-		this.aboutMenuItem.Click += new global::System.EventHandler(this.OpenUserActionLog);
-		this.quickMenuItem.Enabled = false;
-		this.quickMenuItem.Name = global::StringTable.sj(137636203);
-		this.quickMenuItem.Size = new global::System.Drawing.Size(242, 22);
-		this.quickMenuItem.Text = global::StringTable.sj(137636163);
-		this.quickMenuItem.Click += new global::System.EventHandler(this.OpenStockMoveHistory);
-		this.sendMenuItem.Enabled = false;
-		this.sendMenuItem.Name = global::StringTable.sj(137635998);
-		this.sendMenuItem.Size = new global::System.Drawing.Size(242, 22);
-		this.sendMenuItem.Text = global::StringTable.sj(137635978);
-		this.sendMenuItem.Click += new global::System.EventHandler(this.OpenPosMachines);
-		this.barcodeMenuItem.Enabled = false;
-		this.barcodeMenuItem.Name = global::StringTable.sj(137636051);
-		this.barcodeMenuItem.Size = new global::System.Drawing.Size(242, 22);
-		this.barcodeMenuItem.Text = global::StringTable.sj(137636037);
-		// barcodeMenuItem is both disabled and hidden, so both flags must change before the menu
+		this.settlementMenuItem.Visible = false;
+		this.settlementMenuItem.Click += new global::System.EventHandler(this.OpenSettlement);
+		this.phoneAppSettingsMenuItem.Enabled = false;
+		this.phoneAppSettingsMenuItem.Name = global::StringTable.sj(137639034);
+		this.phoneAppSettingsMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.phoneAppSettingsMenuItem.Text = global::StringTable.sj(137638992);
+		this.phoneAppSettingsMenuItem.Click += new global::System.EventHandler(this.OpenPhoneAppSettings);
+		this.userManagementMenuItem.Enabled = false;
+		this.userManagementMenuItem.Name = global::StringTable.sj(137639843);
+		this.userManagementMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.userManagementMenuItem.Text = global::StringTable.sj(137632787);
+		this.userManagementMenuItem.Click += new global::System.EventHandler(this.OpenUserManagement);
+		this.rolesMenuItem.Enabled = false;
+		this.rolesMenuItem.Name = global::StringTable.sj(137639837);
+		this.rolesMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.rolesMenuItem.Text = global::StringTable.sj(137639927);
+		this.rolesMenuItem.Click += new global::System.EventHandler(this.OpenRoleManagement);
+		this.modulePermissionsMenuItem.Enabled = false;
+		this.modulePermissionsMenuItem.Name = global::StringTable.sj(137639900);
+		this.modulePermissionsMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.modulePermissionsMenuItem.Text = global::StringTable.sj(137639730);
+		this.modulePermissionsMenuItem.Click += new global::System.EventHandler(this.OpenModulePermissions);
+		this.administrationSeparator2.Name = global::StringTable.sj(137639683);
+		this.administrationSeparator2.Size = new global::System.Drawing.Size(239, 6);
+		this.partnersMenuItem.Enabled = false;
+		this.partnersMenuItem.Name = global::StringTable.sj(137639801);
+		this.partnersMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.partnersMenuItem.Text = global::StringTable.sj(137639765);
+		this.partnersMenuItem.Click += new global::System.EventHandler(this.OpenPartners);
+		this.hyamdralMenuItem.Enabled = false;
+		this.hyamdralMenuItem.Name = global::StringTable.sj(137639590);
+		this.hyamdralMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.hyamdralMenuItem.Text = global::StringTable.sj(137639572);
+		this.hyamdralMenuItem.Click += new global::System.EventHandler(this.OpenHyamdral);
+		this.cartMenuItem.Enabled = false;
+		this.cartMenuItem.Name = global::StringTable.sj(137639675);
+		this.cartMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.cartMenuItem.Text = global::StringTable.sj(137639660);
+		this.cartMenuItem.Click += new global::System.EventHandler(this.OpenCart);
+		this.productBagsMenuItem.Enabled = false;
+		this.productBagsMenuItem.Name = global::StringTable.sj(137639485);
+		this.productBagsMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.productBagsMenuItem.Text = global::StringTable.sj(137639442);
+		this.productBagsMenuItem.Click += new global::System.EventHandler(this.OpenProductBags);
+		this.administrationSeparator3.Name = global::StringTable.sj(137639539);
+		this.administrationSeparator3.Size = new global::System.Drawing.Size(239, 6);
+		this.costRefreshMenuItem.Enabled = false;
+		this.costRefreshMenuItem.Name = global::StringTable.sj(137639529);
+		this.costRefreshMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.costRefreshMenuItem.Text = global::StringTable.sj(137639493);
+		this.costRefreshMenuItem.Click += new global::System.EventHandler(this.OpenCostRefresh);
+		this.minusProductReportMenuItem.Enabled = false;
+		this.minusProductReportMenuItem.Name = global::StringTable.sj(137636258);
+		this.minusProductReportMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.minusProductReportMenuItem.Text = global::StringTable.sj(137636227);
+		this.minusProductReportMenuItem.Click += new global::System.EventHandler(this.OpenMinusProductReport);
+		this.administrationSeparator4.Name = global::StringTable.sj(137636290);
+		this.administrationSeparator4.Size = new global::System.Drawing.Size(239, 6);
+		this.userActionLogMenuItem.Enabled = false;
+		this.userActionLogMenuItem.Name = global::StringTable.sj(137636135);
+		this.userActionLogMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.userActionLogMenuItem.Text = global::StringTable.sj(137636112);
+		this.userActionLogMenuItem.Click += new global::System.EventHandler(this.OpenUserActionLog);
+		this.stockMoveHistoryMenuItem.Enabled = false;
+		this.stockMoveHistoryMenuItem.Name = global::StringTable.sj(137636203);
+		this.stockMoveHistoryMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.stockMoveHistoryMenuItem.Text = global::StringTable.sj(137636163);
+		this.stockMoveHistoryMenuItem.Click += new global::System.EventHandler(this.OpenStockMoveHistory);
+		this.posMachinesMenuItem.Enabled = false;
+		this.posMachinesMenuItem.Name = global::StringTable.sj(137635998);
+		this.posMachinesMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.posMachinesMenuItem.Text = global::StringTable.sj(137635978);
+		this.posMachinesMenuItem.Click += new global::System.EventHandler(this.OpenPosMachines);
+		this.cashRegistersMenuItem.Enabled = false;
+		this.cashRegistersMenuItem.Name = global::StringTable.sj(137636051);
+		this.cashRegistersMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.cashRegistersMenuItem.Text = global::StringTable.sj(137636037);
+		// cashRegistersMenuItem is both disabled and hidden, so both flags must change before the menu
 		// can reach OpenCashRegisters.
-		this.barcodeMenuItem.Visible = false;
-		this.barcodeMenuItem.Click += new global::System.EventHandler(this.OpenCashRegisters);
-		// profileMenuItem is already enabled but hidden. Showing it is enough to make OpenDataSend
+		this.cashRegistersMenuItem.Visible = false;
+		this.cashRegistersMenuItem.Click += new global::System.EventHandler(this.OpenCashRegisters);
+		// dataSendMenuItem is already enabled but hidden. Showing it is enough to make OpenDataSend
 		// reachable from the menu.
-		this.profileMenuItem.Enabled = true;
-		this.profileMenuItem.Name = global::StringTable.sj(137635874);
-		this.profileMenuItem.Size = new global::System.Drawing.Size(242, 22);
-		this.profileMenuItem.Text = global::StringTable.sj(137635865);
-		this.profileMenuItem.Visible = false;
-		this.profileMenuItem.Click += new global::System.EventHandler(this.OpenDataSend);
-		this.saveSeparator.Name = global::StringTable.sj(137635946);
-		this.saveSeparator.Size = new global::System.Drawing.Size(229, 6);
-		this.copyMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		this.dataSendMenuItem.Enabled = true;
+		this.dataSendMenuItem.Name = global::StringTable.sj(137635874);
+		this.dataSendMenuItem.Size = new global::System.Drawing.Size(242, 22);
+		this.dataSendMenuItem.Text = global::StringTable.sj(137635865);
+		this.dataSendMenuItem.Visible = false;
+		this.dataSendMenuItem.Click += new global::System.EventHandler(this.OpenDataSend);
+		this.moreSeparator2.Name = global::StringTable.sj(137635946);
+		this.moreSeparator2.Size = new global::System.Drawing.Size(229, 6);
+		this.importToolsMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
 		{
-			this.deleteMenuItem,
-			this.undoMenuItem
+			this.importBarcodesMenuItem,
+			this.importProductsMenuItem
 		});
-		this.copyMenuItem.Name = global::StringTable.sj(137635904);
-		this.copyMenuItem.Size = new global::System.Drawing.Size(232, 22);
-		this.copyMenuItem.Text = global::StringTable.sj(137636784);
-		this.deleteMenuItem.Name = global::StringTable.sj(137636755);
-		this.deleteMenuItem.Size = new global::System.Drawing.Size(219, 22);
-		this.deleteMenuItem.Text = global::StringTable.sj(137636745);
-		this.deleteMenuItem.Click += new global::System.EventHandler(this.ImportBarcodes);
-		this.undoMenuItem.Name = global::StringTable.sj(137636804);
-		this.undoMenuItem.Size = new global::System.Drawing.Size(219, 22);
-		this.undoMenuItem.Text = global::StringTable.sj(137636668);
-		this.undoMenuItem.Click += new global::System.EventHandler(this.ImportProductsFromFile);
-		this.importMenuItem2.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		this.importToolsMenuItem.Name = global::StringTable.sj(137635904);
+		this.importToolsMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.importToolsMenuItem.Text = global::StringTable.sj(137636784);
+		this.importBarcodesMenuItem.Name = global::StringTable.sj(137636755);
+		this.importBarcodesMenuItem.Size = new global::System.Drawing.Size(219, 22);
+		this.importBarcodesMenuItem.Text = global::StringTable.sj(137636745);
+		this.importBarcodesMenuItem.Click += new global::System.EventHandler(this.ImportBarcodes);
+		this.importProductsMenuItem.Name = global::StringTable.sj(137636804);
+		this.importProductsMenuItem.Size = new global::System.Drawing.Size(219, 22);
+		this.importProductsMenuItem.Text = global::StringTable.sj(137636668);
+		this.importProductsMenuItem.Click += new global::System.EventHandler(this.ImportProductsFromFile);
+		this.exportToolsMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
 		{
-			this.redoMenuItem,
-			this.selectAllMenuItem,
-			this.languageMenuItem,
-			this.diagnosticsMenuItem
+			this.exportBarcodesMenuItem,
+			this.exportPosDataMenuItem,
+			this.exportWarehouseDataMenuItem,
+			this.exportProductsMenuItem
 		});
-		this.importMenuItem2.Name = global::StringTable.sj(137636613);
-		this.importMenuItem2.Size = new global::System.Drawing.Size(232, 22);
-		this.importMenuItem2.Text = global::StringTable.sj(137636725);
-		this.redoMenuItem.Name = global::StringTable.sj(137636694);
-		this.redoMenuItem.Size = new global::System.Drawing.Size(305, 22);
-		this.redoMenuItem.Text = global::StringTable.sj(137636686);
-		this.redoMenuItem.Click += new global::System.EventHandler(this.ExportBarcodes);
-		this.selectAllMenuItem.Name = global::StringTable.sj(137636485);
-		this.selectAllMenuItem.Size = new global::System.Drawing.Size(305, 22);
-		this.selectAllMenuItem.Text = global::StringTable.sj(137636607);
-		this.selectAllMenuItem.Click += new global::System.EventHandler(this.ExportPosData);
-		this.languageMenuItem.Name = global::StringTable.sj(137636558);
-		this.languageMenuItem.Size = new global::System.Drawing.Size(305, 22);
-		this.languageMenuItem.Text = global::StringTable.sj(137636410);
-		this.languageMenuItem.Click += new global::System.EventHandler(this.ExportWarehouseData);
-		this.diagnosticsMenuItem.Name = global::StringTable.sj(137636473);
-		this.diagnosticsMenuItem.Size = new global::System.Drawing.Size(305, 22);
-		this.diagnosticsMenuItem.Text = global::StringTable.sj(137636433);
-		this.diagnosticsMenuItem.Click += new global::System.EventHandler(this.ExportProducts);
-		this.filterMenuItem.Name = global::StringTable.sj(137637262);
-		this.filterMenuItem.Size = new global::System.Drawing.Size(232, 22);
-		this.filterMenuItem.Text = global::StringTable.sj(137640932);
-		this.filterMenuItem.Click += new global::System.EventHandler(this.SyncWithVat);
-		this.fileSeparator.Name = global::StringTable.sj(137637369);
-		this.fileSeparator.Size = new global::System.Drawing.Size(229, 6);
-		this.fileMenuItem.Enabled = false;
-		this.fileMenuItem.Name = global::StringTable.sj(137637343);
-		this.fileMenuItem.Size = new global::System.Drawing.Size(232, 22);
-		this.fileMenuItem.Text = global::StringTable.sj(137637325);
-		this.fileMenuItem.Click += new global::System.EventHandler(this.OpenStockCounting);
-		this.toolsMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		this.exportToolsMenuItem.Name = global::StringTable.sj(137636613);
+		this.exportToolsMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.exportToolsMenuItem.Text = global::StringTable.sj(137636725);
+		this.exportBarcodesMenuItem.Name = global::StringTable.sj(137636694);
+		this.exportBarcodesMenuItem.Size = new global::System.Drawing.Size(305, 22);
+		this.exportBarcodesMenuItem.Text = global::StringTable.sj(137636686);
+		this.exportBarcodesMenuItem.Click += new global::System.EventHandler(this.ExportBarcodes);
+		this.exportPosDataMenuItem.Name = global::StringTable.sj(137636485);
+		this.exportPosDataMenuItem.Size = new global::System.Drawing.Size(305, 22);
+		this.exportPosDataMenuItem.Text = global::StringTable.sj(137636607);
+		this.exportPosDataMenuItem.Click += new global::System.EventHandler(this.ExportPosData);
+		this.exportWarehouseDataMenuItem.Name = global::StringTable.sj(137636558);
+		this.exportWarehouseDataMenuItem.Size = new global::System.Drawing.Size(305, 22);
+		this.exportWarehouseDataMenuItem.Text = global::StringTable.sj(137636410);
+		this.exportWarehouseDataMenuItem.Click += new global::System.EventHandler(this.ExportWarehouseData);
+		this.exportProductsMenuItem.Name = global::StringTable.sj(137636473);
+		this.exportProductsMenuItem.Size = new global::System.Drawing.Size(305, 22);
+		this.exportProductsMenuItem.Text = global::StringTable.sj(137636433);
+		this.exportProductsMenuItem.Click += new global::System.EventHandler(this.ExportProducts);
+		this.syncVatMenuItem.Name = global::StringTable.sj(137637262);
+		this.syncVatMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.syncVatMenuItem.Text = global::StringTable.sj(137640932);
+		this.syncVatMenuItem.Click += new global::System.EventHandler(this.SyncWithVat);
+		this.moreSeparator3.Name = global::StringTable.sj(137637369);
+		this.moreSeparator3.Size = new global::System.Drawing.Size(229, 6);
+		this.stockCountingMenuItem.Enabled = false;
+		this.stockCountingMenuItem.Name = global::StringTable.sj(137637343);
+		this.stockCountingMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.stockCountingMenuItem.Text = global::StringTable.sj(137637325);
+		this.stockCountingMenuItem.Click += new global::System.EventHandler(this.OpenStockCounting);
+		this.productReportsMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
 		{
-			this.sortAscMenuItem,
-			this.duplicateMenuItem,
-			this.currencyMenuItem
+			this.productReportMenuItem,
+			this.allProductReportMenuItem,
+			this.zarlagaSummaryMenuItem
 		});
-		this.toolsMenuItem.Name = global::StringTable.sj(137637158);
-		this.toolsMenuItem.Size = new global::System.Drawing.Size(232, 22);
-		this.toolsMenuItem.Text = global::StringTable.sj(137637137);
-		this.sortAscMenuItem.Enabled = false;
-		this.sortAscMenuItem.Name = global::StringTable.sj(137637134);
-		this.sortAscMenuItem.Size = new global::System.Drawing.Size(223, 22);
-		this.sortAscMenuItem.Text = global::StringTable.sj(137637240);
-		this.sortAscMenuItem.Click += new global::System.EventHandler(this.OpenProductReport);
-		this.duplicateMenuItem.Enabled = false;
-		this.duplicateMenuItem.Name = global::StringTable.sj(137637215);
-		this.duplicateMenuItem.Size = new global::System.Drawing.Size(223, 22);
-		this.duplicateMenuItem.Text = global::StringTable.sj(137637196);
-		this.duplicateMenuItem.Click += new global::System.EventHandler(this.OpenAllProductReport);
-		this.currencyMenuItem.Enabled = false;
-		this.currencyMenuItem.Name = global::StringTable.sj(137637033);
-		this.currencyMenuItem.Size = new global::System.Drawing.Size(223, 22);
-		this.currencyMenuItem.Text = global::StringTable.sj(137637006);
-		this.currencyMenuItem.Click += new global::System.EventHandler(this.OpenZarlagaSummary);
-		this.exportMenuItem.Enabled = false;
-		this.exportMenuItem.Name = global::StringTable.sj(137637081);
-		this.exportMenuItem.Size = new global::System.Drawing.Size(232, 22);
-		this.exportMenuItem.Text = global::StringTable.sj(137636914);
-		this.exportMenuItem.Click += new global::System.EventHandler(this.OpenProductEditor);
-		this.importMenuItem.Enabled = false;
-		this.importMenuItem.Name = global::StringTable.sj(137636889);
-		this.importMenuItem.Size = new global::System.Drawing.Size(232, 22);
-		this.importMenuItem.Text = global::StringTable.sj(137636979);
-		this.importMenuItem.Click += new global::System.EventHandler(this.OpenProductCategories);
-		this.printMenuItem.Enabled = false;
-		this.printMenuItem.Name = global::StringTable.sj(137636958);
-		this.printMenuItem.Size = new global::System.Drawing.Size(232, 22);
-		this.printMenuItem.Text = global::StringTable.sj(137636939);
-		this.printMenuItem.Click += new global::System.EventHandler(this.OpenPurchaseOrderSettings);
-		this.fileMenuSeparator.Name = global::StringTable.sj(137637782);
-		this.fileMenuSeparator.Size = new global::System.Drawing.Size(229, 6);
-		this.editMenuItem.BackColor = global::System.Drawing.SystemColors.Control;
-		this.editMenuItem.Enabled = false;
-		this.editMenuItem.Name = global::StringTable.sj(137637773);
-		this.editMenuItem.Size = new global::System.Drawing.Size(232, 22);
-		this.editMenuItem.Text = global::StringTable.sj(137637884);
-		this.editMenuItem.Click += new global::System.EventHandler(this.OpenPosMove);
-		this.viewMenuItem.Enabled = false;
-		this.viewMenuItem.Name = global::StringTable.sj(137637841);
-		this.viewMenuItem.Size = new global::System.Drawing.Size(232, 22);
-		this.viewMenuItem.Text = global::StringTable.sj(137637825);
-		this.viewMenuItem.Click += new global::System.EventHandler(this.OpenStockMove);
-		this.shortcutMenuItem.BackColor = global::System.Drawing.Color.FromArgb(192, 255, 192);
-		this.shortcutMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		this.productReportsMenuItem.Name = global::StringTable.sj(137637158);
+		this.productReportsMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.productReportsMenuItem.Text = global::StringTable.sj(137637137);
+		this.productReportMenuItem.Enabled = false;
+		this.productReportMenuItem.Name = global::StringTable.sj(137637134);
+		this.productReportMenuItem.Size = new global::System.Drawing.Size(223, 22);
+		this.productReportMenuItem.Text = global::StringTable.sj(137637240);
+		this.productReportMenuItem.Click += new global::System.EventHandler(this.OpenProductReport);
+		this.allProductReportMenuItem.Enabled = false;
+		this.allProductReportMenuItem.Name = global::StringTable.sj(137637215);
+		this.allProductReportMenuItem.Size = new global::System.Drawing.Size(223, 22);
+		this.allProductReportMenuItem.Text = global::StringTable.sj(137637196);
+		this.allProductReportMenuItem.Click += new global::System.EventHandler(this.OpenAllProductReport);
+		this.zarlagaSummaryMenuItem.Enabled = false;
+		this.zarlagaSummaryMenuItem.Name = global::StringTable.sj(137637033);
+		this.zarlagaSummaryMenuItem.Size = new global::System.Drawing.Size(223, 22);
+		this.zarlagaSummaryMenuItem.Text = global::StringTable.sj(137637006);
+		this.zarlagaSummaryMenuItem.Click += new global::System.EventHandler(this.OpenZarlagaSummary);
+		this.productEditorMenuItem.Enabled = false;
+		this.productEditorMenuItem.Name = global::StringTable.sj(137637081);
+		this.productEditorMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.productEditorMenuItem.Text = global::StringTable.sj(137636914);
+		this.productEditorMenuItem.Click += new global::System.EventHandler(this.OpenProductEditor);
+		this.productCategoriesMenuItem.Enabled = false;
+		this.productCategoriesMenuItem.Name = global::StringTable.sj(137636889);
+		this.productCategoriesMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.productCategoriesMenuItem.Text = global::StringTable.sj(137636979);
+		this.productCategoriesMenuItem.Click += new global::System.EventHandler(this.OpenProductCategories);
+		this.purchaseOrderSettingsMenuItem.Enabled = false;
+		this.purchaseOrderSettingsMenuItem.Name = global::StringTable.sj(137636958);
+		this.purchaseOrderSettingsMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.purchaseOrderSettingsMenuItem.Text = global::StringTable.sj(137636939);
+		this.purchaseOrderSettingsMenuItem.Click += new global::System.EventHandler(this.OpenPurchaseOrderSettings);
+		this.moreSeparator4.Name = global::StringTable.sj(137637782);
+		this.moreSeparator4.Size = new global::System.Drawing.Size(229, 6);
+		this.posMoveMenuItem.BackColor = global::System.Drawing.SystemColors.Control;
+		this.posMoveMenuItem.Enabled = false;
+		this.posMoveMenuItem.Name = global::StringTable.sj(137637773);
+		this.posMoveMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.posMoveMenuItem.Text = global::StringTable.sj(137637884);
+		this.posMoveMenuItem.Click += new global::System.EventHandler(this.OpenPosMove);
+		this.stockMoveMenuItem.Enabled = false;
+		this.stockMoveMenuItem.Name = global::StringTable.sj(137637841);
+		this.stockMoveMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.stockMoveMenuItem.Text = global::StringTable.sj(137637825);
+		this.stockMoveMenuItem.Click += new global::System.EventHandler(this.OpenStockMove);
+		this.ordersMenuItem.BackColor = global::System.Drawing.Color.FromArgb(192, 255, 192);
+		this.ordersMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
 		{
-			this.macroMenuItem,
-			this.scriptMenuItem,
-			this.pluginMenuItem,
-			this.passwordMenuItem
+			this.buyOrdersMenuItem,
+			this.sentOrdersMenuItem,
+			this.sellOrdersMenuItem,
+			this.offerOrdersMenuItem
 		});
-		// Disabling a parent item also blocks its whole drop-down. macroMenuItem, scriptMenuItem,
-		// pluginMenuItem and passwordMenuItem can only be reached from the menu once both this
+		// Disabling a parent item also blocks its whole drop-down. buyOrdersMenuItem, sentOrdersMenuItem,
+		// sellOrdersMenuItem and offerOrdersMenuItem can only be reached from the menu once both this
 		// item and the child itself are enabled.
-		this.shortcutMenuItem.Enabled = false;
-		this.shortcutMenuItem.Name = global::StringTable.sj(137637668);
-		this.shortcutMenuItem.Size = new global::System.Drawing.Size(232, 22);
-		this.shortcutMenuItem.Text = global::StringTable.sj(137637653);
-		this.macroMenuItem.BackColor = global::System.Drawing.Color.FromArgb(192, 255, 192);
-		this.macroMenuItem.Enabled = false;
-		this.macroMenuItem.Name = global::StringTable.sj(137637746);
-		this.macroMenuItem.Size = new global::System.Drawing.Size(241, 22);
-		this.macroMenuItem.Text = global::StringTable.sj(137637728);
-		this.macroMenuItem.Click += new global::System.EventHandler(this.OpenBuyOrders);
-		this.scriptMenuItem.Enabled = false;
-		this.scriptMenuItem.Name = global::StringTable.sj(137637557);
-		this.scriptMenuItem.Size = new global::System.Drawing.Size(241, 22);
-		this.scriptMenuItem.Text = global::StringTable.sj(137637537);
-		this.scriptMenuItem.Click += new global::System.EventHandler(this.OpenSentOrders);
-		this.pluginMenuItem.Enabled = false;
-		this.pluginMenuItem.Name = global::StringTable.sj(137637514);
-		this.pluginMenuItem.Size = new global::System.Drawing.Size(241, 22);
-		this.pluginMenuItem.Text = global::StringTable.sj(137637602);
-		this.pluginMenuItem.Click += new global::System.EventHandler(this.OpenSellOrders);
-		this.passwordMenuItem.BackColor = global::System.Drawing.Color.FromArgb(255, 255, 192);
-		this.passwordMenuItem.Enabled = false;
-		this.passwordMenuItem.Name = global::StringTable.sj(137637579);
-		this.passwordMenuItem.Size = new global::System.Drawing.Size(241, 22);
-		this.passwordMenuItem.Text = global::StringTable.sj(137637412);
-		this.passwordMenuItem.Click += new global::System.EventHandler(this.OpenOfferOrders);
-		this.saveMenuItem.Enabled = false;
-		this.saveMenuItem.Name = global::StringTable.sj(137637503);
-		this.saveMenuItem.Size = new global::System.Drawing.Size(232, 22);
-		this.saveMenuItem.Text = global::StringTable.sj(137637482);
-		this.saveMenuItem.Click += new global::System.EventHandler(this.OpenDotoodMove);
-		this.priceMenuItem.Enabled = false;
-		this.priceMenuItem.Name = global::StringTable.sj(137634227);
-		this.priceMenuItem.Size = new global::System.Drawing.Size(232, 22);
-		this.priceMenuItem.Text = global::StringTable.sj(137634210);
-		this.priceMenuItem.Click += new global::System.EventHandler(this.OpenZarlagaMove);
-		this.viewGridMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		this.ordersMenuItem.Enabled = false;
+		this.ordersMenuItem.Name = global::StringTable.sj(137637668);
+		this.ordersMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.ordersMenuItem.Text = global::StringTable.sj(137637653);
+		this.buyOrdersMenuItem.BackColor = global::System.Drawing.Color.FromArgb(192, 255, 192);
+		this.buyOrdersMenuItem.Enabled = false;
+		this.buyOrdersMenuItem.Name = global::StringTable.sj(137637746);
+		this.buyOrdersMenuItem.Size = new global::System.Drawing.Size(241, 22);
+		this.buyOrdersMenuItem.Text = global::StringTable.sj(137637728);
+		this.buyOrdersMenuItem.Click += new global::System.EventHandler(this.OpenBuyOrders);
+		this.sentOrdersMenuItem.Enabled = false;
+		this.sentOrdersMenuItem.Name = global::StringTable.sj(137637557);
+		this.sentOrdersMenuItem.Size = new global::System.Drawing.Size(241, 22);
+		this.sentOrdersMenuItem.Text = global::StringTable.sj(137637537);
+		this.sentOrdersMenuItem.Click += new global::System.EventHandler(this.OpenSentOrders);
+		this.sellOrdersMenuItem.Enabled = false;
+		this.sellOrdersMenuItem.Name = global::StringTable.sj(137637514);
+		this.sellOrdersMenuItem.Size = new global::System.Drawing.Size(241, 22);
+		this.sellOrdersMenuItem.Text = global::StringTable.sj(137637602);
+		this.sellOrdersMenuItem.Click += new global::System.EventHandler(this.OpenSellOrders);
+		this.offerOrdersMenuItem.BackColor = global::System.Drawing.Color.FromArgb(255, 255, 192);
+		this.offerOrdersMenuItem.Enabled = false;
+		this.offerOrdersMenuItem.Name = global::StringTable.sj(137637579);
+		this.offerOrdersMenuItem.Size = new global::System.Drawing.Size(241, 22);
+		this.offerOrdersMenuItem.Text = global::StringTable.sj(137637412);
+		this.offerOrdersMenuItem.Click += new global::System.EventHandler(this.OpenOfferOrders);
+		this.dotoodMoveMenuItem.Enabled = false;
+		this.dotoodMoveMenuItem.Name = global::StringTable.sj(137637503);
+		this.dotoodMoveMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.dotoodMoveMenuItem.Text = global::StringTable.sj(137637482);
+		this.dotoodMoveMenuItem.Click += new global::System.EventHandler(this.OpenDotoodMove);
+		this.zarlagaMoveMenuItem.Enabled = false;
+		this.zarlagaMoveMenuItem.Name = global::StringTable.sj(137634227);
+		this.zarlagaMoveMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.zarlagaMoveMenuItem.Text = global::StringTable.sj(137634210);
+		this.zarlagaMoveMenuItem.Click += new global::System.EventHandler(this.OpenZarlagaMove);
+		this.solioMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
 		{
-			this.viewListMenuItem,
-			this.viewDetailMenuItem
+			this.solioMoveMenuItem,
+			this.solioReportMenuItem
 		});
-		this.viewGridMenuItem.Name = global::StringTable.sj(137634205);
-		this.viewGridMenuItem.Size = new global::System.Drawing.Size(232, 22);
-		this.viewGridMenuItem.Text = global::StringTable.sj(137634190);
-		this.viewListMenuItem.Enabled = false;
-		this.viewListMenuItem.Name = global::StringTable.sj(137634301);
-		this.viewListMenuItem.Size = new global::System.Drawing.Size(246, 22);
-		this.viewListMenuItem.Text = global::StringTable.sj(137634263);
-		this.viewListMenuItem.Click += new global::System.EventHandler(this.OpenSolioMove);
-		this.viewDetailMenuItem.Enabled = false;
-		this.viewDetailMenuItem.Name = global::StringTable.sj(137634110);
-		this.viewDetailMenuItem.Size = new global::System.Drawing.Size(246, 22);
-		this.viewDetailMenuItem.Text = global::StringTable.sj(137634088);
-		this.viewDetailMenuItem.Click += new global::System.EventHandler(this.OpenSolioReport);
-		this.archiveMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		this.solioMenuItem.Name = global::StringTable.sj(137634205);
+		this.solioMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.solioMenuItem.Text = global::StringTable.sj(137634190);
+		this.solioMoveMenuItem.Enabled = false;
+		this.solioMoveMenuItem.Name = global::StringTable.sj(137634301);
+		this.solioMoveMenuItem.Size = new global::System.Drawing.Size(246, 22);
+		this.solioMoveMenuItem.Text = global::StringTable.sj(137634263);
+		this.solioMoveMenuItem.Click += new global::System.EventHandler(this.OpenSolioMove);
+		this.solioReportMenuItem.Enabled = false;
+		this.solioReportMenuItem.Name = global::StringTable.sj(137634110);
+		this.solioReportMenuItem.Size = new global::System.Drawing.Size(246, 22);
+		this.solioReportMenuItem.Text = global::StringTable.sj(137634088);
+		this.solioReportMenuItem.Click += new global::System.EventHandler(this.OpenSolioReport);
+		this.butsaaltMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
 		{
-			this.restoreMenuItem,
-			this.mergeMenuItem
+			this.posMoveButsaaltMenuItem,
+			this.stockMoveButsaaltMenuItem
 		});
-		this.archiveMenuItem.Name = global::StringTable.sj(137634149);
-		this.archiveMenuItem.Size = new global::System.Drawing.Size(232, 22);
-		this.archiveMenuItem.Text = global::StringTable.sj(137634131);
-		this.restoreMenuItem.Enabled = false;
-		this.restoreMenuItem.Name = global::StringTable.sj(137634126);
-		this.restoreMenuItem.Size = new global::System.Drawing.Size(205, 22);
-		this.restoreMenuItem.Text = global::StringTable.sj(137633957);
-		this.restoreMenuItem.Click += new global::System.EventHandler(this.OpenPosMoveTransfer);
-		this.mergeMenuItem.Enabled = false;
-		this.mergeMenuItem.Name = global::StringTable.sj(137634038);
-		this.mergeMenuItem.Size = new global::System.Drawing.Size(205, 22);
-		this.mergeMenuItem.Text = global::StringTable.sj(137634026);
-		this.mergeMenuItem.Click += new global::System.EventHandler(this.OpenStockMoveTransfer);
-		this.refreshSeparator.Name = global::StringTable.sj(137633849);
-		this.refreshSeparator.Size = new global::System.Drawing.Size(229, 6);
-		this.closeMenuItem.Enabled = false;
-		this.closeMenuItem.Name = global::StringTable.sj(137633823);
-		this.closeMenuItem.Size = new global::System.Drawing.Size(232, 22);
-		this.closeMenuItem.Text = global::StringTable.sj(137633919);
-		this.closeMenuItem.Click += new global::System.EventHandler(this.OpenOpeningBalance);
-		this.accountMenuItem.BackColor = global::System.Drawing.Color.FromArgb(192, 255, 192);
-		this.accountMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
+		this.butsaaltMenuItem.Name = global::StringTable.sj(137634149);
+		this.butsaaltMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.butsaaltMenuItem.Text = global::StringTable.sj(137634131);
+		this.posMoveButsaaltMenuItem.Enabled = false;
+		this.posMoveButsaaltMenuItem.Name = global::StringTable.sj(137634126);
+		this.posMoveButsaaltMenuItem.Size = new global::System.Drawing.Size(205, 22);
+		this.posMoveButsaaltMenuItem.Text = global::StringTable.sj(137633957);
+		this.posMoveButsaaltMenuItem.Click += new global::System.EventHandler(this.OpenPosMoveButsaalt);
+		this.stockMoveButsaaltMenuItem.Enabled = false;
+		this.stockMoveButsaaltMenuItem.Name = global::StringTable.sj(137634038);
+		this.stockMoveButsaaltMenuItem.Size = new global::System.Drawing.Size(205, 22);
+		this.stockMoveButsaaltMenuItem.Text = global::StringTable.sj(137634026);
+		this.stockMoveButsaaltMenuItem.Click += new global::System.EventHandler(this.OpenStockMoveButsaalt);
+		this.moreSeparator5.Name = global::StringTable.sj(137633849);
+		this.moreSeparator5.Size = new global::System.Drawing.Size(229, 6);
+		this.openingBalanceMenuItem.Enabled = false;
+		this.openingBalanceMenuItem.Name = global::StringTable.sj(137633823);
+		this.openingBalanceMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.openingBalanceMenuItem.Text = global::StringTable.sj(137633919);
+		this.openingBalanceMenuItem.Click += new global::System.EventHandler(this.OpenOpeningBalance);
+		this.journalsMenuItem.BackColor = global::System.Drawing.Color.FromArgb(192, 255, 192);
+		this.journalsMenuItem.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
 		{
-			this.loginMenuItem
+			this.journalMenuItem
 		});
-		this.accountMenuItem.Name = global::StringTable.sj(137633868);
-		this.accountMenuItem.Size = new global::System.Drawing.Size(232, 22);
-		this.accountMenuItem.Text = global::StringTable.sj(137634746);
-		this.loginMenuItem.Enabled = false;
-		this.loginMenuItem.Name = global::StringTable.sj(137634705);
-		this.loginMenuItem.Size = new global::System.Drawing.Size(160, 22);
-		this.loginMenuItem.Text = global::StringTable.sj(137634701);
-		this.loginMenuItem.Click += new global::System.EventHandler(this.OpenJournal);
+		this.journalsMenuItem.Name = global::StringTable.sj(137633868);
+		this.journalsMenuItem.Size = new global::System.Drawing.Size(232, 22);
+		this.journalsMenuItem.Text = global::StringTable.sj(137634746);
+		this.journalMenuItem.Enabled = false;
+		this.journalMenuItem.Name = global::StringTable.sj(137634705);
+		this.journalMenuItem.Size = new global::System.Drawing.Size(160, 22);
+		this.journalMenuItem.Text = global::StringTable.sj(137634701);
+		this.journalMenuItem.Click += new global::System.EventHandler(this.OpenJournal);
 		// The footer edits and labels are anchored top-right, so they move with the right edge as
 		// one group. At design width changeEdit ends at 821 + 90 = 911, 6 px from 917. Each label
 		// shares its edit's x (273, 389, 589, 705, 821), so moving one means moving its partner.
@@ -2103,94 +2103,94 @@ public sealed partial class MainForm : FormPlugin
 		this.summaryPanel.Appearance.BackColor = global::System.Drawing.Color.FromArgb(81, 158, 217);
 		this.summaryPanel.Appearance.Options.UseBackColor = true;
 		this.summaryPanel.BorderStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
-		this.summaryPanel.Controls.Add(this.exportAllButton);
-		this.summaryPanel.Controls.Add(this.importButton);
-		this.summaryPanel.Controls.Add(this.historyButton);
-		this.summaryPanel.Controls.Add(this.scanButton);
+		this.summaryPanel.Controls.Add(this.eJorButton);
+		this.summaryPanel.Controls.Add(this.printPaperSizeButton);
+		this.summaryPanel.Controls.Add(this.repeatLastSaleButton);
+		this.summaryPanel.Controls.Add(this.cashRegistersButton);
 		this.summaryPanel.Controls.Add(this.logoPicture);
-		this.summaryPanel.Controls.Add(this.undoButton);
-		this.summaryPanel.Controls.Add(this.zoomButton);
-		this.summaryPanel.Controls.Add(this.prevPageButton);
-		this.summaryPanel.Controls.Add(this.cancelButton);
-		this.summaryPanel.Controls.Add(this.applyButton);
-		this.summaryPanel.Controls.Add(this.exportButton);
-		this.summaryPanel.Controls.Add(this.closeButton);
-		this.summaryPanel.Controls.Add(this.removeButton);
-		this.summaryPanel.Controls.Add(this.printButton);
-		this.summaryPanel.Controls.Add(this.addButton);
+		this.summaryPanel.Controls.Add(this.importFromWarehouseButton);
+		this.summaryPanel.Controls.Add(this.priceTagsButton);
+		this.summaryPanel.Controls.Add(this.photoPanelButton);
+		this.summaryPanel.Controls.Add(this.priceViewButton);
+		this.summaryPanel.Controls.Add(this.fixedDiscountButton);
+		this.summaryPanel.Controls.Add(this.deleteRowButton);
+		this.summaryPanel.Controls.Add(this.editQtyButton);
+		this.summaryPanel.Controls.Add(this.printLastReceiptButton);
+		this.summaryPanel.Controls.Add(this.payButton);
+		this.summaryPanel.Controls.Add(this.deleteAllButton);
 		this.summaryPanel.Dock = global::System.Windows.Forms.DockStyle.Top;
 		this.summaryPanel.Location = new global::System.Drawing.Point(0, 0);
 		this.summaryPanel.Name = global::StringTable.sj(137664921);
 		this.summaryPanel.Size = new global::System.Drawing.Size(917, 38);
 		this.summaryPanel.TabIndex = 3;
-		this.exportAllButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
-		this.exportAllButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
-		this.exportAllButton.Appearance.ForeColor = global::System.Drawing.Color.White;
-		this.exportAllButton.Appearance.Options.UseBackColor = true;
-		this.exportAllButton.Appearance.Options.UseBorderColor = true;
-		this.exportAllButton.Appearance.Options.UseForeColor = true;
-		this.exportAllButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-		this.exportAllButton.Location = new global::System.Drawing.Point(409, 8);
-		this.exportAllButton.Name = global::StringTable.sj(137634501);
-		this.exportAllButton.Size = new global::System.Drawing.Size(42, 23);
-		this.exportAllButton.TabIndex = 56;
-		this.exportAllButton.Text = global::StringTable.sj(137634356);
-		// exportAllButton starts hidden, so ProcessOrderDialog can be reached from it only after
+		this.eJorButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.eJorButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.eJorButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.eJorButton.Appearance.Options.UseBackColor = true;
+		this.eJorButton.Appearance.Options.UseBorderColor = true;
+		this.eJorButton.Appearance.Options.UseForeColor = true;
+		this.eJorButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.eJorButton.Location = new global::System.Drawing.Point(409, 8);
+		this.eJorButton.Name = global::StringTable.sj(137634501);
+		this.eJorButton.Size = new global::System.Drawing.Size(42, 23);
+		this.eJorButton.TabIndex = 56;
+		this.eJorButton.Text = global::StringTable.sj(137634356);
+		// eJorButton starts hidden, so ProcessOrderDialog can be reached from it only after
 		// code shows the button.
-		this.exportAllButton.Visible = false;
-		this.exportAllButton.Click += new global::System.EventHandler(this.ProcessOrderDialog);
-		// The right-anchored toolbar buttons are 24 px wide and spaced every 27 px: scanButton at
-		// 639, importButton 666, undoButton 693, zoomButton 720, prevPageButton 747 and
-		// cancelButton 774. logoPicture then runs from 805 to 910, 7 px short of 917. Anchoring
-		// keeps this group against the right edge when the window maximizes, while addButton
-		// through exportAllButton have no anchor and stay at the left.
-		this.importButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
-		this.importButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
-		this.importButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
-		this.importButton.Appearance.ForeColor = global::System.Drawing.Color.White;
-		this.importButton.Appearance.Options.UseBackColor = true;
-		this.importButton.Appearance.Options.UseBorderColor = true;
-		this.importButton.Appearance.Options.UseForeColor = true;
-		this.importButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-		this.importButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleLeft;
-		this.importButton.Location = new global::System.Drawing.Point(666, 8);
-		this.importButton.Name = global::StringTable.sj(137634341);
-		this.importButton.Size = new global::System.Drawing.Size(24, 23);
-		this.importButton.TabIndex = 55;
-		this.importButton.ToolTip = global::StringTable.sj(137634333);
-		this.importButton.Click += new global::System.EventHandler(this.PrintWithPaperSize);
-		this.historyButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
-		this.historyButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
-		this.historyButton.Appearance.ForeColor = global::System.Drawing.Color.White;
-		this.historyButton.Appearance.Options.UseBackColor = true;
-		this.historyButton.Appearance.Options.UseBorderColor = true;
-		this.historyButton.Appearance.Options.UseForeColor = true;
-		this.historyButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-		this.historyButton.Location = new global::System.Drawing.Point(355, 8);
-		this.historyButton.Name = global::StringTable.sj(137634380);
-		this.historyButton.Size = new global::System.Drawing.Size(24, 23);
-		this.historyButton.TabIndex = 54;
-		this.historyButton.Text = global::StringTable.sj(137635233);
-		this.historyButton.ToolTip = global::StringTable.sj(137635241);
-		this.historyButton.Click += new global::System.EventHandler(this.RepeatLastSale);
-		this.scanButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
-		this.scanButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
-		this.scanButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
-		this.scanButton.Appearance.ForeColor = global::System.Drawing.Color.White;
-		this.scanButton.Appearance.Options.UseBackColor = true;
-		this.scanButton.Appearance.Options.UseBorderColor = true;
-		this.scanButton.Appearance.Options.UseForeColor = true;
-		this.scanButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-		this.scanButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleLeft;
-		this.scanButton.Location = new global::System.Drawing.Point(639, 8);
-		this.scanButton.Name = global::StringTable.sj(137635274);
-		this.scanButton.Size = new global::System.Drawing.Size(24, 23);
-		this.scanButton.TabIndex = 52;
-		this.scanButton.ToolTip = global::StringTable.sj(137635129);
-		// scanButton starts hidden, so OpenCashRegistersClick can be reached from it only after code
+		this.eJorButton.Visible = false;
+		this.eJorButton.Click += new global::System.EventHandler(this.ProcessOrderDialog);
+		// The right-anchored toolbar buttons are 24 px wide and spaced every 27 px: cashRegistersButton at
+		// 639, printPaperSizeButton 666, importFromWarehouseButton 693, priceTagsButton 720, photoPanelButton 747 and
+		// priceViewButton 774. logoPicture then runs from 805 to 910, 7 px short of 917. Anchoring
+		// keeps this group against the right edge when the window maximizes, while deleteAllButton
+		// through eJorButton have no anchor and stay at the left.
+		this.printPaperSizeButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.printPaperSizeButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.printPaperSizeButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.printPaperSizeButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.printPaperSizeButton.Appearance.Options.UseBackColor = true;
+		this.printPaperSizeButton.Appearance.Options.UseBorderColor = true;
+		this.printPaperSizeButton.Appearance.Options.UseForeColor = true;
+		this.printPaperSizeButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.printPaperSizeButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleLeft;
+		this.printPaperSizeButton.Location = new global::System.Drawing.Point(666, 8);
+		this.printPaperSizeButton.Name = global::StringTable.sj(137634341);
+		this.printPaperSizeButton.Size = new global::System.Drawing.Size(24, 23);
+		this.printPaperSizeButton.TabIndex = 55;
+		this.printPaperSizeButton.ToolTip = global::StringTable.sj(137634333);
+		this.printPaperSizeButton.Click += new global::System.EventHandler(this.PrintWithPaperSize);
+		this.repeatLastSaleButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.repeatLastSaleButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.repeatLastSaleButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.repeatLastSaleButton.Appearance.Options.UseBackColor = true;
+		this.repeatLastSaleButton.Appearance.Options.UseBorderColor = true;
+		this.repeatLastSaleButton.Appearance.Options.UseForeColor = true;
+		this.repeatLastSaleButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.repeatLastSaleButton.Location = new global::System.Drawing.Point(355, 8);
+		this.repeatLastSaleButton.Name = global::StringTable.sj(137634380);
+		this.repeatLastSaleButton.Size = new global::System.Drawing.Size(24, 23);
+		this.repeatLastSaleButton.TabIndex = 54;
+		this.repeatLastSaleButton.Text = global::StringTable.sj(137635233);
+		this.repeatLastSaleButton.ToolTip = global::StringTable.sj(137635241);
+		this.repeatLastSaleButton.Click += new global::System.EventHandler(this.RepeatLastSale);
+		this.cashRegistersButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.cashRegistersButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.cashRegistersButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.cashRegistersButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.cashRegistersButton.Appearance.Options.UseBackColor = true;
+		this.cashRegistersButton.Appearance.Options.UseBorderColor = true;
+		this.cashRegistersButton.Appearance.Options.UseForeColor = true;
+		this.cashRegistersButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.cashRegistersButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleLeft;
+		this.cashRegistersButton.Location = new global::System.Drawing.Point(639, 8);
+		this.cashRegistersButton.Name = global::StringTable.sj(137635274);
+		this.cashRegistersButton.Size = new global::System.Drawing.Size(24, 23);
+		this.cashRegistersButton.TabIndex = 52;
+		this.cashRegistersButton.ToolTip = global::StringTable.sj(137635129);
+		// cashRegistersButton starts hidden, so OpenCashRegistersClick can be reached from it only after code
 		// shows the button.
-		this.scanButton.Visible = false;
-		this.scanButton.Click += new global::System.EventHandler(this.OpenCashRegistersClick);
+		this.cashRegistersButton.Visible = false;
+		this.cashRegistersButton.Click += new global::System.EventHandler(this.OpenCashRegistersClick);
 		this.logoPicture.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
 		this.logoPicture.Cursor = global::System.Windows.Forms.Cursors.Hand;
 		this.logoPicture.Location = new global::System.Drawing.Point(805, 7);
@@ -2206,152 +2206,152 @@ public sealed partial class MainForm : FormPlugin
 		// MouseHover fires once per entry, after the system hover delay, not continuously. It is
 		// paired with the MouseLeave handler above.
 		this.logoPicture.MouseHover += new global::System.EventHandler(this.ShowPhotoBorder);
-		this.undoButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
-		this.undoButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
-		this.undoButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
-		this.undoButton.Appearance.ForeColor = global::System.Drawing.Color.White;
-		this.undoButton.Appearance.Options.UseBackColor = true;
-		this.undoButton.Appearance.Options.UseBorderColor = true;
-		this.undoButton.Appearance.Options.UseForeColor = true;
-		this.undoButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-		this.undoButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleCenter;
-		this.undoButton.Location = new global::System.Drawing.Point(693, 8);
-		this.undoButton.Name = global::StringTable.sj(137635084);
-		this.undoButton.Size = new global::System.Drawing.Size(24, 23);
-		this.undoButton.TabIndex = 50;
-		this.undoButton.ToolTip = global::StringTable.sj(137635194);
-		this.undoButton.Click += new global::System.EventHandler(this.ImportFromWarehouse);
-		this.zoomButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
-		this.zoomButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
-		this.zoomButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
-		this.zoomButton.Appearance.ForeColor = global::System.Drawing.Color.White;
-		this.zoomButton.Appearance.Options.UseBackColor = true;
-		this.zoomButton.Appearance.Options.UseBorderColor = true;
-		this.zoomButton.Appearance.Options.UseForeColor = true;
-		this.zoomButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-		this.zoomButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleCenter;
-		this.zoomButton.Location = new global::System.Drawing.Point(720, 8);
-		this.zoomButton.Name = global::StringTable.sj(137635149);
-		this.zoomButton.Size = new global::System.Drawing.Size(24, 23);
-		this.zoomButton.TabIndex = 49;
-		this.zoomButton.Text = global::StringTable.sj(137635002);
-		this.zoomButton.ToolTip = global::StringTable.sj(137634977);
-		this.zoomButton.Click += new global::System.EventHandler(this.PrintPriceTags);
-		this.prevPageButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
-		this.prevPageButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
-		this.prevPageButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
-		this.prevPageButton.Appearance.ForeColor = global::System.Drawing.Color.White;
-		this.prevPageButton.Appearance.Options.UseBackColor = true;
-		this.prevPageButton.Appearance.Options.UseBorderColor = true;
-		this.prevPageButton.Appearance.Options.UseForeColor = true;
-		this.prevPageButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-		this.prevPageButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleLeft;
-		this.prevPageButton.Location = new global::System.Drawing.Point(747, 8);
-		this.prevPageButton.Name = global::StringTable.sj(137635056);
-		this.prevPageButton.Size = new global::System.Drawing.Size(24, 23);
-		this.prevPageButton.TabIndex = 47;
-		this.prevPageButton.ToolTip = global::StringTable.sj(137635027);
-		this.prevPageButton.Click += new global::System.EventHandler(this.ToggleProductPhotoPanel);
-		this.cancelButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
-		this.cancelButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
-		this.cancelButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
-		this.cancelButton.Appearance.ForeColor = global::System.Drawing.Color.White;
-		this.cancelButton.Appearance.Options.UseBackColor = true;
-		this.cancelButton.Appearance.Options.UseBorderColor = true;
-		this.cancelButton.Appearance.Options.UseForeColor = true;
-		this.cancelButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-		this.cancelButton.Location = new global::System.Drawing.Point(774, 8);
-		this.cancelButton.Name = global::StringTable.sj(137634816);
-		this.cancelButton.Size = new global::System.Drawing.Size(24, 23);
-		this.cancelButton.TabIndex = 46;
-		this.cancelButton.Text = global::StringTable.sj(137637945);
-		this.cancelButton.ToolTip = global::StringTable.sj(137634943);
-		this.cancelButton.Click += new global::System.EventHandler(this.ShowPriceView);
-		this.applyButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
-		this.applyButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
-		this.applyButton.Appearance.ForeColor = global::System.Drawing.Color.White;
-		this.applyButton.Appearance.Options.UseBackColor = true;
-		this.applyButton.Appearance.Options.UseBorderColor = true;
-		this.applyButton.Appearance.Options.UseForeColor = true;
-		this.applyButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-		this.applyButton.Location = new global::System.Drawing.Point(382, 8);
-		this.applyButton.Name = global::StringTable.sj(137634888);
-		this.applyButton.Size = new global::System.Drawing.Size(24, 23);
-		this.applyButton.TabIndex = 39;
-		this.applyButton.Text = global::StringTable.sj(137635768);
-		this.applyButton.ToolTip = global::StringTable.sj(137635759);
-		this.applyButton.Click += new global::System.EventHandler(this.ApplyFixedDiscount);
-		this.exportButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
-		this.exportButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
-		this.exportButton.Appearance.ForeColor = global::System.Drawing.Color.White;
-		this.exportButton.Appearance.Options.UseBackColor = true;
-		this.exportButton.Appearance.Options.UseBorderColor = true;
-		this.exportButton.Appearance.Options.UseForeColor = true;
-		this.exportButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-		this.exportButton.Location = new global::System.Drawing.Point(242, 8);
-		this.exportButton.Name = global::StringTable.sj(137635604);
-		this.exportButton.Size = new global::System.Drawing.Size(24, 23);
-		this.exportButton.TabIndex = 32;
-		this.exportButton.Text = global::StringTable.sj(137635589);
-		this.exportButton.ToolTip = global::StringTable.sj(137635596);
-		this.exportButton.Click += new global::System.EventHandler(this.DeleteFocusedRowClick);
-		this.closeButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
-		this.closeButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
-		this.closeButton.Appearance.ForeColor = global::System.Drawing.Color.White;
-		this.closeButton.Appearance.Options.UseBackColor = true;
-		this.closeButton.Appearance.Options.UseBorderColor = true;
-		this.closeButton.Appearance.Options.UseForeColor = true;
-		this.closeButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-		this.closeButton.Location = new global::System.Drawing.Point(143, 8);
-		this.closeButton.Name = global::StringTable.sj(137635657);
-		this.closeButton.Size = new global::System.Drawing.Size(96, 23);
-		this.closeButton.TabIndex = 31;
-		this.closeButton.Text = global::StringTable.sj(137635513);
-		this.closeButton.ToolTip = global::StringTable.sj(137635480);
-		this.closeButton.Click += new global::System.EventHandler(this.EditFocusedRowQtyClick);
-		this.removeButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
-		this.removeButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
-		this.removeButton.Appearance.ForeColor = global::System.Drawing.Color.White;
-		this.removeButton.Appearance.Options.UseBackColor = true;
-		this.removeButton.Appearance.Options.UseBorderColor = true;
-		this.removeButton.Appearance.Options.UseForeColor = true;
-		this.removeButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-		this.removeButton.Location = new global::System.Drawing.Point(269, 8);
-		this.removeButton.Name = global::StringTable.sj(137635531);
-		this.removeButton.Size = new global::System.Drawing.Size(83, 23);
-		this.removeButton.TabIndex = 29;
-		this.removeButton.Text = global::StringTable.sj(137635385);
-		this.removeButton.ToolTip = global::StringTable.sj(137635356);
-		this.removeButton.Click += new global::System.EventHandler(this.PrintLastReceipt);
-		this.printButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
-		this.printButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
-		this.printButton.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137664987), 8.25f, global::System.Drawing.FontStyle.Bold);
-		this.printButton.Appearance.ForeColor = global::System.Drawing.Color.White;
-		this.printButton.Appearance.Options.UseBackColor = true;
-		this.printButton.Appearance.Options.UseBorderColor = true;
-		this.printButton.Appearance.Options.UseFont = true;
-		this.printButton.Appearance.Options.UseForeColor = true;
-		this.printButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-		this.printButton.Location = new global::System.Drawing.Point(60, 8);
-		this.printButton.Name = global::StringTable.sj(137635435);
-		this.printButton.Size = new global::System.Drawing.Size(80, 23);
-		this.printButton.TabIndex = 28;
-		this.printButton.Text = global::StringTable.sj(137635420);
-		this.printButton.ToolTip = global::StringTable.sj(137648561);
-		this.printButton.Click += new global::System.EventHandler(this.ConfirmReceipt);
-		this.addButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
-		this.addButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
-		this.addButton.Appearance.ForeColor = global::System.Drawing.Color.White;
-		this.addButton.Appearance.Options.UseBackColor = true;
-		this.addButton.Appearance.Options.UseBorderColor = true;
-		this.addButton.Appearance.Options.UseForeColor = true;
-		this.addButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-		this.addButton.Location = new global::System.Drawing.Point(8, 8);
-		this.addButton.Name = global::StringTable.sj(137648514);
-		this.addButton.Size = new global::System.Drawing.Size(49, 23);
-		this.addButton.TabIndex = 27;
-		this.addButton.Text = global::StringTable.sj(137648628);
-		this.addButton.Click += new global::System.EventHandler(this.DeleteAllRows);
+		this.importFromWarehouseButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.importFromWarehouseButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.importFromWarehouseButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.importFromWarehouseButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.importFromWarehouseButton.Appearance.Options.UseBackColor = true;
+		this.importFromWarehouseButton.Appearance.Options.UseBorderColor = true;
+		this.importFromWarehouseButton.Appearance.Options.UseForeColor = true;
+		this.importFromWarehouseButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.importFromWarehouseButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleCenter;
+		this.importFromWarehouseButton.Location = new global::System.Drawing.Point(693, 8);
+		this.importFromWarehouseButton.Name = global::StringTable.sj(137635084);
+		this.importFromWarehouseButton.Size = new global::System.Drawing.Size(24, 23);
+		this.importFromWarehouseButton.TabIndex = 50;
+		this.importFromWarehouseButton.ToolTip = global::StringTable.sj(137635194);
+		this.importFromWarehouseButton.Click += new global::System.EventHandler(this.ImportFromWarehouse);
+		this.priceTagsButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.priceTagsButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.priceTagsButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.priceTagsButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.priceTagsButton.Appearance.Options.UseBackColor = true;
+		this.priceTagsButton.Appearance.Options.UseBorderColor = true;
+		this.priceTagsButton.Appearance.Options.UseForeColor = true;
+		this.priceTagsButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.priceTagsButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleCenter;
+		this.priceTagsButton.Location = new global::System.Drawing.Point(720, 8);
+		this.priceTagsButton.Name = global::StringTable.sj(137635149);
+		this.priceTagsButton.Size = new global::System.Drawing.Size(24, 23);
+		this.priceTagsButton.TabIndex = 49;
+		this.priceTagsButton.Text = global::StringTable.sj(137635002);
+		this.priceTagsButton.ToolTip = global::StringTable.sj(137634977);
+		this.priceTagsButton.Click += new global::System.EventHandler(this.PrintPriceTags);
+		this.photoPanelButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.photoPanelButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.photoPanelButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.photoPanelButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.photoPanelButton.Appearance.Options.UseBackColor = true;
+		this.photoPanelButton.Appearance.Options.UseBorderColor = true;
+		this.photoPanelButton.Appearance.Options.UseForeColor = true;
+		this.photoPanelButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.photoPanelButton.ImageLocation = global::DevExpress.XtraEditors.ImageLocation.MiddleLeft;
+		this.photoPanelButton.Location = new global::System.Drawing.Point(747, 8);
+		this.photoPanelButton.Name = global::StringTable.sj(137635056);
+		this.photoPanelButton.Size = new global::System.Drawing.Size(24, 23);
+		this.photoPanelButton.TabIndex = 47;
+		this.photoPanelButton.ToolTip = global::StringTable.sj(137635027);
+		this.photoPanelButton.Click += new global::System.EventHandler(this.ToggleProductPhotoPanel);
+		this.priceViewButton.Anchor = (global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right);
+		this.priceViewButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.priceViewButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.priceViewButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.priceViewButton.Appearance.Options.UseBackColor = true;
+		this.priceViewButton.Appearance.Options.UseBorderColor = true;
+		this.priceViewButton.Appearance.Options.UseForeColor = true;
+		this.priceViewButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.priceViewButton.Location = new global::System.Drawing.Point(774, 8);
+		this.priceViewButton.Name = global::StringTable.sj(137634816);
+		this.priceViewButton.Size = new global::System.Drawing.Size(24, 23);
+		this.priceViewButton.TabIndex = 46;
+		this.priceViewButton.Text = global::StringTable.sj(137637945);
+		this.priceViewButton.ToolTip = global::StringTable.sj(137634943);
+		this.priceViewButton.Click += new global::System.EventHandler(this.ShowPriceView);
+		this.fixedDiscountButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.fixedDiscountButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.fixedDiscountButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.fixedDiscountButton.Appearance.Options.UseBackColor = true;
+		this.fixedDiscountButton.Appearance.Options.UseBorderColor = true;
+		this.fixedDiscountButton.Appearance.Options.UseForeColor = true;
+		this.fixedDiscountButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.fixedDiscountButton.Location = new global::System.Drawing.Point(382, 8);
+		this.fixedDiscountButton.Name = global::StringTable.sj(137634888);
+		this.fixedDiscountButton.Size = new global::System.Drawing.Size(24, 23);
+		this.fixedDiscountButton.TabIndex = 39;
+		this.fixedDiscountButton.Text = global::StringTable.sj(137635768);
+		this.fixedDiscountButton.ToolTip = global::StringTable.sj(137635759);
+		this.fixedDiscountButton.Click += new global::System.EventHandler(this.ApplyFixedDiscount);
+		this.deleteRowButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.deleteRowButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.deleteRowButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.deleteRowButton.Appearance.Options.UseBackColor = true;
+		this.deleteRowButton.Appearance.Options.UseBorderColor = true;
+		this.deleteRowButton.Appearance.Options.UseForeColor = true;
+		this.deleteRowButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.deleteRowButton.Location = new global::System.Drawing.Point(242, 8);
+		this.deleteRowButton.Name = global::StringTable.sj(137635604);
+		this.deleteRowButton.Size = new global::System.Drawing.Size(24, 23);
+		this.deleteRowButton.TabIndex = 32;
+		this.deleteRowButton.Text = global::StringTable.sj(137635589);
+		this.deleteRowButton.ToolTip = global::StringTable.sj(137635596);
+		this.deleteRowButton.Click += new global::System.EventHandler(this.DeleteFocusedRowClick);
+		this.editQtyButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.editQtyButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.editQtyButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.editQtyButton.Appearance.Options.UseBackColor = true;
+		this.editQtyButton.Appearance.Options.UseBorderColor = true;
+		this.editQtyButton.Appearance.Options.UseForeColor = true;
+		this.editQtyButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.editQtyButton.Location = new global::System.Drawing.Point(143, 8);
+		this.editQtyButton.Name = global::StringTable.sj(137635657);
+		this.editQtyButton.Size = new global::System.Drawing.Size(96, 23);
+		this.editQtyButton.TabIndex = 31;
+		this.editQtyButton.Text = global::StringTable.sj(137635513);
+		this.editQtyButton.ToolTip = global::StringTable.sj(137635480);
+		this.editQtyButton.Click += new global::System.EventHandler(this.EditFocusedRowQtyClick);
+		this.printLastReceiptButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.printLastReceiptButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.printLastReceiptButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.printLastReceiptButton.Appearance.Options.UseBackColor = true;
+		this.printLastReceiptButton.Appearance.Options.UseBorderColor = true;
+		this.printLastReceiptButton.Appearance.Options.UseForeColor = true;
+		this.printLastReceiptButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.printLastReceiptButton.Location = new global::System.Drawing.Point(269, 8);
+		this.printLastReceiptButton.Name = global::StringTable.sj(137635531);
+		this.printLastReceiptButton.Size = new global::System.Drawing.Size(83, 23);
+		this.printLastReceiptButton.TabIndex = 29;
+		this.printLastReceiptButton.Text = global::StringTable.sj(137635385);
+		this.printLastReceiptButton.ToolTip = global::StringTable.sj(137635356);
+		this.printLastReceiptButton.Click += new global::System.EventHandler(this.PrintLastReceipt);
+		this.payButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.payButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.payButton.Appearance.Font = new global::System.Drawing.Font(global::StringTable.sj(137664987), 8.25f, global::System.Drawing.FontStyle.Bold);
+		this.payButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.payButton.Appearance.Options.UseBackColor = true;
+		this.payButton.Appearance.Options.UseBorderColor = true;
+		this.payButton.Appearance.Options.UseFont = true;
+		this.payButton.Appearance.Options.UseForeColor = true;
+		this.payButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.payButton.Location = new global::System.Drawing.Point(60, 8);
+		this.payButton.Name = global::StringTable.sj(137635435);
+		this.payButton.Size = new global::System.Drawing.Size(80, 23);
+		this.payButton.TabIndex = 28;
+		this.payButton.Text = global::StringTable.sj(137635420);
+		this.payButton.ToolTip = global::StringTable.sj(137648561);
+		this.payButton.Click += new global::System.EventHandler(this.ConfirmReceipt);
+		this.deleteAllButton.Appearance.BackColor = global::System.Drawing.Color.SteelBlue;
+		this.deleteAllButton.Appearance.BorderColor = global::System.Drawing.Color.SteelBlue;
+		this.deleteAllButton.Appearance.ForeColor = global::System.Drawing.Color.White;
+		this.deleteAllButton.Appearance.Options.UseBackColor = true;
+		this.deleteAllButton.Appearance.Options.UseBorderColor = true;
+		this.deleteAllButton.Appearance.Options.UseForeColor = true;
+		this.deleteAllButton.ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+		this.deleteAllButton.Location = new global::System.Drawing.Point(8, 8);
+		this.deleteAllButton.Name = global::StringTable.sj(137648514);
+		this.deleteAllButton.Size = new global::System.Drawing.Size(49, 23);
+		this.deleteAllButton.TabIndex = 27;
+		this.deleteAllButton.Text = global::StringTable.sj(137648628);
+		this.deleteAllButton.Click += new global::System.EventHandler(this.DeleteAllRows);
 		this.importFileDialog.DefaultExt = global::StringTable.sj(137648613);
 		// DefaultExt is added to a typed file name that has no extension, because AddExtension
 		// keeps its default of true. Neither dialog is created with the components container.
@@ -2374,111 +2374,111 @@ public sealed partial class MainForm : FormPlugin
 		this.contextMenu.ImageScalingSize = new global::System.Drawing.Size(20, 20);
 		this.contextMenu.Items.AddRange(new global::System.Windows.Forms.ToolStripItem[]
 		{
-			this.contextCopyItem,
-			this.contextPasteItem,
-			this.contextDeleteItem,
-			this.contextEditItem,
+			this.focusBarcodeMenuItem,
+			this.focusNameMenuItem,
+			this.printLastReceiptMenuItem,
+			this.confirmReceiptMenuItem,
 			this.contextSeparator1,
-			this.contextSelectItem,
-			this.contextRefreshItem,
-			this.totalsSeparator,
-			this.totalsMenuItem,
-			this.sortDescMenuItem,
-			this.resetLayoutMenuItem,
-			this.helpMenuItem,
-			this.vatMenuItem,
-			this.themeMenuItem,
-			this.logMenuItem,
-			this.zoomInMenuItem,
-			this.historyMenuItem
+			this.editQtyMenuItem,
+			this.deleteRowMenuItem,
+			this.contextSeparator2,
+			this.fixedDiscountMenuItem,
+			this.printWithoutVatMenuItem,
+			this.documentEditorMenuItem,
+			this.priceViewMenuItem,
+			this.printInvoiceMenuItem,
+			this.printCashReceiptMenuItem,
+			this.quantityDialogMenuItem,
+			this.printPriceTagsMenuItem,
+			this.repeatLastSaleMenuItem
 		});
 		this.contextMenu.Name = global::StringTable.sj(137648500);
 		this.contextMenu.Size = new global::System.Drawing.Size(368, 346);
-		this.contextCopyItem.Name = global::StringTable.sj(137648492);
-		this.contextCopyItem.ShortcutKeys = global::System.Windows.Forms.Keys.F4;
-		this.contextCopyItem.Size = new global::System.Drawing.Size(367, 22);
-		this.contextCopyItem.Text = global::StringTable.sj(137648453);
-		this.contextCopyItem.Click += new global::System.EventHandler(this.FocusBarcodeField);
-		this.contextPasteItem.Name = global::StringTable.sj(137648292);
-		this.contextPasteItem.ShortcutKeys = global::System.Windows.Forms.Keys.F5;
-		this.contextPasteItem.Size = new global::System.Drawing.Size(367, 22);
-		this.contextPasteItem.Text = global::StringTable.sj(137648281);
-		this.contextPasteItem.Click += new global::System.EventHandler(this.FocusNameField);
-		this.contextDeleteItem.Name = global::StringTable.sj(137648366);
-		// F12 here and F11 on sortDescMenuItem show the same text id, which removeButton also uses
+		this.focusBarcodeMenuItem.Name = global::StringTable.sj(137648492);
+		this.focusBarcodeMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F4;
+		this.focusBarcodeMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.focusBarcodeMenuItem.Text = global::StringTable.sj(137648453);
+		this.focusBarcodeMenuItem.Click += new global::System.EventHandler(this.FocusBarcodeField);
+		this.focusNameMenuItem.Name = global::StringTable.sj(137648292);
+		this.focusNameMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F5;
+		this.focusNameMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.focusNameMenuItem.Text = global::StringTable.sj(137648281);
+		this.focusNameMenuItem.Click += new global::System.EventHandler(this.FocusNameField);
+		this.printLastReceiptMenuItem.Name = global::StringTable.sj(137648366);
+		// F12 here and F11 on printWithoutVatMenuItem show the same text id, which printLastReceiptButton also uses
 		// as its tooltip. The two items still run different handlers.
-		this.contextDeleteItem.ShortcutKeys = global::System.Windows.Forms.Keys.F12;
-		this.contextDeleteItem.Size = new global::System.Drawing.Size(367, 22);
-		this.contextDeleteItem.Text = global::StringTable.sj(137635356);
-		this.contextDeleteItem.Click += new global::System.EventHandler(this.PrintLastReceiptClick);
-		this.contextEditItem.Name = global::StringTable.sj(137648347);
-		this.contextEditItem.ShortcutKeys = global::System.Windows.Forms.Keys.F2;
-		this.contextEditItem.Size = new global::System.Drawing.Size(367, 22);
-		this.contextEditItem.Text = global::StringTable.sj(137648331);
-		this.contextEditItem.Click += new global::System.EventHandler(this.ConfirmReceiptClick);
+		this.printLastReceiptMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F12;
+		this.printLastReceiptMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.printLastReceiptMenuItem.Text = global::StringTable.sj(137635356);
+		this.printLastReceiptMenuItem.Click += new global::System.EventHandler(this.PrintLastReceiptClick);
+		this.confirmReceiptMenuItem.Name = global::StringTable.sj(137648347);
+		this.confirmReceiptMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F2;
+		this.confirmReceiptMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.confirmReceiptMenuItem.Text = global::StringTable.sj(137648331);
+		this.confirmReceiptMenuItem.Click += new global::System.EventHandler(this.ConfirmReceiptClick);
 		this.contextSeparator1.Name = global::StringTable.sj(137648170);
 		this.contextSeparator1.Size = new global::System.Drawing.Size(364, 6);
-		this.contextSelectItem.Name = global::StringTable.sj(137648128);
-		this.contextSelectItem.ShortcutKeys = global::System.Windows.Forms.Keys.F7;
-		this.contextSelectItem.Size = new global::System.Drawing.Size(367, 22);
-		this.contextSelectItem.Text = global::StringTable.sj(137648255);
-		this.contextSelectItem.Click += new global::System.EventHandler(this.EditFocusedRowQty);
-		this.contextRefreshItem.Name = global::StringTable.sj(137648214);
-		this.contextRefreshItem.ShortcutKeys = global::System.Windows.Forms.Keys.F8;
-		this.contextRefreshItem.Size = new global::System.Drawing.Size(367, 22);
-		this.contextRefreshItem.Text = global::StringTable.sj(137648198);
-		this.contextRefreshItem.Click += new global::System.EventHandler(this.DeleteFocusedRow);
-		this.totalsSeparator.Name = global::StringTable.sj(137649077);
-		this.totalsSeparator.Size = new global::System.Drawing.Size(364, 6);
-		this.totalsMenuItem.Name = global::StringTable.sj(137649067);
-		this.totalsMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F6;
-		this.totalsMenuItem.Size = new global::System.Drawing.Size(367, 22);
-		this.totalsMenuItem.Text = global::StringTable.sj(137649050);
-		this.totalsMenuItem.Click += new global::System.EventHandler(this.ApplyFixedDiscountClick);
-		this.sortDescMenuItem.Name = global::StringTable.sj(137648953);
-		this.sortDescMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F11;
-		this.sortDescMenuItem.Size = new global::System.Drawing.Size(367, 22);
-		this.sortDescMenuItem.Text = global::StringTable.sj(137635356);
-		this.sortDescMenuItem.Click += new global::System.EventHandler(this.PrintReceiptWithoutVat);
-		this.resetLayoutMenuItem.Name = global::StringTable.sj(137648915);
-		this.resetLayoutMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F10;
-		this.resetLayoutMenuItem.Size = new global::System.Drawing.Size(367, 22);
-		this.resetLayoutMenuItem.Text = global::StringTable.sj(137648908);
-		this.resetLayoutMenuItem.Click += new global::System.EventHandler(this.OpenDocumentEditorClick);
-		this.helpMenuItem.Name = global::StringTable.sj(137648977);
-		this.helpMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F9;
-		this.helpMenuItem.Size = new global::System.Drawing.Size(367, 22);
-		this.helpMenuItem.Text = global::StringTable.sj(137648975);
-		this.helpMenuItem.Click += new global::System.EventHandler(this.ShowPriceViewClick);
-		this.vatMenuItem.Name = global::StringTable.sj(137648806);
+		this.editQtyMenuItem.Name = global::StringTable.sj(137648128);
+		this.editQtyMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F7;
+		this.editQtyMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.editQtyMenuItem.Text = global::StringTable.sj(137648255);
+		this.editQtyMenuItem.Click += new global::System.EventHandler(this.EditFocusedRowQty);
+		this.deleteRowMenuItem.Name = global::StringTable.sj(137648214);
+		this.deleteRowMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F8;
+		this.deleteRowMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.deleteRowMenuItem.Text = global::StringTable.sj(137648198);
+		this.deleteRowMenuItem.Click += new global::System.EventHandler(this.DeleteFocusedRow);
+		this.contextSeparator2.Name = global::StringTable.sj(137649077);
+		this.contextSeparator2.Size = new global::System.Drawing.Size(364, 6);
+		this.fixedDiscountMenuItem.Name = global::StringTable.sj(137649067);
+		this.fixedDiscountMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F6;
+		this.fixedDiscountMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.fixedDiscountMenuItem.Text = global::StringTable.sj(137649050);
+		this.fixedDiscountMenuItem.Click += new global::System.EventHandler(this.ApplyFixedDiscountClick);
+		this.printWithoutVatMenuItem.Name = global::StringTable.sj(137648953);
+		this.printWithoutVatMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F11;
+		this.printWithoutVatMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.printWithoutVatMenuItem.Text = global::StringTable.sj(137635356);
+		this.printWithoutVatMenuItem.Click += new global::System.EventHandler(this.PrintReceiptWithoutVat);
+		this.documentEditorMenuItem.Name = global::StringTable.sj(137648915);
+		this.documentEditorMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F10;
+		this.documentEditorMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.documentEditorMenuItem.Text = global::StringTable.sj(137648908);
+		this.documentEditorMenuItem.Click += new global::System.EventHandler(this.OpenDocumentEditorClick);
+		this.priceViewMenuItem.Name = global::StringTable.sj(137648977);
+		this.priceViewMenuItem.ShortcutKeys = global::System.Windows.Forms.Keys.F9;
+		this.priceViewMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.priceViewMenuItem.Text = global::StringTable.sj(137648975);
+		this.priceViewMenuItem.Click += new global::System.EventHandler(this.ShowPriceViewClick);
+		this.printInvoiceMenuItem.Name = global::StringTable.sj(137648806);
 		// Keys.D2 is the 2 on the main key row. Ctrl with keypad 2 sends Keys.NumPad2 and does not
 		// match. The same holds for D3, D4 and D5 below.
-		this.vatMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.Control | global::System.Windows.Forms.Keys.D2);
-		this.vatMenuItem.Size = new global::System.Drawing.Size(367, 22);
-		this.vatMenuItem.Text = global::StringTable.sj(137648784);
-		this.vatMenuItem.Click += new global::System.EventHandler(this.PrintInvoiceClick);
-		this.themeMenuItem.Name = global::StringTable.sj(137648889);
-		this.themeMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.Control | global::System.Windows.Forms.Keys.D3);
-		this.themeMenuItem.Size = new global::System.Drawing.Size(367, 22);
-		this.themeMenuItem.Text = global::StringTable.sj(137648848);
-		this.themeMenuItem.Click += new global::System.EventHandler(this.PrintCashReceiptClick);
-		this.logMenuItem.Name = global::StringTable.sj(137648657);
-		this.logMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.Control | global::System.Windows.Forms.Keys.D4);
-		this.logMenuItem.Size = new global::System.Drawing.Size(367, 22);
-		this.logMenuItem.Text = global::StringTable.sj(137648654);
-		this.logMenuItem.Click += new global::System.EventHandler(this.ShowQuantityDialogClick);
-		this.zoomInMenuItem.Name = global::StringTable.sj(137648723);
-		this.zoomInMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.Control | global::System.Windows.Forms.Keys.D5);
-		this.zoomInMenuItem.Size = new global::System.Drawing.Size(367, 22);
-		this.zoomInMenuItem.Text = global::StringTable.sj(137648719);
-		this.zoomInMenuItem.Click += new global::System.EventHandler(this.PrintPriceTagsClick);
-		this.historyMenuItem.Name = global::StringTable.sj(137649536);
+		this.printInvoiceMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.Control | global::System.Windows.Forms.Keys.D2);
+		this.printInvoiceMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.printInvoiceMenuItem.Text = global::StringTable.sj(137648784);
+		this.printInvoiceMenuItem.Click += new global::System.EventHandler(this.PrintInvoiceClick);
+		this.printCashReceiptMenuItem.Name = global::StringTable.sj(137648889);
+		this.printCashReceiptMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.Control | global::System.Windows.Forms.Keys.D3);
+		this.printCashReceiptMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.printCashReceiptMenuItem.Text = global::StringTable.sj(137648848);
+		this.printCashReceiptMenuItem.Click += new global::System.EventHandler(this.PrintCashReceiptClick);
+		this.quantityDialogMenuItem.Name = global::StringTable.sj(137648657);
+		this.quantityDialogMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.Control | global::System.Windows.Forms.Keys.D4);
+		this.quantityDialogMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.quantityDialogMenuItem.Text = global::StringTable.sj(137648654);
+		this.quantityDialogMenuItem.Click += new global::System.EventHandler(this.ShowQuantityDialogClick);
+		this.printPriceTagsMenuItem.Name = global::StringTable.sj(137648723);
+		this.printPriceTagsMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.Control | global::System.Windows.Forms.Keys.D5);
+		this.printPriceTagsMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.printPriceTagsMenuItem.Text = global::StringTable.sj(137648719);
+		this.printPriceTagsMenuItem.Click += new global::System.EventHandler(this.PrintPriceTagsClick);
+		this.repeatLastSaleMenuItem.Name = global::StringTable.sj(137649536);
 		// Key flags combine by bitwise OR, so their order does not matter: L | Control is the same
 		// value as Control | L, which is Ctrl+L.
-		this.historyMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.L | global::System.Windows.Forms.Keys.Control);
-		this.historyMenuItem.Size = new global::System.Drawing.Size(367, 22);
-		this.historyMenuItem.Text = global::StringTable.sj(137649636);
-		this.historyMenuItem.Click += new global::System.EventHandler(this.RepeatLastSaleClick);
+		this.repeatLastSaleMenuItem.ShortcutKeys = (global::System.Windows.Forms.Keys.L | global::System.Windows.Forms.Keys.Control);
+		this.repeatLastSaleMenuItem.Size = new global::System.Drawing.Size(367, 22);
+		this.repeatLastSaleMenuItem.Text = global::StringTable.sj(137649636);
+		this.repeatLastSaleMenuItem.Click += new global::System.EventHandler(this.RepeatLastSaleClick);
 		// backupWorker and vatSendWorker accept CancelAsync, but that only sets CancellationPending.
 		// BackupDatabaseAndPrune and SendDataInBackground stop only if they check it.
 		// WorkerReportsProgress is false on all three workers, so calling ReportProgress throws
@@ -2490,7 +2490,7 @@ public sealed partial class MainForm : FormPlugin
 		// No Interval is set, so the Windows Forms default of 100 ms applies. That is ten
 		// DispatchJobs calls per second once the timer is started. Like refreshTimer, it starts
 		// stopped and ticks on the UI thread.
-		this.autoSaveTimer.Tick += new global::System.EventHandler(this.DispatchJobs);
+		this.jobTimer.Tick += new global::System.EventHandler(this.DispatchJobs);
 		// With Font scaling, every size and location in this method is relative to a font whose
 		// average character measures 6 x 13. On a system font measuring, for example, 7 x 15,
 		// widths scale by 7/6 and heights by 15/13. The 917 x 534 client size then becomes about
@@ -2548,7 +2548,7 @@ public sealed partial class MainForm : FormPlugin
 		((global::System.ComponentModel.ISupportInitialize)this.quantityEdit.Properties).EndInit();
 		this.buttonPanel.ResumeLayout(false);
 		((global::System.ComponentModel.ISupportInitialize)this.priceEdit.Properties).EndInit();
-		((global::System.ComponentModel.ISupportInitialize)this.totalCostEdit.Properties).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.entryTotalEdit.Properties).EndInit();
 		((global::System.ComponentModel.ISupportInitialize)this.barcodeEdit.Properties).EndInit();
 		((global::System.ComponentModel.ISupportInitialize)this.footerPanel).EndInit();
 		this.footerPanel.ResumeLayout(false);

@@ -709,7 +709,7 @@ public sealed partial class MainForm : FormPlugin
 		gridControl.BackgroundImage = (global::PluginInterface._static.rm.GetObject("BgLogo") as Image);
 		gridControl.BackgroundImageLayout = ImageLayout.Center;
 		MinimizeBox = true;
-		autoSaveTimer.Start();
+		jobTimer.Start();
 		try
 		{
 			// This assignment replaces the process-wide protocol set with TLS 1.2 only.
@@ -731,8 +731,8 @@ public sealed partial class MainForm : FormPlugin
 		FormPlugin.onWriteLog += new TOnWriteLog(LogUserAction);
 		FormPlugin.onReConnectToDB -= new TonReConnectToDB(SetConnection);
 		FormPlugin.onReConnectToDB += new TonReConnectToDB(SetConnection);
-		AdsPanel.AdsPanel.onNDUserPassShowF10 -= new TOnNDUserPassShowF10(EnsureShowButtonVisible);
-		AdsPanel.AdsPanel.onNDUserPassShowF10 += new TOnNDUserPassShowF10(EnsureShowButtonVisible);
+		AdsPanel.AdsPanel.onNDUserPassShowF10 -= new TOnNDUserPassShowF10(EnsureDocumentEditorButtonVisible);
+		AdsPanel.AdsPanel.onNDUserPassShowF10 += new TOnNDUserPassShowF10(EnsureDocumentEditorButtonVisible);
 		AdsPanel.AdsPanel.onWriteLog -= new TOnWriteLog(LogUserAction);
 		AdsPanel.AdsPanel.onWriteLog += new TOnWriteLog(LogUserAction);
 		AdsPanel.AdsPanel.Is_In_Offline_Mode = ReadOfflineMode();

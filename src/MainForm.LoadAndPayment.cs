@@ -65,7 +65,7 @@ public sealed partial class MainForm : FormPlugin
 		this.isDialogOpen = false;
 	}
 
-	private void OpenPosMoveTransfer(object sender, EventArgs e)
+	private void OpenPosMoveButsaalt(object sender, EventArgs e)
 	{
 		this.isDialogOpen = true;
 		Pos_Move_Butsaalt.PMain f = new Pos_Move_Butsaalt.PMain();
@@ -84,7 +84,7 @@ public sealed partial class MainForm : FormPlugin
 		this.isDialogOpen = false;
 	}
 
-	private void OpenStockMoveTransfer(object sender, EventArgs e)
+	private void OpenStockMoveButsaalt(object sender, EventArgs e)
 	{
 		this.isDialogOpen = true;
 		Sto_Move_Butsaalt.PMain f = new Sto_Move_Butsaalt.PMain();

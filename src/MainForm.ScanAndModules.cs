@@ -760,23 +760,23 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
                 ReloadWithAutoLoad();
             }
             reclaimPanel.Visible = DefaultSettings.is_show_reclampanel;
-            filterMenuItem.Enabled = DefaultSettings.is_enable_VAT;
+            syncVatMenuItem.Enabled = DefaultSettings.is_enable_VAT;
             // The copy and import items are hidden when the folder is empty or equals either of
             // the two listed URLs. Otherwise they follow is_do_export_import.
             if (DefaultSettings.ExportImport_Folder.Trim() == string.Empty || DefaultSettings.ExportImport_Folder.Trim() == "http://api.vendor.example/api?" || DefaultSettings.ExportImport_Folder.Trim() == "http://127.0.0.1/api?")
             {
-                copyMenuItem.Visible = false;
-                importMenuItem2.Visible = false;
+                importToolsMenuItem.Visible = false;
+                exportToolsMenuItem.Visible = false;
             }
             else if (DefaultSettings.is_do_export_import)
             {
-                copyMenuItem.Visible = true;
-                importMenuItem2.Visible = true;
+                importToolsMenuItem.Visible = true;
+                exportToolsMenuItem.Visible = true;
             }
             else
             {
-                copyMenuItem.Visible = false;
-                importMenuItem2.Visible = false;
+                importToolsMenuItem.Visible = false;
+                exportToolsMenuItem.Visible = false;
             }
         }
         isDialogOpen = false;

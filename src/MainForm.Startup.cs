@@ -33,21 +33,21 @@ public sealed partial class MainForm : FormPlugin
         seriesAutoFifo = AdsPanel.AdsPanel.__is_series_auto_fifo;
         if (PluginInterface.FormPlugin.DefaultSettings.nd_username.Length > 0)
         {
-            okButton.Visible = true;
+            documentEditorButton.Visible = true;
         }
         else
         {
-            okButton.Visible = false;
+            documentEditorButton.Visible = false;
         }
         if (PluginInterface.FormPlugin.DefaultSettings.HasJor)
         {
-            applyButton.Visible = true;
-            totalsMenuItem.Enabled = true;
+            fixedDiscountButton.Visible = true;
+            fixedDiscountMenuItem.Enabled = true;
         }
         else
         {
-            applyButton.Visible = false;
-            totalsMenuItem.Enabled = false;
+            fixedDiscountButton.Visible = false;
+            fixedDiscountMenuItem.Enabled = false;
         }
         // Cost, sales and margin figures start hidden and read-only. The canEditColumns block
         // further down only turns editing back on.
@@ -65,8 +65,8 @@ public sealed partial class MainForm : FormPlugin
         itemLookUp.Properties.PopupFilterMode = PopupFilterMode.StartsWith;
         if (AdsPanel.AdsPanel.is_forbid_posmain_f8)
         {
-            addButton.Enabled = false;
-            exportButton.Enabled = false;
+            deleteAllButton.Enabled = false;
+            deleteRowButton.Enabled = false;
         }
         if (!PluginInterface.FormPlugin.DefaultSettings.is_show_reclampanel)
         {
@@ -74,7 +74,7 @@ public sealed partial class MainForm : FormPlugin
         }
         if (!PluginInterface.FormPlugin.DefaultSettings.is_OF_DB)
         {
-            themeMenuItem.Enabled = false;
+            printCashReceiptMenuItem.Enabled = false;
         }
         if (canEditColumns)
         {
@@ -95,13 +95,13 @@ public sealed partial class MainForm : FormPlugin
             // hides both export/import menu items.
             if (PluginInterface.FormPlugin.DefaultSettings.ExportImport_Folder.Trim() == string.Empty || PluginInterface.FormPlugin.DefaultSettings.ExportImport_Folder.Trim() == StringTable.sj(137689803) || PluginInterface.FormPlugin.DefaultSettings.ExportImport_Folder.Trim() == StringTable.sj(137689648))
             {
-                copyMenuItem.Visible = false;
-                importMenuItem2.Visible = false;
+                importToolsMenuItem.Visible = false;
+                exportToolsMenuItem.Visible = false;
             }
             else if (!PluginInterface.FormPlugin.DefaultSettings.is_do_export_import)
             {
-                copyMenuItem.Visible = false;
-                importMenuItem2.Visible = false;
+                importToolsMenuItem.Visible = false;
+                exportToolsMenuItem.Visible = false;
             }
             else
             {
@@ -484,8 +484,8 @@ public sealed partial class MainForm : FormPlugin
             startupForm.Dispose();
             if (PluginInterface.FormPlugin.DefaultSettings.is_OF_DB)
             {
-                barcodeMenuItem.Visible = true;
-                barcodeMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringTable.sj(137685280));
+                cashRegistersMenuItem.Visible = true;
+                cashRegistersMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringTable.sj(137685280));
             }
             Common_Output innerDb = PluginInterface.FormPlugin.ConnectToInnerDB(StringTable.sj(137676840));
             // Without the inner database the rest of startup is skipped, so menus keep their
@@ -548,179 +548,179 @@ public sealed partial class MainForm : FormPlugin
                 string permission = permissionRow[StringTable.sj(137685696)].ToString().ToLower();
                 if (permission == StringTable.sj(137685567))
                 {
-                    contextUndoItem.Enabled = true;
+                    managementMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137685547))
                 {
-                    contextCloseItem.Enabled = true;
+                    partnersMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686461))
                 {
-                    printMenuItem.Enabled = true;
+                    purchaseOrderSettingsMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686421))
                 {
-                    printMenuItem.Enabled = true;
+                    purchaseOrderSettingsMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686501))
                 {
-                    contextSaveItem.Enabled = true;
+                    userManagementMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686475))
                 {
-                    contextSaveItem.Enabled = true;
+                    userManagementMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686283))
                 {
-                    editMenuItem.Enabled = true;
+                    posMoveMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686357))
                 {
-                    fileMenuItem.Enabled = true;
+                    stockCountingMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686350))
                 {
-                    groupMenuItem.Enabled = true;
+                    hyamdralMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686392))
                 {
-                    viewMenuItem.Enabled = true;
+                    stockMoveMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686160))
                 {
-                    saveMenuItem.Enabled = true;
+                    dotoodMoveMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686252))
                 {
-                    viewListMenuItem.Enabled = true;
+                    solioMoveMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686024))
                 {
-                    viewDetailMenuItem.Enabled = true;
+                    solioReportMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686945))
                 {
-                    priceMenuItem.Enabled = true;
+                    zarlagaMoveMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137685509))
                 {
-                    exportMenuItem.Enabled = true;
+                    productEditorMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686992))
                 {
-                    importMenuItem.Enabled = true;
+                    productCategoriesMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686833))
                 {
-                    layoutMenuItem.Enabled = true;
+                    minusProductReportMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686123))
                 {
-                    sortAscMenuItem.Enabled = true;
+                    productReportMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686094))
                 {
-                    duplicateMenuItem.Enabled = true;
+                    allProductReportMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686331))
                 {
-                    columnsMenuItem.Enabled = true;
+                    cartMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686802))
                 {
-                    unlockMenuItem.Enabled = true;
+                    modulePermissionsMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686315))
                 {
-                    lockMenuItem.Enabled = true;
+                    rolesMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137685631))
                 {
-                    lockMenuItem.Enabled = true;
+                    rolesMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686918))
                 {
-                    contextHelpItem.Enabled = true;
+                    costRefreshMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686183))
                 {
-                    contextRedoItem.Enabled = true;
+                    settingsMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686480))
                 {
-                    closeMenuItem.Enabled = true;
+                    openingBalanceMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686690))
                 {
-                    currencyMenuItem.Enabled = true;
+                    zarlagaSummaryMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686211))
                 {
-                    aboutMenuItem.Enabled = true;
+                    userActionLogMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686902))
                 {
-                    zoomOutMenuItem.Enabled = true;
+                    productBagsMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137687035))
                 {
-                    quickMenuItem.Enabled = true;
+                    stockMoveHistoryMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137685609))
                 {
-                    sendMenuItem.Enabled = true;
+                    posMachinesMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686862))
                 {
-                    restoreMenuItem.Enabled = true;
+                    posMoveButsaaltMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686890))
                 {
-                    mergeMenuItem.Enabled = true;
+                    stockMoveButsaaltMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686299))
                 {
-                    barcodeMenuItem.Enabled = true;
+                    cashRegistersMenuItem.Enabled = true;
                     if (PluginInterface.FormPlugin.DefaultSettings.is_OF_DB)
                     {
                         // The scan button appears only when the user has this permission and the
                         // is_OF_DB setting is on.
-                        scanButton.Visible = true;
-                        scanButton.Image = (Image)PluginInterface._static.rm.GetObject(StringTable.sj(137685280));
+                        cashRegistersButton.Visible = true;
+                        cashRegistersButton.Image = (Image)PluginInterface._static.rm.GetObject(StringTable.sj(137685280));
                     }
                 }
                 else if (permission == StringTable.sj(137686413))
                 {
-                    shortcutMenuItem.Enabled = true;
-                    macroMenuItem.Enabled = true;
+                    ordersMenuItem.Enabled = true;
+                    buyOrdersMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686074))
                 {
-                    shortcutMenuItem.Enabled = true;
-                    pluginMenuItem.Enabled = true;
+                    ordersMenuItem.Enabled = true;
+                    sellOrdersMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686033))
                 {
-                    shortcutMenuItem.Enabled = true;
-                    scriptMenuItem.Enabled = true;
+                    ordersMenuItem.Enabled = true;
+                    sentOrdersMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686262))
                 {
-                    passwordMenuItem.Enabled = true;
+                    offerOrdersMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137685571))
                 {
-                    loginMenuItem.Enabled = true;
+                    journalMenuItem.Enabled = true;
                 }
                 else if (permission == StringTable.sj(137686660))
                 {
-                    logoutMenuItem.Enabled = true;
+                    phoneAppSettingsMenuItem.Enabled = true;
                 }
             }
-            // This role always gets closeMenuItem, whatever the permission rows say.
+            // This role always gets openingBalanceMenuItem, whatever the permission rows say.
             if (PluginInterface.FormPlugin.UserRole.ToLower() == StringTable.sj(137677581))
             {
-                closeMenuItem.Enabled = true;
+                openingBalanceMenuItem.Enabled = true;
             }
             // The inner connection is closed whether or not this query succeeds.
             if (PluginInterface.FormPlugin.DBRes.Fill(dataSet, StringTable.sj(137686756), StringTable.sj(137660828), CommandType.Text, false, innerConnection, null))
@@ -740,7 +740,7 @@ public sealed partial class MainForm : FormPlugin
                 }
                 if (!hasSeveralWarehouses)
                 {
-                    duplicateMenuItem.Visible = false;
+                    allProductReportMenuItem.Visible = false;
                 }
                 // Only the first row matching the active warehouse id is used. With no match, the
                 // menus below keep their state.
@@ -762,14 +762,14 @@ public sealed partial class MainForm : FormPlugin
                     {
                         warehouseKind = StringTable.sj(137683418);
                     }
-                    // accountMenuItem stays visible only for the default kind.
+                    // journalsMenuItem stays visible only for the default kind.
                     if (warehouseKind != StringTable.sj(137683383))
                     {
-                        accountMenuItem.Visible = false;
+                        journalsMenuItem.Visible = false;
                     }
                     if (warehouseKind != StringTable.sj(137683350) && !PluginInterface.FormPlugin.NULL.Contains(warehouseRows[0][StringTable.sj(137683406)]) && Convert.ToBoolean(warehouseRows[0][StringTable.sj(137683406)]))
                     {
-                        profileMenuItem.Visible = true;
+                        dataSendMenuItem.Visible = true;
                     }
                 }
             }
@@ -779,59 +779,59 @@ public sealed partial class MainForm : FormPlugin
             }
             if (PluginInterface.FormPlugin.DefaultSettings.IsEPosConnected)
             {
-                faxMenuItem.Visible = true;
+                settlementMenuItem.Visible = true;
             }
         }
         else
         {
             // Offline mode skips sign-in and rights entirely and turns off everything that needs
             // the server.
-            copyMenuItem.Visible = false;
-            importMenuItem2.Visible = false;
+            importToolsMenuItem.Visible = false;
+            exportToolsMenuItem.Visible = false;
             moreButton.Enabled = false;
-            resetLayoutMenuItem.Enabled = false;
-            okButton.Enabled = false;
-            nextPageButton.Enabled = false;
-            prevPageButton.Enabled = false;
-            helpMenuItem.Enabled = false;
-            cancelButton.Enabled = false;
-            vatMenuItem.Enabled = false;
-            themeMenuItem.Enabled = false;
-            accountMenuItem.Visible = false;
+            documentEditorMenuItem.Enabled = false;
+            documentEditorButton.Enabled = false;
+            productPhotoButton.Enabled = false;
+            photoPanelButton.Enabled = false;
+            priceViewMenuItem.Enabled = false;
+            priceViewButton.Enabled = false;
+            printInvoiceMenuItem.Enabled = false;
+            printCashReceiptMenuItem.Enabled = false;
+            journalsMenuItem.Visible = false;
         }
         // Runs in both online and offline mode.
         ReloadWithAutoLoad();
         if (!ReadOfflineMode())
         {
             OpenOfflineSalesForm();
-            // exportAllButton takes the position of the first hidden button among apply, history
-            // and remove. If all three are visible, it keeps its design-time position. A failed
-            // query leaves it hidden.
+            // eJorButton takes the position of the first hidden button among fixedDiscountButton,
+            // repeatLastSaleButton and printLastReceiptButton. If all three are visible, it keeps its
+            // design-time position. A failed query leaves it hidden.
             if (PluginInterface.FormPlugin.DBRes.Fill(dataSet, StringTable.sj(137683245) + PluginInterface.FormPlugin.UserID.ToString(), StringTable.sj(137683294)) && dataSet.Tables[StringTable.sj(137683294)].Rows.Count > 0)
             {
-                if (!applyButton.Visible)
+                if (!fixedDiscountButton.Visible)
                 {
-                    exportAllButton.Left = applyButton.Left;
+                    eJorButton.Left = fixedDiscountButton.Left;
                 }
-                else if (!historyButton.Visible)
+                else if (!repeatLastSaleButton.Visible)
                 {
-                    exportAllButton.Left = historyButton.Left;
+                    eJorButton.Left = repeatLastSaleButton.Left;
                 }
-                else if (!removeButton.Visible)
+                else if (!printLastReceiptButton.Visible)
                 {
-                    exportAllButton.Left = removeButton.Left;
+                    eJorButton.Left = printLastReceiptButton.Left;
                 }
-                exportAllButton.Visible = true;
+                eJorButton.Visible = true;
             }
         }
         BuildColumns();
         ClearOrder();
-        sortDescMenuItem.Visible = false;
-        filterMenuItem.Enabled = PluginInterface.FormPlugin.DefaultSettings.is_enable_VAT;
-        shortcutMenuItem.Visible = AdsPanel.AdsPanel.is_show_zahialga_menu;
+        printWithoutVatMenuItem.Visible = false;
+        syncVatMenuItem.Enabled = PluginInterface.FormPlugin.DefaultSettings.is_enable_VAT;
+        ordersMenuItem.Visible = AdsPanel.AdsPanel.is_show_zahialga_menu;
         if (!PluginInterface.FormPlugin.com_is_supplier)
         {
-            pluginMenuItem.Visible = false;
+            sellOrdersMenuItem.Visible = false;
         }
         chatPinPanel = new Chat_Staffs.Chat_Pin();
         chatPinPanel.LoadStaffs();

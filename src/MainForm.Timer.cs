@@ -423,11 +423,11 @@ public sealed partial class MainForm : FormPlugin
             }
             else if (command == StringTable.Get(137686862))
             {
-                this.OpenPosMoveTransfer(null, null);
+                this.OpenPosMoveButsaalt(null, null);
             }
             else if (command == StringTable.Get(137686890))
             {
-                this.OpenStockMoveTransfer(null, null);
+                this.OpenStockMoveButsaalt(null, null);
             }
             else if (command == StringTable.Get(137686299))
             {

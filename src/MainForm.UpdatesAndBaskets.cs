@@ -574,9 +574,9 @@ public sealed partial class MainForm : FormPlugin
 		snapshotButton.Parent = this.buttonPanel;
 		snapshotButton.Top = 5;
 		snapshotButton.Tag = this.snapshotButtons.Count;
-		// Buttons run leftward from anchorButton in 26 px steps (23 plus a 3 px gap). For example,
+		// Buttons run leftward from takeSnapshotButton in 26 px steps (23 plus a 3 px gap). For example,
 		// the third button (count 2) sits 78 px left of the anchor.
-		snapshotButton.Left = this.anchorButton.Left - ((this.snapshotButtons.Count + 1) * 23 + (this.snapshotButtons.Count + 1) * 3);
+		snapshotButton.Left = this.takeSnapshotButton.Left - ((this.snapshotButtons.Count + 1) * 23 + (this.snapshotButtons.Count + 1) * 3);
 		this.snapshotButtons.Add(snapshotButton);
 	}
 	private void RestoreSnapshot(object sender, EventArgs e)
@@ -614,14 +614,14 @@ public sealed partial class MainForm : FormPlugin
 		for(index = 0; index < this.snapshotButtons.Count; index++)
 		{
 			this.snapshotButtons[index].Tag = index;
-			this.snapshotButtons[index].Left = this.anchorButton.Left - ((index + 1) * 23 + (index + 1) * 3);
+			this.snapshotButtons[index].Left = this.takeSnapshotButton.Left - ((index + 1) * 23 + (index + 1) * 3);
 		}
 	}
-	private void EnsureShowButtonVisible()
+	private void EnsureDocumentEditorButtonVisible()
 	{
-		if(!this.okButton.Visible)
+		if(!this.documentEditorButton.Visible)
 		{
-			this.okButton.Visible = true;
+			this.documentEditorButton.Visible = true;
 		}
 	}
 	/// <summary>

@@ -186,7 +186,7 @@ public sealed partial class MainForm : FormPlugin
 
 	private LabelControl infoLabel;
 
-	private ToolStripSeparator fileSeparator;
+	private ToolStripSeparator moreSeparator3;
 
 	private OpenFileDialog importFileDialog;
 
@@ -206,33 +206,33 @@ public sealed partial class MainForm : FormPlugin
 
 	private GridColumn colAmount;
 
-	private ToolStripMenuItem fileMenuItem;
+	private ToolStripMenuItem stockCountingMenuItem;
 
-	private ToolStripMenuItem editMenuItem;
+	private ToolStripMenuItem posMoveMenuItem;
 
-	private ToolStripMenuItem viewMenuItem;
+	private ToolStripMenuItem stockMoveMenuItem;
 
-	private ToolStripMenuItem toolsMenuItem;
+	private ToolStripMenuItem productReportsMenuItem;
 
-	private ToolStripSeparator fileMenuSeparator;
+	private ToolStripSeparator moreSeparator4;
 
-	private ToolStripMenuItem exportMenuItem;
+	private ToolStripMenuItem productEditorMenuItem;
 
 	private BackgroundWorker updateWorker;
 
-	private ToolStripMenuItem importMenuItem;
+	private ToolStripMenuItem productCategoriesMenuItem;
 
-	private ToolStripMenuItem printMenuItem;
+	private ToolStripMenuItem purchaseOrderSettingsMenuItem;
 
 	private LabelControl productNameLabel;
 
 	private GridColumn colNote;
 
-	private ToolStripMenuItem reportMenuItem;
+	private ToolStripMenuItem manualsMenuItem;
 
-	private ToolStripMenuItem refreshMenuItem;
+	private ToolStripMenuItem updatesMenuItem;
 
-	private ToolStripSeparator reportSeparator;
+	private ToolStripSeparator moreSeparator1;
 
 	private Button refreshButton;
 
@@ -242,25 +242,25 @@ public sealed partial class MainForm : FormPlugin
 	/// </summary>
 	private static readonly Dictionary<string, Type> typeCache = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
 
-	private ToolStripSeparator refreshSeparator;
+	private ToolStripSeparator moreSeparator5;
 
-	private ToolStripMenuItem closeMenuItem;
+	private ToolStripMenuItem openingBalanceMenuItem;
 
-	private ToolStripMenuItem saveMenuItem;
+	private ToolStripMenuItem dotoodMoveMenuItem;
 
-	private ToolStripSeparator saveSeparator;
+	private ToolStripSeparator moreSeparator2;
 
-	private ToolStripMenuItem copyMenuItem;
+	private ToolStripMenuItem importToolsMenuItem;
 
-	private ToolStripMenuItem importMenuItem2;
+	private ToolStripMenuItem exportToolsMenuItem;
 
-	private ToolStripMenuItem deleteMenuItem;
+	private ToolStripMenuItem importBarcodesMenuItem;
 
-	private ToolStripMenuItem undoMenuItem;
+	private ToolStripMenuItem importProductsMenuItem;
 
-	private ToolStripMenuItem redoMenuItem;
+	private ToolStripMenuItem exportBarcodesMenuItem;
 
-	private ToolStripMenuItem selectAllMenuItem;
+	private ToolStripMenuItem exportPosDataMenuItem;
 
 	private System.Windows.Forms.Timer refreshTimer;
 
@@ -270,55 +270,55 @@ public sealed partial class MainForm : FormPlugin
 
 	private LabelControl summaryValueLabel;
 
-	private SimpleButton addButton;
+	private SimpleButton deleteAllButton;
 
-	private SimpleButton removeButton;
+	private SimpleButton printLastReceiptButton;
 
-	private SimpleButton printButton;
+	private SimpleButton payButton;
 
-	private SimpleButton exportButton;
+	private SimpleButton deleteRowButton;
 
-	private SimpleButton closeButton;
+	private SimpleButton editQtyButton;
 
 	private PanelControl footerPanel;
 
 	private ContextMenuStrip contextMenu;
 
-	private ToolStripMenuItem contextCopyItem;
+	private ToolStripMenuItem focusBarcodeMenuItem;
 
-	private ToolStripMenuItem contextPasteItem;
+	private ToolStripMenuItem focusNameMenuItem;
 
-	private ToolStripMenuItem contextDeleteItem;
+	private ToolStripMenuItem printLastReceiptMenuItem;
 
-	private ToolStripMenuItem contextEditItem;
+	private ToolStripMenuItem confirmReceiptMenuItem;
 
 	private ToolStripSeparator contextSeparator1;
 
-	private ToolStripMenuItem contextSelectItem;
+	private ToolStripMenuItem editQtyMenuItem;
 
-	private ToolStripMenuItem contextRefreshItem;
+	private ToolStripMenuItem deleteRowMenuItem;
 
-	private ToolStripMenuItem contextPrintItem;
+	private ToolStripMenuItem administrationMenuItem;
 
-	private ToolStripMenuItem contextExportItem;
+	private ToolStripMenuItem promotionSettingsMenuItem;
 
-	private ToolStripSeparator contextSeparator2;
+	private ToolStripSeparator administrationSeparator1;
 
-	private ToolStripMenuItem contextUndoItem;
+	private ToolStripMenuItem managementMenuItem;
 
-	private ToolStripMenuItem contextRedoItem;
+	private ToolStripMenuItem settingsMenuItem;
 
-	private ToolStripMenuItem contextSaveItem;
+	private ToolStripMenuItem userManagementMenuItem;
 
-	private ToolStripSeparator contextSeparator3;
+	private ToolStripSeparator administrationSeparator2;
 
 	private BackgroundWorker backupWorker;
 
-	private ToolStripMenuItem contextCloseItem;
+	private ToolStripMenuItem partnersMenuItem;
 
-	private ToolStripSeparator contextSeparator4;
+	private ToolStripSeparator administrationSeparator3;
 
-	private ToolStripMenuItem contextHelpItem;
+	private ToolStripMenuItem costRefreshMenuItem;
 
 	private GridColumn colLineCost;
 
@@ -356,11 +356,11 @@ public sealed partial class MainForm : FormPlugin
 
 	private GridColumn colVolume;
 
-	private ToolStripMenuItem sortAscMenuItem;
+	private ToolStripMenuItem productReportMenuItem;
 
-	private ToolStripMenuItem sortDescMenuItem;
+	private ToolStripMenuItem printWithoutVatMenuItem;
 
-	private ToolStripMenuItem filterMenuItem;
+	private ToolStripMenuItem syncVatMenuItem;
 
 	private TextEdit barcodeEdit;
 
@@ -368,17 +368,17 @@ public sealed partial class MainForm : FormPlugin
 
 	private LabelControl totalsTitleLabel;
 
-	private CalcEdit totalCostEdit;
+	private CalcEdit entryTotalEdit;
 
 	private CalcEdit priceEdit;
 
 	private LabelControl totalCountLabel;
 
-	private SimpleButton applyButton;
+	private SimpleButton fixedDiscountButton;
 
-	private ToolStripSeparator totalsSeparator;
+	private ToolStripSeparator contextSeparator2;
 
-	private ToolStripMenuItem totalsMenuItem;
+	private ToolStripMenuItem fixedDiscountMenuItem;
 
 	private PanelControl bottomPanel;
 
@@ -388,25 +388,25 @@ public sealed partial class MainForm : FormPlugin
 
 	private GridColumn colStatus;
 
-	private ToolStripMenuItem viewGridMenuItem;
+	private ToolStripMenuItem solioMenuItem;
 
-	private ToolStripMenuItem viewListMenuItem;
+	private ToolStripMenuItem solioMoveMenuItem;
 
-	private ToolStripMenuItem viewDetailMenuItem;
+	private ToolStripMenuItem solioReportMenuItem;
 
-	private ToolStripMenuItem layoutMenuItem;
+	private ToolStripMenuItem minusProductReportMenuItem;
 
-	private ToolStripMenuItem columnsMenuItem;
+	private ToolStripMenuItem cartMenuItem;
 
-	private ToolStripMenuItem groupMenuItem;
+	private ToolStripMenuItem hyamdralMenuItem;
 
-	private ToolStripMenuItem resetLayoutMenuItem;
+	private ToolStripMenuItem documentEditorMenuItem;
 
-	private SimpleButton okButton;
+	private SimpleButton documentEditorButton;
 
-	private SimpleButton cancelButton;
+	private SimpleButton priceViewButton;
 
-	private ToolStripMenuItem helpMenuItem;
+	private ToolStripMenuItem priceViewMenuItem;
 
 	private Panel leftPanel;
 
@@ -422,79 +422,79 @@ public sealed partial class MainForm : FormPlugin
 
 	private Panel sidePanel;
 
-	private ToolStripMenuItem priceMenuItem;
+	private ToolStripMenuItem zarlagaMoveMenuItem;
 
 	private RepositoryItemCalcEdit unitPriceEdit;
 
 	private RepositoryItemCalcEdit discountEdit;
 
-	private ToolStripMenuItem lockMenuItem;
+	private ToolStripMenuItem rolesMenuItem;
 
-	private ToolStripMenuItem unlockMenuItem;
+	private ToolStripMenuItem modulePermissionsMenuItem;
 
 	private RepositoryItemCalcEdit qtyEdit;
 
-	private SimpleButton prevPageButton;
+	private SimpleButton photoPanelButton;
 
-	private SimpleButton nextPageButton;
+	private SimpleButton productPhotoButton;
 
 	private Splitter splitter;
 
-	private ToolStripMenuItem vatMenuItem;
+	private ToolStripMenuItem printInvoiceMenuItem;
 
-	private ToolStripMenuItem currencyMenuItem;
+	private ToolStripMenuItem zarlagaSummaryMenuItem;
 
-	private ToolStripMenuItem languageMenuItem;
+	private ToolStripMenuItem exportWarehouseDataMenuItem;
 
-	private ToolStripMenuItem themeMenuItem;
+	private ToolStripMenuItem printCashReceiptMenuItem;
 
-	private ToolStripSeparator languageSeparator;
+	private ToolStripSeparator administrationSeparator4;
 
-	private ToolStripMenuItem aboutMenuItem;
+	private ToolStripMenuItem userActionLogMenuItem;
 
-	private SimpleButton firstPageButton;
+	private SimpleButton quantityDialogButton;
 
-	private ToolStripMenuItem logMenuItem;
+	private ToolStripMenuItem quantityDialogMenuItem;
 
-	private ToolStripMenuItem diagnosticsMenuItem;
+	private ToolStripMenuItem exportProductsMenuItem;
 
 	private Panel buttonPanel;
 
-	private SimpleButton anchorButton;
+	private SimpleButton takeSnapshotButton;
 
-	private SimpleButton zoomButton;
+	private SimpleButton priceTagsButton;
 
-	private ToolStripMenuItem zoomInMenuItem;
+	private ToolStripMenuItem printPriceTagsMenuItem;
 
-	private ToolStripMenuItem zoomOutMenuItem;
+	private ToolStripMenuItem productBagsMenuItem;
 
-	private SimpleButton undoButton;
+	private SimpleButton importFromWarehouseButton;
 
-	private System.Windows.Forms.Timer autoSaveTimer;
+	private System.Windows.Forms.Timer jobTimer;
 
-	private ToolStripMenuItem quickMenuItem;
+	private ToolStripMenuItem stockMoveHistoryMenuItem;
 
 	private GridColumn colCustomerName;
 
 	private GridColumn colHistoryDate;
 
-	private SimpleButton importButton;
+	private SimpleButton printPaperSizeButton;
 
 	private Panel bottomSidePanel;
 
 	private Panel bottomMainPanel;
 
-	private SimpleButton exportAllButton;
+	private SimpleButton eJorButton;
 
-	private ToolStripMenuItem accountMenuItem;
+	private ToolStripMenuItem journalsMenuItem;
 
-	private ToolStripMenuItem loginMenuItem;
+	private ToolStripMenuItem journalMenuItem;
 
-	private ToolStripMenuItem logoutMenuItem;
+	private ToolStripMenuItem phoneAppSettingsMenuItem;
 
-	private ToolStripMenuItem passwordMenuItem;
+	private ToolStripMenuItem offerOrdersMenuItem;
 
-	private ToolStripMenuItem profileMenuItem;
+	private ToolStripMenuItem dataSendMenuItem;
 
 	private GridLookUpEdit itemLookUp;
 
@@ -516,41 +516,41 @@ public sealed partial class MainForm : FormPlugin
 
 	private PictureEdit logoPicture;
 
-	private ToolStripMenuItem sendMenuItem;
+	private ToolStripMenuItem posMachinesMenuItem;
 
-	private ToolStripMenuItem emailMenuItem;
+	private ToolStripMenuItem printerSettingsMenuItem;
 
-	private ToolStripMenuItem faxMenuItem;
+	private ToolStripMenuItem settlementMenuItem;
 
-	private ToolStripMenuItem archiveMenuItem;
+	private ToolStripMenuItem butsaaltMenuItem;
 
-	private ToolStripMenuItem restoreMenuItem;
+	private ToolStripMenuItem posMoveButsaaltMenuItem;
 
-	private ToolStripMenuItem duplicateMenuItem;
+	private ToolStripMenuItem allProductReportMenuItem;
 
-	private ToolStripMenuItem mergeMenuItem;
+	private ToolStripMenuItem stockMoveButsaaltMenuItem;
 
 	private RepositoryItemCalcEdit weightEdit;
 
-	private ToolStripMenuItem barcodeMenuItem;
+	private ToolStripMenuItem cashRegistersMenuItem;
 
-	private SimpleButton scanButton;
+	private SimpleButton cashRegistersButton;
 
 	private Panel messagePanel;
 
 	private ToolTip tooltip;
 
-	private ToolStripMenuItem shortcutMenuItem;
+	private ToolStripMenuItem ordersMenuItem;
 
-	private ToolStripMenuItem macroMenuItem;
+	private ToolStripMenuItem buyOrdersMenuItem;
 
-	private ToolStripMenuItem scriptMenuItem;
+	private ToolStripMenuItem sentOrdersMenuItem;
 
-	private ToolStripMenuItem pluginMenuItem;
+	private ToolStripMenuItem sellOrdersMenuItem;
 
-	private SimpleButton historyButton;
+	private SimpleButton repeatLastSaleButton;
 
-	private ToolStripMenuItem historyMenuItem;
+	private ToolStripMenuItem repeatLastSaleMenuItem;
 
 	public MainForm()
 	{
@@ -562,32 +562,32 @@ public sealed partial class MainForm : FormPlugin
 		// Keeps the mouse wheel from changing the quantity when the user scrolls over the field.
 		quantityEdit.Properties.AllowMouseWheel = false;
 		refreshButton.Image = (Image)_static.rm.GetObject(StringTable.sj(137675195));
-		undoButton.Image = (Image)_static.rm.GetObject(StringTable.sj(137675156));
-		quickMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675162));
+		importFromWarehouseButton.Image = (Image)_static.rm.GetObject(StringTable.sj(137675156));
+		stockMoveHistoryMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675162));
 		// With None, the resource image keeps its own size instead of being scaled to the menu.
-		quickMenuItem.ImageScaling = ToolStripItemImageScaling.None;
-		prevPageButton.Image = (Image)_static.rm.GetObject(StringTable.sj(137675148));
-		importButton.Image = (Image)_static.rm.GetObject(StringTable.sj(137675162));
-		anchorButton.Image = (Image)_static.rm.GetObject(StringTable.sj(137675249));
-		nextPageButton.Image = (Image)_static.rm.GetObject(StringTable.sj(137675234));
-		contextRedoItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675240));
-		contextRedoItem.ImageScaling = ToolStripItemImageScaling.None;
-		emailMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675229));
-		emailMenuItem.ImageScaling = ToolStripItemImageScaling.None;
-		contextSaveItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675201));
-		contextSaveItem.ImageScaling = ToolStripItemImageScaling.None;
-		unlockMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675240));
-		unlockMenuItem.ImageScaling = ToolStripItemImageScaling.None;
-		contextCloseItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675201));
-		contextCloseItem.ImageScaling = ToolStripItemImageScaling.None;
-		contextHelpItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675061));
-		contextHelpItem.ImageScaling = ToolStripItemImageScaling.None;
-		logoutMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675042));
-		logoutMenuItem.ImageScaling = ToolStripItemImageScaling.None;
-		faxMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675030));
-		faxMenuItem.ImageScaling = ToolStripItemImageScaling.None;
-		profileMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675036));
-		profileMenuItem.ImageScaling = ToolStripItemImageScaling.None;
+		stockMoveHistoryMenuItem.ImageScaling = ToolStripItemImageScaling.None;
+		photoPanelButton.Image = (Image)_static.rm.GetObject(StringTable.sj(137675148));
+		printPaperSizeButton.Image = (Image)_static.rm.GetObject(StringTable.sj(137675162));
+		takeSnapshotButton.Image = (Image)_static.rm.GetObject(StringTable.sj(137675249));
+		productPhotoButton.Image = (Image)_static.rm.GetObject(StringTable.sj(137675234));
+		settingsMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675240));
+		settingsMenuItem.ImageScaling = ToolStripItemImageScaling.None;
+		printerSettingsMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675229));
+		printerSettingsMenuItem.ImageScaling = ToolStripItemImageScaling.None;
+		userManagementMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675201));
+		userManagementMenuItem.ImageScaling = ToolStripItemImageScaling.None;
+		modulePermissionsMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675240));
+		modulePermissionsMenuItem.ImageScaling = ToolStripItemImageScaling.None;
+		partnersMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675201));
+		partnersMenuItem.ImageScaling = ToolStripItemImageScaling.None;
+		costRefreshMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675061));
+		costRefreshMenuItem.ImageScaling = ToolStripItemImageScaling.None;
+		phoneAppSettingsMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675042));
+		phoneAppSettingsMenuItem.ImageScaling = ToolStripItemImageScaling.None;
+		settlementMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675030));
+		settlementMenuItem.ImageScaling = ToolStripItemImageScaling.None;
+		dataSendMenuItem.Image = (Image)_static.rm.GetObject(StringTable.sj(137675036));
+		dataSendMenuItem.ImageScaling = ToolStripItemImageScaling.None;
 	}
 
 	private bool HasWorker(BackgroundWorker worker)

@@ -243,7 +243,7 @@ namespace Pos.Tests
             File.WriteAllText(App + "/DownloadManager.exe", "#!/bin/sh\ntouch '" + web + "/manager'\n");
             Process.Start("chmod", "+x \"" + App + "/DownloadManager.exe\"").WaitForExit();
             File.WriteAllText(App + "/syncParam.txt", string.Empty);
-            Harness.Post(main, () => Harness.Field<ToolStripItem>(main, "refreshMenuItem").PerformClick());
+            Harness.Post(main, () => Harness.Field<ToolStripItem>(main, "updatesMenuItem").PerformClick());
             Until(() => File.Exists(web + "/manager"));
             Close(main, ui);
             Assert.Null(ui.Error);

@@ -178,7 +178,7 @@ namespace Pos.Tests
         {
             // The permission query is hidden text (StringTable.sj(137685269)): its own error message ends the start.
             Assert.Contains(Harness.Messages, m => m.Contains("137685269"));
-            foreach (string item in new[] { "exportMenuItem", "importMenuItem", "contextCloseItem", "closeMenuItem", "unlockMenuItem" })
+            foreach (string item in new[] { "productEditorMenuItem", "productCategoriesMenuItem", "partnersMenuItem", "openingBalanceMenuItem", "modulePermissionsMenuItem" })
             {
                 Assert.False(Harness.On(w.Main, () => Harness.Field<ToolStripItem>(w.Main, item).Enabled), item);
             }
@@ -194,7 +194,7 @@ namespace Pos.Tests
                 { "OpenStockMove", "Sto_Move.PMain" }, { "OpenPosMove", "Pos_Move.PMain" },
                 { "OpenDotoodMove", "Sto_Move_Dotood.PMain" }, { "OpenZarlagaMove", "Sto_Move_Zarlaga.PMain" },
                 { "OpenSolioMove", "Sto_Move_Solio.PMain" }, { "OpenSolioReport", "Sto_Move_Solio_Rep.PMain" },
-                { "OpenPosMoveTransfer", "Pos_Move_Butsaalt.PMain" }, { "OpenStockMoveTransfer", "Sto_Move_Butsaalt.PMain" },
+                { "OpenPosMoveButsaalt", "Pos_Move_Butsaalt.PMain" }, { "OpenStockMoveButsaalt", "Sto_Move_Butsaalt.PMain" },
                 { "OpenOpeningBalance", "Sto_EhniiUldegdel.PMain" }, { "OpenStockCounting", "Sto_Counting.PMain" },
                 { "OpenProductReport", "Sto_Product_Report.PMain" }, { "OpenAllProductReport", "Sto_Product_RepALL.PMain" },
                 { "OpenMinusProductReport", "Sto_Product_RepMinus.PMain" }, { "OpenZarlagaSummary", "Sto_Zarlaga_Tovchoo.PMain" },
@@ -282,7 +282,7 @@ namespace Pos.Tests
         [Fact]
         public void SettingsOpenBehindTheSignedInUsersPassword()
         {
-            ToolStripItem vatSync = Harness.Field<ToolStripItem>(w.Main, "filterMenuItem");
+            ToolStripItem vatSync = Harness.Field<ToolStripItem>(w.Main, "syncVatMenuItem");
             Assert.True(Harness.On(w.Main, () => vatSync.Enabled));
             ManualResetEvent done = Click("OpenWarehouseSetup");
             Form prompt = Harness.WaitForForm(f => f is FPasswordPromt);

@@ -105,10 +105,10 @@ namespace Pos.Tests
             Harness.UiThread ui;
             RENVERA.MainForm main = Open(conn, out ui);
             // F2 on an empty basket: the code's (hidden) message, and no payment.
-            Harness.Post(main, () => Harness.Field<Button>(main, "printButton").PerformClick());
+            Harness.Post(main, () => Harness.Field<Button>(main, "payButton").PerformClick());
             Harness.Answer(Harness.WaitForForm(f => f.GetType().Name == "MessageBoxForm"), DialogResult.OK);
             Sell(main);
-            Harness.Post(main, () => Harness.Field<Button>(main, "printButton").PerformClick());
+            Harness.Post(main, () => Harness.Field<Button>(main, "payButton").PerformClick());
             FTulult.PMain pay = (FTulult.PMain)Harness.WaitForForm(f => f is FTulult.PMain);
             Harness.On(pay, () => pay.tbTulsunDun.Value = 6000m);
             Assert.Equal(500m, Harness.On(pay, () => pay.tbHariult.Value));
@@ -142,13 +142,13 @@ namespace Pos.Tests
             Harness.Messages.Clear();
             main.FullId = "1";
             // F12's receipt first looks the buyer up with SQL whose end is hidden: the query fails.
-            Harness.Post(main, () => Harness.Field<ToolStripMenuItem>(main, "contextDeleteItem").PerformClick());
+            Harness.Post(main, () => Harness.Field<ToolStripMenuItem>(main, "printLastReceiptMenuItem").PerformClick());
             Harness.Answer(Harness.WaitForForm(f => f.GetType().Name == "MessageBoxForm"), DialogResult.OK);
             Assert.Contains("@full_id137678247", FormPlugin.err_msg);
             // Ctrl+2: the A5 invoice, when the paper setting is A5.
             FormPlugin.DefaultSettings.PrinterPaperWidth = 5;
             DateTime since = DateTime.Now;
-            Harness.Post(main, () => Harness.Field<ToolStripMenuItem>(main, "vatMenuItem").PerformClick());
+            Harness.Post(main, () => Harness.Field<ToolStripMenuItem>(main, "printInvoiceMenuItem").PerformClick());
             PrintPreview();
             string text = Printed(since);
             Assert.Contains("НЭХЭМЖЛЭХ", text);
@@ -211,7 +211,7 @@ namespace Pos.Tests
             RENVERA.MainForm main = Open(conn, out ui);
             Sell(main);
             main.WriteOfflineMode(true);
-            Harness.Post(main, () => Harness.Field<Button>(main, "printButton").PerformClick());
+            Harness.Post(main, () => Harness.Field<Button>(main, "payButton").PerformClick());
             FTulult.FTulbur_Offline pay = (FTulult.FTulbur_Offline)Harness.WaitForForm(f => f is FTulult.FTulbur_Offline);
             Harness.On(pay, () => pay.tbTulsunDun.Value = 6000m);
             Assert.Equal(500m, Harness.On(pay, () => pay.tbHariult.Value));
@@ -224,7 +224,7 @@ namespace Pos.Tests
             Assert.Contains("500.00", text);
             Assert.Equal(0, Harness.On(main, () => Harness.Field<DataTable>(main, "itemsTable").Rows.Count));
             since = DateTime.Now;
-            Harness.Post(main, () => Harness.Field<ToolStripMenuItem>(main, "contextDeleteItem").PerformClick());
+            Harness.Post(main, () => Harness.Field<ToolStripMenuItem>(main, "printLastReceiptMenuItem").PerformClick());
             PrintPreview();
             Assert.Contains("1002", Printed(since));
         }

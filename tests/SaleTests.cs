@@ -320,7 +320,7 @@ namespace Pos.Tests
             RENVERA.MainForm main = Open(Harness.Shop(), out ui);
             Scan(main, "1001");
             Scan(main, "1002");
-            Do(main, () => Harness.Field<Control>(main, "anchorButton").GetType().GetMethod("PerformClick").Invoke(Harness.Field<Control>(main, "anchorButton"), null));
+            Do(main, () => Harness.Field<Control>(main, "takeSnapshotButton").GetType().GetMethod("PerformClick").Invoke(Harness.Field<Control>(main, "takeSnapshotButton"), null));
             Assert.Equal("", Basket(main));
             List<SimpleButton> parked = Harness.Field<List<SimpleButton>>(main, "snapshotButtons");
             Assert.Single(parked);
@@ -330,7 +330,7 @@ namespace Pos.Tests
             Assert.Empty(parked);
 
             // F8 asks first; No keeps the line.
-            ToolStripMenuItem f8 = Harness.Field<ToolStripMenuItem>(main, "contextRefreshItem");
+            ToolStripMenuItem f8 = Harness.Field<ToolStripMenuItem>(main, "deleteRowMenuItem");
             Harness.Post(main, () => f8.PerformClick());
             Harness.Answer(Harness.WaitForForm(f => f.GetType().Name == "MessageBoxForm"), DialogResult.No);
             Harness.On(main, () => { });
@@ -344,7 +344,7 @@ namespace Pos.Tests
         {
             Harness.UiThread ui;
             RENVERA.MainForm main = Open(Harness.Shop(), out ui);
-            // F9 (the context menu's helpMenuItem shortcut) runs ShowPriceViewClick.
+            // F9 (the context menu's priceViewMenuItem shortcut) runs ShowPriceViewClick.
             Harness.Post(main, () => Harness.Call(main, "ShowPriceViewClick", null, null));
             Form price = Harness.WaitForForm(f => f.GetType().Name == "FSeePrice");
             Assert.Equal(2, Harness.Field<DataSet>(price, "ds").Tables[main.ItemTableName].Rows.Count);

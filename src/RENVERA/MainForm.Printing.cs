@@ -752,12 +752,12 @@ namespace RENVERA
                     ApplyProductPrices(rows[0]);
             }
             // e.g. a price of 2500 and a quantity of 3 give a total of 7500.
-            totalCostEdit.Value = priceEdit.Value * quantityEdit.Value;
+            entryTotalEdit.Value = priceEdit.Value * quantityEdit.Value;
         }
 
         private void RecalculateTotal(object sender, EventArgs e)
         {
-            totalCostEdit.Value = priceEdit.Value * quantityEdit.Value;
+            entryTotalEdit.Value = priceEdit.Value * quantityEdit.Value;
         }
 
         private void FocusQuantityOnReturn(object sender, KeyEventArgs e)
