@@ -50,13 +50,13 @@ public sealed partial class MainForm : FormPlugin
 		this.documentEditorButton = new global::DevExpress.XtraEditors.SimpleButton();
 		this.infoLabel = new global::DevExpress.XtraEditors.LabelControl();
 		this.itemLookUp = new global::DevExpress.XtraEditors.GridLookUpEdit();
-		this.customerView = new global::DevExpress.XtraGrid.Views.Grid.GridView();
-		this.colCustomerName = new global::DevExpress.XtraGrid.Columns.GridColumn();
-		this.colCustomerCode = new global::DevExpress.XtraGrid.Columns.GridColumn();
-		this.colCustomerCity = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.itemLookUpView = new global::DevExpress.XtraGrid.Views.Grid.GridView();
+		this.colLookUpName = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.colLookUpBarcode = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.colLookUpPrice = new global::DevExpress.XtraGrid.Columns.GridColumn();
 		this.colCustomerPhone = new global::DevExpress.XtraGrid.Columns.GridColumn();
 		this.colCustomerEmail = new global::DevExpress.XtraGrid.Columns.GridColumn();
-		this.colCustomerGroup = new global::DevExpress.XtraGrid.Columns.GridColumn();
+		this.colLookUpNote = new global::DevExpress.XtraGrid.Columns.GridColumn();
 		this.colCustomerCredit = new global::DevExpress.XtraGrid.Columns.GridColumn();
 		this.colHistoryDate = new global::DevExpress.XtraGrid.Columns.GridColumn();
 		this.quantityEdit = new global::DevExpress.XtraEditors.CalcEdit();
@@ -226,7 +226,7 @@ public sealed partial class MainForm : FormPlugin
 		this.messagePanel.SuspendLayout();
 		this.bottomSidePanel.SuspendLayout();
 		((global::System.ComponentModel.ISupportInitialize)this.itemLookUp.Properties).BeginInit();
-		((global::System.ComponentModel.ISupportInitialize)this.customerView).BeginInit();
+		((global::System.ComponentModel.ISupportInitialize)this.itemLookUpView).BeginInit();
 		((global::System.ComponentModel.ISupportInitialize)this.quantityEdit.Properties).BeginInit();
 		this.buttonPanel.SuspendLayout();
 		((global::System.ComponentModel.ISupportInitialize)this.priceEdit.Properties).BeginInit();
@@ -426,7 +426,7 @@ public sealed partial class MainForm : FormPlugin
 		this.colCode.AppearanceHeader.TextOptions.VAlignment = global::DevExpress.Utils.VertAlignment.Center;
 		this.colCode.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
 		this.colCode.Caption = global::StringTable.sj(137640694);
-		// colCustomerCode in the lookup view binds the same field string, so renaming the field
+		// colLookUpBarcode in the lookup view binds the same field string, so renaming the field
 		// means changing both.
 		this.colCode.FieldName = global::StringTable.sj(137674942);
 		// The view matches columns by Name when a layout is saved or restored. Changing this value
@@ -462,7 +462,7 @@ public sealed partial class MainForm : FormPlugin
 		this.colName.AppearanceHeader.TextOptions.VAlignment = global::DevExpress.Utils.VertAlignment.Center;
 		this.colName.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
 		this.colName.Caption = global::StringTable.sj(137640675);
-		// The same field string feeds itemLookUp.DisplayMember and colCustomerName, so the lookup
+		// The same field string feeds itemLookUp.DisplayMember and colLookUpName, so the lookup
 		// text is the value this column shows.
 		this.colName.FieldName = global::StringTable.sj(137677660);
 		this.colName.Name = global::StringTable.sj(137677660);
@@ -572,7 +572,7 @@ public sealed partial class MainForm : FormPlugin
 		this.colLineCost.ColumnEdit = this.qtyEdit;
 		this.colLineCost.DisplayFormat.FormatString = global::StringTable.sj(137640560);
 		this.colLineCost.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Custom;
-		// colCustomerCity in the lookup view binds the same field string and uses the same display
+		// colLookUpPrice in the lookup view binds the same field string and uses the same display
 		// format string.
 		this.colLineCost.FieldName = global::StringTable.sj(137675127);
 		this.colLineCost.Name = global::StringTable.sj(137640546);
@@ -839,7 +839,7 @@ public sealed partial class MainForm : FormPlugin
 		this.colStatus.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
 		this.colStatus.AppearanceHeader.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
 		this.colStatus.Caption = global::StringTable.sj(137641210);
-		// colCustomerGroup in the lookup view binds the same field string and shows the same
+		// colLookUpNote in the lookup view binds the same field string and shows the same
 		// caption.
 		this.colStatus.FieldName = global::StringTable.sj(137674768);
 		this.colStatus.Name = global::StringTable.sj(137641169);
@@ -986,73 +986,73 @@ public sealed partial class MainForm : FormPlugin
 		// EditValue holds the ValueMember field of the chosen row, not the name shown. Code
 		// reading itemLookUp.EditValue gets that field.
 		this.itemLookUp.Properties.ValueMember = global::StringTable.sj(137661738);
-		this.itemLookUp.Properties.View = this.customerView;
+		this.itemLookUp.Properties.View = this.itemLookUpView;
 		this.itemLookUp.Size = new global::System.Drawing.Size(190, 28);
 		this.itemLookUp.TabIndex = 1;
 		this.itemLookUp.EditValueChanged += new global::System.EventHandler(this.OnLookupChanged);
 		this.itemLookUp.Enter += new global::System.EventHandler(this.OnLookupEnter);
 		this.itemLookUp.KeyDown += new global::System.Windows.Forms.KeyEventHandler(this.OnLookupKeyDown);
-		this.customerView.Appearance.FocusedRow.BackColor = global::System.Drawing.Color.Aqua;
-		this.customerView.Appearance.FocusedRow.Options.UseBackColor = true;
-		this.customerView.Columns.AddRange(new global::DevExpress.XtraGrid.Columns.GridColumn[]
+		this.itemLookUpView.Appearance.FocusedRow.BackColor = global::System.Drawing.Color.Aqua;
+		this.itemLookUpView.Appearance.FocusedRow.Options.UseBackColor = true;
+		this.itemLookUpView.Columns.AddRange(new global::DevExpress.XtraGrid.Columns.GridColumn[]
 		{
-			this.colCustomerName,
-			this.colCustomerCode,
-			this.colCustomerCity,
+			this.colLookUpName,
+			this.colLookUpBarcode,
+			this.colLookUpPrice,
 			this.colCustomerPhone,
 			this.colCustomerEmail,
-			this.colCustomerGroup,
+			this.colLookUpNote,
 			this.colCustomerCredit,
 			this.colHistoryDate
 		});
-		this.customerView.FocusRectStyle = global::DevExpress.XtraGrid.Views.Grid.DrawFocusRectStyle.RowFocus;
-		this.customerView.Name = global::StringTable.sj(137641809);
+		this.itemLookUpView.FocusRectStyle = global::DevExpress.XtraGrid.Views.Grid.DrawFocusRectStyle.RowFocus;
+		this.itemLookUpView.Name = global::StringTable.sj(137641809);
 		// Rows in the popup can be picked but not edited.
-		this.customerView.OptionsBehavior.Editable = false;
-		this.customerView.OptionsFilter.AllowColumnMRUFilterList = false;
-		this.customerView.OptionsFilter.AllowFilterEditor = false;
-		this.customerView.OptionsSelection.EnableAppearanceFocusedCell = false;
-		this.customerView.OptionsView.ColumnAutoWidth = false;
-		this.customerView.OptionsView.ShowGroupPanel = false;
-		this.customerView.OptionsView.ShowIndicator = false;
-		this.colCustomerName.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
-		this.colCustomerName.AppearanceCell.Options.UseFont = true;
-		this.colCustomerName.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
-		this.colCustomerName.AppearanceHeader.Options.UseFont = true;
-		this.colCustomerName.AppearanceHeader.Options.UseTextOptions = true;
-		this.colCustomerName.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
-		this.colCustomerName.Caption = global::StringTable.sj(137640675);
-		this.colCustomerName.FieldName = global::StringTable.sj(137677660);
-		this.colCustomerName.Name = global::StringTable.sj(137641655);
-		this.colCustomerName.Visible = true;
-		this.colCustomerName.VisibleIndex = 0;
-		this.colCustomerName.Width = 200;
-		this.colCustomerCode.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
-		this.colCustomerCode.AppearanceCell.Options.UseFont = true;
-		this.colCustomerCode.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
-		this.colCustomerCode.AppearanceHeader.Options.UseFont = true;
-		this.colCustomerCode.AppearanceHeader.Options.UseTextOptions = true;
-		this.colCustomerCode.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
-		this.colCustomerCode.Caption = global::StringTable.sj(137640694);
-		this.colCustomerCode.FieldName = global::StringTable.sj(137674942);
-		this.colCustomerCode.Name = global::StringTable.sj(137641637);
-		this.colCustomerCode.Visible = true;
-		this.colCustomerCode.VisibleIndex = 1;
-		this.colCustomerCode.Width = 100;
-		this.colCustomerCity.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
-		this.colCustomerCity.AppearanceCell.Options.UseFont = true;
-		this.colCustomerCity.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
-		this.colCustomerCity.AppearanceHeader.Options.UseFont = true;
-		this.colCustomerCity.AppearanceHeader.Options.UseTextOptions = true;
-		this.colCustomerCity.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
-		this.colCustomerCity.Caption = global::StringTable.sj(137641619);
-		this.colCustomerCity.DisplayFormat.FormatString = global::StringTable.sj(137640560);
-		this.colCustomerCity.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
-		this.colCustomerCity.FieldName = global::StringTable.sj(137675127);
-		this.colCustomerCity.Name = global::StringTable.sj(137641606);
-		this.colCustomerCity.Visible = true;
-		this.colCustomerCity.VisibleIndex = 2;
-		this.colCustomerCity.Width = 60;
+		this.itemLookUpView.OptionsBehavior.Editable = false;
+		this.itemLookUpView.OptionsFilter.AllowColumnMRUFilterList = false;
+		this.itemLookUpView.OptionsFilter.AllowFilterEditor = false;
+		this.itemLookUpView.OptionsSelection.EnableAppearanceFocusedCell = false;
+		this.itemLookUpView.OptionsView.ColumnAutoWidth = false;
+		this.itemLookUpView.OptionsView.ShowGroupPanel = false;
+		this.itemLookUpView.OptionsView.ShowIndicator = false;
+		this.colLookUpName.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colLookUpName.AppearanceCell.Options.UseFont = true;
+		this.colLookUpName.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colLookUpName.AppearanceHeader.Options.UseFont = true;
+		this.colLookUpName.AppearanceHeader.Options.UseTextOptions = true;
+		this.colLookUpName.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colLookUpName.Caption = global::StringTable.sj(137640675);
+		this.colLookUpName.FieldName = global::StringTable.sj(137677660);
+		this.colLookUpName.Name = global::StringTable.sj(137641655);
+		this.colLookUpName.Visible = true;
+		this.colLookUpName.VisibleIndex = 0;
+		this.colLookUpName.Width = 200;
+		this.colLookUpBarcode.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colLookUpBarcode.AppearanceCell.Options.UseFont = true;
+		this.colLookUpBarcode.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colLookUpBarcode.AppearanceHeader.Options.UseFont = true;
+		this.colLookUpBarcode.AppearanceHeader.Options.UseTextOptions = true;
+		this.colLookUpBarcode.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colLookUpBarcode.Caption = global::StringTable.sj(137640694);
+		this.colLookUpBarcode.FieldName = global::StringTable.sj(137674942);
+		this.colLookUpBarcode.Name = global::StringTable.sj(137641637);
+		this.colLookUpBarcode.Visible = true;
+		this.colLookUpBarcode.VisibleIndex = 1;
+		this.colLookUpBarcode.Width = 100;
+		this.colLookUpPrice.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colLookUpPrice.AppearanceCell.Options.UseFont = true;
+		this.colLookUpPrice.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colLookUpPrice.AppearanceHeader.Options.UseFont = true;
+		this.colLookUpPrice.AppearanceHeader.Options.UseTextOptions = true;
+		this.colLookUpPrice.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colLookUpPrice.Caption = global::StringTable.sj(137641619);
+		this.colLookUpPrice.DisplayFormat.FormatString = global::StringTable.sj(137640560);
+		this.colLookUpPrice.DisplayFormat.FormatType = global::DevExpress.Utils.FormatType.Numeric;
+		this.colLookUpPrice.FieldName = global::StringTable.sj(137675127);
+		this.colLookUpPrice.Name = global::StringTable.sj(137641606);
+		this.colLookUpPrice.Visible = true;
+		this.colLookUpPrice.VisibleIndex = 2;
+		this.colLookUpPrice.Width = 60;
 		this.colCustomerPhone.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
 		this.colCustomerPhone.AppearanceCell.Options.UseFont = true;
 		this.colCustomerPhone.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
@@ -1079,18 +1079,18 @@ public sealed partial class MainForm : FormPlugin
 		this.colCustomerEmail.Visible = true;
 		this.colCustomerEmail.VisibleIndex = 4;
 		this.colCustomerEmail.Width = 50;
-		this.colCustomerGroup.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
-		this.colCustomerGroup.AppearanceCell.Options.UseFont = true;
-		this.colCustomerGroup.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
-		this.colCustomerGroup.AppearanceHeader.Options.UseFont = true;
-		this.colCustomerGroup.AppearanceHeader.Options.UseTextOptions = true;
-		this.colCustomerGroup.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
-		this.colCustomerGroup.Caption = global::StringTable.sj(137641210);
-		this.colCustomerGroup.FieldName = global::StringTable.sj(137674768);
-		this.colCustomerGroup.Name = global::StringTable.sj(137641526);
-		this.colCustomerGroup.Visible = true;
-		this.colCustomerGroup.VisibleIndex = 5;
-		this.colCustomerGroup.Width = 80;
+		this.colLookUpNote.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colLookUpNote.AppearanceCell.Options.UseFont = true;
+		this.colLookUpNote.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
+		this.colLookUpNote.AppearanceHeader.Options.UseFont = true;
+		this.colLookUpNote.AppearanceHeader.Options.UseTextOptions = true;
+		this.colLookUpNote.AppearanceHeader.TextOptions.HAlignment = global::DevExpress.Utils.HorzAlignment.Center;
+		this.colLookUpNote.Caption = global::StringTable.sj(137641210);
+		this.colLookUpNote.FieldName = global::StringTable.sj(137674768);
+		this.colLookUpNote.Name = global::StringTable.sj(137641526);
+		this.colLookUpNote.Visible = true;
+		this.colLookUpNote.VisibleIndex = 5;
+		this.colLookUpNote.Width = 80;
 		this.colCustomerCredit.AppearanceCell.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
 		this.colCustomerCredit.AppearanceCell.Options.UseFont = true;
 		this.colCustomerCredit.AppearanceHeader.Font = new global::System.Drawing.Font(global::StringTable.sj(137668746), 9f);
@@ -1507,7 +1507,7 @@ public sealed partial class MainForm : FormPlugin
 		this.updatesMenuItem.Name = global::StringTable.sj(137638470);
 		this.updatesMenuItem.Size = new global::System.Drawing.Size(232, 22);
 		this.updatesMenuItem.Text = global::StringTable.sj(137639345);
-		this.updatesMenuItem.Click += new global::System.EventHandler(this.ShowSyncStatus);
+		this.updatesMenuItem.Click += new global::System.EventHandler(this.OpenUpdates);
 		this.moreSeparator1.Name = global::StringTable.sj(137639314);
 		this.moreSeparator1.Size = new global::System.Drawing.Size(229, 6);
 		// Items that carry a drop-down have no Click handler of their own. This applies to
@@ -2544,7 +2544,7 @@ public sealed partial class MainForm : FormPlugin
 		// children's positions and sizes are settled before the form lays itself out.
 		this.bottomSidePanel.PerformLayout();
 		((global::System.ComponentModel.ISupportInitialize)this.itemLookUp.Properties).EndInit();
-		((global::System.ComponentModel.ISupportInitialize)this.customerView).EndInit();
+		((global::System.ComponentModel.ISupportInitialize)this.itemLookUpView).EndInit();
 		((global::System.ComponentModel.ISupportInitialize)this.quantityEdit.Properties).EndInit();
 		this.buttonPanel.ResumeLayout(false);
 		((global::System.ComponentModel.ISupportInitialize)this.priceEdit.Properties).EndInit();

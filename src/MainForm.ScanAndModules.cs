@@ -810,7 +810,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         x.Dispose();
         isDialogOpen = false;
     }
-    void ShowSyncStatus(object o, EventArgs e)
+    void OpenUpdates(object o, EventArgs e)
     {
         if(updateWorker.IsBusy)
         {

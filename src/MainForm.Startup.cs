@@ -105,12 +105,12 @@ public sealed partial class MainForm : FormPlugin
             }
             else
             {
-                string EnableTriggers = PluginInterface.FormPlugin.EnableTriggers();
+                string triggerError = PluginInterface.FormPlugin.EnableTriggers();
                 // EnableTriggers returns an empty string when there is nothing to report. Any
                 // other text is shown as a warning and startup continues.
-                if (EnableTriggers != string.Empty)
+                if (triggerError != string.Empty)
                 {
-                    ShowHomeMessage(EnableTriggers, HomeMessageType.Warning, Color.Black);
+                    ShowHomeMessage(triggerError, HomeMessageType.Warning, Color.Black);
                 }
             }
         }
@@ -438,11 +438,11 @@ public sealed partial class MainForm : FormPlugin
         adsPanel.Left = 0;
         adsPanel.Top = 0;
 
-        BackgroundWorker orderPanelsWorker = new BackgroundWorker();
+        BackgroundWorker orderFormsWorker = new BackgroundWorker();
 
         // The worker is only queued in pendingJobs here. Nothing in this method starts it.
-        orderPanelsWorker.DoWork += new DoWorkEventHandler(EnsureOrderPanels);
-        pendingJobs.Add(new WorkerState(orderPanelsWorker, StringTable.sj(137685420)));
+        orderFormsWorker.DoWork += new DoWorkEventHandler(CreateOrderForms);
+        pendingJobs.Add(new WorkerState(orderFormsWorker, StringTable.sj(137685420)));
         if (!ReadOfflineMode())
         {
             // Removing the handler first keeps it attached exactly once if this code runs again.

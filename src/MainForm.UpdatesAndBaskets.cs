@@ -712,7 +712,7 @@ public sealed partial class MainForm : FormPlugin
 	/// <summary>
 	/// Each form is created once and then reused.
 	/// </summary>
-	private void EnsureOrderPanels(object sender, DoWorkEventArgs e)
+	private void CreateOrderForms(object sender, DoWorkEventArgs e)
 	{
 		if(this.buyOrderForm == null)
 		{

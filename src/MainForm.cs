@@ -474,7 +474,7 @@ public sealed partial class MainForm : FormPlugin
 
 	private ToolStripMenuItem stockMoveHistoryMenuItem;
 
-	private GridColumn colCustomerName;
+	private GridColumn colLookUpName;
 
 	private GridColumn colHistoryDate;
 
@@ -498,17 +498,17 @@ public sealed partial class MainForm : FormPlugin
 
 	private GridLookUpEdit itemLookUp;
 
-	private GridView customerView;
+	private GridView itemLookUpView;
 
-	private GridColumn colCustomerCode;
+	private GridColumn colLookUpBarcode;
 
-	private GridColumn colCustomerCity;
+	private GridColumn colLookUpPrice;
 
 	private GridColumn colCustomerPhone;
 
 	private GridColumn colCustomerEmail;
 
-	private GridColumn colCustomerGroup;
+	private GridColumn colLookUpNote;
 
 	private GridColumn colCustomerCredit;
 
