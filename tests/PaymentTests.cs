@@ -84,7 +84,7 @@ namespace Pos.Tests
 
         // Puts two lines in the basket (1001 x2 at 1500, 1002 x1 at 2500: 5500) the way the quantity
         // box's Enter does. BuildValidationErrors reads every line's group under a hidden name
-        // (MainForm.4.cs:784) that BuildColumns does not create, so F2 with lines stops there; the
+        // (MainForm.LoadAndPayment.cs) that BuildColumns does not create, so F2 with lines stops there; the
         // basket is given that column so that F2 goes on to the payment.
         static void Sell(RENVERA.MainForm main)
         {
@@ -105,10 +105,10 @@ namespace Pos.Tests
             Harness.UiThread ui;
             RENVERA.MainForm main = Open(conn, out ui);
             // F2 on an empty basket: the code's (hidden) message, and no payment.
-            Harness.Post(main, () => Harness.Field<Button>(main, "printButton").PerformClick());
+            Harness.Post(main, () => Harness.Field<Button>(main, "payButton").PerformClick());
             Harness.Answer(Harness.WaitForForm(f => f.GetType().Name == "MessageBoxForm"), DialogResult.OK);
             Sell(main);
-            Harness.Post(main, () => Harness.Field<Button>(main, "printButton").PerformClick());
+            Harness.Post(main, () => Harness.Field<Button>(main, "payButton").PerformClick());
             FTulult.PMain pay = (FTulult.PMain)Harness.WaitForForm(f => f is FTulult.PMain);
             Harness.On(pay, () => pay.tbTulsunDun.Value = 6000m);
             Assert.Equal(500m, Harness.On(pay, () => pay.tbHariult.Value));
@@ -122,7 +122,7 @@ namespace Pos.Tests
             Assert.Equal(500m, Harness.On(main, () => Harness.Field<DevExpress.XtraEditors.CalcEdit>(main, "changeEdit").Value));
             // F11 prints the sale (F12's receipt stops at hidden SQL, see below): preview, then printer.
             DateTime since = DateTime.Now;
-            Harness.Post(main, () => Harness.Call(main, "RunDefaultAction", null, EventArgs.Empty));
+            Harness.Post(main, () => Harness.Call(main, "PrintReceiptWithoutVat", null, EventArgs.Empty));
             PrintPreview();
             string text = Printed(since);
             Assert.Contains("Сүү", text);
@@ -142,13 +142,13 @@ namespace Pos.Tests
             Harness.Messages.Clear();
             main.FullId = "1";
             // F12's receipt first looks the buyer up with SQL whose end is hidden: the query fails.
-            Harness.Post(main, () => Harness.Field<ToolStripMenuItem>(main, "contextDeleteItem").PerformClick());
+            Harness.Post(main, () => Harness.Field<ToolStripMenuItem>(main, "printLastReceiptMenuItem").PerformClick());
             Harness.Answer(Harness.WaitForForm(f => f.GetType().Name == "MessageBoxForm"), DialogResult.OK);
             Assert.Contains("@full_id137678247", FormPlugin.err_msg);
             // Ctrl+2: the A5 invoice, when the paper setting is A5.
             FormPlugin.DefaultSettings.PrinterPaperWidth = 5;
             DateTime since = DateTime.Now;
-            Harness.Post(main, () => Harness.Field<ToolStripMenuItem>(main, "vatMenuItem").PerformClick());
+            Harness.Post(main, () => Harness.Field<ToolStripMenuItem>(main, "printInvoiceMenuItem").PerformClick());
             PrintPreview();
             string text = Printed(since);
             Assert.Contains("НЭХЭМЖЛЭХ", text);
@@ -211,7 +211,7 @@ namespace Pos.Tests
             RENVERA.MainForm main = Open(conn, out ui);
             Sell(main);
             main.WriteOfflineMode(true);
-            Harness.Post(main, () => Harness.Field<Button>(main, "printButton").PerformClick());
+            Harness.Post(main, () => Harness.Field<Button>(main, "payButton").PerformClick());
             FTulult.FTulbur_Offline pay = (FTulult.FTulbur_Offline)Harness.WaitForForm(f => f is FTulult.FTulbur_Offline);
             Harness.On(pay, () => pay.tbTulsunDun.Value = 6000m);
             Assert.Equal(500m, Harness.On(pay, () => pay.tbHariult.Value));
@@ -224,7 +224,7 @@ namespace Pos.Tests
             Assert.Contains("500.00", text);
             Assert.Equal(0, Harness.On(main, () => Harness.Field<DataTable>(main, "itemsTable").Rows.Count));
             since = DateTime.Now;
-            Harness.Post(main, () => Harness.Field<ToolStripMenuItem>(main, "contextDeleteItem").PerformClick());
+            Harness.Post(main, () => Harness.Field<ToolStripMenuItem>(main, "printLastReceiptMenuItem").PerformClick());
             PrintPreview();
             Assert.Contains("1002", Printed(since));
         }
@@ -271,10 +271,10 @@ namespace Pos.Tests
             FormPlugin.DefaultSettings.nd_password = "pw";
             Harness.UiThread ui;
             RENVERA.MainForm main = Open(conn, out ui);
-            // F10's prescription lines are read under hidden column names (MainForm.4.cs:950).
+            // F10's prescription lines are read under hidden column names (MainForm.LoadAndPayment.cs).
             Assert.Contains("137675087", Journal(main, "OpenDocumentEditor", "ND_Jor.PMain"));
             // The e-order's line goes through the barcode box, whose name look-up reads the item's prices
-            // under hidden column names (RENVERA/MainForm.cs ApplyProductPrices).
+            // under hidden column names (RENVERA/MainForm.Printing.cs ApplyProductPrices).
             Assert.Contains("137674963", Journal(main, "ProcessOrderDialog", "eJor.PMain"));
         }
     }

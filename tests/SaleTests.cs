@@ -232,7 +232,7 @@ namespace Pos.Tests
             SqlConnection conn = Harness.Shop();
             Harness.Exec(conn, "insert into product_series (product_id, warehouse_id, group_num, exp_date, price, qty) values " + batches);
             RENVERA.MainForm main = Open(conn, out ui);
-            typeof(RENVERA.MainForm).GetField("isAutoSync", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
+            typeof(RENVERA.MainForm).GetField("useSeries", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, true);
             return main;
         }
 
@@ -320,9 +320,9 @@ namespace Pos.Tests
             RENVERA.MainForm main = Open(Harness.Shop(), out ui);
             Scan(main, "1001");
             Scan(main, "1002");
-            Do(main, () => Harness.Field<Control>(main, "anchorButton").GetType().GetMethod("PerformClick").Invoke(Harness.Field<Control>(main, "anchorButton"), null));
+            Do(main, () => Harness.Field<Control>(main, "takeSnapshotButton").GetType().GetMethod("PerformClick").Invoke(Harness.Field<Control>(main, "takeSnapshotButton"), null));
             Assert.Equal("", Basket(main));
-            List<SimpleButton> parked = Harness.Field<List<SimpleButton>>(main, "actionButtons");
+            List<SimpleButton> parked = Harness.Field<List<SimpleButton>>(main, "snapshotButtons");
             Assert.Single(parked);
             Do(main, () => parked[0].PerformClick());
             Assert.Equal("1001:1:1500:0:1500:1500 1002:1:2500:0:2500:2500", Basket(main));
@@ -330,7 +330,7 @@ namespace Pos.Tests
             Assert.Empty(parked);
 
             // F8 asks first; No keeps the line.
-            ToolStripMenuItem f8 = Harness.Field<ToolStripMenuItem>(main, "contextRefreshItem");
+            ToolStripMenuItem f8 = Harness.Field<ToolStripMenuItem>(main, "deleteRowMenuItem");
             Harness.Post(main, () => f8.PerformClick());
             Harness.Answer(Harness.WaitForForm(f => f.GetType().Name == "MessageBoxForm"), DialogResult.No);
             Harness.On(main, () => { });
@@ -344,8 +344,8 @@ namespace Pos.Tests
         {
             Harness.UiThread ui;
             RENVERA.MainForm main = Open(Harness.Shop(), out ui);
-            // F9 (the context menu's helpMenuItem shortcut) runs ExecuteStepG.
-            Harness.Post(main, () => Harness.Call(main, "ExecuteStepG", null, null));
+            // F9 (the context menu's priceViewMenuItem shortcut) runs ShowPriceViewClick.
+            Harness.Post(main, () => Harness.Call(main, "ShowPriceViewClick", null, null));
             Form price = Harness.WaitForForm(f => f.GetType().Name == "FSeePrice");
             Assert.Equal(2, Harness.Field<DataSet>(price, "ds").Tables[main.ItemTableName].Rows.Count);
             Harness.Answer(price, DialogResult.Cancel);

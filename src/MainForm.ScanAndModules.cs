@@ -157,7 +157,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
                 }
 
             }
-            isFirstRun = true;
+            enteredByBarcode = true;
             // With IsStopQty the cashier confirms the quantity first. Otherwise the row is added
             // at once and the field is cleared for the next scan. A quantity of zero or less shows
             // an error and keeps the barcode.
@@ -309,7 +309,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
                 // The quantity defaults to the product's "orlogo" value.
                 quantityEdit.EditValue = product["orlogo"];
                 ApplyProductPrices(product);
-                isFirstRun = false;
+                enteredByBarcode = false;
                 if (DefaultSettings.IsStopQty)
                 {
                     quantityEdit.Focus();
@@ -384,7 +384,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         itemLookUp.SelectAll();
         activeLookupField = "code";
     }
-    void ShowStatusMessage(object o, EventArgs e)
+    void OpenManagement(object o, EventArgs e)
     {
         RunModule("УДИРДЛАГА");
     }
@@ -409,7 +409,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         x.ShowDialog();
         x.Dispose();
     }
-    void OpenExportTool(object o, EventArgs e)
+    void ExportBarcodes(object o, EventArgs e)
     {
         // Export and database import do not open until ExportImport_Folder is set; the other modes
         // of this tool do not check it.
@@ -428,7 +428,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         x.Dispose();
         isDialogOpen = false;        
     }
-    void OpenImportTool(object o, EventArgs e)
+    void ExportPosData(object o, EventArgs e)
     {
         isDialogOpen = true;
         Sto_ExportImport.PMain x = new Sto_ExportImport.PMain();
@@ -439,7 +439,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         x.Dispose();
         isDialogOpen = false;    
     }
-    void OpenStockTransferTool(object o, EventArgs e)
+    void ExportWarehouseData(object o, EventArgs e)
     {
         isDialogOpen = true;
         Sto_ExportImport.PMain x = new Sto_ExportImport.PMain();
@@ -450,7 +450,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         x.Dispose();
         isDialogOpen = false;    
     }
-    void OpenReportTool(object o, EventArgs e)
+    void ExportProducts(object o, EventArgs e)
     {
         isDialogOpen = true;
         Sto_ExportImport.PMain x = new Sto_ExportImport.PMain();
@@ -461,7 +461,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         x.Dispose();
         isDialogOpen = false;    
     }
-    void RunDatabaseImport(object o, EventArgs e)
+    void ImportBarcodes(object o, EventArgs e)
     {
         if (DefaultSettings.ExportImport_Folder.Trim() == string.Empty)
         {
@@ -488,7 +488,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         }
         isDialogOpen = false;
     }
-    void RunFileImport(object o, EventArgs e)
+    void ImportProductsFromFile(object o, EventArgs e)
     {
         // Cancelling the file picker returns before any state changes.
         if (importFileDialog.ShowDialog() != DialogResult.OK)
@@ -518,8 +518,8 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
     }
     void SyncWithVat(object o, EventArgs e)
     {
-        // While loadWorker is busy, this menu item does nothing and shows no message.
-        if (!loadWorker.IsBusy)
+        // While vatSendWorker is busy, this menu item does nothing and shows no message.
+        if (!vatSendWorker.IsBusy)
         {
             EBarimt_Staffs.FSyncWithVAT x = new EBarimt_Staffs.FSyncWithVAT();
             x.ShowDialog();
@@ -576,7 +576,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         }
         x.Dispose();
     }
-    void OpenSupplierReturns(object o, EventArgs e)
+    void OpenZarlagaSummary(object o, EventArgs e)
     {
         Sto_Zarlaga_Tovchoo.PMain x = new Sto_Zarlaga_Tovchoo.PMain();
         x.Conn = base.Conn;
@@ -697,7 +697,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         x.Dispose();
         isDialogOpen = false;
     }
-    void ApplyModuleEditPermissions(object o, EventArgs e)
+    void OpenPurchaseOrderSettings(object o, EventArgs e)
     {
         isDialogOpen = true;
         PluginInterface.ModuleResult result = PluginInterface.FormPlugin.ShowModule("com_settings_purchaseorder");
@@ -723,7 +723,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
                 RefreshTotals();
             }
             // Editability of these columns follows canEditColumns as loaded by LoadSettings: the
-            // same three columns FormPlugin_Load makes editable, read by the designer's field names.
+            // same three columns OnFormShown makes editable, read by the designer's field names.
             gridView.Columns[StringTable.sj(137675108)].OptionsColumn.AllowEdit = canEditColumns;
             gridView.Columns[StringTable.sj(137674896)].OptionsColumn.AllowEdit = canEditColumns;
             gridView.Columns[StringTable.sj(137674889)].OptionsColumn.AllowEdit = canEditColumns;
@@ -760,23 +760,23 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
                 ReloadWithAutoLoad();
             }
             reclaimPanel.Visible = DefaultSettings.is_show_reclampanel;
-            filterMenuItem.Enabled = DefaultSettings.is_enable_VAT;
+            syncVatMenuItem.Enabled = DefaultSettings.is_enable_VAT;
             // The copy and import items are hidden when the folder is empty or equals either of
             // the two listed URLs. Otherwise they follow is_do_export_import.
             if (DefaultSettings.ExportImport_Folder.Trim() == string.Empty || DefaultSettings.ExportImport_Folder.Trim() == "http://api.vendor.example/api?" || DefaultSettings.ExportImport_Folder.Trim() == "http://127.0.0.1/api?")
             {
-                copyMenuItem.Visible = false;
-                importMenuItem2.Visible = false;
+                importToolsMenuItem.Visible = false;
+                exportToolsMenuItem.Visible = false;
             }
             else if (DefaultSettings.is_do_export_import)
             {
-                copyMenuItem.Visible = true;
-                importMenuItem2.Visible = true;
+                importToolsMenuItem.Visible = true;
+                exportToolsMenuItem.Visible = true;
             }
             else
             {
-                copyMenuItem.Visible = false;
-                importMenuItem2.Visible = false;
+                importToolsMenuItem.Visible = false;
+                exportToolsMenuItem.Visible = false;
             }
         }
         isDialogOpen = false;
@@ -810,13 +810,13 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         x.Dispose();
         isDialogOpen = false;
     }
-    void ShowSyncStatus(object o, EventArgs e)
+    void OpenUpdates(object o, EventArgs e)
     {
-        if(exportWorker.IsBusy)
+        if(updateWorker.IsBusy)
         {
             // The counters are divided by 1024 and rounded to two places; for example, 1536 shows
             // as 1.5.
-            MessageBox.Show(string.Format("Нийт {0} файлын {1}-ш хэсэг хуулагдаж дуусчихсан байна.\r\nӨгөгдлийн хэмжээ(KB): {2}/{3}", fileCount, ActivationItems.Items.Count, Math.Round(downloadedSoFar / 1024d, 2), Math.Round(lineCount / 1024d, 2)));
+            MessageBox.Show(string.Format("Нийт {0} файлын {1}-ш хэсэг хуулагдаж дуусчихсан байна.\r\nӨгөгдлийн хэмжээ(KB): {2}/{3}", fileCount, ActivationItems.Items.Count, Math.Round(downloadedSoFar / 1024d, 2), Math.Round(arrivingFileSize / 1024d, 2)));
             return;
         }
         bool showSyncForm = true;
@@ -847,7 +847,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
     {
         base.OpenUserManuals();
     }
-    void OpenProfileDialog(object o, EventArgs e)
+    void OpenPromotionSettings(object o, EventArgs e)
     {
         isDialogOpen = true;
         ActivationForm2 Q = new ActivationForm2();
@@ -884,7 +884,7 @@ public sealed partial class MainForm : PluginInterface.FormPlugin
         x.Dispose();
         isDialogOpen = false;
     }
-    void OpenTransferHistory(object o, EventArgs e)
+    void OpenHyamdral(object o, EventArgs e)
     {
         isDialogOpen = true;
         Sto_Hyamdral.PMain x = new Sto_Hyamdral.PMain();
